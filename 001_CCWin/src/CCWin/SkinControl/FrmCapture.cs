@@ -1,0 +1,346 @@
+namespace CCWin.SkinControl
+{
+    #region CCWin.SkinControl.FrmCapture
+
+    /// <summary> 截屏窗体 </summary>
+    public partial class FrmCapture : System.Windows.Forms.Form
+    {
+
+        #region Fields (32) 
+
+        // Private Fields (32) 
+
+        /// <summary> RichTextBox对象 </summary>
+        private System.Windows.Forms.RichTextBox notesBox;
+
+        /// <summary> 是否捕获光标图标 </summary>
+        private bool captureCursor = false;
+
+        private bool fromClipBoard = false;
+
+        /// <summary> 鼠标钩子类 </summary>
+        private MouseHook mouseHook;
+
+        private System.Collections.Generic.List<System.Drawing.Bitmap> capturedBitmaps;
+
+        private bool isDragging = false;
+
+        private System.Drawing.Point dragStart;
+
+        private System.Drawing.Point dragEnd;
+
+        /// <summary> 当前BMP状态</summary>
+        private System.Drawing.Bitmap bmpLayerCurrent = null;
+
+        private System.Drawing.Bitmap bmpSnapshot = null;
+
+        #region Embedded Controls (22) 
+
+        // Components (2) 
+
+        /// <summary> 必需的设计器变量。</summary>
+        private System.ComponentModel.IContainer components = null;
+
+        private System.Windows.Forms.Timer refreshTimer;
+
+        // Controls (20) 
+
+        private System.Windows.Forms.Panel canvasPanel;
+
+        private ToolButton arrowButton;
+
+        private ToolButton rectangleButton;
+
+        private ToolButton lineButton;
+
+        private ToolButton freeButton;
+
+        private ToolButton cursorButton;
+
+        private ToolButton toolBrushSize;
+
+        private ToolButton toolZoom;
+
+        private ToolButton toolUndo;
+
+        private ToolButton toolSave;
+
+        private System.Windows.Forms.PictureBox pictureBoxTop;
+
+        private System.Windows.Forms.PictureBox pictureBoxBottom;
+
+        private ImageProcessBox imageBox;
+
+        private System.Windows.Forms.Panel optionsPanel;
+
+        private ColorBox colorPicker;
+
+        private ToolButton toolFillColor;
+
+        private ToolButton penButton;
+
+        private ToolButton saveButton;
+
+        private System.Windows.Forms.TextBox textEditor;
+
+        private ToolButton toolCrop;
+
+        #endregion Embedded Controls
+
+        #endregion Fields
+
+        #region Constructors (2) 
+
+        // Public Constructors (2) 
+
+        /// <summary> 构造函数 </summary>
+        public FrmCapture()
+        {
+            InitializeComponent();
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None; //设置窗体为无边框样式
+            this.Location = new System.Drawing.Point(0, 0);
+            // The form covers only the primary screen at its origin; other monitors are not
+            // covered.
+            this.Size = new System.Drawing.Size(
+                System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width,
+                System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height);// 设置窗体长宽为当前屏幕大小
+            this.DoubleBuffered = true;// 设置窗体为双缓冲
+            this.ShowInTaskbar = false;
+            this.mouseHook = new MouseHook();// 新建鼠标钩子
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.CaptureForm_FormClosing);
+            this.imageBox.DoubleClick += new System.EventHandler(this.imageBox_DoubleClick);
+            this.capturedBitmaps = new System.Collections.Generic.List<System.Drawing.Bitmap>();
+        }
+
+        /// <summary> 构造函数 </summary>
+        /// <param name="RCTxt">接受参数 RichTextBox</param>
+        public FrmCapture(System.Windows.Forms.RichTextBox RCTxt)
+        {
+            InitializeComponent();
+            // notesBox is set only by this constructor and stays null with the parameterless one.
+            this.notesBox = RCTxt;
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None; //设置窗体为无边框样式
+            this.Location = new System.Drawing.Point(0, 0);
+            this.Size = new System.Drawing.Size(
+                System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width,
+                System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height);// 设置窗体长宽为当前屏幕大小
+            this.DoubleBuffered = true;// 设置窗体为双缓冲
+            this.ShowInTaskbar = false;
+            this.mouseHook = new MouseHook();// 新建鼠标钩子
+            // This constructor wires the RichText variants of the close and double-click handlers,
+            // so the result is handed to the given RichTextBox and not processed the default way.
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.CaptureForm_FormClosingToRichText);
+            this.imageBox.DoubleClick += new System.EventHandler(this.imageBox_DoubleClickToRichText);
+            this.capturedBitmaps = new System.Collections.Generic.List<System.Drawing.Bitmap>();
+        }
+
+        #endregion Constructors
+
+        #region Properties (6) 
+
+        // Public Properties (6) 
+
+        /// <summary> 内部鼠标是否捕获光标 </summary>
+        public bool IsCaptureCursor
+        {
+            get { return captureCursor; }
+            set { captureCursor = value; }
+        }
+
+        public bool IsFromClipBoard
+        {
+            get { return fromClipBoard; }
+            set { this.fromClipBoard = value; }
+        }
+
+        /// <summary> 内部BOX是否显示INFO </summary>
+        public bool ImgProcessBoxIsShowInfo
+        {
+            get { return this.imageBox.IsShowInfo; }
+            set { this.imageBox.IsShowInfo = value; }
+        }
+
+        /// <summary> 内部BOX光点颜色 </summary>
+        public System.Drawing.Color ImgProcessBoxDotColor
+        {
+            get { return this.imageBox.DotColor; }
+            set { this.imageBox.DotColor = value; }
+        }
+
+        /// <summary> 内部BOX边框颜色 </summary>
+        public System.Drawing.Color ImgProcessBoxLineColor
+        {
+            get { return this.imageBox.LineColor; }
+            set { this.imageBox.LineColor = value; }
+        }
+
+        /// <summary> 存储当前状态的BMP </summary>
+        public System.Drawing.Bitmap BmpLayerCurrent
+        {
+            get { return this.bmpLayerCurrent; }
+            set { this.bmpLayerCurrent = value; }
+        }
+
+        #endregion Properties
+
+        #region Methods (6) 
+
+        // Private Methods (6) 
+
+        /// <summary> 清除所有Bmp内存</summary>
+        private void DisposeLayers()
+        {
+            // Each layer is disposed only if it exists; the fields are not set to null afterwards,
+            // so they refer to disposed bitmaps.
+            if (this.bmpLayerCurrent != null)
+            {
+                this.bmpLayerCurrent.Dispose();
+            }
+            if (this.bmpSnapshot != null)
+            {
+                this.bmpSnapshot.Dispose();
+            }
+            // Clear only empties the list; the bitmaps in it are not disposed here.
+            this.capturedBitmaps.Clear();
+            // imageBox is disposed along with the layers, so this should run only when the form is
+            // closing.
+            this.imageBox.Dispose();
+            System.GC.Collect();
+        }
+
+        /// <summary> 初始化工具栏控件 </summary>
+        private void InitializeControls()
+        {
+            this.canvasPanel.Visible = false;
+            this.optionsPanel.Visible = false;
+            this.canvasPanel.BackColor = System.Drawing.Color.White;
+            this.optionsPanel.BackColor = System.Drawing.Color.White;
+            // The canvas panel is sized from the brush-size button, the last of its buttons, with
+            // a 3 px margin on the right and bottom.
+            this.canvasPanel.Width = this.toolBrushSize.Right + 3;
+            this.canvasPanel.Height = this.toolBrushSize.Bottom + 3;
+            // The options panel is as wide as the colour picker reaches.
+            this.optionsPanel.Width = this.colorPicker.Right;
+            this.canvasPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.canvasPanel_Paint);
+            this.optionsPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.optionsPanel_Paint);
+            this.rectangleButton.Click += new System.EventHandler(this.OnToolClick);
+            this.arrowButton.Click += new System.EventHandler(this.OnToolClick);
+            this.lineButton.Click += new System.EventHandler(this.OnToolClick);
+            this.freeButton.Click += new System.EventHandler(this.OnToolClick);
+            this.cursorButton.Click += new System.EventHandler(this.OnToolClick);
+            this.toolZoom.Click += new System.EventHandler(this.toolZoom_Click);
+            this.textEditor.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.textEditor.Visible = false;
+            this.textEditor.ForeColor = System.Drawing.Color.Red;
+            this.colorPicker.ColorChanged += new ColorBox.ColorChangedHandler(this.colorPicker_ColorChanged);
+        }
+
+        /// <summary> 开始截屏 </summary>
+        /// <param name="sender">对象</param>
+        /// <param name="e">事件参数</param>
+        private void OnTimerTick(object sender, System.EventArgs e)
+        {
+            this.InitializeControls();
+            // The base image is grabbed here, not in the constructor, so the capture starts only
+            // once the timer fires.
+            this.imageBox.BaseImage = GetScreenImage(this.captureCursor, this.fromClipBoard);
+            this.mouseHook.SetHook();
+            // The handler is attached after SetHook, so hook events arriving before this line are
+            // not handled.
+            this.mouseHook.MHookEvent += new MouseHook.MHookEventHandler(this.OnMouseHook);
+            this.imageBox.ShowDeltaInfo = false;
+            this.Invoke(new System.Windows.Forms.MethodInvoker(this.OnCaptureStarted));
+            // After the first tick the timer keeps running at 500 ms, and every tick runs this
+            // whole method again, re-grabbing the screen and re-attaching the handlers.
+            this.refreshTimer.Interval = 500;
+            this.refreshTimer.Enabled = true;
+            this.FindWindowUnderCursor();
+        }
+
+        /// <summary> 鼠标钩子事件 </summary>
+        /// <param name="sender">事件触发对象</param>
+        /// <param name="e">鼠标事件参数</param>
+        private void OnMouseHook(object sender, MHookEventArgs e)
+        {
+            // Hook events can still arrive after the form is disposed, so the form's controls are
+            // touched only while it is alive.
+            if (!this.IsDisposed)
+            {
+                this.imageBox.SetInfoPoint(System.Windows.Forms.Cursor.Position.X, System.Windows.Forms.Cursor.Position.Y);
+            }
+            if (e.status == ButtonStatus.LeftDown || e.status == ButtonStatus.RightDown)
+            {
+                // Any button press forces the form on top, and delta info is shown from then on.
+                this.TopMost = true;
+                this.imageBox.ShowDeltaInfo = true;
+            }
+            // A right-button release before any region is drawn goes to OnRightButtonUp; once a
+            // region exists the right release is ignored here.
+            if (e.status == ButtonStatus.RightUp && !this.imageBox.IsDrawed)
+            {
+                // The hook event may be raised outside the UI thread, so the handler is marshalled
+                // through Invoke.
+                this.Invoke(new System.Windows.Forms.MethodInvoker(this.OnRightButtonUp));
+            }
+            if (!this.IsDisposed)
+            {
+                this.FindWindowUnderCursor();
+            }
+        }
+
+        /// <summary> 工具按钮点击事件 </summary>
+        /// <param name="sender">点击对象</param>
+        /// <param name="e">事件参数</param>
+        private void OnToolClick(object sender, System.EventArgs e)
+        {
+            // The options panel follows the state of the clicked tool, so deselecting a tool hides
+            // it.
+            this.optionsPanel.Visible = ((ToolButton)sender).IsSelected;
+            this.LayoutToolbar();
+        }
+
+        /// <summary> 截取区域窗体MouseDown事件 </summary>
+        /// <param name="sender">触发对象</param>
+        /// <param name="e">鼠标参数</param>
+        private void imageBox_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            // Any cursor other than Default or Cross means the selection is being moved or
+            // resized, so the tool panel is hidden until the drag finishes.
+            if (this.imageBox.Cursor != System.Windows.Forms.Cursors.Default
+                && this.imageBox.Cursor != System.Windows.Forms.Cursors.Cross)
+            {
+                this.canvasPanel.Visible = false;
+            }
+            // Drawing starts only with the left button, once a region has been selected and some
+            // tool button is checked; otherwise the press is left to the selection box.
+            if (e.Button == System.Windows.Forms.MouseButtons.Left && this.imageBox.IsDrawed && this.IsAnyButtonChecked())
+            {
+                System.Drawing.Rectangle tempRectangle = this.imageBox.ImgSrcRectangle;
+                // Presses outside the selected region never start a drawing operation.
+                if (tempRectangle.Contains(e.Location))
+                {
+                    // With the text tool the press only places the editor, so the method returns
+                    // before the drag state or dragStart is changed.
+                    if (this.cursorButton.IsSelected)
+                    {
+                        this.textEditor.Location = e.Location;
+                        this.textEditor.Visible = true;
+                        this.textEditor.Focus(); //获得焦点
+                        return;
+                    }
+                    this.isDragging = true;
+                    // The cursor is clipped to the selected region so a stroke cannot leave the
+                    // captured image while dragging.
+                    System.Windows.Forms.Cursor.Clip = this.imageBox.ImgSrcRectangle;
+                }
+            }
+            // Recorded on every press, including those that begin no drawing, so dragStart always
+            // holds the latest press position.
+            this.dragStart = e.Location;
+        }
+
+        #endregion Methods
+    }
+
+    #endregion
+}

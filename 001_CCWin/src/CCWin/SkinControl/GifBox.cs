@@ -1,0 +1,210 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+
+namespace CCWin.SkinControl
+{
+    /// <summary>
+    /// 让Gif能够显示的控件
+    /// </summary>
+    public class GifBox : Control
+    {
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public GifBox()
+        {
+            borderColor = Color.Transparent;
+            InitializeComponent();
+            SetStyle(ControlStyles.Opaque, false);
+            //反闪动
+            SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor | ControlStyles.AllPaintingInWmPaint | ControlStyles.CacheText | ControlStyles.OptimizedDoubleBuffer, true);
+            this.Cursor = Cursors.Arrow;
+        }
+         Image image;
+       /// <summary>
+       /// 获取或设置图片
+       /// </summary>
+        public Image Image
+        {
+            get
+            {
+                return image;
+            }
+            set
+            {
+                  // Stop the old image's animation before the field changes, while animate still
+                  // describes the old image; done later, it would target the new image instead.
+                  StopAnimate();
+                image = value;
+                // Clears the cached layout so the rectangle is worked out again for the new image.
+                drwingStyle = Rectangle.Empty;
+                if (value != null)
+                    animate = ImageAnimator.CanAnimate(image);
+                else
+                    animate = false;
+                Invalidate(CalDrwingStyle());
+                // Animation does not run in the designer.
+                if (DesignMode == false)
+                    StartAnimate();
+            }
+        }
+    Rectangle drwingStyle = Rectangle.Empty;
+    Color borderColor;
+    /// <summary>
+    /// 获取或设置从边界线颜色
+    /// </summary>
+     public Color BorderColor
+     {
+         get
+         {
+             return borderColor;
+         }
+         set
+         {
+             borderColor = value;
+             Invalidate();
+         }
+     }
+        /// <summary>
+        /// 计算Gif坐标
+        /// </summary>
+        private Rectangle CalDrwingStyle()
+        {
+            // Rectangle.Empty means no layout has been worked out yet; any other value is reused
+            // until the image or size changes.
+            if (drwingStyle != Rectangle.Empty || image == null)
+                return drwingStyle;
+
+            if (Image.Width > Width)
+            {
+                // Scales to the control width and keeps the aspect ratio. For a 400x300 image in a
+                // 200-wide control, s = 200*300/400 = 150, which gives 200x150. Multiplying before
+                // dividing keeps integer precision.
+                int s = Width * Image.Height / Image.Width;
+                drwingStyle = new Rectangle(0, 0, Width, s);
+            }
+            else if (Image.Height > Height)
+            {
+                // Reached only when the width fits. For a 50x200 image in a 100-high control, h =
+                // 100*50/200 = 25.
+                int h = Height * Image.Width / Image.Height;
+                drwingStyle = new Rectangle(0, 0, h, Height);
+            }
+            else
+            {
+                // A smaller image is centred. A 60-wide image in a 100-wide control starts at x =
+                // 20.
+                drwingStyle.X = (Width - Image.Width) / 2;
+                drwingStyle.Y = (Height - Image.Height) / 2;
+                drwingStyle.Width = Image.Width;
+                drwingStyle.Height = Image.Height;
+            }
+
+            return drwingStyle;
+        }
+        bool animate = false;
+        /// <summary>
+        /// 大小改变时触发该事件
+        /// </summary>
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            // The cached layout depends on Width and Height, so it is reset here.
+            drwingStyle = Rectangle.Empty;
+            base.OnSizeChanged(e);
+        }
+        /// <summary>
+        /// 重绘控件
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            // Moves the image to its current frame before it is drawn.
+            UpdateFrames();
+            if (image != null)
+            {
+                e.Graphics.DrawImage(image, CalDrwingStyle(), 0, 0, Image.Width, Image.Height, GraphicsUnit.Pixel);
+            }
+            // The border is always drawn; the default Transparent colour leaves it invisible.
+            ControlPaint.DrawBorder(e.Graphics, ClientRectangle, borderColor, ButtonBorderStyle.Solid);
+        }
+        /// <summary>
+        /// 释放控件资源
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            if (disposing)
+            {
+                onFrameChangedHandler = null;
+                animate = false ;
+                if (image != null)
+                    image = null;
+            }
+
+        }
+
+       /// <summary>
+       /// 当句柄已释放时触发该。
+       /// </summary>
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            base.OnHandleDestroyed(e);
+            // Stops the frame callbacks once there is no handle left to invalidate.
+            StopAnimate();
+        }
+        /// <summary>
+        /// 开始Gif动画
+        /// </summary>
+        private void StartAnimate()
+        {
+            if (animate)
+                ImageAnimator.Animate(image, FrameChangedHandler);
+        }
+        /// <summary>
+        /// 停止Gif动画
+        /// </summary>
+        private void StopAnimate()
+        {
+            if (animate)
+                ImageAnimator.StopAnimate(image, FrameChangedHandler);
+        }
+
+        private EventHandler onFrameChangedHandler = null;
+
+        /// <summary>
+        /// The same handler instance goes to both Animate and StopAnimate.
+        /// </summary>
+        private EventHandler FrameChangedHandler
+        {
+            get
+            {
+                if (onFrameChangedHandler == null)
+                    onFrameChangedHandler = new EventHandler(OnFrameChoangedHandler);
+                return onFrameChangedHandler;
+            }
+        }
+       /// <summary>
+       /// 更新Gif每次播放的帧数
+       /// </summary>
+        private void UpdateFrames()
+        {
+            if (animate)
+                ImageAnimator.UpdateFrames(image);
+        }
+
+        private void InitializeComponent()
+        {
+            SuspendLayout();
+            ResumeLayout(false);
+        }
+
+        private void OnFrameChoangedHandler(object sender, EventArgs e)
+        {
+            // Repaints only the image area on each frame.
+            Invalidate(CalDrwingStyle());
+        }
+       
+    }
+}

@@ -1,0 +1,689 @@
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Text;
+using M_Model;
+using UtilityTxt;
+
+namespace GlobalParams
+{
+    public partial class ConfigInfo
+    {
+        /// <summary>
+        /// Keeps this method out of inlining, so it stays a separate frame in stack traces.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void InitalParm()
+        {
+            // These two fields start out pointing beside the executable and are repointed to the
+            // profile copy further down.
+            iniFilePath = (string)CombinePath(GetStartupPath(), LookupString(876));
+            backupFilePath = (string)CombinePath(GetStartupPath(), LookupString(900));
+            // Two older locations are searched: the startup folder and the legacy folder. Both use
+            // the same file names as the profile copies.
+            string legacyIniPath = (string)CombinePath(GetLegacyPath(), LookupString(876));
+            string legacyBackupPath = (string)CombinePath(GetLegacyPath(), LookupString(900));
+            string appDataIniPath = (string)CombinePath(GetAppData(), LookupString(876));
+            string appDataBackupPath = (string)CombinePath(GetAppData(), LookupString(900));
+
+            // The startup folder is migrated first. A legacy file is then copied only if the
+            // profile still has no file, so the startup copy wins when both exist.
+            try
+            {
+                // An existing profile file is never overwritten. The copy runs only when the
+                // target is absent, so the overwrite flag matters only if the file appears between
+                // the check and the copy.
+                if (FileExists(iniFilePath) && !FileExists(appDataIniPath))
+                {
+                    CopyFile(iniFilePath, appDataIniPath, true);
+                }
+                if (FileExists(backupFilePath) && !FileExists(appDataBackupPath))
+                {
+                    CopyFile(backupFilePath, appDataBackupPath, true);
+                }
+            }
+            catch
+            {
+            }
+
+            // Copy failures are swallowed here as above. If both migrations fail, the profile file
+            // stays missing and the run counts as a first run.
+            try
+            {
+                if (FileExists(legacyIniPath) && !FileExists(appDataIniPath))
+                {
+                    CopyFile(legacyIniPath, appDataIniPath, true);
+                }
+                if (FileExists(legacyBackupPath) && !FileExists(appDataBackupPath))
+                {
+                    CopyFile(legacyBackupPath, appDataBackupPath, true);
+                }
+            }
+            catch
+            {
+            }
+
+            // From here on, every read and write goes to the profile copy. The startup and legacy
+            // files are left in place.
+            iniFilePath = appDataIniPath;
+            backupFilePath = appDataBackupPath;
+            // This must run after the migration. A migrated file counts as an existing
+            // configuration, so only a truly fresh profile is a first run.
+            SetIsFirstRun(!FileExists(iniFilePath));
+
+            #region 基础配置参数
+
+            // A saved position is mapped onto a visible screen point. The corrected value is
+            // written back only when it differs, so a window saved on a removed monitor is not
+            // restored off-screen on later starts.
+            formPoint = ParsePoint(GetSetUpIni3(LookupString(88)));
+            Point screenFormPoint = GetScreenPoint(formPoint);
+            if (screenFormPoint.X != formPoint.X || screenFormPoint.Y != formPoint.Y)
+            {
+                SetIniValue(LookupString(88), ConcatThree(screenFormPoint.X, LookupString(82), screenFormPoint.Y));
+                formPoint = screenFormPoint;
+            }
+
+            // The origin point gets the same screen correction and write-back as the form
+            // position.
+            originPoint = ParsePoint(GetSetUpIni3(LookupString(58)));
+            Point screenOriginPoint = GetScreenPoint(originPoint);
+            if (screenOriginPoint.X != originPoint.X || screenOriginPoint.Y != originPoint.Y)
+            {
+                SetIniValue(LookupString(58), ConcatThree(screenOriginPoint.X, LookupString(82), screenOriginPoint.Y));
+                originPoint = screenOriginPoint;
+            }
+
+            GlobalStatic._ProxyIP = (string)GetSetUpIni3(LookupString(924));
+            // If the port is absent or not a number, it falls back to 9600.
+            GlobalStatic._ProxyPort = ReadIniInt(LookupString(942), 9600);
+            GlobalStatic._IsAutoLogin = ToBoolValue(GetSetUpIni3(LookupString(964)), LookupString(990));
+            GlobalStatic._IsRecordPWD = ToBoolValue(GetSetUpIni3(LookupString(996)), LookupString(990));
+            GlobalStatic._LoginInfo = (string)NormalizeText(GetSetUpIni3(LookupString(1022)));
+
+            string loginType = (string)GetSetUpIni3(LookupString(1044));
+            // A missing login type is stored as the same token that ToIntGlobal then parses. This
+            // keeps the file and the in-memory value in agreement.
+            if (IsNullOrWhiteSpace(loginType))
+            {
+                loginType = (string)LookupString(1066);
+                SetIniValue(LookupString(1044), loginType);
+            }
+            GlobalStatic._LoginType = Exetension.ToIntGlobal(loginType, 0);
+
+            string scanCodeAutoMoneyPage = (string)GetSetUpIni3(LookupString(1072));
+            // An empty entry means enabled. Nothing is written back, so the file keeps the blank
+            // entry.
+            GlobalStatic._ScanCodeAutoMoneyPage = IsNullOrWhiteSpace(scanCodeAutoMoneyPage) || ToBoolValue(scanCodeAutoMoneyPage, LookupString(990));
+
+            string enableUsbScanCode = (string)GetSetUpIni3(LookupString(1118));
+            GlobalStatic._EnableUsbScanCode = IsNullOrWhiteSpace(enableUsbScanCode) || ToBoolValue(enableUsbScanCode, LookupString(990));
+
+            string receiveMoneyPageScanCodeAutoReceive = (string)GetSetUpIni3(LookupString(1156));
+            // This one has no blank-means-true rule. A missing entry reads as false.
+            GlobalStatic._ReceiveMoneyPageScanCodeAutoReceive = ToBoolValue(receiveMoneyPageScanCodeAutoReceive, LookupString(990));
+
+            string scanCodeTimeOut = (string)GetSetUpIni3(LookupString(1230));
+            // The file gets 50 while the value is parsed from the empty string with fallback 50.
+            // Both paths must use the same number, or the first run and later runs will disagree.
+            if (IsNullOrWhiteSpace(scanCodeTimeOut))
+            {
+                SetIniNumber(LookupString(1230), 50);
+            }
+            GlobalStatic._ScanCodeTimeOut = Exetension.ToIntGlobal(scanCodeTimeOut, 50);
+
+            string keyBoardDebug = (string)GetSetUpIni3(LookupString(1264));
+            if (IsNullOrWhiteSpace(keyBoardDebug))
+            {
+                keyBoardDebug = (string)LookupString(1066);
+                SetIniValue(LookupString(1264), keyBoardDebug);
+            }
+            GlobalStatic._KeyBoardDebug = ToBoolValue(keyBoardDebug, LookupString(990));
+
+            string payEnable = (string)GetSetUpIni3(LookupString(1294));
+            if (IsNullOrWhiteSpace(payEnable))
+            {
+                payEnable = (string)LookupString(990);
+                SetIniValue(LookupString(1294), payEnable);
+            }
+            GlobalStatic._isPayEnable = ToBoolValue(payEnable, LookupString(990));
+
+            GlobalStatic._EnableInspireScanCode = ToBoolValue(GetSetUpIni3(LookupString(1320)), LookupString(990));
+            GlobalStatic._EnabelSerialPortScanCode = ToBoolValue(GetSetUpIni3(LookupString(1366)), LookupString(990));
+            GlobalStatic._SerialPortScanCodeName = (string)GetSetUpIni3(LookupString(1418));
+            GlobalStatic._ScanCodeAutoPay = ToBoolValue(GetSetUpIni3(LookupString(1466)), LookupString(990));
+
+            GlobalStatic._KeysReceiveMoeny = (M_HotKey)ReadHotKey(LookupString(1500));
+            GlobalStatic._KeysOrderDetail = (M_HotKey)ReadHotKey(LookupString(1536));
+            GlobalStatic._KeyHideShowKeyBoard = (M_HotKey)ReadHotKey(LookupString(1570));
+            GlobalStatic._KeyLockPort = (M_HotKey)ReadHotKey(LookupString(1612));
+            GlobalStatic._KeyOpenTool = (M_HotKey)ReadHotKey(LookupString(1638));
+            GlobalStatic._KeyNumberOne = (M_HotKey)ReadHotKey(LookupString(1664));
+            GlobalStatic._KeyNumberTwo = (M_HotKey)ReadHotKey(LookupString(1692));
+            GlobalStatic._KeyReFundPage = (M_HotKey)ReadHotKey(LookupString(1720));
+            GlobalStatic._KeySumPage = (M_HotKey)ReadHotKey(LookupString(1750));
+            GlobalStatic._KeyCloseForm = (M_HotKey)ReadHotKey(LookupString(1774));
+            GlobalStatic._KeyReceiveMoeny = (M_HotKey)ReadHotKey(LookupString(1802));
+            GlobalStatic._KeyOpenSet = (M_HotKey)ReadHotKey(LookupString(1836));
+            GlobalStatic._KeyDetailPort = (M_HotKey)ReadHotKey(LookupString(1860));
+            GlobalStatic._KeyJiaojieban = (M_HotKey)ReadHotKey(LookupString(1890));
+
+            GlobalStatic._M_HotKey_Maps = GetM_HotKey_Maps();
+            GlobalStatic._IsAutoRun = ToBoolValue(GetSetUpIni3(LookupString(1920)), LookupString(990));
+
+            // The file is written with the number 1, but the in-memory value comes from the true
+            // token. Change both together to keep the first run and later runs consistent.
+            string protectProcess = (string)GetSetUpIni3(LookupString(1942));
+            if (IsNullOrWhiteSpace(protectProcess))
+            {
+                protectProcess = (string)LookupString(990);
+                SetIniNumber(LookupString(1942), 1);
+            }
+            GlobalStatic._IsProtectProcess = ToBoolValue(protectProcess, LookupString(990));
+
+            // If the entry is missing or not a number, the size type falls back to 2.
+            GlobalStatic._IsXuanfuSizeType = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(1978)), 2);
+
+            string startVoliceService = (string)GetSetUpIni3(LookupString(2014));
+            // Like the scan-code flags above, a blank entry turns the voice service on without
+            // writing a value.
+            GlobalStatic._IsStartVoliceService = IsNullOrWhiteSpace(startVoliceService) || ToBoolValue(NormalizeText(startVoliceService), LookupString(990));
+
+            string soundType = (string)GetSetUpIni3(LookupString(2058));
+            if (IsNullOrWhiteSpace(soundType))
+            {
+                soundType = (string)LookupString(1066);
+                SetIniValue(LookupString(2058), soundType);
+            }
+            GlobalStatic._SoundType = Exetension.ToIntGlobal(soundType, 0);
+
+            string soundSpeed = (string)GetSetUpIni3(LookupString(2080));
+            if (IsNullOrWhiteSpace(soundSpeed))
+            {
+                soundSpeed = (string)LookupString(1066);
+                SetIniValue(LookupString(2080), soundSpeed);
+            }
+            // Speed is clamped to the range -4 to 4 after parsing. A stored 7 becomes 4 and -9
+            // becomes -4. The clamped value is not written back.
+            GlobalStatic._SoundSpeed = Exetension.ToIntGlobal(soundSpeed, 0);
+            if (GlobalStatic._SoundSpeed < -4)
+                GlobalStatic._SoundSpeed = -4;
+            if (GlobalStatic._SoundSpeed > 4)
+                GlobalStatic._SoundSpeed = 4;
+
+            string soundAlipay = (string)GetSetUpIni3(LookupString(2104));
+            if (IsNullOrWhiteSpace(soundAlipay))
+            {
+                soundAlipay = (string)LookupString(990);
+                SetIniValue(LookupString(2104), soundAlipay);
+            }
+            // These three payment-sound entries default to the true token in the file and to 1 in
+            // the parse fallback.
+            GlobalStatic._SoundAlipay = Exetension.ToIntGlobal(soundAlipay, 1);
+
+            string soundWX = (string)GetSetUpIni3(LookupString(2130));
+            if (IsNullOrWhiteSpace(soundWX))
+            {
+                soundWX = (string)LookupString(990);
+                SetIniValue(LookupString(2130), soundWX);
+            }
+            GlobalStatic._SoundWX = Exetension.ToIntGlobal(soundWX, 1);
+
+            string soundYunShanFu = (string)GetSetUpIni3(LookupString(2148));
+            if (IsNullOrWhiteSpace(soundYunShanFu))
+            {
+                soundYunShanFu = (string)LookupString(990);
+                SetIniValue(LookupString(2148), soundYunShanFu);
+            }
+            GlobalStatic._SoundYunShanFu = Exetension.ToIntGlobal(soundYunShanFu, 1);
+
+            string receiveSuccessAutoClose = (string)GetSetUpIni3(LookupString(2180));
+            // A blank entry turns auto-close on. The close delay then falls back to 1 when
+            // missing.
+            GlobalStatic._ReceiveSuccessAutoClose = IsNullOrWhiteSpace(receiveSuccessAutoClose) || ToBoolValue(NormalizeText(receiveSuccessAutoClose), LookupString(990));
+
+            GlobalStatic._CloseFormAutoTime = Exetension.ObjectToDecimal(GetSetUpIni3(LookupString(2230)), 1m);
+            GlobalStatic._printerType = (M_PrinterType)ToInteger(GetSetUpIni3(LookupString(2268)));
+            GlobalStatic._LPTNumber = (string)GetSetUpIni3(LookupString(2294));
+            GlobalStatic._PrinterPort = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2316)), 0);
+            GlobalStatic._PrinterIP = (string)GetSetUpIni3(LookupString(2342));
+            GlobalStatic._PayPrintEnable = ToBoolValue(GetSetUpIni3(LookupString(2364)), LookupString(990));
+            GlobalStatic._PayPrinterTime = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2396)), 1);
+            GlobalStatic._RefundPrinterEnable = ToBoolValue(GetSetUpIni3(LookupString(2428)), LookupString(990));
+            GlobalStatic._RefundPrinterTime = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2470)), 1);
+
+            // The file gets 0, and the in-memory value is taken from the token used elsewhere as
+            // the false/zero default. Both must name the same recognition type.
+            string currentMoneyRec = (string)GetSetUpIni3(LookupString(2508));
+            if (IsNullOrWhiteSpace(currentMoneyRec))
+            {
+                SetIniNumber(LookupString(2508), 0);
+                currentMoneyRec = (string)LookupString(1066);
+            }
+            GlobalStatic._CurrentMoneyRec = (M_RecoginzeMoneyType)ToInteger(currentMoneyRec);
+
+            GlobalStatic._OCRX = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2542)), 0);
+            GlobalStatic._OCRY = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2554)), 0);
+            GlobalStatic._OCRWidth = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2566)), 0);
+            GlobalStatic._OCRHeight = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2586)), 0);
+
+            string ocrMillSecond = (string)GetSetUpIni3(LookupString(2608));
+            if (IsNullOrWhiteSpace(ocrMillSecond))
+            {
+                SetIniNumber(LookupString(2608), 1000);
+            }
+            GlobalStatic._OCRMillSecond = Exetension.ToIntGlobal(ocrMillSecond, 1000);
+
+            GlobalStatic._OCRWindowClassInfo = (string)GetSetUpIni3(LookupString(2638));
+            GlobalStatic._FormclassName = (string)GetSetUpIni3(LookupString(2678));
+            GlobalStatic._FormLoaction = (string)GetSetUpIni3(LookupString(2708));
+            GlobalStatic._FormText = (string)GetSetUpIni3(LookupString(2736));
+            GlobalStatic._FormCindex = (string)GetSetUpIni3(LookupString(2756));
+
+            string formErrorRange = (string)GetSetUpIni3(LookupString(2780));
+            // The number 20 written here and the token assigned on the next line both stand for
+            // the default range. ToIntGlobal's fallback is 20 as well.
+            if (IsNullOrWhiteSpace(formErrorRange))
+            {
+                SetIniNumber(LookupString(2780), 20);
+                formErrorRange = (string)LookupString(2812);
+            }
+            GlobalStatic._FormErrorRange = Exetension.ToIntGlobal(formErrorRange, 20);
+
+            string formErrorRangeVertical = (string)GetSetUpIni3(LookupString(2820));
+            if (IsNullOrWhiteSpace(formErrorRangeVertical))
+            {
+                SetIniNumber(LookupString(2820), 20);
+                formErrorRangeVertical = (string)LookupString(2812);
+            }
+            GlobalStatic._FormErrorRangeVertical = Exetension.ToIntGlobal(formErrorRangeVertical, 20);
+
+            GlobalStatic._FormWindowDisplay = (string)GetSetUpIni3(LookupString(2868));
+            GlobalStatic._FormTimeRead = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2906)), 100);
+
+            string formReginzeMoneyExt = (string)GetSetUpIni3(LookupString(2934));
+            if (IsNullOrWhiteSpace(formReginzeMoneyExt))
+            {
+                SetIniNumber(LookupString(2934), 1);
+            }
+            GlobalStatic._FormReginzeMoneyExt = Exetension.ToIntGlobal(formReginzeMoneyExt, 1);
+
+            GlobalStatic._VirtualPortNameIn = (string)GetSetUpIni3(LookupString(2976));
+            string virtualPortBaurateIn = (string)GetSetUpIni3(LookupString(3014));
+            // Missing baud rates for both virtual ports are written as 9600 and parsed with the
+            // same fallback.
+            if (IsNullOrWhiteSpace(virtualPortBaurateIn))
+            {
+                SetIniNumber(LookupString(3014), 9600);
+            }
+            GlobalStatic._VirtualPortBaurateIn = Exetension.ToIntGlobal(virtualPortBaurateIn, 9600);
+
+            GlobalStatic._VirtualPortNameOut = (string)GetSetUpIni3(LookupString(3058));
+            string virtualPortBaurateOut = (string)GetSetUpIni3(LookupString(3098));
+            if (IsNullOrWhiteSpace(virtualPortBaurateOut))
+            {
+                SetIniNumber(LookupString(3098), 9600);
+            }
+            GlobalStatic._VirtualPortBaurateOut = Exetension.ToIntGlobal(virtualPortBaurateOut, 9600);
+
+            GlobalStatic._LedSerialPortMoney = (string)GetSetUpIni3(LookupString(3144));
+
+            string serailMoitorSRegex = (string)GetSetUpIni3(LookupString(3184));
+            // The default is whatever GlobalStatic already holds. That value is persisted on the
+            // first run, so the field's initial value acts as the shipped default.
+            if (IsNullOrWhiteSpace(serailMoitorSRegex))
+            {
+                serailMoitorSRegex = GlobalStatic._SerailMoitorSRegex;
+                SetIniValue(LookupString(3184), serailMoitorSRegex);
+            }
+            GlobalStatic._SerailMoitorSRegex = serailMoitorSRegex;
+
+            string ledSerialPortTimeOut = (string)GetSetUpIni3(LookupString(3224));
+            // The current static timeout is used as the default here too. The fallback 20 applies
+            // only when the stored text does not parse.
+            if (IsNullOrWhiteSpace(ledSerialPortTimeOut))
+            {
+                ledSerialPortTimeOut = (string)ConcatObject(GlobalStatic._LedSerialPortTimeOut);
+                SetIniNumber(LookupString(3224), GlobalStatic._LedSerialPortTimeOut);
+            }
+            GlobalStatic._LedSerialPortTimeOut = Exetension.ToIntGlobal(ledSerialPortTimeOut, 20);
+
+            string ledReginizeMoneyCommand = (string)GetSetUpIni3(LookupString(3268));
+            // Unlike most flags, a missing entry here is persisted as the false token and the
+            // value set directly to false.
+            if (!IsNullOrWhiteSpace(ledReginizeMoneyCommand))
+            {
+                GlobalStatic._LedReginizeMoneyCommand = ToBoolValue(ledReginizeMoneyCommand, LookupString(990));
+            }
+            else
+            {
+                SetIniValue(LookupString(3268), LookupString(1066));
+                GlobalStatic._LedReginizeMoneyCommand = false;
+            }
+
+            GlobalStatic._IsPayWayBill = ToBoolValue(GetSetUpIni3(LookupString(3318)), LookupString(990));
+
+            GlobalStatic._ClearTablesTongyong = GetClearTable((string)LookupString(3346));
+            GlobalStatic._ClearTableYunshanfu = GetClearTable((string)LookupString(3386));
+            GlobalStatic._ClearTableWeChat = GetClearTable((string)LookupString(3428));
+            GlobalStatic._ClearTableZhifubao = GetClearTable((string)LookupString(3464));
+
+            GlobalStatic._ReceiveMoenyVisable = ToBoolValue(GetSetUpIni3(LookupString(3504)), LookupString(990));
+            GlobalStatic._RegisterCode = (string)GetSetUpIni3(LookupString(3546));
+            GlobalStatic._Paid_sendkey_timeout = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(3574)), 100);
+            GlobalStatic._KeyBoardScanJiaqiangRegex = (string)GetSetUpIni3(LookupString(3618));
+            GlobalStatic._KeyBoardType = (M_KeyBoardType)Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(3672)), 1);
+
+            // ReadIniRaw returns null only for an absent key. An empty value is left alone. Either
+            // way the in-memory ignore-version is reset to empty on every start.
+            string ignoreVersion = (string)ReadIniRaw(LookupString(3700));
+            if (ignoreVersion == null)
+            {
+                SetIniValue(LookupString(3700), "");
+            }
+            GlobalStatic._IgnoreVersion = "";
+
+            GlobalStatic._FormControlRectangleNew = ParseRectangle(GetSetUpIni3(LookupString(3730)));
+            GlobalStatic._FormControlClassNameNew = (string)GetSetUpIni3(LookupString(3780));
+            GlobalStatic._FormControlPatrentRectangleNew = ParseRectangle(GetSetUpIni3(LookupString(3830)));
+            GlobalStatic._FormControlParentClassNameNew = (string)GetSetUpIni3(LookupString(3894));
+            GlobalStatic._FormControlParentTextNew = (string)GetSetUpIni3(LookupString(3956));
+            GlobalStatic._FormControlPosionNew = ParsePoint(GetSetUpIni3(LookupString(4008)));
+
+            // These loaders run after the basic block and before the encoding, code regex and host
+            // settings below.
+            LoadAdditionalSettings();
+            LoadDeviceSettings();
+            LoadReadSettings();
+            LoadServiceSettings();
+
+            // The default encoding is assigned before the try block, so a name ResolveEncoding
+            // rejects keeps the default instead of leaving the field unset.
+            GlobalStatic._PrinterEncodeing = (Encoding)ResolveEncoding(LookupString(4052));
+            try
+            {
+                string printerEncodeing = (string)GetSetUpIni3(LookupString(4070));
+                if (IsNullOrWhiteSpace(printerEncodeing))
+                {
+                    // Only a missing entry is filled in. A stored but unresolvable name stays in
+                    // the file and falls back silently.
+                    SetIniValue(LookupString(4070), LookupString(4052));
+                }
+                else
+                {
+                    Encoding encoding = (Encoding)ResolveEncoding(printerEncodeing);
+                    GlobalStatic._PrinterEncodeing = encoding;
+                }
+            }
+            catch
+            {
+            }
+
+            string codeReturnRegex = (string)GetSetUpIni3(LookupString(4106));
+            // A missing regex is persisted from the current static default, and a present one is
+            // applied. The same pattern is used for the URL host below.
+            if (!IsNullOrWhiteSpace(codeReturnRegex))
+            {
+                ApplyCodeReturnRegex(codeReturnRegex);
+            }
+            else
+            {
+                SetIniValue(LookupString(4106), GlobalStatic._CodeReturnRegex);
+            }
+
+            string urlHost = (string)GetSetUpIni3(LookupString(4140));
+            if (IsNullOrWhiteSpace(urlHost))
+            {
+                SetIniValue(LookupString(4140), GlobalStatic._URLHost);
+            }
+            else
+            {
+                GlobalStatic._URLHost = urlHost;
+            }
+
+            string updateNext = (string)GetSetUpIni3(LookupString(4158));
+            // The compare token here is the false token, so update-next is true when the entry is
+            // blank or holds anything other than that token.
+            GlobalStatic._IsUpdateNext = IsNullOrWhiteSpace(updateNext) || !ToBoolValue(updateNext, LookupString(1066));
+
+            GlobalStatic._LastLoginRoleName = (string)GetSetUpIni3(LookupString(4186));
+            GlobalStatic._LastLoginRoleID = (string)GetSetUpIni3(LookupString(4224));
+            GlobalStatic._LastLoginShopNo = (string)GetSetUpIni3(LookupString(4258));
+            GlobalStatic._LastLoginShopName = (string)GetSetUpIni3(LookupString(4292));
+            GlobalStatic._TransPrinterEnable = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(4330)), 0);
+            GlobalStatic._TransPrinterIPOrCom = (string)GetSetUpIni3(LookupString(4370));
+            GlobalStatic._TransBaurateOrPort = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(4412)), 9600);
+
+            string imageOCRDisturb = (string)GetSetUpIni3(LookupString(4452));
+            // If missing, the default DisturbImage text is written to the file, while the
+            // in-memory value is parsed from what was read.
+            if (IsNullOrWhiteSpace(imageOCRDisturb))
+            {
+                SetIniValue(LookupString(4452), default(DisturbImage).ToString());
+            }
+            GlobalStatic._ImageOCRDisturb = ParseDisturbImage(imageOCRDisturb);
+
+            // An absent key is written as empty. Whatever was read, including null, goes to
+            // ToColor.
+            string colorMoneyOCR = (string)ReadIniRaw(LookupString(4486));
+            if (colorMoneyOCR == null)
+            {
+                SetIniValue(LookupString(4486), "");
+            }
+            GlobalStatic._ColorMoney_OCR = Exetension.ToColor(colorMoneyOCR);
+
+            string chengyi6 = (string)GetSetUpIni3(LookupString(4518));
+            if (IsNullOrWhiteSpace(chengyi6))
+            {
+                chengyi6 = (string)LookupString(990);
+                SetIniValue(LookupString(4518), chengyi6);
+            }
+            GlobalStatic._IsChengyi6 = ToBoolValue(chengyi6, LookupString(990));
+
+            string optionA = (string)GetSetUpIni3(LookupString(4542));
+            if (IsNullOrWhiteSpace(optionA))
+            {
+                optionA = (string)LookupString(1066);
+                SetIniValue(LookupString(4542), optionA);
+            }
+            SetExtendedOptionA(ToBoolValue(optionA, LookupString(990)));
+
+            string optionB = (string)GetSetUpIni3(LookupString(4568));
+            if (IsNullOrWhiteSpace(optionB))
+            {
+                optionB = (string)LookupString(1066);
+                SetIniValue(LookupString(4568), optionB);
+            }
+            SetExtendedOptionB(ToBoolValue(optionB, LookupString(990)));
+
+            string usbScanCodeAtPayment = (string)GetSetUpIni3(LookupString(4600));
+            if (IsNullOrWhiteSpace(usbScanCodeAtPayment))
+            {
+                usbScanCodeAtPayment = (string)LookupString(1066);
+                SetIniValue(LookupString(4600), usbScanCodeAtPayment);
+            }
+            GlobalStatic._USBScanCodeAtPayment = ToBoolValue(usbScanCodeAtPayment, LookupString(990));
+
+            // Absent keys become empty strings both in the file and in memory. An existing empty
+            // value is kept as it is.
+            string extendedText = (string)ReadIniRaw(LookupString(4644));
+            if (extendedText == null)
+            {
+                extendedText = "";
+                SetIniValue(LookupString(4644), extendedText);
+            }
+            SetExtendedText(extendedText);
+
+            string delayedStartUP = (string)GetSetUpIni3(LookupString(4686));
+            if (IsNullOrWhiteSpace(delayedStartUP))
+            {
+                delayedStartUP = (string)LookupString(1066);
+                SetIniValue(LookupString(4686), delayedStartUP);
+            }
+            GlobalStatic._DelayedStartUP = ToBoolValue(delayedStartUP, LookupString(990));
+
+            GlobalStatic._DelayedStartName = (string)GetSetUpIni3(LookupString(4718));
+
+            string delayedStartTime = (string)GetSetUpIni3(LookupString(4754));
+            // A specific stored token is treated the same as a blank entry and replaced with the
+            // default token. If parsing fails, the fallback is 2.
+            if (IsNullOrWhiteSpace(delayedStartTime) || TextEquals(delayedStartTime, LookupString(4790)))
+            {
+                delayedStartTime = (string)LookupString(4796);
+                SetIniValue(LookupString(4754), delayedStartTime);
+            }
+            GlobalStatic._DelayedStartTime = Exetension.ToIntGlobal(delayedStartTime, 2);
+
+            string extendedPath = (string)ReadIniRaw(LookupString(4802));
+            if (extendedPath == null)
+            {
+                extendedPath = "";
+                SetIniValue(LookupString(4802), extendedPath);
+            }
+            SetExtendedPath(NormalizeText(extendedPath));
+
+            string enableHookEnter = (string)GetSetUpIni3(LookupString(4842));
+            if (IsNullOrWhiteSpace(enableHookEnter))
+            {
+                enableHookEnter = (string)LookupString(1066);
+                SetIniValue(LookupString(4842), enableHookEnter);
+            }
+            GlobalStatic._EnableHookEnter = ToBoolValue(enableHookEnter, LookupString(990));
+
+            GlobalStatic._FormclassName_Read = (string)GetSetUpIni3(LookupString(4876));
+            GlobalStatic._FormLoaction_Read = (string)GetSetUpIni3(LookupString(4916));
+            GlobalStatic._FormText_Read = (string)GetSetUpIni3(LookupString(4954));
+            GlobalStatic._FormCindex_Read = (string)GetSetUpIni3(LookupString(4984));
+            GlobalStatic._FormWindowDisplay_Read = (string)GetSetUpIni3(LookupString(5018));
+            GlobalStatic._FormErrorRange_Read = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5066)), 20);
+            GlobalStatic._FocusWindowClassInfo = (string)GetSetUpIni3(LookupString(5108));
+
+            string optionC = (string)GetSetUpIni3(LookupString(5152));
+            if (IsNullOrWhiteSpace(optionC))
+            {
+                optionC = (string)LookupString(1066);
+                SetIniValue(LookupString(5152), optionC);
+            }
+            SetExtendedOptionC(ToBoolValue(optionC, LookupString(990)));
+
+            // A missing interval is written from a token, and 10000 is used only if that text does
+            // not parse.
+            string checkInterval = (string)GetSetUpIni3(LookupString(5192));
+            if (IsNullOrWhiteSpace(checkInterval))
+            {
+                checkInterval = (string)LookupString(5238);
+                SetIniValue(LookupString(5192), checkInterval);
+            }
+            SetCheckInterval(Exetension.ToIntGlobal(checkInterval, 10000));
+            // The interval has a floor of 5000. A stored 3000 runs as 5000, but the file keeps
+            // 3000.
+            if (GetCheckInterval() < 5000)
+            {
+                SetCheckInterval(5000);
+            }
+
+            string savePicture = (string)GetSetUpIni3(LookupString(5252));
+            if (IsNullOrWhiteSpace(savePicture))
+            {
+                savePicture = (string)LookupString(1066);
+                SetIniValue(LookupString(5252), LookupString(1066));
+            }
+            GlobalStatic._IsSavePicture = ToBoolValue(savePicture, LookupString(990));
+
+            string focusSoftPath = (string)ReadIniRaw(LookupString(5282));
+            if (focusSoftPath == null)
+            {
+                focusSoftPath = "";
+                SetIniValue(LookupString(5282), focusSoftPath);
+            }
+            GlobalStatic._FocusSoftPath = focusSoftPath;
+
+            // The null check means only an absent key gets the true default. A key present with an
+            // empty value is passed to ToBoolValue unchanged.
+            string noFocusMode = (string)ReadIniRaw(LookupString(5312));
+            if (noFocusMode == null)
+            {
+                noFocusMode = (string)LookupString(990);
+                SetIniValue(LookupString(5312), noFocusMode);
+            }
+            GlobalStatic._IsNoFocusMode = ToBoolValue(noFocusMode, LookupString(990));
+
+            // The same absent-key rule applies here: only an absent key gets the true default.
+            string focusPosionClose = (string)ReadIniRaw(LookupString(5342));
+            if (focusPosionClose == null)
+            {
+                focusPosionClose = (string)LookupString(990);
+                SetIniValue(LookupString(5342), focusPosionClose);
+            }
+            GlobalStatic._FocusPosionClose = ToBoolValue(focusPosionClose, LookupString(990));
+
+            string logUrlAddress = (string)GetSetUpIni3(LookupString(5378));
+            if (IsNullOrWhiteSpace(logUrlAddress))
+            {
+                logUrlAddress = (string)LookupString(1066);
+                SetIniValue(LookupString(5378), logUrlAddress);
+            }
+            GlobalStatic._LogUrlAddress = ToBoolValue(logUrlAddress, LookupString(990));
+
+            string printerWidth = (string)GetSetUpIni3(LookupString(5408));
+            if (IsNullOrWhiteSpace(printerWidth))
+            {
+                printerWidth = (string)LookupString(5436);
+                SetIniValue(LookupString(5408), printerWidth);
+            }
+            // ToInteger is used here instead of ToIntGlobal, so there is no explicit fallback for
+            // unparsable widths.
+            GlobalStatic._PrinterWidth = ToInteger(printerWidth);
+
+            string manuallyEnterPayCode = (string)GetSetUpIni3(LookupString(5444));
+            if (IsNullOrWhiteSpace(manuallyEnterPayCode))
+            {
+                manuallyEnterPayCode = (string)LookupString(990);
+                SetIniValue(LookupString(5444), manuallyEnterPayCode);
+            }
+            GlobalStatic._ManuallyEnterPayCode = ToBoolValue(manuallyEnterPayCode, LookupString(990));
+
+            GlobalStatic._LocationPosFilePath = (string)GetSetUpIni3(LookupString(5488));
+            GlobalStatic._LocationDebug = ToBoolValue(GetSetUpIni3(LookupString(5530)), LookupString(990));
+            GlobalStatic._LocationLeft = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5560)), 0);
+            GlobalStatic._LocationTop = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5588)), 0);
+            GlobalStatic._LocationRight = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5614)), 0);
+            GlobalStatic._LocationBottom = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5644)), 0);
+
+            // Only values above 5 are reset to 0. The result is kept as text, so readers compare
+            // strings, not numbers.
+            int locationType = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5676)), 0);
+            if (locationType > 5)
+            {
+                locationType = 0;
+            }
+            GlobalStatic._LocationType = (string)ConcatObject(locationType);
+
+            string logMoneyWindowKeys = (string)GetSetUpIni3(LookupString(5704));
+            if (IsNullOrWhiteSpace(logMoneyWindowKeys))
+            {
+                logMoneyWindowKeys = (string)LookupString(1066);
+                SetIniValue(LookupString(5704), logMoneyWindowKeys);
+            }
+            GlobalStatic._LogMoneyWindowKeys = ToBoolValue(logMoneyWindowKeys, LookupString(990));
+
+            string saveJietu = (string)GetSetUpIni3(LookupString(5744));
+            if (IsNullOrWhiteSpace(saveJietu))
+            {
+                saveJietu = (string)LookupString(990);
+                SetIniValue(LookupString(5744), saveJietu);
+            }
+            GlobalStatic._isSaveJietu = ToBoolValue(saveJietu, LookupString(990));
+
+            // An absent key is persisted as empty. A present empty value is kept as it is.
+            string catchKeys = (string)ReadIniRaw(LookupString(5770));
+            if (catchKeys == null)
+            {
+                catchKeys = "";
+                SetIniValue(LookupString(5770), catchKeys);
+            }
+            GlobalStatic._catchKeys = catchKeys;
+
+            #endregion
+        }
+    }
+}

@@ -1,0 +1,377 @@
+using Localization;
+using LogFileHelper;
+using M_Model;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+
+namespace GlobalParams
+{
+    public partial class ConfigInfo
+    {
+        /// <summary>
+        /// Rewrites the whole M_HotKey_Maps section from the given list and saves the document; a
+        /// null or empty list leaves the section present but empty.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void SetM_HotKey_Maps(List<M_HotKey_Map> list)
+        {
+            XmlDocument doc = GetAllSetUpIni;
+            XmlNode root = doc.SelectSingleNode("Root");
+            // This selects from the document node, so it only finds M_HotKey_Maps when it is the
+            // document element; when it sits under Root this returns null and a second section is
+            // appended beside any existing one.
+            XmlNode products = doc.SelectSingleNode("M_HotKey_Maps");
+            if (products == null)
+            {
+                products = doc.CreateElement("M_HotKey_Maps");
+                root.AppendChild(products);
+            }
+            else
+            {
+                // Always removes index 0 until none remain, because removing while enumerating the
+                // live ChildNodes list would skip every other node.
+                while (products.ChildNodes != null && products.ChildNodes.Count > 0)
+                {
+                    XmlNode oldNode = products.ChildNodes[0];
+                    products.RemoveChild(oldNode);
+                }
+            }
+
+            if (list != null)
+            {
+                foreach (M_HotKey_Map item in list)
+                {
+                    XmlElement node = doc.CreateElement("product");
+                    // Each key is stored as "modifier,key" using the enum's integer values, for
+                    // example "2,65"; GetHotKeyFromChar is expected to read this same form back.
+                    node.SetAttribute("m_Type", (int)item.yuan.RealKeyModifier + "," + (int)item.yuan.Key);
+                    node.SetAttribute("to1", (int)item.to1.RealKeyModifier + "," + (int)item.to1.Key);
+                    node.SetAttribute("to2", (int)item.to2.RealKeyModifier + "," + (int)item.to2.Key);
+                    products.AppendChild(node);
+                }
+
+            }
+
+
+            // The result of Save is only written to the log together with the process id; callers
+            // get no success or failure back.
+            bool b = Save(doc);
+            LogFileHelper.LoggerManagerHelp.AddInfo("更新快捷映射表：" + Process.GetCurrentProcess().Id + " --> " + (b ? "成功" : "失败") + "：");
+        }
+
+        /// <summary>
+        /// Rebuilds the remapping table from the saved section, in file order; returns an empty
+        /// list when the section is absent.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static List<M_HotKey_Map> GetM_HotKey_Maps()
+        {
+
+            List<M_HotKey_Map> list = new List<M_HotKey_Map>();
+            var obj = GetSetUpNode("M_HotKey_Maps");
+            if (obj != null)
+            {
+                foreach (XmlNode item in obj.ChildNodes)
+                {
+                    M_HotKey_Map one = new M_HotKey_Map();
+                    // Every child must carry m_Type, to1 and to2 attributes; a missing one makes
+                    // Attributes[...] null and throws, so a hand-edited file can break loading.
+                    one.yuan = GetHotKeyFromChar(item.Attributes["m_Type"].InnerText);
+                    one.to1 = GetHotKeyFromChar(item.Attributes["to1"].InnerText);
+                    one.to2 = GetHotKeyFromChar(item.Attributes["to2"].InnerText);
+                    list.Add(one);
+                }
+            }
+
+            return list;
+        }
+
+        public ConfigInfo()
+        {
+            InitMemberReadInfo();
+            InitConfig(this);
+        }
+
+        /// <summary>
+        /// Sets the shared paths, cache fields and both lock objects before any static member runs,
+        /// so static callers never see null locks.
+        /// </summary>
+        static ConfigInfo()
+        {
+            InitializeRemote();
+            InitMemberReadInfo();
+            originPoint = new Point(0, 0);
+            qdEMNstiJ = new Point();
+            backupFilePath = "";
+            iniFilePath = "";
+            cachedDocument = null;
+            loadLock = new object();
+            // IsSave starts as true.
+            IsSave = true;
+            cacheLock = new object();
+            // The directory and file names come from the string resource table by id, so changing
+            // an id changes where settings and logs live.
+            configDirectory = (string)LookupString(6272);
+            xbuatYIMr = (string)LookupString(6414);
+            logDirectory = (string)LookupString(6558);
+            reservedTextD = (string)LookupString(6698);
+        }
+
+        /// <summary>
+        /// The helpers below take and return object and cast inside, so passing the wrong type
+        /// fails with InvalidCastException at the call rather than at compile time.
+        /// </summary>
+        internal static object GetAppData()
+        {
+            return GlobalStatic.AppDataWelbeno;
+        }
+
+        internal static object LookupString(int d)
+        {
+            return StringResources.GetString(d);
+        }
+
+        internal static object CombinePath(object d, object o)
+        {
+            return Path.Combine((string)d, (string)o);
+        }
+
+        internal static bool DirectoryExists(object d)
+        {
+            return Directory.Exists((string)d);
+        }
+
+        internal static object CreateDirectory(object d)
+        {
+            return Directory.CreateDirectory((string)d);
+        }
+
+        /// <summary>
+        /// Constant helpers; they take no input and their result never changes.
+        /// </summary>
+        internal static bool AlwaysTrue()
+        {
+            return true;
+        }
+
+        internal static bool AlwaysFalse()
+        {
+            return false;
+        }
+
+        internal static Point GetScreenPoint(Point _point)
+        {
+            return ScreenHelper.GetScreenPoint(_point);
+        }
+
+        internal static object ConcatThree(object d, object o, object t)
+        {
+            return string.Concat(d, o, t);
+        }
+
+        internal static void SetIniValue(object d, object o)
+        {
+            SetSetUpIni((string)d, (string)o);
+        }
+
+        internal static bool FileExists(object d)
+        {
+            return File.Exists((string)d);
+        }
+
+        internal static void LoadXmlDocument(object d, object o)
+        {
+            ((XmlDocument)d).Load((string)o);
+        }
+
+        internal static object GetCurrentProcess()
+        {
+            return Process.GetCurrentProcess();
+        }
+
+        internal static int GetProcessId(object d)
+        {
+            return ((Process)d).Id;
+        }
+
+        internal static void LogError(object d, object o)
+        {
+            LoggerManagerHelp.AddError((string)d, (Exception)o);
+        }
+
+        internal static void CopyFile(object d, object o, bool t)
+        {
+            File.Copy((string)d, (string)o, t);
+        }
+
+        internal static void InitializeSetUp()
+        {
+            InitializeDocument();
+        }
+
+        /// <summary>
+        /// Must run on the same thread that entered the monitor on this object, otherwise
+        /// SynchronizationLockException is thrown.
+        /// </summary>
+        internal static void MonitorExit(object d)
+        {
+            Monitor.Exit(d);
+        }
+
+        internal static object CreateXmlElement(object d, object o)
+        {
+            return ((XmlDocument)d).CreateElement((string)o);
+        }
+
+        internal static object AppendXmlChild(object d, object o)
+        {
+            return ((XmlNode)d).AppendChild((XmlNode)o);
+        }
+
+        internal static bool SaveXmlDocument(object d)
+        {
+            return Save((XmlDocument)d);
+        }
+
+        internal static void LogInfo(object d)
+        {
+            LoggerManagerHelp.AddInfo((string)d);
+        }
+
+        internal static object ConcatObject(object d)
+        {
+            return string.Concat(d);
+        }
+
+        internal static object GetSetUpDocument()
+        {
+            return GetAllSetUpIni;
+        }
+
+        internal static object ConcatStrings(object d, object o)
+        {
+            return string.Concat((string)d, (string)o);
+        }
+
+        internal static object SelectSingleXmlNode(object d, object o)
+        {
+            return ((XmlNode)d).SelectSingleNode((string)o);
+        }
+
+        internal static void SetInnerText(object d, object o)
+        {
+            ((XmlNode)d).InnerText = (string)o;
+        }
+
+        /// <summary>
+        /// The argument must be an object[]; null elements become empty strings in the result.
+        /// </summary>
+        internal static object ConcatStringArray(object d)
+        {
+            return string.Concat((object[])d);
+        }
+
+        internal static object GetSetUpNode2(object d)
+        {
+            return GetSetUpNode((string)d);
+        }
+
+        internal static object GetInnerText(object d)
+        {
+            return ((XmlNode)d).InnerText;
+        }
+
+        internal static bool IsNullOrWhiteSpace(object d)
+        {
+            return string.IsNullOrWhiteSpace((string)d);
+        }
+
+        internal static void SetXmlAttribute(object d, object o, object t)
+        {
+            ((XmlElement)d).SetAttribute((string)o, (string)t);
+        }
+
+        internal static void SaveXmlDocumentToFile(object d, object o)
+        {
+            ((XmlDocument)d).Save((string)o);
+        }
+
+        internal static void LogFatal(object d, object o)
+        {
+            LoggerManagerHelp.AddFatal((string)d, (Exception)o);
+        }
+
+        internal static void SaveXmlDocumentToStream(object d, object o)
+        {
+            ((XmlDocument)d).Save((Stream)o);
+        }
+
+        internal static void DisposeObject(object d)
+        {
+            ((IDisposable)d).Dispose();
+        }
+
+        internal static object GetChildNodes(object d)
+        {
+            return ((XmlNode)d).ChildNodes;
+        }
+
+        internal static object GetNodeListEnumerator(object d)
+        {
+            return ((XmlNodeList)d).GetEnumerator();
+        }
+
+        internal static object GetEnumeratorCurrent(object d)
+        {
+            return ((IEnumerator)d).Current;
+        }
+
+        internal static object GetNodeName(object d)
+        {
+            return ((XmlNode)d).Name;
+        }
+
+        internal static bool MoveNextEnumerator(object d)
+        {
+            return ((IEnumerator)d).MoveNext();
+        }
+
+        /// <summary>
+        /// Both list helpers expect a List&lt;string&gt;; any other list type fails the cast.
+        /// </summary>
+        internal static int GetListCount(object d)
+        {
+            return ((List<string>)d).Count;
+        }
+
+        internal static object ListToArray(object d)
+        {
+            return ((List<string>)d).ToArray();
+        }
+
+        internal static object GetSetUpIni3(object d)
+        {
+            return GetSetUpIni((string)d);
+        }
+
+        internal static int ObjectToInt(object d)
+        {
+            return Exetension.ObjectToInt(d);
+        }
+
+        internal static int LastIndexOfString(object d, object o)
+        {
+            // Uses the current culture for the search; returns -1 when the text is not found.
+            return ((string)d).LastIndexOf((string)o);
+        }
+    }
+
+}

@@ -1,0 +1,116 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using LogFileHelper;
+
+namespace RenteRa
+{
+    public partial class LPTPrinter
+    {
+        public const int Const_InvalidHandle = -1;
+        private int handle;
+        private bool isOpen;
+        private string portName;
+
+        [DllImport("kernel32.dll", EntryPoint = "CloseHandle")]
+        private static extern bool CloseHandle(int hObject);
+
+        [DllImport("kernel32.dll", EntryPoint = "CreateFile")]
+        private static extern int CreateFile(string lpFileName, uint dwDesiredAccess, int dwShareMode, int lpSecurityAttributes, int dwCreationDisposition, int dwFlagsAndAttributes, int hTemplateFile);
+
+        [DllImport("kernel32.dll", EntryPoint = "WriteFile")]
+        private static extern bool WriteFile(int hFile, byte[] lpBuffer, int nNumberOfBytesToWrite, ref int lpNumberOfBytesWritten, int lpOverlapped);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public LPTPrinter(string name)
+        {
+            EnsureRuntimeReady();
+            this.handle = -1;
+            this.portName = "";
+            // portName is set after this call, so the call sees an empty name.
+            qwseruVb3eTwRST90N(this);
+            this.portName = name;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Close()
+        {
+            if (this.isOpen)
+            {
+                // Flag is cleared before the handle is released so a second Close does nothing.
+                this.isOpen = false;
+                CloseHandle(this.handle);
+                this.handle = -1;
+            }
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool getStatus()
+        {
+            // Probes reachability by opening and immediately closing the port; no data is written.
+            if (!this.Open())
+            {
+                return false;
+            }
+            this.Close();
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Open()
+        {
+            if (!this.isOpen)
+            {
+                // Opens the port for write only (GENERIC_WRITE), no sharing, OPEN_EXISTING, so a
+                // port held by another process or absent fails here.
+                this.handle = CreateFile(this.portName, 0x40000000, 0, 0, 3, 0, 0);
+                // CreateFile reports failure as -1 (INVALID_HANDLE_VALUE); only then does the
+                // printer stay closed.
+                this.isOpen = this.handle != -1;
+            }
+            return this.isOpen;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool SendCommand(byte[] cmd)
+        {
+            // Open's result is not used; the handle check below decides instead, since a failed
+            // open leaves it at -1.
+            this.Open();
+            if (this.handle == -1)
+            {
+                return false;
+            }
+            // Null or empty data returns false without writing, but the port opened above is left
+            // open.
+            if (((cmd == null)) || ((cmd.Length == 0)))
+            {
+                return false;
+            }
+            int num = 0;
+            bool flag = WriteFile(this.handle, cmd, cmd.Length, ref num, 0);
+            // Each send closes the port, so every call reopens it and the port is not held between
+            // jobs.
+            this.Close();
+            return flag;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static LPTPrinter()
+        {
+            InitializeStatics();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void EnsureRuntimeReady()
+        {
+            NativeInteropNamespace.Instance.SS7629FzmmK2i();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void InitializeStatics()
+        {
+            BootstrapHelpers.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+        }
+    }
+}

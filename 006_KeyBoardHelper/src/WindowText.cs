@@ -1,0 +1,448 @@
+using CommonHelper;
+using CommonHelper.SingleClass;
+using Factories;
+using GlobalParams;
+using LogFileHelper;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace KeyBoardHelper
+{
+    /// <summary>
+    /// 找文本
+    /// </summary>
+    public class WindowText
+    {
+        List<IntPtr> enumeratedHandles = new List<IntPtr>();
+
+        public List<SEARCH_CONTROL> search_control;
+
+        /// <summary>
+        /// 找到的控件句柄
+        /// </summary>
+        static IntPtr m_handlerControl;
+
+        /// <summary>
+        /// 表单位置文本
+        /// </summary>
+        static string formLocationText;
+
+        /// <summary>
+        /// 表单Name文本
+        /// </summary>
+        static string formNameText;
+
+        /// <summary>
+        /// 表单序号文本
+        /// </summary>
+        static string formIndexText;
+
+        public static IntPtr handerControl = IntPtr.Zero;
+
+        List<IntPtr> visitedControls;
+
+        public class SEARCH_CONTROL
+        {
+            /// <summary>
+            /// 父句柄
+            /// </summary>
+            public IntPtr hWnd;
+
+            /// <summary>
+            /// 子句柄
+            /// </summary>
+            public IntPtr cWnd;
+
+            /// <summary>
+            /// 序号
+            /// </summary>
+            public string cIndex;
+
+            /// <summary>
+            /// 扩展
+            /// </summary>
+            public bool ext;
+
+            /// <summary>
+            /// 结果
+            /// </summary>
+            public string text;
+        }
+
+        /// <summary>
+        /// 查控件
+        /// </summary>
+        /// <param name="txt"></param>
+        /// <param name="ext"></param>
+        /// <param name="_this"></param>
+        public void search(string txt, bool ext,IntPtr _this)
+        {
+            enumeratedHandles.Clear();
+            LoggerManagerHelp.AddInfo(GetLocalizedText(12) + txt + "," + ext + GetLocalizedText(40));
+
+            // The first call builds the candidate list from every top-level window; every later
+            // call only filters that list, so starting a fresh scan requires setting
+            // search_control to null.
+            if (search_control == null)
+            {
+                search_control = new List<SEARCH_CONTROL>();
+                List<IntPtr> o = CommonHelper.WinAPI.EnumWindows();
+                // The calling window is left out so its own controls are never reported as
+                // matches.
+                o.Remove(_this);
+                enumeratedHandles.AddRange(o);
+                foreach (IntPtr s in o)
+                {
+                    EnumWnd(s, s, txt, " > " + s + " , ", "", ext);
+                }
+            }
+            else
+            {
+                // Entries whose digits now equal txt are removed, and x is stepped back after each
+                // removal so the entry that shifts into that slot is checked too.
+                for (int x = 0; x < search_control.Count; x++)
+                {
+                    string ai = this.GetText(search_control[x].cWnd, ext).Trim();
+                    LoggerManagerHelp.AddInfo(GetLocalizedText(64) + search_control[x].hWnd + GetLocalizedText(76) + search_control[x].cWnd + " , " + ai);
+                    if (CharDeal.OnlyNumber(ai) == txt)
+                    {
+                        search_control.RemoveAt(x);
+                        x--;
+                    }
+                }
+            }
+
+            LoggerManagerHelp.AddInfo(GetLocalizedText(84));
+        }
+
+        /// <summary>
+        /// 查控件
+        /// </summary>
+        /// <param name="so"></param>
+        /// <param name="s"></param>
+        /// <param name="x"></param>
+        /// <param name="ai"></param>
+        /// <param name="aj"></param>
+        /// <param name="ext"></param>
+        private void EnumWnd(IntPtr so, IntPtr s, string x, string ai, string aj, bool ext)
+        {
+            List<IntPtr> f = CommonHelper.WinAPI.EnumChildWindows(s);
+            for (int i = 0; i < f.Count; i++)
+            {
+                // enumeratedHandles stops a control reached through more than one parent from
+                // being logged, matched or descended into twice.
+                if (enumeratedHandles.Contains(f[i]))
+                {
+                    continue;
+                }
+                enumeratedHandles.Add(f[i]);
+
+                string cs = this.GetText(f[i], ext).Trim();
+
+                LoggerManagerHelp.AddInfo(GetLocalizedText(102) + ai + " > " + f[i].ToString("x8") + GetLocalizedText(118)
+                    + (ext ? GetLocalizedText(132) : GetLocalizedText(126)) + GetLocalizedText(138) + cs);
+
+                if (CharDeal.OnlyNumber(cs) == x)
+                {
+                    this.search_control.Add(new SEARCH_CONTROL
+                    {
+                        hWnd = so,
+                        cWnd = f[i],
+                        cIndex = aj + "," + i,
+                        ext = ext,
+                        text = cs
+                    });
+                }
+                // Descends whether or not the control matched, because a matching control can
+                // still contain other matching controls.
+                this.EnumWnd(so, f[i], x, ai + " > " + f[i].ToString("x8") + " , ", aj + "," + i, ext);
+            }
+        }
+
+        private string getText(IntPtr hWnd, bool e = false)
+        {
+            string s;
+            if (e)
+            {
+                s = CommonHelper.WinAPI.GetWindowTextRaw(hWnd);
+            }
+            else
+            {
+                s = CommonHelper.WinAPI.GetWindowText(hWnd);
+            }
+            return s;
+        }
+
+        /// <summary>
+        /// 获取内容
+        /// </summary>
+        /// <param name="hWnd"></param>
+        /// <param name="ext"></param>
+        /// <returns></returns>
+        private string GetText(IntPtr hWnd, bool ext)
+        {
+            string cs;
+            if (ext)
+            {
+                cs = CommonHelper.WinAPI.GetWindowTextRaw(hWnd);
+                if (String.IsNullOrEmpty(cs))
+                {
+                    cs = CommonHelper.WinAPI.GetWindowText(hWnd);
+                }
+            }
+            else
+            {
+                cs = CommonHelper.WinAPI.GetWindowText(hWnd);
+                if (String.IsNullOrEmpty(cs))
+                {
+                    cs = CommonHelper.WinAPI.GetWindowTextRaw(hWnd);
+                }
+            }
+
+            return cs;
+        }
+
+        /// <summary>
+        /// 找到的控件，
+        /// </summary>
+        /// <param name="ret">找到的结果</param>
+        /// <returns>是否找到</returns>
+        public bool read(out decimal ret)
+        {
+            // Cleared up front so that every failed read leaves no handle from an earlier call
+            // behind.
+            handerControl = IntPtr.Zero;
+            ret = -1;
+
+            //找到先前窗体是否已经关闭，已经关闭的话，句柄清空
+            if (m_handlerControl != IntPtr.Zero)
+            {
+                int iVisible = CommonHelper.WinAPI.IsWindow(m_handlerControl);
+                if (iVisible == 0)
+                {
+                    m_handlerControl = IntPtr.Zero;
+                }
+            }
+
+            // The cached control is reused only while both the location and display settings still
+            // equal the values stored with it; changing either forces a fresh search by position.
+            if (m_handlerControl != IntPtr.Zero
+                && formLocationText == GlobalParams.GlobalStatic.FormLoaction_Read
+                && formNameText == GlobalParams.GlobalStatic.FormWindowDisplay_Read)
+            {
+                string s = this.getText(m_handlerControl, true);
+                if (!decimal.TryParse(CharDeal.OnlyNumber(s), out ret))
+                {
+                    return false;
+                }
+                handerControl = m_handlerControl;
+                return true;
+            }
+
+            try
+            {
+                String[] a9 = new String[2]
+                    {
+                        GlobalParams.GlobalStatic.FormclassName_Read,
+                        GlobalParams.GlobalStatic.FormText_Read
+                    };
+
+                CommonHelper.WinAPI.RECT rect = new CommonHelper.WinAPI.RECT();
+
+                //找到的窗体句柄
+                IntPtr fd = CommonHelper.WinAPI.FindWindow(a9[0], a9[1]);
+
+                //如果找到的窗体句柄是空的,找窗体类名
+                if (fd == IntPtr.Zero)
+                {
+                    fd = CommonHelper.WinAPI.FindWindow(a9[0], null);
+                }
+
+                //如果找到的窗体句柄是空的,找窗体标题
+                if (fd == IntPtr.Zero)
+                {
+                    fd = CommonHelper.WinAPI.FindWindow(null, a9[1]);
+                }
+
+                if (fd == IntPtr.Zero)
+                {
+                    ret = -1;
+                    return false;
+                }
+
+                visitedControls = new List<IntPtr>();
+                CommonHelper.WinAPI.GetWindowRect(fd, ref rect);
+                ret = this.GetText(fd, ref rect);
+            }
+            catch (Exception e)
+            {
+                // Any error during lookup is logged and reported as not found, with ret still -1.
+                LoggerManagerHelp.AddInfo("窗体Pid【null】,跨越进程识别方式错误", e);
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// 查找控件
+        /// </summary>
+        /// <param name="so"></param>
+        /// <param name="s"></param>
+        /// <returns></returns>
+        private decimal FindByIndexPath(IntPtr so, List<int> s)
+        {
+            decimal outResult = new decimal(0);
+            var v = CommonHelper.WinAPI.EnumChildWindows(so);
+            // An out-of-range position ends the walk with 0 instead of throwing.
+            if (v.Count > s[0])
+            {
+                var cHwnd = v[s[0]];
+                // Reaching a control already in visitedControls ends the walk with 0, which guards
+                // against cycles.
+                if (visitedControls.Contains(cHwnd))
+                {
+                    //查找完全，退出
+                    return new decimal(0);
+                }
+                else
+                {
+                    visitedControls.Add(cHwnd);
+                }
+                s.RemoveAt(0);
+                if (s.Count == 0)
+                {
+                    string stringBuilder = this.GetText(cHwnd, false);
+                    String stringValue = CharDeal.OnlyNumber(stringBuilder);
+                    // A failed parse leaves outResult at 0.
+                    decimal.TryParse(stringValue, out outResult);
+
+                    // Caching the found control lets later reads skip the search while the
+                    // location and display settings stay the same.
+                    m_handlerControl = cHwnd;
+                    formLocationText = GlobalParams.GlobalStatic.FormLoaction_Read;
+                    formNameText = GlobalParams.GlobalStatic.FormWindowDisplay_Read;
+                    formIndexText = GlobalParams.GlobalStatic.FormCindex_Read;
+                }
+                else
+                {
+                    outResult = this.FindByIndexPath(cHwnd, s);
+                }
+            }
+            return outResult;
+        }
+
+        /// <summary>
+        /// 按位置查找控件并取值
+        /// </summary>
+        /// <param name="o">窗体句柄</param>
+        /// <param name="s">窗体位置</param>
+        /// <returns></returns>
+        private decimal GetText(IntPtr o, ref CommonHelper.WinAPI.RECT s)
+        {
+            List<IntPtr> x = new List<IntPtr>();
+            EnumWndtree(o, ref x);
+            foreach (IntPtr ai in x)
+            {
+                CommonHelper.WinAPI.RECT aj = new CommonHelper.WinAPI.RECT();
+                CommonHelper.WinAPI.GetWindowRect(ai, ref aj);
+                aj.Left = aj.Left - s.Left;
+                aj.Top = aj.Top - s.Top;
+                aj.Right = aj.Right - s.Left;
+                aj.Bottom = aj.Bottom - s.Top;
+
+                string ak = GlobalParams.GlobalStatic.FormLoaction_Read;
+                int r = GlobalParams.GlobalStatic.FormErrorRange_Read;
+                string[] al = ak.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                int am = 0;
+                int an = 0;
+                int ao = 0;
+                int ap = 0;
+                // Any setting without exactly four parts leaves all four offsets at 0, so only a
+                // control sitting within r of the window's top-left corner can match.
+                if (al.Length == 4)
+                {
+                    am = Exetension.ToInt(al[0], 0);
+                    an = Exetension.ToInt(al[1], 0);
+                    ao = Exetension.ToInt(al[2], 0);
+                    ap = Exetension.ToInt(al[3], 0);
+                }
+                string aq;
+                decimal ar;
+                string @as;
+                // A child matches when every edge lies within r of the configured
+                // "left,top,right,bottom" offsets, measured from the top-left of the top-level
+                // window; e.g. setting "10,20,110,40" with r = 3 accepts a left edge from 7 to 13.
+                if (aj.Left >= am - r && aj.Left <= am + r && aj.Top >= an - r && aj.Top <= an + r && aj.Right >= ao - r && aj.Right <= ao + r && aj.Bottom >= ap - r && aj.Bottom <= ap + r)
+                {
+                    aq = GetText(ai, true);
+                    @as = CharDeal.OnlyNumber(aq);
+                    Console.WriteLine(GetLocalizedText(172) + @as);
+                    if (decimal.TryParse(@as, out ar))
+                    {
+                        handerControl = ai;
+                        return ar;
+                    }
+                    // The first child whose rectangle matches ends the search, so a matching
+                    // control with no parsable number yields -1 even if a later child would parse.
+                    return new decimal(-1);
+                }
+            }
+            return new decimal(-1);
+        }
+
+        /// <summary>
+        /// 控件位置是否在误差范围内
+        /// </summary>
+        /// <param name="o">控件位置</param>
+        /// <returns></returns>
+        private bool IsInErrorRange(CommonHelper.WinAPI.RECT o)
+        {
+            string location = GlobalParams.GlobalStatic.FormLoaction_Read;
+            int range = GlobalParams.GlobalStatic.FormErrorRange_Read;
+            string[] parts = location.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+            int left = 0;
+            int top = 0;
+            int right = 0;
+            int bottom = 0;
+            if (parts.Length == 4)
+            {
+                left = Exetension.ToInt(parts[0], 0);
+                top = Exetension.ToInt(parts[1], 0);
+                right = Exetension.ToInt(parts[2], 0);
+                bottom = Exetension.ToInt(parts[3], 0);
+            }
+
+            return o.Left >= left + range && o.Left <= left - range
+                && o.Top >= top + range && o.Top <= top - range
+                && o.Right >= right + range && o.Right <= right - range
+                && o.Bottom >= bottom + range && o.Bottom <= bottom - range;
+        }
+
+        /// <summary>
+        /// 子窗体递归与查找
+        /// </summary>
+        /// <param name="o">父窗体句柄</param>
+        /// <param name="Pid">查找对象的集合</param>
+        private void EnumWndtree(IntPtr o, ref List<IntPtr> Pid)
+        {
+            if (!Pid.Contains(o))
+            {
+                Pid.Add(o);
+            }
+
+            var c = CommonHelper.WinAPI.EnumChildWindows(o);
+            foreach (var ai in c)
+            {
+                EnumWndtree(ai, ref Pid);
+            }
+        }
+
+        private static string GetLocalizedText(int id)
+        {
+            return (string)MessageTextLookup.qTUM9HaaQP(id);
+        }
+    }
+}
