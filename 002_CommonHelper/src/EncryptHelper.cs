@@ -234,9 +234,9 @@ namespace CommonHelper
                 else
                 {
 
-                    SHA1 sha = (SHA1)CreateSha1();
+                    MD5 md5 = (MD5)CreateMd5();
 
-                    byte[] array = (byte[])ComputeHash2(sha, ReadFileBytes(filePath));
+                    byte[] array = (byte[])ComputeHash2(md5, ReadFileBytes(filePath));
                     string text = "";
                     for (int i = 0; i < array.Length; i++)
                     {
@@ -452,9 +452,9 @@ namespace CommonHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateSha1()
+        internal static object CreateMd5()
         {
-            return SHA1.Create();
+            return MD5.Create();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -641,7 +641,7 @@ namespace CommonHelper
             }
 
             // ToInt returns 0 for text that is not a number, so a non-numeric first octet fails
-            // here, while bad text in later octets reads as 0 and passes.
+            // here; the later octets read such text as -1 and fail below.
             if (strValues[0].ToInt() <= 0)
             {
                 return false;
@@ -649,7 +649,7 @@ namespace CommonHelper
 
             if (strValues[0].ToInt() <= 255)
             {
-                if (strValues[1].ToInt() < 0)
+                if (strValues[1].ToInt(-1) < 0)
                 {
                     return false;
                 }
@@ -657,7 +657,7 @@ namespace CommonHelper
                 {
                     if (strValues[1].ToInt() <= 255)
                     {
-                        if (strValues[2].ToInt() < 0)
+                        if (strValues[2].ToInt(-1) < 0)
                         {
                             return false;
                         }
@@ -665,7 +665,7 @@ namespace CommonHelper
                         {
                             if (strValues[2].ToInt() <= 255)
                             {
-                                if (strValues[3].ToInt() < 0)
+                                if (strValues[3].ToInt(-1) < 0)
                                 {
                                     return false;
                                 }
@@ -828,10 +828,17 @@ namespace CommonHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void TryDequeueNew<T>(this ConcurrentQueue<T> list, int _index)
         {
-            // The item found by index does not decide which item is removed; the head of the queue
-            // is always dequeued.
-            var item = list.GetConcurrentIndex(_index);
-            list.TryDequeueNew(item);
+            // The queue is turned round once: every item but the one at _index goes back in, so
+            // the others keep their order. An index out of range removes nothing.
+            var count = list.Count;
+            for (int i = 0; i < count; i++)
+            {
+                T item;
+                if (list.TryDequeue(out item) && i != _index)
+                {
+                    list.Enqueue(item);
+                }
+            }
         }
 
         /// <param name="isHexNumber">是否十六进制数</param>
@@ -941,9 +948,8 @@ namespace CommonHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsCharAll(this char[] cArray, char target, int firstIndex, int count)
         {
-            // The +1 also rejects a range that ends exactly at the last element, so { 'a','a' }
-            // with index 0 and count 2 returns false.
-            if ((firstIndex + count + 1) > cArray.Length)
+            // A range that runs past the last element returns false.
+            if ((firstIndex + count) > cArray.Length)
             {
                 return false;
             }

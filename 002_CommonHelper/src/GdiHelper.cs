@@ -139,7 +139,7 @@ namespace CommonHelper
             Rectangle rct,
             IntPtr handle)
         {
-
+            DrawRegion(CreateRectangleRegion(rct, FrameThickness), handle);
         }
         /// <summary>
         /// 画一个Region

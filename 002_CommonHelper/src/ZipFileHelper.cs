@@ -17,7 +17,7 @@ namespace CommonHelper
             Process p = new Process();
             ProcessStartInfo ProcessStartInfo = new ProcessStartInfo();
             ProcessStartInfo.FileName = FileName;
-            ProcessStartInfo.Arguments = string.Concat(new string[] { "x", pathzipFile, "-o", UnzipPath, "-y" });
+            ProcessStartInfo.Arguments = string.Concat(new string[] { "x \"", pathzipFile, "\" -o\"", UnzipPath, "\" -y" });
             ProcessStartInfo.UseShellExecute = false;
             ProcessStartInfo.RedirectStandardOutput = true;
             ProcessStartInfo.RedirectStandardError = true;

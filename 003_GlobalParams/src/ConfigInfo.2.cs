@@ -158,12 +158,12 @@ namespace GlobalParams
             if (string.IsNullOrEmpty(GlobalStatic._UserName))
             {
                 //登陆用户名
-                GlobalStatic._UserName = GetSetUpIni3("UserName");
+                GlobalStatic._UserName = GetSetUpIni3("LoginName");
             }
             if (string.IsNullOrEmpty(GlobalStatic._UserPwd))
             {
                 //登陆密码
-                GlobalStatic._UserPwd = GetSetUpIni3("UserPwd");
+                GlobalStatic._UserPwd = GetSetUpIni3("LoginPass");
             }
         }
     }

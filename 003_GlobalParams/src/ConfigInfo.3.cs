@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Text;
 using M_Model;
-using UtilityTxt;
 
 namespace GlobalParams
 {
@@ -16,12 +15,12 @@ namespace GlobalParams
         {
             // These two fields start out pointing beside the executable and are repointed to the
             // profile copy further down.
-            iniFilePath = (string)CombinePath(GetStartupPath(), LookupString(876));
-            backupFilePath = (string)CombinePath(GetStartupPath(), LookupString(900));
+            iniFilePath = (string)CombinePath(GlobalStatic.AppStartPath, LookupString(876));
+            backupFilePath = (string)CombinePath(GlobalStatic.AppStartPath, LookupString(900));
             // Two older locations are searched: the startup folder and the legacy folder. Both use
             // the same file names as the profile copies.
-            string legacyIniPath = (string)CombinePath(GetLegacyPath(), LookupString(876));
-            string legacyBackupPath = (string)CombinePath(GetLegacyPath(), LookupString(900));
+            string legacyIniPath = (string)CombinePath(GlobalStatic.AppData, LookupString(876));
+            string legacyBackupPath = (string)CombinePath(GlobalStatic.AppData, LookupString(900));
             string appDataIniPath = (string)CombinePath(GetAppData(), LookupString(876));
             string appDataBackupPath = (string)CombinePath(GetAppData(), LookupString(900));
 
@@ -68,24 +67,24 @@ namespace GlobalParams
             backupFilePath = appDataBackupPath;
             // This must run after the migration. A migrated file counts as an existing
             // configuration, so only a truly fresh profile is a first run.
-            SetIsFirstRun(!FileExists(iniFilePath));
+            GlobalStatic.IsFirstLogin = !FileExists(iniFilePath);
 
             #region 基础配置参数
 
             // A saved position is mapped onto a visible screen point. The corrected value is
             // written back only when it differs, so a window saved on a removed monitor is not
             // restored off-screen on later starts.
-            formPoint = ParsePoint(GetSetUpIni3(LookupString(88)));
-            Point screenFormPoint = GetScreenPoint(formPoint);
-            if (screenFormPoint.X != formPoint.X || screenFormPoint.Y != formPoint.Y)
+            _moneyReceivePoint = GetPoint(GetSetUpIni3(LookupString(88)));
+            Point screenFormPoint = GetScreenPoint(_moneyReceivePoint);
+            if (screenFormPoint.X != _moneyReceivePoint.X || screenFormPoint.Y != _moneyReceivePoint.Y)
             {
                 SetIniValue(LookupString(88), ConcatThree(screenFormPoint.X, LookupString(82), screenFormPoint.Y));
-                formPoint = screenFormPoint;
+                _moneyReceivePoint = screenFormPoint;
             }
 
             // The origin point gets the same screen correction and write-back as the form
             // position.
-            originPoint = ParsePoint(GetSetUpIni3(LookupString(58)));
+            originPoint = GetPoint(GetSetUpIni3(LookupString(58)));
             Point screenOriginPoint = GetScreenPoint(originPoint);
             if (screenOriginPoint.X != originPoint.X || screenOriginPoint.Y != originPoint.Y)
             {
@@ -95,7 +94,7 @@ namespace GlobalParams
 
             GlobalStatic._ProxyIP = (string)GetSetUpIni3(LookupString(924));
             // If the port is absent or not a number, it falls back to 9600.
-            GlobalStatic._ProxyPort = ReadIniInt(LookupString(942), 9600);
+            GlobalStatic._ProxyPort = Exetension.ToIntGlobal(GetSetUpIni3(LookupString(942)), 9600);
             GlobalStatic._IsAutoLogin = ToBoolValue(GetSetUpIni3(LookupString(964)), LookupString(990));
             GlobalStatic._IsRecordPWD = ToBoolValue(GetSetUpIni3(LookupString(996)), LookupString(990));
             GlobalStatic._LoginInfo = (string)NormalizeText(GetSetUpIni3(LookupString(1022)));
@@ -127,7 +126,7 @@ namespace GlobalParams
             // Both paths must use the same number, or the first run and later runs will disagree.
             if (IsNullOrWhiteSpace(scanCodeTimeOut))
             {
-                SetIniNumber(LookupString(1230), 50);
+                SetSetUpIni(LookupString(1230), 50);
             }
             GlobalStatic._ScanCodeTimeOut = Exetension.ToIntGlobal(scanCodeTimeOut, 50);
 
@@ -176,7 +175,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(protectProcess))
             {
                 protectProcess = (string)LookupString(990);
-                SetIniNumber(LookupString(1942), 1);
+                SetSetUpIni(LookupString(1942), 1);
             }
             GlobalStatic._IsProtectProcess = ToBoolValue(protectProcess, LookupString(990));
 
@@ -242,7 +241,7 @@ namespace GlobalParams
             GlobalStatic._ReceiveSuccessAutoClose = IsNullOrWhiteSpace(receiveSuccessAutoClose) || ToBoolValue(NormalizeText(receiveSuccessAutoClose), LookupString(990));
 
             GlobalStatic._CloseFormAutoTime = Exetension.ObjectToDecimal(GetSetUpIni3(LookupString(2230)), 1m);
-            GlobalStatic._printerType = (M_PrinterType)ToInteger(GetSetUpIni3(LookupString(2268)));
+            GlobalStatic._printerType = (M_PrinterType)ObjectToInt(GetSetUpIni3(LookupString(2268)));
             GlobalStatic._LPTNumber = (string)GetSetUpIni3(LookupString(2294));
             GlobalStatic._PrinterPort = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2316)), 0);
             GlobalStatic._PrinterIP = (string)GetSetUpIni3(LookupString(2342));
@@ -256,10 +255,10 @@ namespace GlobalParams
             string currentMoneyRec = (string)GetSetUpIni3(LookupString(2508));
             if (IsNullOrWhiteSpace(currentMoneyRec))
             {
-                SetIniNumber(LookupString(2508), 0);
+                SetSetUpIni(LookupString(2508), 0);
                 currentMoneyRec = (string)LookupString(1066);
             }
-            GlobalStatic._CurrentMoneyRec = (M_RecoginzeMoneyType)ToInteger(currentMoneyRec);
+            GlobalStatic._CurrentMoneyRec = (M_RecoginzeMoneyType)ObjectToInt(currentMoneyRec);
 
             GlobalStatic._OCRX = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2542)), 0);
             GlobalStatic._OCRY = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2554)), 0);
@@ -269,7 +268,7 @@ namespace GlobalParams
             string ocrMillSecond = (string)GetSetUpIni3(LookupString(2608));
             if (IsNullOrWhiteSpace(ocrMillSecond))
             {
-                SetIniNumber(LookupString(2608), 1000);
+                SetSetUpIni(LookupString(2608), 1000);
             }
             GlobalStatic._OCRMillSecond = Exetension.ToIntGlobal(ocrMillSecond, 1000);
 
@@ -284,7 +283,7 @@ namespace GlobalParams
             // the default range. ToIntGlobal's fallback is 20 as well.
             if (IsNullOrWhiteSpace(formErrorRange))
             {
-                SetIniNumber(LookupString(2780), 20);
+                SetSetUpIni(LookupString(2780), 20);
                 formErrorRange = (string)LookupString(2812);
             }
             GlobalStatic._FormErrorRange = Exetension.ToIntGlobal(formErrorRange, 20);
@@ -292,7 +291,7 @@ namespace GlobalParams
             string formErrorRangeVertical = (string)GetSetUpIni3(LookupString(2820));
             if (IsNullOrWhiteSpace(formErrorRangeVertical))
             {
-                SetIniNumber(LookupString(2820), 20);
+                SetSetUpIni(LookupString(2820), 20);
                 formErrorRangeVertical = (string)LookupString(2812);
             }
             GlobalStatic._FormErrorRangeVertical = Exetension.ToIntGlobal(formErrorRangeVertical, 20);
@@ -303,7 +302,7 @@ namespace GlobalParams
             string formReginzeMoneyExt = (string)GetSetUpIni3(LookupString(2934));
             if (IsNullOrWhiteSpace(formReginzeMoneyExt))
             {
-                SetIniNumber(LookupString(2934), 1);
+                SetSetUpIni(LookupString(2934), 1);
             }
             GlobalStatic._FormReginzeMoneyExt = Exetension.ToIntGlobal(formReginzeMoneyExt, 1);
 
@@ -313,7 +312,7 @@ namespace GlobalParams
             // same fallback.
             if (IsNullOrWhiteSpace(virtualPortBaurateIn))
             {
-                SetIniNumber(LookupString(3014), 9600);
+                SetSetUpIni(LookupString(3014), 9600);
             }
             GlobalStatic._VirtualPortBaurateIn = Exetension.ToIntGlobal(virtualPortBaurateIn, 9600);
 
@@ -321,7 +320,7 @@ namespace GlobalParams
             string virtualPortBaurateOut = (string)GetSetUpIni3(LookupString(3098));
             if (IsNullOrWhiteSpace(virtualPortBaurateOut))
             {
-                SetIniNumber(LookupString(3098), 9600);
+                SetSetUpIni(LookupString(3098), 9600);
             }
             GlobalStatic._VirtualPortBaurateOut = Exetension.ToIntGlobal(virtualPortBaurateOut, 9600);
 
@@ -343,7 +342,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(ledSerialPortTimeOut))
             {
                 ledSerialPortTimeOut = (string)ConcatObject(GlobalStatic._LedSerialPortTimeOut);
-                SetIniNumber(LookupString(3224), GlobalStatic._LedSerialPortTimeOut);
+                SetSetUpIni(LookupString(3224), GlobalStatic._LedSerialPortTimeOut);
             }
             GlobalStatic._LedSerialPortTimeOut = Exetension.ToIntGlobal(ledSerialPortTimeOut, 20);
 
@@ -373,28 +372,21 @@ namespace GlobalParams
             GlobalStatic._KeyBoardScanJiaqiangRegex = (string)GetSetUpIni3(LookupString(3618));
             GlobalStatic._KeyBoardType = (M_KeyBoardType)Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(3672)), 1);
 
-            // ReadIniRaw returns null only for an absent key. An empty value is left alone. Either
+            // GetSetUpIni2 returns null only for an absent key. An empty value is left alone. Either
             // way the in-memory ignore-version is reset to empty on every start.
-            string ignoreVersion = (string)ReadIniRaw(LookupString(3700));
+            string ignoreVersion = (string)GetSetUpIni2(LookupString(3700));
             if (ignoreVersion == null)
             {
                 SetIniValue(LookupString(3700), "");
             }
             GlobalStatic._IgnoreVersion = "";
 
-            GlobalStatic._FormControlRectangleNew = ParseRectangle(GetSetUpIni3(LookupString(3730)));
+            GlobalStatic._FormControlRectangleNew = GetRectangle(GetSetUpIni3(LookupString(3730)));
             GlobalStatic._FormControlClassNameNew = (string)GetSetUpIni3(LookupString(3780));
-            GlobalStatic._FormControlPatrentRectangleNew = ParseRectangle(GetSetUpIni3(LookupString(3830)));
+            GlobalStatic._FormControlPatrentRectangleNew = GetRectangle(GetSetUpIni3(LookupString(3830)));
             GlobalStatic._FormControlParentClassNameNew = (string)GetSetUpIni3(LookupString(3894));
             GlobalStatic._FormControlParentTextNew = (string)GetSetUpIni3(LookupString(3956));
-            GlobalStatic._FormControlPosionNew = ParsePoint(GetSetUpIni3(LookupString(4008)));
-
-            // These loaders run after the basic block and before the encoding, code regex and host
-            // settings below.
-            LoadAdditionalSettings();
-            LoadDeviceSettings();
-            LoadReadSettings();
-            LoadServiceSettings();
+            GlobalStatic._FormControlPosionNew = GetPoint(GetSetUpIni3(LookupString(4008)));
 
             // The default encoding is assigned before the try block, so a name ResolveEncoding
             // rejects keeps the default instead of leaving the field unset.
@@ -423,7 +415,7 @@ namespace GlobalParams
             // applied. The same pattern is used for the URL host below.
             if (!IsNullOrWhiteSpace(codeReturnRegex))
             {
-                ApplyCodeReturnRegex(codeReturnRegex);
+                GlobalStatic._CodeReturnRegex = codeReturnRegex;
             }
             else
             {
@@ -460,11 +452,11 @@ namespace GlobalParams
             {
                 SetIniValue(LookupString(4452), default(DisturbImage).ToString());
             }
-            GlobalStatic._ImageOCRDisturb = ParseDisturbImage(imageOCRDisturb);
+            GlobalStatic._ImageOCRDisturb = GetDisturbImage(imageOCRDisturb);
 
             // An absent key is written as empty. Whatever was read, including null, goes to
             // ToColor.
-            string colorMoneyOCR = (string)ReadIniRaw(LookupString(4486));
+            string colorMoneyOCR = (string)GetSetUpIni2(LookupString(4486));
             if (colorMoneyOCR == null)
             {
                 SetIniValue(LookupString(4486), "");
@@ -485,7 +477,7 @@ namespace GlobalParams
                 optionA = (string)LookupString(1066);
                 SetIniValue(LookupString(4542), optionA);
             }
-            SetExtendedOptionA(ToBoolValue(optionA, LookupString(990)));
+            GlobalStatic.flagFive = ToBoolValue(optionA, LookupString(990));
 
             string optionB = (string)GetSetUpIni3(LookupString(4568));
             if (IsNullOrWhiteSpace(optionB))
@@ -493,7 +485,7 @@ namespace GlobalParams
                 optionB = (string)LookupString(1066);
                 SetIniValue(LookupString(4568), optionB);
             }
-            SetExtendedOptionB(ToBoolValue(optionB, LookupString(990)));
+            GlobalStatic.flagSix = ToBoolValue(optionB, LookupString(990));
 
             string usbScanCodeAtPayment = (string)GetSetUpIni3(LookupString(4600));
             if (IsNullOrWhiteSpace(usbScanCodeAtPayment))
@@ -505,13 +497,13 @@ namespace GlobalParams
 
             // Absent keys become empty strings both in the file and in memory. An existing empty
             // value is kept as it is.
-            string extendedText = (string)ReadIniRaw(LookupString(4644));
+            string extendedText = (string)GetSetUpIni2(LookupString(4644));
             if (extendedText == null)
             {
                 extendedText = "";
                 SetIniValue(LookupString(4644), extendedText);
             }
-            SetExtendedText(extendedText);
+            GlobalStatic._IgnoreScanCodeRegex = extendedText;
 
             string delayedStartUP = (string)GetSetUpIni3(LookupString(4686));
             if (IsNullOrWhiteSpace(delayedStartUP))
@@ -526,20 +518,20 @@ namespace GlobalParams
             string delayedStartTime = (string)GetSetUpIni3(LookupString(4754));
             // A specific stored token is treated the same as a blank entry and replaced with the
             // default token. If parsing fails, the fallback is 2.
-            if (IsNullOrWhiteSpace(delayedStartTime) || TextEquals(delayedStartTime, LookupString(4790)))
+            if (IsNullOrWhiteSpace(delayedStartTime) || delayedStartTime == LookupString(4790))
             {
                 delayedStartTime = (string)LookupString(4796);
                 SetIniValue(LookupString(4754), delayedStartTime);
             }
             GlobalStatic._DelayedStartTime = Exetension.ToIntGlobal(delayedStartTime, 2);
 
-            string extendedPath = (string)ReadIniRaw(LookupString(4802));
+            string extendedPath = (string)GetSetUpIni2(LookupString(4802));
             if (extendedPath == null)
             {
                 extendedPath = "";
                 SetIniValue(LookupString(4802), extendedPath);
             }
-            SetExtendedPath(NormalizeText(extendedPath));
+            GlobalStatic.lastImagePath = (string)NormalizeText(extendedPath);
 
             string enableHookEnter = (string)GetSetUpIni3(LookupString(4842));
             if (IsNullOrWhiteSpace(enableHookEnter))
@@ -563,7 +555,7 @@ namespace GlobalParams
                 optionC = (string)LookupString(1066);
                 SetIniValue(LookupString(5152), optionC);
             }
-            SetExtendedOptionC(ToBoolValue(optionC, LookupString(990)));
+            GlobalStatic.HideWelbenoWatingPngs = ToBoolValue(optionC, LookupString(990));
 
             // A missing interval is written from a token, and 10000 is used only if that text does
             // not parse.
@@ -573,12 +565,12 @@ namespace GlobalParams
                 checkInterval = (string)LookupString(5238);
                 SetIniValue(LookupString(5192), checkInterval);
             }
-            SetCheckInterval(Exetension.ToIntGlobal(checkInterval, 10000));
+            GlobalStatic.HttpWebRequestTimeout = Exetension.ToIntGlobal(checkInterval, 10000);
             // The interval has a floor of 5000. A stored 3000 runs as 5000, but the file keeps
             // 3000.
-            if (GetCheckInterval() < 5000)
+            if (GlobalStatic.HttpWebRequestTimeout < 5000)
             {
-                SetCheckInterval(5000);
+                GlobalStatic.HttpWebRequestTimeout = 5000;
             }
 
             string savePicture = (string)GetSetUpIni3(LookupString(5252));
@@ -589,7 +581,7 @@ namespace GlobalParams
             }
             GlobalStatic._IsSavePicture = ToBoolValue(savePicture, LookupString(990));
 
-            string focusSoftPath = (string)ReadIniRaw(LookupString(5282));
+            string focusSoftPath = (string)GetSetUpIni2(LookupString(5282));
             if (focusSoftPath == null)
             {
                 focusSoftPath = "";
@@ -599,7 +591,7 @@ namespace GlobalParams
 
             // The null check means only an absent key gets the true default. A key present with an
             // empty value is passed to ToBoolValue unchanged.
-            string noFocusMode = (string)ReadIniRaw(LookupString(5312));
+            string noFocusMode = (string)GetSetUpIni2(LookupString(5312));
             if (noFocusMode == null)
             {
                 noFocusMode = (string)LookupString(990);
@@ -608,7 +600,7 @@ namespace GlobalParams
             GlobalStatic._IsNoFocusMode = ToBoolValue(noFocusMode, LookupString(990));
 
             // The same absent-key rule applies here: only an absent key gets the true default.
-            string focusPosionClose = (string)ReadIniRaw(LookupString(5342));
+            string focusPosionClose = (string)GetSetUpIni2(LookupString(5342));
             if (focusPosionClose == null)
             {
                 focusPosionClose = (string)LookupString(990);
@@ -630,9 +622,9 @@ namespace GlobalParams
                 printerWidth = (string)LookupString(5436);
                 SetIniValue(LookupString(5408), printerWidth);
             }
-            // ToInteger is used here instead of ToIntGlobal, so there is no explicit fallback for
+            // ObjectToInt is used here instead of ToIntGlobal, so there is no explicit fallback for
             // unparsable widths.
-            GlobalStatic._PrinterWidth = ToInteger(printerWidth);
+            GlobalStatic._PrinterWidth = ObjectToInt(printerWidth);
 
             string manuallyEnterPayCode = (string)GetSetUpIni3(LookupString(5444));
             if (IsNullOrWhiteSpace(manuallyEnterPayCode))
@@ -675,7 +667,7 @@ namespace GlobalParams
             GlobalStatic._isSaveJietu = ToBoolValue(saveJietu, LookupString(990));
 
             // An absent key is persisted as empty. A present empty value is kept as it is.
-            string catchKeys = (string)ReadIniRaw(LookupString(5770));
+            string catchKeys = (string)GetSetUpIni2(LookupString(5770));
             if (catchKeys == null)
             {
                 catchKeys = "";

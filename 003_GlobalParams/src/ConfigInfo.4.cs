@@ -19,8 +19,8 @@ namespace GlobalParams
         /// </summary>
         public static string UrlSerialPortMointort
         {
-            get { return xbuatYIMr; }
-            set { xbuatYIMr = value; }
+            get { return dataDirectory; }
+            set { dataDirectory = value; }
         }
 
 
@@ -253,10 +253,10 @@ namespace GlobalParams
             foreach (var s in _values)
             {
                 temp = (System.Windows.Forms.Keys)Exetension.ToIntGlobal(s, 0);
-                if (Exetension.IsModifierKey(temp))
+                if (Exetension.IsKeyModifiers(temp))
                 {
-                    value.Modifier = temp;
-                    value.RealKeyModifier = Exetension.ToKeyModifier(temp);
+                    value.RealKeyModifier = temp;
+                    value.KeyModifier = Exetension.GetKeyModifier(temp);
                 }
                 else
                 {
@@ -306,7 +306,7 @@ namespace GlobalParams
                     e.SetAttribute("Way",t.Way + "");
                     e.SetAttribute("Step", t.Step + "");
                     // KeyGroup is written as the numeric RealKeyModifier followed by the numeric
-                    // Key, for example "2,65". On reading, GetHotKey treats each number as a Keys
+                    // Key, for example "17,65" for ControlKey + A. On reading, GetHotKey treats each number as a Keys
                     // value and files it as modifier or key, so the saved modifier number comes
                     // back through that same test.
                     e.SetAttribute("KeyGroup",(int) t.KeyGroup.RealKeyModifier + "," + (int) t.KeyGroup.Key);

@@ -9,6 +9,7 @@ using System.Drawing;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Web.Script.Serialization;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -25,10 +26,7 @@ namespace GlobalParams
         {
             XmlDocument doc = GetAllSetUpIni;
             XmlNode root = doc.SelectSingleNode("Root");
-            // This selects from the document node, so it only finds M_HotKey_Maps when it is the
-            // document element; when it sits under Root this returns null and a second section is
-            // appended beside any existing one.
-            XmlNode products = doc.SelectSingleNode("M_HotKey_Maps");
+            XmlNode products = root.SelectSingleNode("M_HotKey_Maps");
             if (products == null)
             {
                 products = doc.CreateElement("M_HotKey_Maps");
@@ -51,7 +49,7 @@ namespace GlobalParams
                 {
                     XmlElement node = doc.CreateElement("product");
                     // Each key is stored as "modifier,key" using the enum's integer values, for
-                    // example "2,65"; GetHotKeyFromChar is expected to read this same form back.
+                    // example "17,65"; GetHotKeyFromChar reads this same form back.
                     node.SetAttribute("m_Type", (int)item.yuan.RealKeyModifier + "," + (int)item.yuan.Key);
                     node.SetAttribute("to1", (int)item.to1.RealKeyModifier + "," + (int)item.to1.Key);
                     node.SetAttribute("to2", (int)item.to2.RealKeyModifier + "," + (int)item.to2.Key);
@@ -109,7 +107,7 @@ namespace GlobalParams
             InitializeRemote();
             InitMemberReadInfo();
             originPoint = new Point(0, 0);
-            qdEMNstiJ = new Point();
+            _moneyReceivePoint = new Point();
             backupFilePath = "";
             iniFilePath = "";
             cachedDocument = null;
@@ -120,7 +118,7 @@ namespace GlobalParams
             // The directory and file names come from the string resource table by id, so changing
             // an id changes where settings and logs live.
             configDirectory = (string)LookupString(6272);
-            xbuatYIMr = (string)LookupString(6414);
+            dataDirectory = (string)LookupString(6414);
             logDirectory = (string)LookupString(6558);
             reservedTextD = (string)LookupString(6698);
         }
@@ -129,12 +127,12 @@ namespace GlobalParams
         /// The helpers below take and return object and cast inside, so passing the wrong type
         /// fails with InvalidCastException at the call rather than at compile time.
         /// </summary>
-        internal static object GetAppData()
+        internal static string GetAppData()
         {
             return GlobalStatic.AppDataWelbeno;
         }
 
-        internal static object LookupString(int d)
+        internal static string LookupString(int d)
         {
             return StringResources.GetString(d);
         }
@@ -251,7 +249,7 @@ namespace GlobalParams
             return string.Concat(d);
         }
 
-        internal static object GetSetUpDocument()
+        internal static XmlDocument GetSetUpDocument()
         {
             return GetAllSetUpIni;
         }
@@ -357,7 +355,7 @@ namespace GlobalParams
             return ((List<string>)d).ToArray();
         }
 
-        internal static object GetSetUpIni3(object d)
+        internal static string GetSetUpIni3(object d)
         {
             return GetSetUpIni((string)d);
         }
@@ -365,6 +363,43 @@ namespace GlobalParams
         internal static int ObjectToInt(object d)
         {
             return Exetension.ObjectToInt(d);
+        }
+
+        /// <summary>
+        /// True when the text is the given token, or is another form of the same value that the
+        /// setters write: the true token, "1", "Y" or "True", or the false token, "0", "N" or
+        /// "False" (any case).
+        /// </summary>
+        internal static bool ToBoolValue(object d, object o)
+        {
+            string text = ((string)d ?? "").Trim();
+            foreach (string[] forms in new[] { new[] { LookupString(990), "1", "Y", "True" }, new[] { LookupString(1066), "0", "N", "False" } })
+            {
+                if (Array.Exists(forms, f => string.Equals(f, (string)o, StringComparison.OrdinalIgnoreCase)))
+                {
+                    return Array.Exists(forms, f => string.Equals(f, text, StringComparison.OrdinalIgnoreCase));
+                }
+            }
+            return text == (string)o;
+        }
+
+        internal static object NormalizeText(object d)
+        {
+            return ((string)d ?? "").Trim();
+        }
+
+        /// <summary>
+        /// Reads a hotkey in the JSON form its setter writes; an empty setting gives an empty hotkey.
+        /// </summary>
+        internal static object ReadHotKey(object d)
+        {
+            string json = GetSetUpIni3(d);
+            return string.IsNullOrWhiteSpace(json) ? new M_HotKey() : new JavaScriptSerializer().Deserialize<M_HotKey>(json);
+        }
+
+        internal static object ResolveEncoding(object d)
+        {
+            return System.Text.Encoding.GetEncoding((string)d);
         }
 
         internal static int LastIndexOfString(object d, object o)

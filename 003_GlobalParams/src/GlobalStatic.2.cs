@@ -39,7 +39,7 @@ namespace GlobalParams
                 {
                     GlobalStatic._EnableInspireScanCode = value;
                     // Stored as the literal text "True" or "False", not as a bool.
-                    ConfigInfo.SetSysConfigValue("EnableInspireScanCode", (value ? "True" : "False"));
+                    ConfigInfo.SetSetUpIni("EnableInspireScanCode", (value ? "True" : "False"));
                 }
             }
         }
@@ -62,7 +62,7 @@ namespace GlobalParams
                 if (GlobalStatic._EnabelSerialPortScanCode != value)
                 {
                     GlobalStatic._EnabelSerialPortScanCode = value;
-                    ConfigInfo.SetSysConfigValue("EnabelSerialPortScanCode", (value ? "True" : "False"));
+                    ConfigInfo.SetSetUpIni("EnabelSerialPortScanCode", (value ? "True" : "False"));
                 }
             }
         }
@@ -85,7 +85,7 @@ namespace GlobalParams
                     return;
                 }
                 GlobalStatic._SerialPortScanCodeName = value;
-                ConfigInfo.SetSysConfigValue("SerialPortScanCodeName", value);
+                ConfigInfo.SetSetUpIni("SerialPortScanCodeName", value);
             }
         }
         #endregion
@@ -104,7 +104,7 @@ namespace GlobalParams
                 if (GlobalStatic._ScanCodeAutoPay != value)
                 {
                     GlobalStatic._ScanCodeAutoPay = value;
-                    ConfigInfo.SetSysConfigValue("ScanCodeAutoPay", (value ? "True" : "False"));
+                    ConfigInfo.SetSetUpIni("ScanCodeAutoPay", (value ? "True" : "False"));
                 }
             }
         }
@@ -138,7 +138,7 @@ namespace GlobalParams
                 // Keeps the caller's object itself. The EnumCommand it carries is saved as given
                 // but is replaced again on the next read.
                 _KeysReceiveMoeny = value;
-                ConfigInfo.SetSysConfigValue("KeysReceiveMoeny", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeysReceiveMoeny", value.ToJson());
             }
         }
         #endregion
@@ -160,7 +160,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeysOrderDetail = value;
-                ConfigInfo.SetSysConfigValue("KeysOrderDetail", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeysOrderDetail", value.ToJson());
             }
         }
         #endregion
@@ -185,7 +185,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeyJiaojieban = value;
-                ConfigInfo.SetSysConfigValue("KeyJiaojieban", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeyJiaojieban", value.ToJson());
             }
         }
         #endregion
@@ -206,7 +206,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeyHideShowKeyBoard = value;
-                ConfigInfo.SetSysConfigValue("KeyHideShowKeyBoard", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeyHideShowKeyBoard", value.ToJson());
             }
         }
         #endregion
@@ -228,7 +228,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeyLockPort = value;
-                ConfigInfo.SetSysConfigValue("KeyLockPort", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeyLockPort", value.ToJson());
             }
         }
         #endregion
@@ -250,7 +250,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeyOpenTool = value;
-                ConfigInfo.SetSysConfigValue("KeyOpenTool", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeyOpenTool", value.ToJson());
             }
         }
         #endregion
@@ -271,7 +271,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeyNumberOne = value;
-                ConfigInfo.SetSysConfigValue("KeyNumberOne", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeyNumberOne", value.ToJson());
             }
         }
         #endregion
@@ -292,7 +292,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeyNumberTwo = value;
-                ConfigInfo.SetSysConfigValue("KeyNumberTwo", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeyNumberTwo", value.ToJson());
             }
         }
         #endregion
@@ -314,7 +314,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeyReFundPage = value;
-                ConfigInfo.SetSysConfigValue("KeyReFundPage", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeyReFundPage", value.ToJson());
             }
         }
         #endregion
@@ -337,7 +337,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeySumPage = value;
-                ConfigInfo.SetSysConfigValue("KeySumPage", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeySumPage", value.ToJson());
             }
         }
         #endregion
@@ -359,7 +359,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeyCloseForm = value;
-                ConfigInfo.SetSysConfigValue("KeyCloseForm", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeyCloseForm", value.ToJson());
             }
         }
         #endregion
@@ -384,7 +384,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeyReceiveMoeny = value;
-                ConfigInfo.SetSysConfigValue("KeyReceiveMoeny", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeyReceiveMoeny", value.ToJson());
             }
         }
         #endregion
@@ -406,7 +406,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeyOpenSet = value;
-                ConfigInfo.SetSysConfigValue("KeyOpenSet", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeyOpenSet", value.ToJson());
             }
         }
         #endregion
@@ -428,7 +428,7 @@ namespace GlobalParams
                     return;
                 }
                 _KeyDetailPort = value;
-                ConfigInfo.SetSysConfigValue("KeyDetailPort", value.ToJson());
+                ConfigInfo.SetSetUpIni("KeyDetailPort", value.ToJson());
             }
         }
         #endregion
@@ -476,7 +476,7 @@ namespace GlobalParams
                 }
                 // The configuration key "AutoRun" differs from the property name. Renaming either
                 // one does not carry the other along.
-                ConfigInfo.SetSysConfigValue("AutoRun", value ? "True" : "False");
+                ConfigInfo.SetSetUpIni("AutoRun", value ? "True" : "False");
                 GlobalStatic._IsAutoRun = value;
             }
         }
@@ -495,7 +495,7 @@ namespace GlobalParams
                 if (GlobalStatic._IsProtectProcess != value)
                 {
                     // Saved under "ProtectProcess", without the "Is" prefix.
-                    ConfigInfo.SetSysConfigValue("ProtectProcess", value ? "True" : "False");
+                    ConfigInfo.SetSetUpIni("ProtectProcess", value ? "True" : "False");
                     GlobalStatic._IsProtectProcess = value;
                 }
             }
@@ -521,7 +521,7 @@ namespace GlobalParams
                     return;
                 }
                 // The int is passed as it is, while the bool settings are passed as text.
-                ConfigInfo.SetSysConfigValue("XuanfuSizeType", value);
+                ConfigInfo.SetSetUpIni("XuanfuSizeType", value);
                 GlobalStatic._IsXuanfuSizeType = value;
             }
         }
@@ -540,7 +540,7 @@ namespace GlobalParams
                 if (GlobalStatic._IsStartVoliceService != value)
                 {
                     // Saved under "StartVoliceService", spelled as in the property.
-                    ConfigInfo.SetSysConfigValue("StartVoliceService", value ? "True" : "False");
+                    ConfigInfo.SetSetUpIni("StartVoliceService", value ? "True" : "False");
                     GlobalStatic._IsStartVoliceService = value;
                 }
             }

@@ -22,7 +22,7 @@ namespace GlobalParams
                 {
                     // The value is saved before the field is assigned. If saving throws, the
                     // in-memory value stays as it was.
-                    XmlConfigHelper.SaveValue("VirtualPortBaurateIn", value);
+                    ConfigInfo.SetSetUpIni("VirtualPortBaurateIn", value);
                     _VirtualPortBaurateIn = value;
                 }
             }
@@ -38,7 +38,7 @@ namespace GlobalParams
             {
                 if (_VirtualPortNameOut != value)
                 {
-                    XmlConfigHelper.SaveValue("VirtualPortNameOut", value);
+                    ConfigInfo.SetSetUpIni("VirtualPortNameOut", value);
                     _VirtualPortNameOut = value;
                 }
             }
@@ -54,7 +54,7 @@ namespace GlobalParams
             {
                 if (_VirtualPortBaurateOut != value)
                 {
-                    XmlConfigHelper.SaveValue("VirtualPortBaurateOut", value);
+                    ConfigInfo.SetSetUpIni("VirtualPortBaurateOut", value);
                     _VirtualPortBaurateOut = value;
                 }
             }
@@ -72,7 +72,7 @@ namespace GlobalParams
                 {
                     // Stored as lowercase text so it matches the "true"/"false" form used
                     // elsewhere in these settings.
-                    XmlConfigHelper.SaveValue("ReceiveMoenyVisable", value ? "true" : "false");
+                    ConfigInfo.SetSetUpIni("ReceiveMoenyVisable", value ? "true" : "false");
                     _ReceiveMoenyVisable = value;
                 }
             }
@@ -88,7 +88,7 @@ namespace GlobalParams
             {
                 if (_RegisterCode != value)
                 {
-                    XmlConfigHelper.SaveValue("RegisterCode", value);
+                    ConfigInfo.SetSetUpIni("RegisterCode", value);
                     _RegisterCode = value;
                 }
             }
@@ -104,7 +104,7 @@ namespace GlobalParams
             {
                 if (_Paid_sendkey_timeout != value)
                 {
-                    XmlConfigHelper.SaveValue("Paid_sendkey_timeout", value);
+                    ConfigInfo.SetSetUpIni("Paid_sendkey_timeout", value);
                     _Paid_sendkey_timeout = value;
                 }
             }
@@ -120,7 +120,7 @@ namespace GlobalParams
             {
                 if (_KeyBoardScanJiaqiangRegex != value)
                 {
-                    XmlConfigHelper.SaveValue("KeyBoardScanJiaqiangRegex", value);
+                    ConfigInfo.SetSetUpIni("KeyBoardScanJiaqiangRegex", value);
                     _KeyBoardScanJiaqiangRegex = value;
                 }
             }
@@ -138,7 +138,7 @@ namespace GlobalParams
                 {
                     // Stored as the enum's integer value. Renumbering M_KeyBoardType would change
                     // the meaning of saved settings.
-                    XmlConfigHelper.SaveValue("KeyBoardType", (int)value);
+                    ConfigInfo.SetSetUpIni("KeyBoardType", (int)value);
                     _KeyBoardType = value;
                 }
             }
@@ -149,12 +149,12 @@ namespace GlobalParams
             get
             {
                 // The path is built on every read, even when the text is already cached.
-                string str = Path.Combine((string)GetPrinterTemplatePath(), "RefundMoneyTemplate");
+                string str = Path.Combine(ConfigInfo.PrinterTemplatePath, "RefundMoneyTemplate");
                 // An empty template file counts the same as a missing one, and the built-in
                 // default below replaces it.
-                if (string.IsNullOrEmpty(refundTemplateText) && FileExists(str))
+                if (string.IsNullOrEmpty(refundTemplateText) && ConfigInfo.FileExists(str))
                 {
-                    refundTemplateText = (string)ReadFileText(str);
+                    refundTemplateText = File.ReadAllText(str);
                 }
                 if (string.IsNullOrEmpty(refundTemplateText))
                 {
@@ -164,7 +164,7 @@ namespace GlobalParams
                         "pe}\r\n\r\n\r\n\r\n           = 彩民存根 -本票 = \r\n";
                     // Saving the default creates the file, so later runs read it from disk and
                     // users can edit it there.
-                    WriteFileText(str, refundTemplateText);
+                    File.WriteAllText(str, refundTemplateText);
                 }
                 return refundTemplateText;
             }
@@ -174,9 +174,9 @@ namespace GlobalParams
                 // string writes that value, and the next read then restores and saves the default.
                 if (refundTemplateText != value)
                 {
-                    string str = Path.Combine((string)GetPrinterTemplatePath(), "RefundMoneyTemplate");
+                    string str = Path.Combine(ConfigInfo.PrinterTemplatePath, "RefundMoneyTemplate");
                     refundTemplateText = value;
-                    WriteFileText(str, value);
+                    File.WriteAllText(str, value);
                 }
             }
         }
@@ -185,10 +185,10 @@ namespace GlobalParams
         {
             get
             {
-                string str = Path.Combine((string)GetPrinterTemplatePath(), "PaySuccessTemplate");
-                if (string.IsNullOrEmpty(paySuccessTemplateText) && FileExists(str))
+                string str = Path.Combine(ConfigInfo.PrinterTemplatePath, "PaySuccessTemplate");
+                if (string.IsNullOrEmpty(paySuccessTemplateText) && ConfigInfo.FileExists(str))
                 {
-                    paySuccessTemplateText = (string)ReadFileText(str);
+                    paySuccessTemplateText = File.ReadAllText(str);
                 }
                 if (string.IsNullOrEmpty(paySuccessTemplateText))
                 {
@@ -221,7 +221,7 @@ namespace GlobalParams
         
 票机:{gir.TicketDeviceInfo.PcDeviceCode} -{gir.TicketDeviceInfo.PcIP}
 用户:{gir.TicketDeviceInfo.PcAccount}";
-                    WriteFileText(str, paySuccessTemplateText);
+                    File.WriteAllText(str, paySuccessTemplateText);
                 }
                 return paySuccessTemplateText;
             }
@@ -229,9 +229,9 @@ namespace GlobalParams
             {
                 if (paySuccessTemplateText != value)
                 {
-                    string str = Path.Combine((string)GetPrinterTemplatePath(), "PaySuccessTemplate");
+                    string str = Path.Combine(ConfigInfo.PrinterTemplatePath, "PaySuccessTemplate");
                     paySuccessTemplateText = value;
-                    WriteFileText(str, value);
+                    File.WriteAllText(str, value);
                 }
             }
         }
@@ -245,10 +245,10 @@ namespace GlobalParams
                 // load, the file is not read again until the setter clears the text.
                 if (string.IsNullOrEmpty(shiftTemplateText))
                 {
-                    str = Path.Combine((string)GetPrinterTemplatePath(), "ShiftTemplate");
-                    if (FileExists(str))
+                    str = Path.Combine(ConfigInfo.PrinterTemplatePath, "ShiftTemplate");
+                    if (ConfigInfo.FileExists(str))
                     {
-                        shiftTemplateText = (string)ReadFileText(str);
+                        shiftTemplateText = File.ReadAllText(str);
                     }
                     if (string.IsNullOrEmpty(shiftTemplateText))
                     {
@@ -266,7 +266,7 @@ namespace GlobalParams
 已卖票未开奖笔数:{UnopenedCount}
 中奖定额及附加奖已领笔数:0
 中奖定额及附加奖已领金额:0";
-                        WriteFileText(str, shiftTemplateText);
+                        File.WriteAllText(str, shiftTemplateText);
                     }
                 }
                 return shiftTemplateText;
@@ -275,9 +275,9 @@ namespace GlobalParams
             {
                 if (shiftTemplateText != value)
                 {
-                    string str = Path.Combine((string)GetPrinterTemplatePath(), "ShiftTemplate");
+                    string str = Path.Combine(ConfigInfo.PrinterTemplatePath, "ShiftTemplate");
                     shiftTemplateText = value;
-                    WriteFileText(str, value);
+                    File.WriteAllText(str, value);
                 }
             }
         }
@@ -289,10 +289,10 @@ namespace GlobalParams
                 string str;
                 if (string.IsNullOrEmpty(sumStatisticsTemplateText))
                 {
-                    str = Path.Combine((string)GetPrinterTemplatePath(), "SumStasticsTemplate");
-                    if (FileExists(str))
+                    str = Path.Combine(ConfigInfo.PrinterTemplatePath, "SumStasticsTemplate");
+                    if (ConfigInfo.FileExists(str))
                     {
-                        sumStatisticsTemplateText = (string)ReadFileText(str);
+                        sumStatisticsTemplateText = File.ReadAllText(str);
                     }
                     if (string.IsNullOrEmpty(sumStatisticsTemplateText))
                     {
@@ -304,7 +304,7 @@ namespace GlobalParams
 通兑: { gir.通用统计.Prize_CountMoney:g29}张{gir.通用统计.Prize_SumMoney:g29}元
 注销: { gir.通用统计.CancelT_CountMoney:g29}张{gir.通用统计.CancelT_SumMoney:g29}元
 销售: {gir.通用统计.CancelTTo_CountMoney:g29}张{gir.通用统计.CancelTTo_SumMoney:g29}元】";
-                        WriteFileText(str, sumStatisticsTemplateText);
+                        File.WriteAllText(str, sumStatisticsTemplateText);
                     }
                 }
                 return sumStatisticsTemplateText;
@@ -313,9 +313,9 @@ namespace GlobalParams
             {
                 if (sumStatisticsTemplateText != value)
                 {
-                    string str = Path.Combine((string)GetPrinterTemplatePath(), "SumStasticsTemplate");
+                    string str = Path.Combine(ConfigInfo.PrinterTemplatePath, "SumStasticsTemplate");
                     sumStatisticsTemplateText = value;
-                    WriteFileText(str, value);
+                    File.WriteAllText(str, value);
                 }
             }
         }
@@ -329,7 +329,7 @@ namespace GlobalParams
             M_TicketSet array = null;
             try
             {
-                if (FileExists(d) && (array == null))
+                if (ConfigInfo.FileExists(d) && (array == null))
                 {
                     array = new M_TicketSet();
                     XmlDocument document = new XmlDocument();
@@ -340,25 +340,24 @@ namespace GlobalParams
                     XmlNode node = document.SelectSingleNode("root/TicketSetItemArray");
                     if (node != null)
                     {
-                        SetTicketOverContent(array, node.InnerText);
+                        array.OverContent = node.InnerText;
                     }
                     node = document.SelectSingleNode("root/MAXCount");
                     if (node != null)
                     {
-                        SetTicketPrinterShopName(array, node.InnerText);
+                        array.PrinterShopName = node.InnerText;
                     }
-                    // This node is looked up from the document root, not under "root".
-                    XmlNode node2 = document.SelectSingleNode("PayTicketSets");
+                    XmlNode node2 = document.SelectSingleNode("root/PayTicketSets");
                     if (node2 != null)
                     {
                         foreach (XmlElement element in node2.ChildNodes)
                         {
                             List<M_PayTicketSetItem> list = array.PayTicketSetArray;
                             M_PayTicketSetItem item = new M_PayTicketSetItem();
-                            SetPayItemName(item, element.GetAttribute("SfabTicketName"));
+                            item.Name = element.GetAttribute("SfabTicketName");
                             // Only the exact text "true" counts as checked. A missing attribute
                             // gives an empty string, which reads as false.
-                            SetPayItemChecked(item, element.GetAttribute("SfaiTicketPrice") == "true");
+                            item.Checked = element.GetAttribute("SfaiTicketPrice") == "true";
                             list.Add(item);
                         }
                     }
@@ -366,7 +365,7 @@ namespace GlobalParams
                 // Returns null whenever the file is absent, so callers cannot tell a missing file
                 // from an unreadable one. Any load or parse exception is swallowed by the empty
                 // catch and also gives null.
-                if (!FileExists(d))
+                if (!ConfigInfo.FileExists(d))
                 {
                     array = null;
                 }
@@ -389,19 +388,19 @@ namespace GlobalParams
                 XmlDocument document = new XmlDocument();
                 XmlElement newChild = document.CreateElement("root");
                 XmlElement element3 = document.CreateElement("TicketSetItemArray");
-                element3.InnerText = (string)GetTicketPrinterShopName(o);
+                element3.InnerText = ((M_TicketSet)o).OverContent;
                 newChild.AppendChild(element3);
                 element3 = document.CreateElement("MAXCount");
-                element3.InnerText = (string)GetTicketOverContent(o);
+                element3.InnerText = ((M_TicketSet)o).PrinterShopName;
                 newChild.AppendChild(element3);
                 XmlElement element2 = document.CreateElement("PayTicketSets");
                 foreach (M_PayTicketSetItem item in ((M_TicketSet)o).PayTicketSetArray)
                 {
                     XmlElement element = document.CreateElement("PayTicketSet");
-                    element.SetAttribute("SfabTicketName", (string)GetPayItemName(item));
+                    element.SetAttribute("SfabTicketName", item.Name);
                     // Written as lowercase "true"/"false" to match the exact comparison used when
                     // reading.
-                    element.SetAttribute("SfaiTicketPrice", GetPayItemChecked(item) ? "true" : "false");
+                    element.SetAttribute("SfaiTicketPrice", item.Checked ? "true" : "false");
                     element2.AppendChild(element);
                 }
                 newChild.AppendChild(element2);

@@ -19,12 +19,12 @@ namespace GlobalParams
                 // The file path is rebuilt on every read, but the file is only loaded while the
                 // cache is null; after the first successful load the data file is not read again
                 // until the cache is cleared.
-                string path = (string)CombinePath(GetDataSavePath(), DecodeString(12638));
+                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12638));
                 if (payTicketSetCache == null)
                 {
-                    // If WrapValue yields null, the cache stays null and the next read loads the
+                    // If ParseTicketSet yields null, the cache stays null and the next read loads the
                     // file again.
-                    payTicketSetCache = (M_TicketSet)WrapValue(path);
+                    payTicketSetCache = (M_TicketSet)ParseTicketSet(path);
                 }
                 return payTicketSetCache;
             }
@@ -33,8 +33,8 @@ namespace GlobalParams
                 // The cache is updated before the write, so readers see the new layout even if
                 // saving to the data file fails.
                 payTicketSetCache = value;
-                string path = (string)CombinePath(GetDataSavePath(), DecodeString(12638));
-                CompareValues(path, payTicketSetCache);
+                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12638));
+                BuildTicketXml(path, payTicketSetCache);
             }
         }
         /// <summary>
@@ -44,20 +44,20 @@ namespace GlobalParams
         {
             get
             {
-                string path = (string)CombinePath(GetDataSavePath(), DecodeString(12668));
+                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12668));
                 if (refundMoneySetCache == null)
                 {
                     // Same lazy load as the payment layout, but from its own data file, so the
                     // refund and payment layouts are cached separately.
-                    refundMoneySetCache = (M_TicketSet)WrapValue(path);
+                    refundMoneySetCache = (M_TicketSet)ParseTicketSet(path);
                 }
                 return refundMoneySetCache;
             }
             set
             {
                 refundMoneySetCache = value;
-                string path = (string)CombinePath(GetDataSavePath(), DecodeString(12668));
-                CompareValues(path, refundMoneySetCache);
+                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12668));
+                BuildTicketXml(path, refundMoneySetCache);
             }
         }
         /// <summary>
@@ -67,20 +67,20 @@ namespace GlobalParams
         {
             get
             {
-                string path = (string)CombinePath(GetDataSavePath(), DecodeString(12702));
+                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12702));
                 if (ticketJiaojiebanCache == null)
                 {
                     // Shift-handover layout follows the same rule: one load per process unless the
                     // cache is reset to null.
-                    ticketJiaojiebanCache = (M_TicketSet)WrapValue(path);
+                    ticketJiaojiebanCache = (M_TicketSet)ParseTicketSet(path);
                 }
                 return ticketJiaojiebanCache;
             }
             set
             {
                 ticketJiaojiebanCache = value;
-                string path = (string)CombinePath(GetDataSavePath(), DecodeString(12702));
-                CompareValues(path, ticketJiaojiebanCache);
+                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12702));
+                BuildTicketXml(path, ticketJiaojiebanCache);
             }
         }
         /// <summary>
@@ -94,7 +94,7 @@ namespace GlobalParams
                 if (_CodeReturnRegex != value)
                 {
                     _CodeReturnRegex = value;
-                    SetConfig(DecodeString(4106), value);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4106), value);
                 }
             }
         }
@@ -109,7 +109,7 @@ namespace GlobalParams
                 if (_URLHost != value)
                 {
                     _URLHost = value;
-                    SetConfig(DecodeString(4140), value);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4140), value);
                 }
             }
         }
@@ -128,13 +128,13 @@ namespace GlobalParams
                 // true and nothing is written to configuration.
                 if (value)
                 {
-                    SetIgnoreVersion("");
+                    IgnoreVersion = "";
                 }
                 if (value != _IsUpdateNext)
                 {
                     _IsUpdateNext = value;
                     // Stored as 1 or 0 rather than as a bool.
-                    SetConfig(DecodeString(4158), value ? 1 : 0);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4158), value ? 1 : 0);
                 }
             }
         }
@@ -143,7 +143,7 @@ namespace GlobalParams
         /// </summary>
         public static IntPtr FocusWindowHand
         {
-            get { return Ewms5e7lh; }
+            get { return _hDllHwnd; }
             set
             {
                 // Zero and negative handles are dropped silently, so the last valid handle is
@@ -151,7 +151,7 @@ namespace GlobalParams
                 // not fit in 32 bits.
                 if (value.ToInt32() > 0)
                 {
-                    Ewms5e7lh = value;
+                    _hDllHwnd = value;
                 }
             }
         }
@@ -178,7 +178,7 @@ namespace GlobalParams
                 // case; unlike IsPayEnable, the in-memory value is updated after the write.
                 if (value != _LedReginizeMoneyCommand)
                 {
-                    SetConfig(DecodeString(3268), value ? 1 : 0);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(3268), value ? 1 : 0);
                 }
                 _LedReginizeMoneyCommand = value;
             }
@@ -196,7 +196,7 @@ namespace GlobalParams
             {
                 if (value != _KeyBoardDebug)
                 {
-                    SetConfig(DecodeString(1264), value ? 1 : 0);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(1264), value ? 1 : 0);
                 }
                 _KeyBoardDebug = value;
             }
@@ -213,7 +213,7 @@ namespace GlobalParams
                 // configuration write; null and empty string count as different.
                 if (value != _LastLoginRoleID)
                 {
-                    SetConfig(DecodeString(4224), value);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4224), value);
                 }
                 _LastLoginRoleID = value;
             }
@@ -229,7 +229,7 @@ namespace GlobalParams
             {
                 if (value != _LastLoginRoleName)
                 {
-                    SetConfig(DecodeString(4186), value);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4186), value);
                 }
                 _LastLoginRoleName = value;
             }
@@ -244,7 +244,7 @@ namespace GlobalParams
             {
                 if (value != _LastLoginShopNo)
                 {
-                    SetConfig(DecodeString(4258), value);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4258), value);
                 }
                 _LastLoginShopNo = value;
             }
@@ -259,7 +259,7 @@ namespace GlobalParams
             {
                 if (value != _LastLoginShopName)
                 {
-                    SetConfig(DecodeString(4292), value);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4292), value);
                 }
                 _LastLoginShopName = value;
             }
@@ -280,7 +280,7 @@ namespace GlobalParams
                 // enabled and which kind it is.
                 if (value != _TransPrinterEnable)
                 {
-                    SetConfig(DecodeString(4330), value);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4330), value);
                 }
                 _TransPrinterEnable = value;
             }
@@ -295,7 +295,7 @@ namespace GlobalParams
             {
                 if (_TransPrinterIPOrCom != value)
                 {
-                    SetConfig(DecodeString(4370), value);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4370), value);
                 }
                 _TransPrinterIPOrCom = value;
             }
@@ -312,7 +312,7 @@ namespace GlobalParams
                 {
                     // One setting serves two meanings: a baud rate for a serial printer or a port
                     // number for a network printer, matching whatever TransPrinterIPOrCom holds.
-                    SetConfig(DecodeString(4412), value);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4412), value);
                 }
                 _TransBaurateOrPort = value;
             }
@@ -327,7 +327,7 @@ namespace GlobalParams
             {
                 if (_FormReginzeMoneyExt != value)
                 {
-                    SetConfig(DecodeString(2934), value);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(2934), value);
                 }
                 _FormReginzeMoneyExt = value;
             }
@@ -346,7 +346,7 @@ namespace GlobalParams
                 {
                     // A null value throws NullReferenceException here if DisturbImage is a
                     // reference type, before anything is stored.
-                    SetConfig(DecodeString(4452), value.ToString());
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4452), value.ToString());
                 }
                 _ImageOCRDisturb = value;
             }
@@ -357,7 +357,7 @@ namespace GlobalParams
         public static string Version
         {
             // Read-only and computed on every access; nothing is cached or saved to configuration.
-            get { return (string)GetProductVersion(); }
+            get { return System.Windows.Forms.Application.ProductVersion; }
         }
         /// <summary>
         /// 自助付款功能，默认禁用，可根据主机授权得到
@@ -371,7 +371,7 @@ namespace GlobalParams
                 {
                     // The write and the assignment are both inside the change check, so setting
                     // the current value does nothing at all.
-                    SetConfig(DecodeString(1294), value ? 1 : 0);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(1294), value ? 1 : 0);
                     _isPayEnable = value;
                 }
             }
@@ -383,8 +383,8 @@ namespace GlobalParams
         {
             // Runtime-only flag; it is never written to configuration, so it resets with each
             // process.
-            get { return jfttur9T1; }
-            set { jfttur9T1 = value; }
+            get { return payStateFlag; }
+            set { payStateFlag = value; }
         }
         /// <summary>
         /// 系统窗体句柄
@@ -408,15 +408,15 @@ namespace GlobalParams
         /// </summary>
         public static bool IsTalletia6
         {
-            get { return _IsTalletia6; }
+            get { return _IsChengyi6; }
             set
             {
-                if (value != _IsTalletia6)
+                if (value != _IsChengyi6)
                 {
                     // Saved as one of two decoded strings rather than as 1 or 0, unlike the other
                     // bool settings; readers of the configuration must match that form.
-                    SetConfig(DecodeString(4518), value ? DecodeString(990) : DecodeString(1066));
-                    _IsTalletia6 = value;
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4518), value ? ConfigInfo.LookupString(990) : ConfigInfo.LookupString(1066));
+                    _IsChengyi6 = value;
                 }
             }
         }
@@ -448,7 +448,7 @@ namespace GlobalParams
                 if (value != _USBScanCodeAtPayment)
                 {
                     // Uses the same two decoded strings as IsTalletia6 to save true and false.
-                    SetConfig(DecodeString(4600), value ? DecodeString(990) : DecodeString(1066));
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4600), value ? ConfigInfo.LookupString(990) : ConfigInfo.LookupString(1066));
                     _USBScanCodeAtPayment = value;
                 }
             }
@@ -464,7 +464,7 @@ namespace GlobalParams
                 // Saved only on a change; null and empty string count as different values.
                 if (value != _IgnoreScanCodeRegex)
                 {
-                    SetConfig(DecodeString(4644), value);
+                    ConfigInfo.SetSetUpIni(ConfigInfo.LookupString(4644), value);
                     _IgnoreScanCodeRegex = value;
                 }
             }

@@ -85,9 +85,8 @@ namespace GlobalParams
 
                 if (value != _DelayedStartTime)
                 {
-                    // Integer settings go through StaticHelperClass.Config with the int value, not
-                    // through ConfigInfo with text.
-                    StaticHelperClass.Config.SetSetUpIni("DelayedStartTime", value);
+                    // Integer settings are saved with the int overload of SetSetUpIni.
+                    ConfigInfo.SetSetUpIni("DelayedStartTime", value);
                     _DelayedStartTime = value;
                 }
             }
@@ -265,9 +264,9 @@ namespace GlobalParams
             {
                 if (_FormErrorRange_Read != value)
                 {
-                    // The error range is an integer setting and is saved through
-                    // StaticHelperClass.Config, only on change.
-                    StaticHelperClass.Config.SetSetUpIni("FormErrorRange_Read", value);
+                    // The error range is an integer setting and is saved with the int overload,
+                    // only on change.
+                    ConfigInfo.SetSetUpIni("FormErrorRange_Read", value);
                     _FormErrorRange_Read = value;
                 }
             }
@@ -507,7 +506,7 @@ namespace GlobalParams
                 if (value != 57 && value != 80) value = 57;
                 if (_PrinterWidth == value) return;
                 _PrinterWidth = value;
-                StaticHelperClass.Config.SetSetUpIni("PrinterWidth", value);
+                ConfigInfo.SetSetUpIni("PrinterWidth", value);
             }
         }
         /// <summary>
@@ -596,7 +595,7 @@ namespace GlobalParams
                 // Setting the same coordinate again returns early and leaves the INI file
                 // untouched.
                 if (_LocationLeft == value) return;
-                StaticHelperClass.Config.SetSetUpIni("LocationLeft", value);
+                ConfigInfo.SetSetUpIni("LocationLeft", value);
                 _LocationLeft = value;
             }
         }
@@ -617,7 +616,7 @@ namespace GlobalParams
                 // The top coordinate follows the same rule as the left one: no write when the
                 // value is unchanged.
                 if (_LocationTop == value) return;
-                StaticHelperClass.Config.SetSetUpIni("LocationTop", value);
+                ConfigInfo.SetSetUpIni("LocationTop", value);
                 _LocationTop = value;
             }
         }
@@ -638,7 +637,7 @@ namespace GlobalParams
                 // The right coordinate is saved only when it changes, and it is written to the INI
                 // file before the field is updated.
                 if (_LocationRight == value) return;
-                StaticHelperClass.Config.SetSetUpIni("LocationRight", value);
+                ConfigInfo.SetSetUpIni("LocationRight", value);
                 _LocationRight = value;
             }
         }

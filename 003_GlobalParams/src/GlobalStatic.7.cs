@@ -1,4 +1,3 @@
-using CSkin;
 using LogFileHelper;
 using M_Model;
 using System.Windows.Forms;

@@ -59,7 +59,7 @@ namespace GlobalParams
             get { return GlobalStatic._IgnoreVersion; }
             // The value is written only when it changes. Null is saved as an empty string, while
             // the in-memory value stays null.
-            set { if (Params.IsNotEqual(GlobalStatic._IgnoreVersion, value)) { GlobalStatic._IgnoreVersion = value; Params.Set("IgnoreVersion", value ?? "");  } }
+            set { if (GlobalStatic._IgnoreVersion != value) { GlobalStatic._IgnoreVersion = value; ConfigInfo.SetSetUpIni("IgnoreVersion", value ?? "");  } }
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace GlobalParams
             get { return _ProxyPort; }
             // The value is written through only on change, so setting the same port again does not
             // touch the stored configuration.
-            set { if (_ProxyPort != value) { _ProxyPort = value; Params.Set("ProxyPort", value); } }
+            set { if (_ProxyPort != value) { _ProxyPort = value; ConfigInfo.SetSetUpIni("ProxyPort", value); } }
         }
         /// <summary>
         /// 代理服务器端口
@@ -188,7 +188,7 @@ namespace GlobalParams
         {
             get { return _ProxyIP; }
             // Null is saved as an empty string; the field itself keeps null.
-            set { if (Params.IsNotEqual(_ProxyIP, value)) { _ProxyIP = value; Params.Set("ProxyIP", value ?? "");  } }
+            set { if (_ProxyIP != value) { _ProxyIP = value; ConfigInfo.SetSetUpIni("ProxyIP", value ?? "");  } }
         }
         /// <summary>
         /// 代理服务器IP
@@ -202,7 +202,7 @@ namespace GlobalParams
         {
             get { return _LoginType; }
             // A LoginType of 1 also makes UserPwd persist the password, whatever IsRecordPWD says.
-            set { if (_LoginType != value) { _LoginType = value; Params.Set("LoginType", value); } ; }
+            set { if (_LoginType != value) { _LoginType = value; ConfigInfo.SetSetUpIni("LoginType", value); } ; }
         }
         /// <summary>
         /// 登录方式
@@ -216,8 +216,8 @@ namespace GlobalParams
         {
             get { return _UserName; }
             // A different name also writes CurrentUser.EffectiveUser, so CurrentUser must be
-            // assigned first. The value is saved under the key "LoginName", not "UserName".
-            set { if (Params.IsNotEqual(_UserName, value)) { _UserName = value; CurrentUser.EffectiveUser = value; Params.Set("LoginName", value); } }
+            // assigned first. The value is saved under the key "LoginName", which InitalLogin reads.
+            set { if (_UserName != value) { _UserName = value; CurrentUser.EffectiveUser = value; ConfigInfo.SetSetUpIni("LoginName", value); } }
         }
         /// <summary>
         /// 登录账号
@@ -239,13 +239,13 @@ namespace GlobalParams
                 {
                     // This compares against the old _UserPwd, so the field must be assigned only
                     // after this check.
-                    if (Params.IsNotEqual(_UserPwd, value)) { Params.Set("LoginPass", value); }
+                    if (_UserPwd != value) { ConfigInfo.SetSetUpIni("LoginPass", value); }
                 }
-                else if (!string.IsNullOrEmpty(Params.Get("LoginPass")))
+                else if (!string.IsNullOrEmpty(ConfigInfo.GetSetUpIni("LoginPass")))
                 {
                     // With remembering off, a stored password is blanked, and only when one
                     // exists, so repeated logins do not rewrite the setting.
-                    Params.Set("LoginPass", "");
+                    ConfigInfo.SetSetUpIni("LoginPass", "");
                 }
                 // The in-memory password and CurrentUser.Password are updated on every assignment,
                 // even an unchanged one. CurrentUser must already be assigned or this throws.
@@ -264,7 +264,7 @@ namespace GlobalParams
         public static string LoginInfo
         {
             get { return _LoginInfo; }
-            set { if (Params.IsNotEqual(_LoginInfo, value)) { _LoginInfo = value; Params.Set("LoginInfo", value); }; }
+            set { if (_LoginInfo != value) { _LoginInfo = value; ConfigInfo.SetSetUpIni("LoginInfo", value); }; }
         }
         /// <summary>
         /// 用户登录信息
@@ -279,7 +279,7 @@ namespace GlobalParams
             get { return _IsRecordPWD; }
             // This is stored as "Y" or "N" rather than as a boolean; the flag setters below use
             // the same form.
-            set { if (_IsRecordPWD != value) { _IsRecordPWD = value; Params.Set("LoginPassRemember", (value == true ? "Y" : "N")); } }
+            set { if (_IsRecordPWD != value) { _IsRecordPWD = value; ConfigInfo.SetSetUpIni("LoginPassRemember", (value == true ? "Y" : "N")); } }
         }
         /// <summary>
         /// 记录密码
@@ -292,7 +292,7 @@ namespace GlobalParams
         public static bool IsAutoLogin
         {
             get { return _IsAutoLogin; }
-            set { if (_IsAutoLogin != value) { _IsAutoLogin = value; Params.Set("IsAutoLogin", value == true ? "Y" : "N"); } }
+            set { if (_IsAutoLogin != value) { _IsAutoLogin = value; ConfigInfo.SetSetUpIni("IsAutoLogin", value == true ? "Y" : "N"); } }
         }
 
         /// <summary>
@@ -333,7 +333,7 @@ namespace GlobalParams
         {
             get { return _ScanCodeAutoMoneyPage; }
             // This is saved as "Y"/"N" and only when the value changes.
-            set { if (_ScanCodeAutoMoneyPage != value) { _ScanCodeAutoMoneyPage = value; Params.Set("ScanCodeAutoMoneyPage", (value == true ? "Y" : "N")); };}
+            set { if (_ScanCodeAutoMoneyPage != value) { _ScanCodeAutoMoneyPage = value; ConfigInfo.SetSetUpIni("ScanCodeAutoMoneyPage", (value == true ? "Y" : "N")); };}
         }
         protected internal static bool _ScanCodeAutoMoneyPage;
 
@@ -343,7 +343,7 @@ namespace GlobalParams
         public static bool ReceiveMoneyPageScanCodeAutoReceive
         {
             get { return _ReceiveMoneyPageScanCodeAutoReceive; }
-            set { if (_ReceiveMoneyPageScanCodeAutoReceive != value) { _ReceiveMoneyPageScanCodeAutoReceive = value; Params.Set("ReceiveMoneyPageScanCodeAutoReceive", (value == true ? "Y" : "N")); }; }
+            set { if (_ReceiveMoneyPageScanCodeAutoReceive != value) { _ReceiveMoneyPageScanCodeAutoReceive = value; ConfigInfo.SetSetUpIni("ReceiveMoneyPageScanCodeAutoReceive", (value == true ? "Y" : "N")); }; }
         }
         protected internal static bool _ReceiveMoneyPageScanCodeAutoReceive;
 
@@ -353,7 +353,7 @@ namespace GlobalParams
         public static bool EnableUsbScanCode
         {
             get { return _EnableUsbScanCode; }
-            set { if (value != _EnableUsbScanCode) { _EnableUsbScanCode = value; Params.Set("EnableUsbScanCode", (value == true ? "Y" : "N")); }; }
+            set { if (value != _EnableUsbScanCode) { _EnableUsbScanCode = value; ConfigInfo.SetSetUpIni("EnableUsbScanCode", (value == true ? "Y" : "N")); }; }
         }
         protected internal static bool _EnableUsbScanCode;
         /// <summary>
@@ -372,7 +372,7 @@ namespace GlobalParams
             }
             // The value is stored exactly as given; a value below 10 still reads back as 50
             // through the getter.
-            set { if (_ScanCodeTimeOut != value) { _ScanCodeTimeOut = value; Params.Set("ScanCodeTimeOut", value); }; }
+            set { if (_ScanCodeTimeOut != value) { _ScanCodeTimeOut = value; ConfigInfo.SetSetUpIni("ScanCodeTimeOut", value); }; }
         }
         protected internal static int _ScanCodeTimeOut;
 
@@ -877,7 +877,7 @@ namespace GlobalParams
 
         static int retryCount;
 
-        static string lastImagePath;
+        internal static string lastImagePath;
         /// <summary>
         /// 是否处理数据，SaveCache文件夹下的
         /// </summary>
@@ -907,7 +907,7 @@ namespace GlobalParams
         static string updateFile;
         static bool hideWelbenoWatingPngs;
         static int httpWebRequestTimeout;
-        static bool flagFive;
-        static bool flagSix;
+        internal static bool flagFive;
+        internal static bool flagSix;
     }
 }

@@ -48,7 +48,7 @@ namespace RenteRa
             pDocInfo.pDataType = ResourceLookup.ResourceLookup.YBy9xHf4u8(100);
             // Open, StartDoc, StartPage nest so each End/Close runs only when its matching start
             // succeeded; the handle is always closed once opened.
-            if (PrinterHookWinAPI.OpenPrinter(printerName.Normalize(), ref pHandle, IntPtr.Zero))
+            if (PrinterHookWinAPI.OpenPrinter(printerName.Normalize(), out pHandle, IntPtr.Zero))
             {
                 if (PrinterHookWinAPI.StartDocPrinter(pHandle, 1, pDocInfo))
                 {
@@ -56,7 +56,7 @@ namespace RenteRa
                     {
                         // Only the WritePrinter result decides success; failures in the open or
                         // start steps leave it false.
-                        flag = PrinterHookWinAPI.WritePrinter(pHandle, data, data.Length, ref lpdwWritten);
+                        flag = PrinterHookWinAPI.WritePrinter(pHandle, data, data.Length, out lpdwWritten);
                         PrinterHookWinAPI.EndPagePrinter(pHandle);
                     }
                     PrinterHookWinAPI.EndDocPrinter(pHandle);

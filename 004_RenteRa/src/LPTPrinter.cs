@@ -1,5 +1,5 @@
+using System;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using LogFileHelper;
 
 namespace RenteRa
@@ -10,15 +10,6 @@ namespace RenteRa
         private int handle;
         private bool isOpen;
         private string portName;
-
-        [DllImport("kernel32.dll", EntryPoint = "CloseHandle")]
-        private static extern bool CloseHandle(int hObject);
-
-        [DllImport("kernel32.dll", EntryPoint = "CreateFile")]
-        private static extern int CreateFile(string lpFileName, uint dwDesiredAccess, int dwShareMode, int lpSecurityAttributes, int dwCreationDisposition, int dwFlagsAndAttributes, int hTemplateFile);
-
-        [DllImport("kernel32.dll", EntryPoint = "WriteFile")]
-        private static extern bool WriteFile(int hFile, byte[] lpBuffer, int nNumberOfBytesToWrite, ref int lpNumberOfBytesWritten, int lpOverlapped);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public LPTPrinter(string name)
@@ -38,7 +29,7 @@ namespace RenteRa
             {
                 // Flag is cleared before the handle is released so a second Close does nothing.
                 this.isOpen = false;
-                CloseHandle(this.handle);
+                LPTWinAPI.CloseHandle(this.handle);
                 this.handle = -1;
             }
             return true;
@@ -63,7 +54,7 @@ namespace RenteRa
             {
                 // Opens the port for write only (GENERIC_WRITE), no sharing, OPEN_EXISTING, so a
                 // port held by another process or absent fails here.
-                this.handle = CreateFile(this.portName, 0x40000000, 0, 0, 3, 0, 0);
+                this.handle = LPTWinAPI.CreateFile(this.portName, 0x40000000, 0, IntPtr.Zero, 3, 0, IntPtr.Zero);
                 // CreateFile reports failure as -1 (INVALID_HANDLE_VALUE); only then does the
                 // printer stay closed.
                 this.isOpen = this.handle != -1;
@@ -87,8 +78,8 @@ namespace RenteRa
             {
                 return false;
             }
-            int num = 0;
-            bool flag = WriteFile(this.handle, cmd, cmd.Length, ref num, 0);
+            uint num = 0;
+            bool flag = LPTWinAPI.WriteFile(this.handle, cmd, cmd.Length, ref num, IntPtr.Zero);
             // Each send closes the port, so every call reopens it and the port is not held between
             // jobs.
             this.Close();

@@ -1,5 +1,4 @@
 using CommonHelper;
-using Gma.QrCodeNet.Encoding.Windows.Render;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -180,8 +180,8 @@ namespace RenteRa
             {
                 try
                 {
-                    // Cancellation is checked only here, so Stop takes effect at the next pass, up
-                    // to one sleep interval later.
+                    // Cancellation is checked here; the wait at the end of a pass ends at once on a
+                    // cancel.
                     if (token.IsCancellationRequested)
                     {
                         // 关闭Com
@@ -202,7 +202,7 @@ namespace RenteRa
                         ReceiveByteHandle handler = ReceiveByteEvent;
                         if (handler != null)
                         {
-                            handler(bytesBuffer, out result);
+                            handler(bytesBuffer, port, out result);
                         }
                         else
                         {
@@ -221,7 +221,7 @@ namespace RenteRa
                 }
                 // Also runs after a swallowed exception, so a failing port is retried once per
                 // interval rather than in a tight loop.
-                Thread.Sleep(timeOutInterval);
+                token.WaitHandle.WaitOne(timeOutInterval);
             }
         }
         #endregion
@@ -272,7 +272,7 @@ namespace RenteRa
                         count++;
                         if (task != null)
                         {
-                            if (task.Status == TaskStatus.Canceled)
+                            if (task.IsCompleted)
                             {
                                 isClose = true;
                                 break;
@@ -310,8 +310,8 @@ namespace RenteRa
             catch
             {
             }
-            // True only when the task was seen Canceled or Faulted, or no task existed; the port
-            // is closed either way.
+            // True only when the task was seen ended, or no task existed; the port is closed
+            // either way.
             return isClose;
         }
     }

@@ -20,16 +20,12 @@ namespace RenteRa
         /// </summary>
         public static byte[] GetByte(string _content, Encoding _Encode)
         {
-            // The text is first encoded with the system default encoding and then decoded with the
-            // target encoding.
-            _content = _Encode.GetString(Encoding.Default.GetBytes(_content));
-
-            // IndexOf/LastIndexOf take the first and last occurrence of each marker. Only one QR
-            // section and one barcode section are produced.
+            // A section runs from its start marker to the last end marker ([/QRCODE], [/BARCODE]).
+            // Only one QR section and one barcode section are produced.
             var _qrcode = _content.IndexOf("[QRCODE]");
-            var _qrcodeend = _content.LastIndexOf("[QRCODE]");
+            var _qrcodeend = _content.LastIndexOf("[/QRCODE]");
             var _barcode = _content.IndexOf("[BARCODE]");
-            var _barcodeend = _content.LastIndexOf("[BARCODE]");
+            var _barcodeend = _content.LastIndexOf("[/BARCODE]");
 
             string _str1 = string.Empty;
             string _ginstr = string.Empty;
@@ -42,20 +38,20 @@ namespace RenteRa
             if (_qrcode > 0)
             {//二维码
                 _str1 = _content.Substring(0, _qrcode);
-                // The fixed offsets 15 and 16 skip a set number of characters after each marker.
-                // Substring throws if the content is shorter than that.
-                _ginstr = _content.Substring(_qrcode + 15, _qrcodeend - _qrcode - 15);
+                // The offsets are the marker lengths: 8 and 9 for [QRCODE] and [/QRCODE], 9 and 10
+                // for [BARCODE] and [/BARCODE]. Substring throws when an end marker is missing.
+                _ginstr = _content.Substring(_qrcode + 8, _qrcodeend - _qrcode - 8);
                 if (_barcode > 0)
                 {//一维码
                     // When both sections exist, the text that follows the QR section is taken only
                     // after the barcode.
-                    _gstr = _content.Substring(_barcode + 16, _barcodeend - _barcode - 16);
-                    _gend = _content.Substring(_barcodeend + 16);
+                    _gstr = _content.Substring(_barcode + 9, _barcodeend - _barcode - 9);
+                    _gend = _content.Substring(_barcodeend + 10);
                 }
                 else
                 {
                     _gstr = null;
-                    _gend = _content.Substring(_qrcodeend + 15);
+                    _gend = _content.Substring(_qrcodeend + 9);
                 }
             }
             else
@@ -64,8 +60,8 @@ namespace RenteRa
                 if (_barcode > 0)
                 {//一维码
                     _str1 = _content.Substring(0, _barcode);
-                    _gstr = _content.Substring(_barcode + 16, _barcodeend - _barcode - 16);
-                    _gend = _content.Substring(_barcodeend + 16);
+                    _gstr = _content.Substring(_barcode + 9, _barcodeend - _barcode - 9);
+                    _gend = _content.Substring(_barcodeend + 10);
                 }
                 else
                 {

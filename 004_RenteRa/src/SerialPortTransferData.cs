@@ -219,8 +219,8 @@ namespace RenteRa
                 {
                 }
                 // Every pass, including one that threw, waits readTime before polling again. This
-                // keeps the loop from spinning.
-                System.Threading.Thread.Sleep(readTime);
+                // keeps the loop from spinning; a cancel ends the wait at once.
+                token.WaitHandle.WaitOne(readTime);
             }
         }
 
@@ -280,7 +280,7 @@ namespace RenteRa
                 if(token!=null)
                 {
                     // After cancelling, Stop polls the task at most six times, 10 ms apart. It
-                    // returns true only if the task is null, Canceled or Faulted within that time.
+                    // returns true only if the task is null or has ended within that time.
                     token.Cancel();
                     i = 0;
                     while (true)
@@ -293,7 +293,7 @@ namespace RenteRa
                             result = true;
                             break;
                         }
-                        if (task_listen.Status == TaskStatus.Canceled)
+                        if (task_listen.IsCompleted)
                         {
                             result = true;
                             break;

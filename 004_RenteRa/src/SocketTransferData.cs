@@ -436,7 +436,7 @@ namespace RenteRa
                     // This throwaway connection exists to make a blocked Accept return, so the
                     // listen loop can check _isClosed.
                     TcpClient client = new TcpClient();
-                    IPEndPoint point = new IPEndPoint(IPAddress.Parse("127.0.0.1"), _printerPort);
+                    IPEndPoint point = new IPEndPoint(IPAddress.Parse("127.0.0.1"), _transBaurateOrPort);
                     client.Connect(point);
                     client.Close();
                 }

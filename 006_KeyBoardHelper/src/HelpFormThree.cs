@@ -15,8 +15,7 @@ namespace KeyBoardHelper
             var result = windowText.read(out d);
             // The handle is copied even when the read fails.
             handerControl = WindowText.handerControl;
-            // MinValue is the not-read marker, so both checks must pass; the "0" format rounds, so
-            // 12.6 returns "13".
+            // read returns false when nothing was read; the "0" format rounds, so 12.6 returns "13".
             if (d != decimal.MinValue && result)
                 return d.ToString("0");
 

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Exetension = CommonHelper.Exetension;
 
 namespace KeyBoardHelper
 {
@@ -273,7 +274,7 @@ namespace KeyBoardHelper
                 }
 
                 visitedControls = new List<IntPtr>();
-                CommonHelper.WinAPI.GetWindowRect(fd, ref rect);
+                CommonHelper.WinAPI.GetWindowRect(fd, out rect);
                 ret = this.GetText(fd, ref rect);
             }
             catch (Exception e)
@@ -283,7 +284,8 @@ namespace KeyBoardHelper
                 return false;
             }
 
-            return true;
+            // -1 is what GetText gives when no control at the configured place holds a number.
+            return ret != -1;
         }
 
         /// <summary>
@@ -347,7 +349,7 @@ namespace KeyBoardHelper
             foreach (IntPtr ai in x)
             {
                 CommonHelper.WinAPI.RECT aj = new CommonHelper.WinAPI.RECT();
-                CommonHelper.WinAPI.GetWindowRect(ai, ref aj);
+                CommonHelper.WinAPI.GetWindowRect(ai, out aj);
                 aj.Left = aj.Left - s.Left;
                 aj.Top = aj.Top - s.Top;
                 aj.Right = aj.Right - s.Left;

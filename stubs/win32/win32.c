@@ -9,24 +9,807 @@
  * (the current folder when unset):
  *   LPT1 ...            the bytes written to an LPT port (CreateFile / WriteFile / CloseHandle)
  *   <printer>.prn       the bytes of a print job (OpenPrinter ... WritePrinter ... ClosePrinter)
- *   windows.txt         other programs' windows, one a line:
- *                       handle parent class title left top right bottom   (title: '_' stands for a space)
- *   calls.log           one line for each input, message, hot key and hook sent out
- * Device contexts answer zero; nothing is drawn here.
+ *   windows.txt         other programs' windows, one a line, fields split by spaces or tabs:
+ *                       handle parent class title left top right bottom
+ *                       handles in decimal or 0x hex, parent 0 for a top-level window; the title is
+ *                       all between the class and the last four numbers, so it may hold spaces or
+ *                       be empty; UTF-8; lines starting with '#' are skipped
+ *   calls.log           one line for each input, message, hot key, hook and screen PatBlt sent out
+ * Device contexts answer zero and nothing is drawn here, except on this process's own windows and the
+ * screen (GetDC(NULL)) under Mono (see GetDC).
  */
+#include <pthread.h>
+#include <stdarg.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
 
 /* ==== common ==== */
+/* Strings: CharSet.Ansi/Auto (and the *A exports) arrive as UTF-8 char*, CharSet.Unicode (*W) as
+ * UTF-16 uint16_t*. A handle declared int by one caller and IntPtr by another is taken as intptr_t
+ * and read through (int): the stand-in's handles are small numbers. BOOL is int. */
+
+/* The path of a file in the WIN32_STANDIN_DIR folder (the current folder when unset). */
+static void standin_path(char *buf, size_t size, const char *name)
+{
+    const char *dir = getenv("WIN32_STANDIN_DIR");
+    snprintf(buf, size, "%s/%s", dir && *dir ? dir : ".", name);
+}
+
+/* Appends one line to calls.log. */
+static void standin_log(const char *fmt, ...)
+{
+    char path[1024];
+    FILE *f;
+    va_list ap;
+    standin_path(path, sizeof path, "calls.log");
+    if (!(f = fopen(path, "a")))
+        return;
+    va_start(ap, fmt);
+    vfprintf(f, fmt, ap);
+    va_end(ap);
+    fputc('\n', f);
+    fclose(f);
+}
+
+/* UTF-8 <-> UTF-16 for the *W exports; both write at most max units, ending in 0 (max > 0). */
+static int utf8_to_wide(const char *s, uint16_t *out, int max)
+{
+    int n = 0;
+    const unsigned char *p = (const unsigned char *)s;
+    while (*p && n < max - 1) {
+        unsigned c = *p++;
+        int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
+        if (more)
+            c &= 0x3F >> more;
+        while (more-- > 0 && (*p & 0xC0) == 0x80)
+            c = c << 6 | (*p++ & 63);
+        if (c >= 0x10000) {
+            if (n + 2 >= max) break;
+            c -= 0x10000; out[n++] = 0xD800 | (c >> 10); c = 0xDC00 | (c & 0x3FF);
+        }
+        out[n++] = (uint16_t)c;
+    }
+    out[n] = 0;
+    return n;
+}
+
+static int wide_to_utf8(const uint16_t *w, char *out, int max)
+{
+    int n = 0;
+    while (*w) {
+        unsigned c = *w++;
+        if (c >= 0xD800 && c < 0xDC00 && *w >= 0xDC00 && *w < 0xE000)
+            c = 0x10000 + ((c - 0xD800) << 10) + (*w++ - 0xDC00);
+        int len = c < 0x80 ? 1 : c < 0x800 ? 2 : c < 0x10000 ? 3 : 4;
+        if (n + len >= max) break;
+        if (len == 1) out[n++] = (char)c;
+        else {
+            out[n++] = (char)((len == 2 ? 0xC0 : len == 3 ? 0xE0 : 0xF0) | (c >> (6 * (len - 1))));
+            while (--len) out[n++] = (char)(0x80 | ((c >> (6 * (len - 1))) & 63));
+        }
+    }
+    out[n] = 0;
+    return n;
+}
+
+/* windows.txt: loaded afresh, into a table of the calling thread, by each call that needs it. A call
+ * that runs managed code (a callback) while it walks the table should copy the handles first. */
+typedef struct {
+    intptr_t handle, parent;
+    char cls[128], title[256];
+    int left, top, right, bottom;
+} standin_window;
+
+static __thread standin_window standin_windows[128];
+
+/* Reads windows.txt into standin_windows; returns the count (0 when there is no file). */
+static int windows_load(void)
+{
+    char path[1024], line[1024], copy[1024];
+    int n = 0;
+    FILE *f;
+    standin_path(path, sizeof path, "windows.txt");
+    if (!(f = fopen(path, "r")))
+        return 0;
+    while (n < 128 && fgets(line, sizeof line, f)) {
+        standin_window *w = &standin_windows[n];
+        char *tok[64], *t;
+        int k = 0;
+        if (line[0] == '#')
+            continue;
+        line[strcspn(line, "\r\n")] = 0;
+        memcpy(copy, line, sizeof line);
+        for (t = strtok(line, " \t"); t && k < 64; t = strtok(NULL, " \t"))
+            tok[k++] = t;
+        if (k < 7)
+            continue;
+        w->handle = (intptr_t)strtoll(tok[0], NULL, 0);
+        w->parent = (intptr_t)strtoll(tok[1], NULL, 0);
+        snprintf(w->cls, sizeof w->cls, "%s", tok[2]);
+        if (k > 7) /* the title as written, from its first word to its last */
+            snprintf(w->title, sizeof w->title, "%.*s", (int)(tok[k - 5] + strlen(tok[k - 5]) - tok[3]), copy + (tok[3] - line));
+        else
+            w->title[0] = 0;
+        w->left = atoi(tok[k - 4]);
+        w->top = atoi(tok[k - 3]);
+        w->right = atoi(tok[k - 2]);
+        w->bottom = atoi(tok[k - 1]);
+        n++;
+    }
+    fclose(f);
+    return n;
+}
+
+/* The window of the table with that handle, or NULL. */
+static standin_window *window_find(intptr_t handle)
+{
+    int n = handle ? windows_load() : 0;
+    for (int i = 0; i < n; i++)
+        if (standin_windows[i].handle == handle)
+            return &standin_windows[i];
+    return NULL;
+}
+
+/* The next window of the table under parent (0: top-level) after the child after (0: from the
+ * first) whose class and title match; a NULL class or title matches any. Windows compares both
+ * without case. Returns its handle, or 0. */
+static intptr_t windows_find(intptr_t parent, intptr_t after, const char *cls, const char *title)
+{
+    int n = windows_load(), i = 0;
+    if (after)
+        while (i < n && standin_windows[i++].handle != after)
+            ;
+    for (; i < n; i++) {
+        standin_window *w = &standin_windows[i];
+        if (w->parent == parent && (!cls || !strcasecmp(w->cls, cls)) && (!title || !strcasecmp(w->title, title)))
+            return w->handle;
+    }
+    return 0;
+}
+
+/* Handles of files opened by the stand-in: LPT/COM ports (CreateFile) and print jobs (OpenPrinter).
+ * Handle i + 1 is standin_files[i]; bytes written to it are appended to a file of the folder. */
+static FILE *standin_files[64];
+static pthread_mutex_t standin_files_lock = PTHREAD_MUTEX_INITIALIZER;
+
+/* Opens name (a file of the folder) for appending; returns the handle, or -1. */
+static intptr_t handle_open(const char *name)
+{
+    char path[1024];
+    intptr_t h = -1;
+    standin_path(path, sizeof path, name);
+    pthread_mutex_lock(&standin_files_lock);
+    for (int i = 0; i < 64 && h == -1; i++)
+        if (!standin_files[i])
+            h = (standin_files[i] = fopen(path, "ab")) ? i + 1 : -2;
+    pthread_mutex_unlock(&standin_files_lock);
+    return h == -2 ? -1 : h;
+}
+
+static FILE *handle_file(intptr_t h)
+{
+    int i = (int)h - 1;
+    return i >= 0 && i < 64 ? standin_files[i] : NULL;
+}
+
+static int handle_write(intptr_t h, const void *buf, int count, int *written)
+{
+    FILE *f = handle_file(h);
+    int n = f && count > 0 ? (int)fwrite(buf, 1, count, f) : 0;
+    if (f)
+        fflush(f);
+    if (written)
+        *written = n;
+    return f != NULL && n == (count > 0 ? count : 0);
+}
+
+static int handle_close(intptr_t h)
+{
+    pthread_mutex_lock(&standin_files_lock);
+    FILE *f = handle_file(h);
+    if (f) {
+        fclose(f);
+        standin_files[(int)h - 1] = NULL;
+    }
+    pthread_mutex_unlock(&standin_files_lock);
+    return f != NULL;
+}
 
 /* ==== kernel32 ==== */
 
+/* No Windows library can be loaded here. */
+intptr_t LoadLibraryA(const char *name) { return 0; }
+
+/* A port or device ("\\.\LPT1", "LPT1"): the bytes written land in a file of that name in the
+ * folder, appended. */
+intptr_t CreateFileA(const char *name, uint32_t access, uint32_t share, void *security,
+                     uint32_t disposition, uint32_t flags, intptr_t template_file)
+{
+    const char *base = name;
+    for (const char *p = name; *p; p++)
+        if (*p == '\\' || *p == '/')
+            base = p + 1;
+    return handle_open(base);
+}
+
+int WriteFile(intptr_t file, const void *buf, uint32_t count, uint32_t *written, void *overlapped)
+{
+    return handle_write(file, buf, (int)count, (int *)written);
+}
+
+int CloseHandle(intptr_t handle) { return handle_close(handle); }
+
+/* 007 OskKeyboard. The program's own module (no name) is the only one loaded here. */
+intptr_t GetModuleHandleA(const char *name) { return name ? 0 : 0x400000; }
+
 /* ==== user32 ==== */
+
+/* This process's own windows under Mono on X11. There a window handle is the X11 client window of a
+ * control, and Mono's System.Windows.Forms keeps each window's update region; its Graphics.FromHdc
+ * takes a GDI+ graphics as an HDC. So, for an own window: BeginPaint and ValidateRect validate the
+ * update region in Mono (a WM_PAINT that the code handles itself then stops coming again), GetDC
+ * gives a GDI+ graphics on the X window and ReleaseDC frees it, and GetComboBoxInfo measures the
+ * combo box's X windows. Mono's runtime, libgdiplus and libX11 are found at run time; where they are
+ * not there (not under Mono, or another window) the plain answers stay. */
+#include <dlfcn.h>
+
+typedef struct { unsigned long window; int x, y, width, height; } own_geometry;
+
+/* Mono's Hwnd object of an own window, or NULL. */
+static void *own_hwnd(intptr_t hwnd)
+{
+    static void *klass, *from_handle;
+    static void *(*invoke)(void *, void *, void **, void **);
+    if (!klass) {
+        void *(*image_loaded)(const char *) = (void *(*)(const char *))dlsym(RTLD_DEFAULT, "mono_image_loaded");
+        void *(*class_from_name)(void *, const char *, const char *) =
+            (void *(*)(void *, const char *, const char *))dlsym(RTLD_DEFAULT, "mono_class_from_name");
+        void *(*method)(void *, const char *, int) =
+            (void *(*)(void *, const char *, int))dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+        void *image;
+        invoke = (void *(*)(void *, void *, void **, void **))dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+        if (!image_loaded || !class_from_name || !method || !invoke)
+            return NULL;
+        if (!(image = image_loaded("System.Windows.Forms")))
+            return NULL;
+        if (!(klass = class_from_name(image, "System.Windows.Forms", "Hwnd")))
+            return NULL;
+        from_handle = method(klass, "ObjectFromHandle", 1);
+    }
+    if (!hwnd || !from_handle) {
+        return NULL;
+    } else {
+        void *args[1] = { &hwnd };
+        return invoke(from_handle, NULL, args, NULL);
+    }
+}
+
+/* Clears the update region of an own window, as Mono's own paint start does. */
+static void own_validate(intptr_t hwnd)
+{
+    void *obj = own_hwnd(hwnd), *klass, *clear;
+    void *(*get_class)(void *) = (void *(*)(void *))dlsym(RTLD_DEFAULT, "mono_object_get_class");
+    void *(*field)(void *, const char *) = (void *(*)(void *, const char *))dlsym(RTLD_DEFAULT, "mono_class_get_field_from_name");
+    void (*set)(void *, void *, void *) = (void (*)(void *, void *, void *))dlsym(RTLD_DEFAULT, "mono_field_set_value");
+    void *(*method)(void *, const char *, int) = (void *(*)(void *, const char *, int))dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+    void *(*invoke)(void *, void *, void **, void **) = (void *(*)(void *, void *, void **, void **))dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+    uint8_t no = 0;
+    if (!obj || !get_class || !field || !set || !method || !invoke)
+        return;
+    klass = get_class(obj);
+    set(obj, field(klass, "expose_pending"), &no);
+    if ((clear = method(klass, "ClearInvalidArea", 0)))
+        invoke(clear, obj, NULL, NULL);
+}
+
+/* The X display of the stand-in (its own connection, as Mono's System.Drawing keeps one). */
+static void *own_display(void)
+{
+    static void *display;
+    if (!display) {
+        void *x11 = dlopen("libX11.so.6", RTLD_NOW);
+        void *(*open_display)(const char *) = x11 ? (void *(*)(const char *))dlsym(x11, "XOpenDisplay") : NULL;
+        display = open_display ? open_display(NULL) : NULL;
+    }
+    return display;
+}
+
+static void *own_x11(const char *name)
+{
+    void *x11 = dlopen("libX11.so.6", RTLD_NOW);
+    return x11 ? dlsym(x11, name) : NULL;
+}
+
+static void *own_gdiplus(const char *name)
+{
+    void *gdip = dlopen("libgdiplus.so.0", RTLD_NOW);
+    if (!gdip)
+        gdip = dlopen("libgdiplus.so", RTLD_NOW);
+    return gdip ? dlsym(gdip, name) : NULL;
+}
+
+/* Position (in its parent) and size of an X window. */
+static int own_geometry_of(unsigned long window, own_geometry *g)
+{
+    int (*get)(void *, unsigned long, unsigned long *, int *, int *, unsigned *, unsigned *, unsigned *, unsigned *) =
+        (int (*)(void *, unsigned long, unsigned long *, int *, int *, unsigned *, unsigned *, unsigned *, unsigned *))own_x11("XGetGeometry");
+    unsigned long root;
+    unsigned w, h, border, depth;
+    if (!get || !own_display() || !get(own_display(), window, &root, &g->x, &g->y, &w, &h, &border, &depth))
+        return 0;
+    g->window = window;
+    g->width = (int)w;
+    g->height = (int)h;
+    return 1;
+}
+
+/* The first child of an X window, or 0. */
+static unsigned long own_first_child(unsigned long window)
+{
+    int (*query)(void *, unsigned long, unsigned long *, unsigned long *, unsigned long **, unsigned *) =
+        (int (*)(void *, unsigned long, unsigned long *, unsigned long *, unsigned long **, unsigned *))own_x11("XQueryTree");
+    int (*xfree)(void *) = (int (*)(void *))own_x11("XFree");
+    unsigned long root, parent, *children = NULL, first = 0;
+    unsigned n = 0;
+    if (query && own_display() && query(own_display(), window, &root, &parent, &children, &n) && n > 0)
+        first = children[0];
+    if (children && xfree)
+        xfree(children);
+    return first;
+}
+
+/* The device contexts handed out by GetDC, so that ReleaseDC frees only those. */
+static intptr_t own_dcs[32];
+
+intptr_t GetDC(intptr_t hwnd)
+{
+    int (*create)(unsigned long, void *, void **) = (int (*)(unsigned long, void *, void **))own_gdiplus("GdipCreateFromXDrawable_linux");
+    unsigned long (*root)(void *) = (unsigned long (*)(void *))own_x11("XDefaultRootWindow");
+    void *graphics = NULL;
+    int i;
+    /* GetDC(NULL), the screen: the X root window (002 GdiHelper). */
+    unsigned long drawable = hwnd ? (unsigned long)hwnd : root && own_display() ? root(own_display()) : 0;
+    if ((hwnd && !own_hwnd(hwnd)) || !drawable || !create || !own_display() || create(drawable, own_display(), &graphics) != 0)
+        return 0;
+    for (i = 0; i < 32; i++)
+        if (!own_dcs[i]) {
+            own_dcs[i] = (intptr_t)graphics;
+            return (intptr_t)graphics;
+        }
+    ((int (*)(void *))own_gdiplus("GdipDeleteGraphics"))(graphics);
+    return 0;
+}
+
+int ReleaseDC(intptr_t hwnd, intptr_t hdc)
+{
+    int i;
+    for (i = 0; hdc && i < 32; i++)
+        if (own_dcs[i] == hdc) {
+            own_dcs[i] = 0;
+            ((int (*)(void *))own_gdiplus("GdipDeleteGraphics"))((void *)hdc);
+            ((int (*)(void *))own_x11("XFlush"))(own_display());
+            return 1;
+        }
+    return 0;
+}
+
+/* WM_GETTEXT / WM_GETTEXTLENGTH answer a window of the table; any other message to it is logged. */
+intptr_t SendMessageA(intptr_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
+{
+    standin_window *w = window_find(hwnd);
+    if (!w)
+        return 0;
+    if (msg == 0x000D) /* WM_GETTEXT */
+        return (int)wparam > 0 ? snprintf((char *)lparam, (int)wparam, "%s", w->title) : 0;
+    if (msg == 0x000E) /* WM_GETTEXTLENGTH */
+        return (intptr_t)strlen(w->title);
+    standin_log("SendMessage 0x%lx 0x%x %d %d", (long)hwnd, msg, (int)wparam, (int)lparam);
+    return 0;
+}
+
+/* No window procedure is replaced here: there is no previous value to give back. */
+int SetWindowLongA(intptr_t hwnd, int index, intptr_t value) { return 0; }
+intptr_t CallWindowProcA(intptr_t proc, intptr_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam) { return 0; }
+int ChangeWindowMessageFilter(uint32_t msg, uint32_t flag) { return 1; }
+
+intptr_t FindWindowExA(intptr_t parent, intptr_t after, const char *cls, const char *title)
+{
+    return windows_find(parent, after, cls, title);
+}
+
+int GetClientRect(intptr_t hwnd, int *rect)
+{
+    standin_window *w = window_find(hwnd);
+    if (!w)
+        return 0;
+    rect[0] = rect[1] = 0;
+    rect[2] = w->right - w->left;
+    rect[3] = w->bottom - w->top;
+    return 1;
+}
+
+/* 001 CCWin (skin library). No window of the table has styles, paint or layered bits here. */
+int GetWindowLongA(intptr_t hwnd, int index) { return 0; }
+intptr_t GetWindowDC(intptr_t hwnd) { return 0; }
+int UpdateLayeredWindow(intptr_t hwnd, intptr_t dst, void *pt, void *size, intptr_t src, void *srcpt,
+                        uint32_t key, void *blend, uint32_t flags) { return 1; }
+int AdjustWindowRectEx(int *rect, uint32_t style, int menu, uint32_t exstyle) { return 1; }
+int OffsetRect(int *rect, int dx, int dy)
+{
+    rect[0] += dx; rect[1] += dy; rect[2] += dx; rect[3] += dy;
+    return 1;
+}
+int SetWindowPos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, uint32_t flags) { return 1; }
+int RedrawWindow(intptr_t hwnd, void *update, intptr_t region, uint32_t flags) { return 1; }
+intptr_t BeginPaint(intptr_t hwnd, void *paint)
+{
+    own_validate(hwnd);
+    return 0;
+}
+int EndPaint(intptr_t hwnd, void *paint) { return 1; }
+int ValidateRect(intptr_t hwnd, void *rect)
+{
+    own_validate(hwnd);
+    return 1;
+}
+/* An own combo box: the button is the right 17 px inside a 2 px frame; the item (edit) is the edit
+ * child's window where Mono made one (DropDown), else the rest of the frame. COMBOBOXINFO on 64 bit:
+ * cbSize, rcItem, rcButton, stateButton, then hwndCombo, hwndItem, hwndList from offset 40. */
+int GetComboBoxInfo(intptr_t hwnd, void *info)
+{
+    own_geometry combo, edit;
+    int32_t *r = (int32_t *)info;
+    unsigned long child;
+    if (!own_hwnd(hwnd) || !own_geometry_of((unsigned long)hwnd, &combo))
+        return 0;
+    child = own_first_child((unsigned long)hwnd);
+    if (child && own_geometry_of(child, &edit)) {
+        r[1] = edit.x; r[2] = edit.y; r[3] = edit.x + edit.width; r[4] = edit.y + edit.height;
+        child = own_first_child(child);
+    } else {
+        r[1] = 3; r[2] = 3; r[3] = combo.width - 20; r[4] = combo.height - 3;
+    }
+    r[5] = combo.width - 19; r[6] = 2; r[7] = combo.width - 2; r[8] = combo.height - 2;
+    r[9] = 0;
+    *(intptr_t *)((char *)info + 40) = hwnd;
+    *(intptr_t *)((char *)info + 48) = (intptr_t)child;
+    *(intptr_t *)((char *)info + 56) = 0;
+    return 1;
+}
+int DestroyIcon(intptr_t icon) { return 1; }
+int GetCursorInfo(void *info) { return 0; }
+
+/* The desktop: the parent of the table's top-level windows (parent 0 there). */
+#define STANDIN_DESKTOP ((intptr_t)0x10010)
+intptr_t GetDesktopWindow(void) { return STANDIN_DESKTOP; }
+
+int GetWindowRect(intptr_t hwnd, int *rect)
+{
+    standin_window *w = window_find(hwnd);
+    if (!w)
+        return 0;
+    rect[0] = w->left; rect[1] = w->top; rect[2] = w->right; rect[3] = w->bottom;
+    return 1;
+}
+
+intptr_t FindWindowA(const char *cls, const char *title)
+{
+    return windows_find(0, 0, cls, title);
+}
+
+/* Client coordinates are the window's rectangle in the table (there is no frame). */
+int ScreenToClient(intptr_t hwnd, int *pt)
+{
+    standin_window *w = window_find(hwnd);
+    if (!w)
+        return 0;
+    pt[0] -= w->left; pt[1] -= w->top;
+    return 1;
+}
+
+/* The child of parent (in the table) whose rectangle holds the point, given in parent's client
+ * coordinates; the parent itself when none does; 0 when the point is outside the parent. */
+intptr_t ChildWindowFromPointEx(intptr_t parent, int64_t packed, uint32_t flags)
+{
+    int x = (int)(int32_t)(packed & 0xFFFFFFFF), y = (int)(int32_t)(packed >> 32);
+    intptr_t key = parent == STANDIN_DESKTOP ? 0 : parent;
+    standin_window *p = window_find(parent);
+    if (p) {
+        x += p->left; y += p->top;
+        if (x < p->left || x >= p->right || y < p->top || y >= p->bottom)
+            return 0;
+    }
+    int n = windows_load();
+    for (int i = 0; i < n; i++) {
+        standin_window *w = &standin_windows[i];
+        if (w->parent == key && x >= w->left && x < w->right && y >= w->top && y < w->bottom)
+            return w->handle;
+    }
+    return parent;
+}
+
+/* A hot key or a cursor move is logged; the stand-in has no keyboard to watch. */
+int RegisterHotKey(intptr_t hwnd, int id, uint32_t modifiers, uint32_t vk)
+{
+    standin_log("RegisterHotKey 0x%lx %d 0x%x 0x%x", (long)hwnd, id, modifiers, vk);
+    return 1;
+}
+int UnregisterHotKey(intptr_t hwnd, int id)
+{
+    standin_log("UnregisterHotKey 0x%lx %d", (long)hwnd, id);
+    return 1;
+}
+int SetCursorPos(int x, int y)
+{
+    standin_log("SetCursorPos %d %d", x, y);
+    return 1;
+}
+
+/* 007 OskKeyboard: hooks and sent input. A hook set with SetWindowsHookEx is kept (handle i + 1 is
+ * standin_hooks[i]); each key sent with SendInput is logged ("SendInput A down") and then passed to
+ * the low-level keyboard hooks (WH_KEYBOARD_LL), the newest first, each reaching the one set before
+ * it through CallNextHookEx, as Windows does with injected input. */
+typedef intptr_t (*standin_hookproc)(int code, intptr_t wparam, intptr_t lparam);
+static struct { int id; unsigned seq; standin_hookproc proc; } standin_hooks[32];
+static unsigned standin_hook_seq;
+
+/* The hook of kind id set last before sequence number below (0: the newest of all); -1 if none. */
+static int hook_before(int id, unsigned below)
+{
+    int best = -1;
+    for (int i = 0; i < 32; i++)
+        if (standin_hooks[i].proc && standin_hooks[i].id == id && (!below || standin_hooks[i].seq < below)
+            && (best < 0 || standin_hooks[i].seq > standin_hooks[best].seq))
+            best = i;
+    return best;
+}
+
+intptr_t SetWindowsHookExA(int id, standin_hookproc proc, intptr_t module, uint32_t thread)
+{
+    for (int i = 0; i < 32; i++)
+        if (!standin_hooks[i].proc) {
+            standin_hooks[i].id = id;
+            standin_hooks[i].seq = ++standin_hook_seq;
+            standin_hooks[i].proc = proc;
+            standin_log("SetWindowsHookEx %d hook %d", id, i + 1);
+            return i + 1;
+        }
+    return 0;
+}
+
+int UnhookWindowsHookEx(intptr_t hook)
+{
+    int i = (int)hook - 1;
+    if (i < 0 || i >= 32 || !standin_hooks[i].proc)
+        return 0;
+    standin_hooks[i].proc = NULL;
+    standin_log("UnhookWindowsHookEx hook %d", i + 1);
+    return 1;
+}
+
+intptr_t CallNextHookEx(intptr_t hook, int code, intptr_t wparam, intptr_t lparam)
+{
+    int i = (int)hook - 1, next;
+    if (i < 0 || i >= 32 || !standin_hooks[i].proc)
+        return 0;
+    next = hook_before(standin_hooks[i].id, standin_hooks[i].seq);
+    return next < 0 ? 0 : standin_hooks[next].proc(code, wparam, lparam);
+}
+
+typedef struct {
+    uint32_t type;
+    union {
+        struct { int32_t dx, dy; uint32_t data, flags, time; uintptr_t extra; } mi;
+        struct { uint16_t vk, scan; uint32_t flags, time; uintptr_t extra; } ki;
+    } u;
+} standin_input;
+
+static void key_name(unsigned vk, char *buf, size_t size)
+{
+    static const struct { unsigned vk; const char *name; } names[] = {
+        {8, "Back"}, {9, "Tab"}, {13, "Enter"}, {16, "Shift"}, {17, "Ctrl"}, {18, "Alt"},
+        {20, "CapsLock"}, {27, "Esc"}, {32, "Space"}, {0xA0, "LShift"}, {0xA1, "RShift"},
+        {0xA2, "LCtrl"}, {0xA3, "RCtrl"}, {0xA4, "LAlt"}, {0xA5, "RAlt"}};
+    for (size_t i = 0; i < sizeof names / sizeof names[0]; i++)
+        if (names[i].vk == vk) {
+            snprintf(buf, size, "%s", names[i].name);
+            return;
+        }
+    if ((vk >= '0' && vk <= '9') || (vk >= 'A' && vk <= 'Z'))
+        snprintf(buf, size, "%c", (char)vk);
+    else
+        snprintf(buf, size, "0x%02X", vk);
+}
+
+/* Returns the number of inputs sent; 0 when cbSize is not the size of INPUT, as on Windows. */
+uint32_t SendInput(uint32_t count, const void *inputs, int size)
+{
+    static int alt_down;
+    uint32_t n;
+    if (size != (int)sizeof(standin_input))
+        return 0;
+    for (n = 0; n < count; n++) {
+        const standin_input *in = (const standin_input *)((const char *)inputs + (size_t)n * size);
+        char name[16];
+        if (in->type != 1) { /* INPUT_KEYBOARD */
+            standin_log("SendInput type %u", in->type);
+            continue;
+        }
+        int up = (in->u.ki.flags & 2) != 0; /* KEYEVENTF_KEYUP */
+        unsigned vk = in->u.ki.vk;
+        key_name(vk, name, sizeof name);
+        standin_log("SendInput %s %s", name, up ? "up" : "down");
+        int alt = vk == 18 || vk == 0xA4 || vk == 0xA5;
+        if (alt)
+            alt_down = !up;
+        /* KBDLLHOOKSTRUCT; flags LLKHF_INJECTED, LLKHF_UP. WM_SYSKEY* while Alt is down. */
+        struct { uint32_t vk, scan, flags, time; uintptr_t extra; } data =
+            { vk, in->u.ki.scan, 0x10u | (up ? 0x80u : 0), in->u.ki.time, in->u.ki.extra };
+        int h = hook_before(13, 0); /* WH_KEYBOARD_LL */
+        if (h >= 0)
+            standin_hooks[h].proc(0, (up ? 0x101 : 0x100) + (alt_down || alt ? 4 : 0), (intptr_t)&data);
+    }
+    return n;
+}
+
+/* 002 CommonHelper WinAPI, 006 KeyBoardHelper: windows of the table, found by point, parent,
+ * class and title, and enumerated (EnumChildWindows: all descendants, each followed by its own). */
+typedef int (*standin_enum_proc)(intptr_t hwnd, intptr_t lparam);
+
+static int windows_under(intptr_t parent, intptr_t *out, int count, int n)
+{
+    for (int i = 0; i < n && count < 128; i++)
+        if (standin_windows[i].parent == parent && standin_windows[i].handle != parent) {
+            out[count++] = standin_windows[i].handle;
+            if (parent)
+                count = windows_under(standin_windows[i].handle, out, count, n);
+        }
+    return count;
+}
+
+/* The handles are copied before the callbacks run managed code. */
+static int windows_enum(intptr_t parent, standin_enum_proc proc, intptr_t lparam)
+{
+    intptr_t handles[128];
+    int n = windows_under(parent == STANDIN_DESKTOP ? 0 : parent, handles, 0, windows_load());
+    for (int i = 0; i < n; i++)
+        if (!proc(handles[i], lparam))
+            break;
+    return 1;
+}
+
+int EnumWindows(standin_enum_proc proc, intptr_t lparam) { return windows_enum(0, proc, lparam); }
+int EnumChildWindows(intptr_t parent, standin_enum_proc proc, intptr_t lparam)
+{
+    return parent ? windows_enum(parent, proc, lparam) : 0;
+}
+
+int IsWindow(intptr_t hwnd) { return window_find(hwnd) != NULL; }
+
+intptr_t GetParent(intptr_t hwnd)
+{
+    standin_window *w = window_find(hwnd);
+    return w ? w->parent : 0;
+}
+
+/* The deepest window of the table whose rectangle (screen coordinates) holds the point. */
+intptr_t WindowFromPoint(int64_t packed)
+{
+    int x = (int)(int32_t)(packed & 0xFFFFFFFF), y = (int)(int32_t)(packed >> 32);
+    int n = windows_load();
+    intptr_t found = 0;
+    for (int i = 0; i < n; i++) {
+        standin_window *w = &standin_windows[i];
+        if (w->parent == found && w->handle != found && x >= w->left && x < w->right && y >= w->top && y < w->bottom) {
+            found = w->handle;
+            i = -1; /* then among its children */
+        }
+    }
+    return found;
+}
+
+static int copy_text(const char *text, char *buf, int max)
+{
+    return max > 0 ? snprintf(buf, max, "%s", text) >= max ? max - 1 : (int)strlen(buf) : 0;
+}
+
+int GetClassNameA(intptr_t hwnd, char *buf, int max)
+{
+    standin_window *w = window_find(hwnd);
+    return w ? copy_text(w->cls, buf, max) : 0;
+}
+
+int GetWindowTextA(intptr_t hwnd, char *buf, int max)
+{
+    standin_window *w = window_find(hwnd);
+    return w ? copy_text(w->title, buf, max) : 0;
+}
 
 /* ==== gdi32 ==== */
 
+/* Nothing is drawn: CLR_INVALID. */
+uint32_t SetPixel(intptr_t hdc, int x, int y, uint32_t color) { return 0xFFFFFFFF; }
+
+/* 001 CCWin: device contexts and bitmaps answer zero, so nothing is selected or copied. */
+intptr_t CreateDCA(const char *driver, const char *device, const char *output, intptr_t mode) { return 0; }
+intptr_t CreateCompatibleDC(intptr_t hdc) { return 0; }
+intptr_t CreateCompatibleBitmap(intptr_t hdc, int width, int height) { return 0; }
+intptr_t SelectObject(intptr_t hdc, intptr_t object) { return 0; }
+int DeleteObject(intptr_t object) { return object != 0; }
+int DeleteDC(intptr_t hdc) { return hdc != 0; }
+int BitBlt(intptr_t hdc, int x, int y, int cx, int cy, intptr_t src, int x1, int y1, uint32_t rop) { return 0; }
+int ExcludeClipRect(intptr_t hdc, int left, int top, int right, int bottom) { return 0; }
+
+/* 002 CommonHelper GdiHelper: the clip region selected into a device context (a GDI+ graphics and
+ * region of libgdiplus under Mono) gives the clip box; a PatBlt is not drawn but logged to calls.log. */
+static intptr_t clip_dc, clip_region;
+
+int SelectClipRgn(intptr_t hdc, intptr_t region)
+{
+    clip_dc = hdc;
+    clip_region = region;
+    return region ? 2 : 1; /* SIMPLEREGION, NULLREGION */
+}
+
+int GetClipBox(intptr_t hdc, int *rect)
+{
+    int (*bounds)(void *, void *, float *) = (int (*)(void *, void *, float *))own_gdiplus("GdipGetRegionBounds");
+    float r[4];
+    rect[0] = rect[1] = rect[2] = rect[3] = 0;
+    if (!hdc || hdc != clip_dc || !clip_region || !bounds || bounds((void *)clip_region, (void *)hdc, r) != 0)
+        return 0; /* ERROR */
+    rect[0] = (int)r[0]; rect[1] = (int)r[1]; rect[2] = (int)(r[0] + r[2]); rect[3] = (int)(r[1] + r[3]);
+    return 2;
+}
+
+int PatBlt(intptr_t hdc, int x, int y, int width, int height, uint32_t rop)
+{
+    standin_log("PatBlt %d %d %d %d 0x%06X", x, y, width, height, rop);
+    return hdc != 0;
+}
+
+intptr_t CreateSolidBrush(uint32_t color) { return 0; }
+
 /* ==== winspool.drv ==== */
 
+/* A print queue: the job's bytes land in "<printer>.prn" in the folder, appended. */
+int OpenPrinterA(const char *name, intptr_t *printer, void *defaults)
+{
+    char file[512];
+    snprintf(file, sizeof file, "%s.prn", name);
+    *printer = handle_open(file);
+    return *printer != -1;
+}
+
+int StartDocPrinterA(intptr_t printer, uint32_t level, void *doc) { return handle_file(printer) ? 1 : 0; }
+int StartPagePrinter(intptr_t printer) { return handle_file(printer) != NULL; }
+
+int WritePrinter(intptr_t printer, const void *buf, uint32_t count, uint32_t *written)
+{
+    return handle_write(printer, buf, (int)count, (int *)written);
+}
+
+int EndPagePrinter(intptr_t printer) { return handle_file(printer) != NULL; }
+int EndDocPrinter(intptr_t printer) { return handle_file(printer) != NULL; }
+int ClosePrinter(intptr_t printer) { return handle_close(printer); }
+
+/* No spooler sends change notifications here: INVALID_HANDLE_VALUE, and no change. */
+intptr_t FindFirstPrinterChangeNotification(intptr_t printer, uint32_t flags, uint32_t options, void *notify_options)
+{
+    return -1;
+}
+
+int FindNextPrinterChangeNotification(intptr_t change, uint32_t *what, void *notify_options, void *notify_info)
+{
+    if (what)
+        *what = 0;
+    return 0;
+}
+
 /* ==== other DLLs ==== */
+
+/* comctl32 (001 CCWin): no image list holds an icon here. */
+intptr_t ImageList_GetIcon(intptr_t list, int index, uint32_t flags) { return 0; }

@@ -21,8 +21,8 @@ namespace ButtonRendering
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DrawGradientButtonWithGlass(object graphics, Rectangle bounds, Color baseColor, Color borderColor, Color innerBorderColor, RoundStyle style, int radius, bool drawBorder, bool drawGlass, LinearGradientMode mode)
         {
-            // Passes a fixed radius of 8 and a split position of 0.45 down the chain.
-            PaintGradientButtonBody(graphics, bounds, baseColor, borderColor, innerBorderColor, style, 8, 0.45f, drawBorder, drawGlass, mode);
+            // Passes the radius and a split position of 0.45 down the chain.
+            PaintGradientButtonBody(graphics, bounds, baseColor, borderColor, innerBorderColor, style, radius, 0.45f, drawBorder, drawGlass, mode);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

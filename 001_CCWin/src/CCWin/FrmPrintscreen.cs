@@ -26,8 +26,12 @@ namespace CCWin
                 if (value != list)
                 {
                     list = value;
-                    // Uses the current index, so the new list must contain at least index + 1
-                    // images.
+                    // An index past the end of the new list starts it from its first image; the
+                    // caller sets Index afterwards.
+                    if (index >= list.Count)
+                    {
+                        index = 0;
+                    }
                     this.BackgroundImage = image = list[index];
                 }
             }
@@ -299,20 +303,25 @@ namespace CCWin
             // A cast, not a copy; image must be a Bitmap.
             Bitmap clone = (Bitmap)image;
             SaveFileDialog d = new SaveFileDialog();
-            d.Filter = "JPEG图片文件（*.jpg）|*jpg|PNG图片文件（*.png）|*.png|BMP图片文件(*.bmp)|*.bmp|GIF图片文件(*.gif,*gif)|*.gif";
+            d.Filter = "JPEG图片文件（*.jpg）|*.jpg|PNG图片文件（*.png）|*.png|BMP图片文件(*.bmp)|*.bmp|GIF图片文件(*.gif,*gif)|*.gif";
             d.FileName = DateTime.Now.ToString(GetLocalizedText(1010));
             if (d.ShowDialog() == DialogResult.OK)
             {
-                // FilterIndex is 1-based; 1 writes JPEG, 2 writes a 24-bit BMP, any other choice
-                // writes nothing.
+                // FilterIndex is 1-based and follows the filter: JPEG, PNG, 24-bit BMP, GIF.
                 switch (d.FilterIndex)
                 {
                     case 1:
                         clone.Save(d.FileName, ImageFormat.Jpeg);
                         break;
                     case 2:
+                        clone.Save(d.FileName, ImageFormat.Png);
+                        break;
+                    case 3:
                         //重新画一遍，确保拷贝下来的内容为24位彩色
                         clone.Clone(new Rectangle(0, 0, clone.Width, clone.Height), PixelFormat.Format24bppRgb).Save(d.FileName, ImageFormat.Bmp);
+                        break;
+                    case 4:
+                        clone.Save(d.FileName, ImageFormat.Gif);
                         break;
                     default:
                         break;

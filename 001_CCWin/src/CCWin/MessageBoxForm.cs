@@ -37,6 +37,11 @@ namespace CCWin
         /// </summary>
         private SkinButton[] SkinButtons;
 
+        public MessageBoxForm()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnShown(EventArgs e)
         { 
             base.OnShown(e);
@@ -301,6 +306,11 @@ namespace CCWin
                     if (SkinButtons.Length > 2)
                         AcceptButton = SkinButtons[2];
                     break;
+            }
+            // The default button takes the focus, since Enter clicks the focused button.
+            if (AcceptButton != null)
+            {
+                ActiveControl = (Control)AcceptButton;
             }
             // Later layout steps read ButtonControls[0], so this array is never empty once
             // CreateDialogButton has run.

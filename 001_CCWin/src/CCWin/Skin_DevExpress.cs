@@ -8,6 +8,12 @@ namespace CCWin
     public class Skin_DevExpress : TalteNiaMain
     {
         private IContainer components = null;
+
+        public Skin_DevExpress()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Base disposal runs on every call, so inherited resources are released even when only
         /// unmanaged cleanup is requested.
@@ -31,26 +37,26 @@ namespace CCWin
             this.CaptionHeight = 30;
             this.ClientSize = new System.Drawing.Size(284, 262);
             this.CloseBoxSize = new System.Drawing.Size(45, 20);
-            this.CloseDownBack = global::CCWin.Properties.Resources.PyM5MBapeo();
-            this.CloseMouseBack = global::CCWin.Properties.Resources.kBB5kLGCnj();
-            this.CloseNormlBack = global::CCWin.Properties.Resources.HA350Za2Li();
+            this.CloseDownBack = global::CCWin.Properties.Resources.PyM5MBapeo;
+            this.CloseMouseBack = global::CCWin.Properties.Resources.kBB5kLGCnj;
+            this.CloseNormlBack = global::CCWin.Properties.Resources.HA350Za2Li;
             this.ControlBoxOffset = new System.Drawing.Point(8, 8);
             this.ControlBoxSpace = 2;
             this.EffectCaption = CCWin.TitleType.Title;
             this.ICoOffset = new System.Drawing.Point(1, 0);
-            this.MaxDownBack = global::CCWin.Properties.Resources.ytBgMTbZIJ();
-            this.MaxMouseBack = global::CCWin.Properties.Resources.Sakgk37QQk();
-            this.MaxNormlBack = global::CCWin.Properties.Resources.cbDg0Oc5Qw();
+            this.MaxDownBack = global::CCWin.Properties.Resources.ytBgMTbZIJ;
+            this.MaxMouseBack = global::CCWin.Properties.Resources.Sakgk37QQk;
+            this.MaxNormlBack = global::CCWin.Properties.Resources.cbDg0Oc5Qw;
             this.MaxSize = new System.Drawing.Size(25, 20);
-            this.MiniDownBack = global::CCWin.Properties.Resources.utBgvlYqvL();
-            this.MiniMouseBack = global::CCWin.Properties.Resources.h9UgiggIkM();
-            this.MiniNormlBack = global::CCWin.Properties.Resources.p0tgnlVGA4();
+            this.MiniDownBack = global::CCWin.Properties.Resources.utBgvlYqvL;
+            this.MiniMouseBack = global::CCWin.Properties.Resources.h9UgiggIkM;
+            this.MiniNormlBack = global::CCWin.Properties.Resources.p0tgnlVGA4;
             this.MiniSize = new System.Drawing.Size(26, 20);
             this.InnerBorderColor = Color.White;
             this.Name = (string)ResourceHost.StringResources.GetMessage(860);
-            this.RestoreDownBack = global::CCWin.Properties.Resources.zOd1Bif7Lp();
-            this.RestoreMouseBack = global::CCWin.Properties.Resources.Rbl1vyEliw();
-            this.RestoreNormlBack = global::CCWin.Properties.Resources.gcI1iR1ZLU();
+            this.RestoreDownBack = global::CCWin.Properties.Resources.zOd1Bif7Lp;
+            this.RestoreMouseBack = global::CCWin.Properties.Resources.Rbl1vyEliw;
+            this.RestoreNormlBack = global::CCWin.Properties.Resources.gcI1iR1ZLU;
             this.Radius = 1;
             this.RoundStyle = CCWin.SkinClass.RoundStyle.None;
             this.Shadow = false;

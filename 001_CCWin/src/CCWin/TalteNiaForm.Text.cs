@@ -340,8 +340,7 @@ namespace CCWin
                 NativeMethods.Size bitMapSize = new NativeMethods.Size(this.Width, this.Height);
                 NativeMethods.BLENDFUNCTION blendFunc = default(NativeMethods.BLENDFUNCTION);
                 NativeMethods.Point srcLoc = new NativeMethods.Point(0, 0);
-                // Handles made here are also added to BitmapHandles, which is emptied only when
-                // the form is disposed.
+                // The handle is recorded in BitmapHandles until the finally block deletes it.
                 hBitmap = CommonHelperMelmeza.GetBitMapInptr(bitmap, Color.FromArgb(0), BitmapHandles);
                 oldBitmap = NativeMethods.SelectObject(memDC, hBitmap);
                 blendFunc.BlendOp = 0;
@@ -364,6 +363,7 @@ namespace CCWin
                     // context.
                     NativeMethods.SelectObject(memDC, oldBitmap);
                     NativeMethods.DeleteObject(hBitmap);
+                    BitmapHandles.Remove(hBitmap);
                 }
                 // The screen DC is released and the memory DC deleted even when no bitmap was
                 // made, since both were obtained before the try block.

@@ -24,9 +24,8 @@ namespace GradientPaint
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DrawGlassBorder(object graphics, Rectangle rect, Color baseColor, Color borderColor, Color innerBorderColor, RoundStyle style, int radius, bool drawBorder, bool drawGlass, LinearGradientMode mode)
         {
-            // The radius argument is not passed on. A fixed 8 and a colour break at 0.45 are used
-            // instead.
-            DrawGradientBorderCustomRatio(graphics, rect, baseColor, borderColor, innerBorderColor, style, 8, 0.45f, drawBorder, drawGlass, mode);
+            // The radius is passed on with a colour break at 0.45.
+            DrawGradientBorderCustomRatio(graphics, rect, baseColor, borderColor, innerBorderColor, style, radius, 0.45f, drawBorder, drawGlass, mode);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DrawGradientBorderCustomRatio(object graphics, Rectangle rect, Color baseColor, Color borderColor, Color innerBorderColor, RoundStyle style, int radius, float basePosition, bool drawBorder, bool drawGlass, LinearGradientMode mode)

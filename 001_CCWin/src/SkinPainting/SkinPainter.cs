@@ -11,7 +11,7 @@ namespace SkinPainting
 	/// paths and images come in typed as object and are cast where they are used, so a wrong type
 	/// fails with InvalidCastException at the cast.
 	/// </summary>
-	internal class SkinPainter
+	internal static class SkinPainter
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static void DrawRoundedGradient(object graphics, System.Drawing.Rectangle rect, System.Drawing.Color baseColor, System.Drawing.Color borderColor, System.Drawing.Color innerBorderColor, CCWin.SkinClass.RoundStyle style, bool drawBorder, bool drawGlass, System.Drawing.Drawing2D.LinearGradientMode mode)
@@ -24,7 +24,7 @@ namespace SkinPainting
 		internal static void DrawGlassGradient(object graphics, System.Drawing.Rectangle rect, System.Drawing.Color baseColor, System.Drawing.Color borderColor, System.Drawing.Color innerBorderColor, CCWin.SkinClass.RoundStyle style, int radius, bool drawBorder, bool drawGlass, System.Drawing.Drawing2D.LinearGradientMode mode)
 		{
 			// The glass band and the colour step sit at 45% along the gradient.
-			SkinPainting.SkinPainter.DrawGradientBody(graphics, rect, baseColor, borderColor, innerBorderColor, style, 8, 0.45f, drawBorder, drawGlass, mode);
+			SkinPainting.SkinPainter.DrawGradientBody(graphics, rect, baseColor, borderColor, innerBorderColor, style, radius, 0.45f, drawBorder, drawGlass, mode);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -276,6 +276,14 @@ namespace SkinPainting
 					break;
 			}
 			SkinPainting.SkinPainter.FillArrow(graphics, brush, points);
+		}
+
+		/// <summary>
+		/// Extension form of DrawImageWithOpacity, as SkinToolTip calls it.
+		/// </summary>
+		internal static void DrawImage(this System.Drawing.Graphics graphics, System.Drawing.Image image, System.Drawing.Rectangle rect, float opacity)
+		{
+			SkinPainting.SkinPainter.DrawImageWithOpacity(graphics, image, rect, opacity);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -17,7 +17,7 @@ namespace SkinPainting2
 
 		internal static void PaintGradientDefaultStop(object graphics, global::System.Drawing.Rectangle rect, global::System.Drawing.Color baseColor, global::System.Drawing.Color borderColor, global::System.Drawing.Color innerBorderColor, global::CCWin.SkinClass.RoundStyle style, int roundWidth, bool drawBorder, bool drawGlass, global::System.Drawing.Drawing2D.LinearGradientMode mode)
 		{
-			GdiPaintHelper.PaintGradientWithStop(graphics, rect, baseColor, borderColor, innerBorderColor, style, 8, 0.45f, drawBorder, drawGlass, mode);
+			GdiPaintHelper.PaintGradientWithStop(graphics, rect, baseColor, borderColor, innerBorderColor, style, roundWidth, 0.45f, drawBorder, drawGlass, mode);
 		}
 
 		internal static void PaintGradientLayers(object graphics, global::System.Drawing.Rectangle rect, global::System.Drawing.Color baseColor, global::System.Drawing.Color borderColor, global::System.Drawing.Color innerBorderColor, global::CCWin.SkinClass.RoundStyle style, int roundWidth, float basePosition, bool drawBorder, bool drawGlass, global::System.Drawing.Drawing2D.LinearGradientMode mode)
@@ -512,7 +512,7 @@ namespace SkinPainting2
 		/// </summary>
 		internal static void DrawGlassEffect(object graphics, global::System.Drawing.RectangleF glassRect, int alphaCenter, int alphaSurround)
 		{
-			global::CCWin.SkinControl.ControlPaintEx.DrawGlass((global::System.Drawing.Graphics)graphics, glassRect, alphaCenter, alphaSurround);
+			global::CCWin.SkinClass.ControlPaintEx.DrawGlass((global::System.Drawing.Graphics)graphics, glassRect, alphaCenter, alphaSurround);
 		}
 
 		internal static void DrawPathWithPen(object graphics, object pen, object path)

@@ -44,10 +44,16 @@ namespace CCWin.SkinControl
             // docking state win, as it does on the source.
             SetDock(np, GetDock(p));
             SetEnabled(np, GetEnabled(p));
-            SetImageIndex(np, GetImageIndex(p));
-            // ImageIndex and ImageKey exclude each other: setting one resets the other. Because
-            // the key is copied last, it decides which image reference the clone keeps.
-            SetImageKey(np, GetImageKey(p));
+            // ImageIndex and ImageKey exclude each other: setting one resets the other. Only the
+            // one the source uses is copied, so the clone keeps the same image reference.
+            if (GetImageIndex(p) != -1)
+            {
+                SetImageIndex(np, GetImageIndex(p));
+            }
+            else
+            {
+                SetImageKey(np, GetImageKey(p));
+            }
             // For a page hosted in a TabControl, the container positions it itself, so the copied
             // Location matters mainly while the clone is unparented.
             SetLocation(np, GetLocation(p));

@@ -647,6 +647,13 @@ namespace CCWin.SkinControl
             base.OnEnabledChanged(e);
         }
 
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            // The glow frames are client-size bitmaps; the next paint rebuilds them at the new size.
+            ClearBackgroundFrames();
+        }
+
         protected override void OnMouseEnter(EventArgs e)
         {
             base.OnMouseEnter(e);

@@ -884,7 +884,7 @@ namespace CCWin.SkinControl
             // The background is shrunk by 1 pixel so the anti-aliased border fits inside the
             // client area.
             rect.Inflate(-1, -1);
-            DrawGradientBackground(g, rect, m_BaseColor, m_BorderColor, Color.FromArgb(200, 255, 255), m_RoundStyle, this._Radius, 0.45F, true, false, LinearGradientMode.Vertical);
+            DrawGradientBackground(g, rect, m_BaseColor, m_BorderColor, Color.FromArgb(200, 255, 255, 255), m_RoundStyle, this._Radius, 0.45F, true, false, LinearGradientMode.Vertical);
         }
 
         protected override void Dispose(bool disposing)
