@@ -14,7 +14,9 @@ namespace Tests
     /// <summary>
     /// The on-screen keyboard, created and shown as its Program.Main does. The keys it sends are
     /// seen through a second global hook, set after the keyboard's own, so it sees each key first.
+    /// The stand-in logs them to calls.log, so these run with the other tests that read it.
     /// </summary>
+    [Collection("Windows stand-in")]
     public class OskKeyboardTests
     {
         private static void WithKeyboard(Action<OskKeyboardForm> test)

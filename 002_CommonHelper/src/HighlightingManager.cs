@@ -116,6 +116,8 @@ namespace CommonHelper
             if (_Target != Rectangle.Empty)
             {
                 GdiHelper.DrawRegion(_Target, SelectHandle);
+                // An odd count means the frame is on the screen, so a new target erases it first.
+                _ExecuteCount++;
             }
             else
             {

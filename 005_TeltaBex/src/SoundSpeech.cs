@@ -12,7 +12,9 @@ namespace TeltaBex
     /// </summary>
     public class SoundSpeech
     {
-        private SpeechSynthesizer synthesizer;
+        // Held as object: a field of type SpeechSynthesizer would need System.Speech as soon as this
+        // class loads.
+        private object synthesizer;
 
         /// <summary>
         /// 语速（-10 到 10，设置中限定为 -4 到 4）
@@ -49,8 +51,9 @@ namespace TeltaBex
             {
                 synthesizer = new SpeechSynthesizer();
             }
-            synthesizer.Rate = Rate;
-            synthesizer.SpeakAsync(text);
+            SpeechSynthesizer speech = (SpeechSynthesizer)synthesizer;
+            speech.Rate = Rate;
+            speech.SpeakAsync(text);
         }
     }
 }

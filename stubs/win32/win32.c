@@ -28,7 +28,8 @@
 
 /* ==== common ==== */
 /* Strings: CharSet.Ansi/Auto (and the *A exports) arrive as UTF-8 char*, CharSet.Unicode (*W) as
- * UTF-16 uint16_t*. A handle declared int by one caller and IntPtr by another is taken as intptr_t
+ * UTF-16 uint16_t*. Unless ExactSpelling, Mono looks up the entry point as written, then with "A"
+ * (Ansi/Auto), or with "W" first (Unicode): export the name the real DLL has. A handle declared int by one caller and IntPtr by another is taken as intptr_t
  * and read through (int): the stand-in's handles are small numbers. BOOL is int. */
 
 /* The path of a file in the WIN32_STANDIN_DIR folder (the current folder when unset). */
@@ -52,47 +53,6 @@ static void standin_log(const char *fmt, ...)
     va_end(ap);
     fputc('\n', f);
     fclose(f);
-}
-
-/* UTF-8 <-> UTF-16 for the *W exports; both write at most max units, ending in 0 (max > 0). */
-static int utf8_to_wide(const char *s, uint16_t *out, int max)
-{
-    int n = 0;
-    const unsigned char *p = (const unsigned char *)s;
-    while (*p && n < max - 1) {
-        unsigned c = *p++;
-        int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
-        if (more)
-            c &= 0x3F >> more;
-        while (more-- > 0 && (*p & 0xC0) == 0x80)
-            c = c << 6 | (*p++ & 63);
-        if (c >= 0x10000) {
-            if (n + 2 >= max) break;
-            c -= 0x10000; out[n++] = 0xD800 | (c >> 10); c = 0xDC00 | (c & 0x3FF);
-        }
-        out[n++] = (uint16_t)c;
-    }
-    out[n] = 0;
-    return n;
-}
-
-static int wide_to_utf8(const uint16_t *w, char *out, int max)
-{
-    int n = 0;
-    while (*w) {
-        unsigned c = *w++;
-        if (c >= 0xD800 && c < 0xDC00 && *w >= 0xDC00 && *w < 0xE000)
-            c = 0x10000 + ((c - 0xD800) << 10) + (*w++ - 0xDC00);
-        int len = c < 0x80 ? 1 : c < 0x800 ? 2 : c < 0x10000 ? 3 : 4;
-        if (n + len >= max) break;
-        if (len == 1) out[n++] = (char)c;
-        else {
-            out[n++] = (char)((len == 2 ? 0xC0 : len == 3 ? 0xE0 : 0xF0) | (c >> (6 * (len - 1))));
-            while (--len) out[n++] = (char)(0x80 | ((c >> (6 * (len - 1))) & 63));
-        }
-    }
-    out[n] = 0;
-    return n;
 }
 
 /* windows.txt: loaded afresh, into a table of the calling thread, by each call that needs it. A call
