@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("Windows stand-in")]
     public class CCWinControlsTests
     {
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
@@ -173,6 +174,7 @@ namespace Tests
         [Fact]
         public void HotKeyRegistersTriggersAndUnregisters()
         {
+            WindowsStandInCollection.Folder();
             SkinHotKey hk = new SkinHotKey { KeyModifier = M_Model.KeyModifiers.Ctrl, Key = Keys.F5 };
             HotKeyEventArgs got = null;
             hk.HotKeyTrigger += (s, e) => got = e;

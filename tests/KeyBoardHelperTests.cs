@@ -12,8 +12,15 @@ namespace Tests
     /// Windows stand-in's windows.txt (handle parent class title left top right bottom).
     /// </summary>
     [Collection("Windows stand-in")]
-    public class KeyBoardHelperTests
+    public class KeyBoardHelperTests : IDisposable
     {
+        private readonly string standInFolder = Environment.GetEnvironmentVariable("WIN32_STANDIN_DIR");
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("WIN32_STANDIN_DIR", standInFolder);
+        }
+
         private static readonly string[] Windows =
         {
             "0x100 0 CashForm 收银台 100 100 600 500",

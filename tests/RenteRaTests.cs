@@ -98,7 +98,8 @@ namespace Tests
             // the class's own sample: its QR payload is 123
             var sample = PrinterContent.GetTestPrinterContent;
             var head = Gbk.GetBytes(sample.Substring(0, sample.IndexOf("[QRCODE]")));
-            Assert.Equal(Cat(head, BarCodes.GetQrCode("123", 25)), PrinterContent.GetByte(sample, Gbk).Take(head.Length + BarCodes.GetQrCode("123", 25).Count()).ToArray());
+            var qr = BarCodes.GetQrCode("123", 25);
+            Assert.Equal(Cat(head, qr), PrinterContent.GetByte(sample, Gbk).Take(head.Length + qr.Length).ToArray());
         }
 
         [Fact]
@@ -228,10 +229,10 @@ Environment.Exit(0);
 
         /// <summary>
         /// Starts a relay in a child mono with the pty modem-line shim preloaded (stubs/ptymodem.c, built
-        /// beside Client.dll), feeds "XVETO" and then a receipt into its listener pty, and returns what
-        /// reached the printer: the printer pty (serial relay) or the stand-in's LPT1 file (LPT relay).
+        /// beside Client.dll). Feeds its listener pty a receipt, a chunk the handler vetoes and "OK", and
+        /// returns what reached the printer: the printer pty (serial relay) or the stand-in's LPT1 file.
         /// </summary>
-        static byte[] RunRelay(string kind, byte[] receipt)
+        static byte[] RunRelay(string kind)
         {
             string bin = Path.GetDirectoryName(typeof(PrinterContent).Assembly.Location);
             string dir = Path.Combine(Path.GetTempPath(), "renteRa_" + Guid.NewGuid().ToString("N"));
@@ -249,17 +250,11 @@ Environment.Exit(0);
             psi.EnvironmentVariables["LISTEN"] = listen;
             psi.EnvironmentVariables["PRINTER"] = printer;
             var child = Process.Start(psi);
-            try
+            var got = new List<byte>();
+            var buf = new byte[4096];
+            Action<int> awaitBytes = count =>
             {
-                string line;
-                while ((line = child.StandardOutput.ReadLine()) != null && !line.StartsWith("Start ")) { }
-                Assert.Equal("Start True", line);
-                Write(listenMaster, "XVETO\n");
-                Thread.Sleep(1500);
-                Write(listenMaster, Encoding.ASCII.GetString(receipt));
-                var got = new List<byte>();
-                var buf = new byte[4096];
-                for (int i = 0; i < 100 && got.Count < receipt.Length; i++)
+                for (int i = 0; i < 100 && got.Count < count; i++)
                 {
                     Thread.Sleep(50);
                     if (printerMaster >= 0)
@@ -270,6 +265,18 @@ Environment.Exit(0);
                     else if (File.Exists(Path.Combine(dir, "LPT1")))
                         got = File.ReadAllBytes(Path.Combine(dir, "LPT1")).ToList();
                 }
+            };
+            try
+            {
+                string line;
+                while ((line = child.StandardOutput.ReadLine()) != null && !line.StartsWith("Start ")) { }
+                Assert.Equal("Start True", line);
+                Write(listenMaster, "\x1B@Receipt 12.50\n");
+                awaitBytes(16);
+                Write(listenMaster, "XVETO\n");
+                Thread.Sleep(2500); // the relay polls once a second: the vetoed chunk is read alone
+                Write(listenMaster, "OK\n");
+                awaitBytes(19);
                 child.StandardInput.WriteLine();
                 Assert.Equal("Stop True", child.StandardOutput.ReadLine());
                 return got.ToArray();
@@ -286,15 +293,13 @@ Environment.Exit(0);
         [Fact]
         public void SerialPortTransferData_CopiesTheListenerPortToThePrinterPort_AndAHandlerCanVeto()
         {
-            var receipt = Encoding.ASCII.GetBytes("\x1B@Receipt 12.50\n");
-            Assert.Equal(receipt, RunRelay("serial", receipt));
+            Assert.Equal(Encoding.ASCII.GetBytes("\x1B@Receipt 12.50\nOK\n"), RunRelay("serial"));
         }
 
         [Fact]
         public void LPTPrinterTransferData_CopiesTheListenerPortToLpt1_AndAHandlerCanVeto()
         {
-            var receipt = Encoding.ASCII.GetBytes("\x1B@Receipt 12.50\n");
-            Assert.Equal(receipt, RunRelay("lpt", receipt));
+            Assert.Equal(Encoding.ASCII.GetBytes("\x1B@Receipt 12.50\nOK\n"), RunRelay("lpt"));
         }
     }
 }
