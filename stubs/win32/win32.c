@@ -25,6 +25,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
+#include <time.h>
 
 /* ==== common ==== */
 /* Strings: CharSet.Ansi/Auto (and the *A exports) arrive as UTF-8 char*, CharSet.Unicode (*W) as
@@ -383,6 +384,11 @@ intptr_t FindWindowExA(intptr_t parent, intptr_t after, const char *cls, const c
 int GetClientRect(intptr_t hwnd, int *rect)
 {
     standin_window *w = window_find(hwnd);
+    own_geometry g;
+    if (!w && own_hwnd(hwnd) && own_geometry_of((unsigned long)hwnd, &g)) { /* an own window: its X client window */
+        rect[0] = rect[1] = 0; rect[2] = g.width; rect[3] = g.height;
+        return 1;
+    }
     if (!w)
         return 0;
     rect[0] = rect[1] = 0;
@@ -393,10 +399,35 @@ int GetClientRect(intptr_t hwnd, int *rect)
 
 /* 001 CCWin (skin library). No window of the table has styles, paint or layered bits here. */
 int GetWindowLongA(intptr_t hwnd, int index) { return 0; }
-intptr_t GetWindowDC(intptr_t hwnd) { return 0; }
+/* An own window: GetDC on Mono's whole X window (frame and client), whose client X window lies inside
+ * it, so what is drawn shows on the frame only. */
+intptr_t GetWindowDC(intptr_t hwnd)
+{
+    void *obj = own_hwnd(hwnd), *field;
+    void *(*get_class)(void *) = (void *(*)(void *))dlsym(RTLD_DEFAULT, "mono_object_get_class");
+    void *(*find)(void *, const char *) = (void *(*)(void *, const char *))dlsym(RTLD_DEFAULT, "mono_class_get_field_from_name");
+    void (*get)(void *, void *, void *) = (void (*)(void *, void *, void *))dlsym(RTLD_DEFAULT, "mono_field_get_value");
+    intptr_t whole = 0;
+    if (!obj || !get_class || !find || !get || !(field = find(get_class(obj), "whole_window")))
+        return 0;
+    get(obj, field, &whole);
+    return whole ? GetDC(whole) : 0;
+}
 int UpdateLayeredWindow(intptr_t hwnd, intptr_t dst, void *pt, void *size, intptr_t src, void *srcpt,
                         uint32_t key, void *blend, uint32_t flags) { return 1; }
-int AdjustWindowRectEx(int *rect, uint32_t style, int menu, uint32_t exstyle) { return 1; }
+/* The frame of the classic metrics, as Mono draws its own windows: thick frame 4, dialog frame 3,
+ * border 1, client edge 2, static edge 1; caption 19 (tool window 16), menu 19. */
+int AdjustWindowRectEx(int *rect, uint32_t style, int menu, uint32_t exstyle)
+{
+    int b = (style & 0x00040000) ? 4 : ((style & 0x00400000) || (exstyle & 0x1)) ? 3 : (style & 0x00800000) ? 1 : 0;
+    b += ((exstyle & 0x200) ? 2 : 0) + ((exstyle & 0x20000) ? 1 : 0);
+    rect[0] -= b; rect[1] -= b; rect[2] += b; rect[3] += b;
+    if ((style & 0x00C00000) == 0x00C00000)
+        rect[1] -= (exstyle & 0x80) ? 16 : 19;
+    if (menu)
+        rect[1] -= 19;
+    return 1;
+}
 int OffsetRect(int *rect, int dx, int dy)
 {
     rect[0] += dx; rect[1] += dy; rect[2] += dx; rect[3] += dy;
@@ -440,6 +471,9 @@ int GetComboBoxInfo(intptr_t hwnd, void *info)
     return 1;
 }
 int DestroyIcon(intptr_t icon) { return 1; }
+/* No window here has the system's own scroll bars in its frame (Mono's controls draw theirs as child
+ * windows): none is shown. */
+int GetScrollBarInfo(intptr_t hwnd, int id, void *info) { return 0; }
 int GetCursorInfo(void *info) { return 0; }
 
 /* The desktop: the parent of the table's top-level windows (parent 0 there). */
@@ -527,6 +561,136 @@ static int hook_before(int id, unsigned below)
     return best;
 }
 
+/* 001 CCWin: low-level mouse hooks (WH_MOUSE_LL, 14). While one is set, a thread of the stand-in
+ * watches the X pointer on a connection of its own and passes each move, press and release to the
+ * hooks (MSLLHOOKSTRUCT in lParam), the newest first. A press of buttons 1-3 reaches the hooks before
+ * any window gets it, as on Windows: a passive grab on the root window freezes the pointer at the
+ * press until the hooks have run, and then the press is replayed. A right click is held back whole
+ * and sent on with XTest after the hooks have seen its release, so its release comes first too (a
+ * right drag is not passed on; without libXtst the right press is replayed like the others). Moves,
+ * other releases, and presses while another client holds a grab are found by polling the pointer
+ * every 2 ms, so they reach the hooks that much late. The hooks run on that thread, not on the
+ * thread that set them, and there is no wheel or X button message. */
+typedef struct {
+    int type; unsigned long serial; int send_event; void *display;
+    unsigned long window, root, subwindow, time;
+    int x, y, x_root, y_root; unsigned state, button; int same_screen;
+} standin_xbutton;
+
+static pthread_mutex_t mouse_watch_lock = PTHREAD_MUTEX_INITIALIZER;
+static int mouse_watch_running;
+
+static void mouse_send(int x, int y, intptr_t msg, unsigned long time)
+{
+    struct { int32_t x, y; uint32_t data, flags, time; uintptr_t extra; } data = { x, y, 0, 0, (uint32_t)time, 0 };
+    int h = hook_before(14, 0);
+    standin_hookproc proc = h >= 0 ? standin_hooks[h].proc : NULL;
+    if (proc)
+        proc(0, msg, (intptr_t)&data);
+}
+
+static void *mouse_watch(void *unused)
+{
+    static const intptr_t down[4] = { 0, 0x201, 0x207, 0x204 }; /* WM_LBUTTONDOWN, MBUTTON, RBUTTON; up is + 1 */
+    void *(*open_display)(const char *) = (void *(*)(const char *))own_x11("XOpenDisplay");
+    unsigned long (*root_of)(void *) = (unsigned long (*)(void *))own_x11("XDefaultRootWindow");
+    int (*grab)(void *, unsigned, unsigned, unsigned long, int, unsigned, int, int, unsigned long, unsigned long) =
+        (int (*)(void *, unsigned, unsigned, unsigned long, int, unsigned, int, int, unsigned long, unsigned long))own_x11("XGrabButton");
+    int (*ungrab)(void *, unsigned, unsigned, unsigned long) = (int (*)(void *, unsigned, unsigned, unsigned long))own_x11("XUngrabButton");
+    int (*pending)(void *) = (int (*)(void *))own_x11("XPending");
+    int (*next)(void *, void *) = (int (*)(void *, void *))own_x11("XNextEvent");
+    int (*allow)(void *, int, unsigned long) = (int (*)(void *, int, unsigned long))own_x11("XAllowEvents");
+    int (*query)(void *, unsigned long, unsigned long *, unsigned long *, int *, int *, int *, int *, unsigned *) =
+        (int (*)(void *, unsigned long, unsigned long *, unsigned long *, int *, int *, int *, int *, unsigned *))own_x11("XQueryPointer");
+    int (*sync)(void *, int) = (int (*)(void *, int))own_x11("XSync");
+    int (*close_display)(void *) = (int (*)(void *))own_x11("XCloseDisplay");
+    void *xtst = dlopen("libXtst.so.6", RTLD_NOW);
+    int (*fake)(void *, unsigned, int, unsigned long) = xtst ? (int (*)(void *, unsigned, int, unsigned long))dlsym(xtst, "XTestFakeButtonEvent") : NULL;
+    void *d = open_display && root_of && grab && ungrab && pending && next && allow && query && sync && close_display ? open_display(NULL) : NULL;
+    unsigned long root = d ? root_of(d) : 0, r, c;
+    int x = 0, y = 0, lx, ly, wx, wy, held = 0, b;
+    unsigned mask = 0, shown;
+    long ev[24];
+    if (d) {
+        for (b = 1; b <= 3; b++) /* AnyModifier; ButtonPress|ButtonRelease; pointer GrabModeSync */
+            grab(d, b, 1u << 15, root, 0, (1 << 2) | (1 << 3), 0, 1, 0, 0);
+        sync(d, 0);
+        query(d, root, &r, &c, &x, &y, &wx, &wy, &mask);
+    }
+    shown = mask & (7u << 8);
+    lx = x; ly = y;
+    for (;;) {
+        pthread_mutex_lock(&mouse_watch_lock);
+        if (!d || hook_before(14, 0) < 0) {
+            mouse_watch_running = 0;
+            pthread_mutex_unlock(&mouse_watch_lock);
+            break;
+        }
+        pthread_mutex_unlock(&mouse_watch_lock);
+        while (pending(d) > 0) {
+            standin_xbutton *e = (standin_xbutton *)ev;
+            unsigned bit;
+            next(d, ev);
+            if ((e->type != 4 && e->type != 5) || e->button < 1 || e->button > 3)
+                continue;
+            bit = 1u << (7 + e->button);
+            if (e->x_root != lx || e->y_root != ly)
+                mouse_send(lx = e->x_root, ly = e->y_root, 0x200, e->time);
+            if (e->type == 4) { /* ButtonPress: the pointer is frozen until XAllowEvents */
+                if (!(shown & bit))
+                    mouse_send(lx, ly, down[e->button], e->time);
+                shown |= bit;
+                held = e->button == 3 && fake;
+                allow(d, held ? 0 : 2, e->time); /* AsyncPointer: keep the grab; ReplayPointer: pass the press on */
+            } else if (held && e->button == 3) { /* the held right click's release */
+                mouse_send(lx, ly, down[3] + 1, e->time);
+                shown &= ~bit;
+                held = 0;
+                ungrab(d, 3, 1u << 15, root);
+                fake(d, 3, 1, 0);
+                fake(d, 3, 0, 0);
+                sync(d, 0);
+                grab(d, 3, 1u << 15, root, 0, (1 << 2) | (1 << 3), 0, 1, 0, 0);
+                sync(d, 0);
+            }
+        }
+        if (query(d, root, &r, &c, &x, &y, &wx, &wy, &mask)) {
+            if (x != lx || y != ly)
+                mouse_send(lx = x, ly = y, 0x200, 0);
+            for (b = 1; b <= 3; b++) {
+                unsigned bit = 1u << (7 + b);
+                if ((mask & bit) && !(shown & bit))
+                    mouse_send(x, y, down[b], 0);
+                else if (!(mask & bit) && (shown & bit) && !(held && b == 3))
+                    mouse_send(x, y, down[b] + 1, 0);
+                else
+                    continue;
+                shown ^= bit;
+            }
+        }
+        struct timespec pause = { 0, 2000000 };
+        nanosleep(&pause, NULL);
+    }
+    if (d) {
+        for (b = 1; b <= 3; b++)
+            ungrab(d, b, 1u << 15, root);
+        close_display(d);
+    }
+    return NULL;
+}
+
+/* Starts the watching thread unless it runs; it ends when no mouse hook is left. */
+static void mouse_watch_start(void)
+{
+    pthread_t thread;
+    pthread_mutex_lock(&mouse_watch_lock);
+    if (!mouse_watch_running && pthread_create(&thread, NULL, mouse_watch, NULL) == 0) {
+        mouse_watch_running = 1;
+        pthread_detach(thread);
+    }
+    pthread_mutex_unlock(&mouse_watch_lock);
+}
+
 intptr_t SetWindowsHookExA(int id, standin_hookproc proc, intptr_t module, uint32_t thread)
 {
     for (int i = 0; i < 32; i++)
@@ -535,6 +699,8 @@ intptr_t SetWindowsHookExA(int id, standin_hookproc proc, intptr_t module, uint3
             standin_hooks[i].seq = ++standin_hook_seq;
             standin_hooks[i].proc = proc;
             standin_log("SetWindowsHookEx %d hook %d", id, i + 1);
+            if (id == 14) /* WH_MOUSE_LL */
+                mouse_watch_start();
             return i + 1;
         }
     return 0;

@@ -440,7 +440,8 @@ namespace CCWin
                 // ToolTip keeps its native window handle non-public, so it is read through
                 // reflection.
                 PropertyInfo pi = type.GetProperty("Handle", BindingFlags.Instance | BindingFlags.NonPublic);
-                IntPtr handle = (IntPtr)pi.GetValue(this, null);
+                // A runtime whose ToolTip has no such property (Mono) gives no handle.
+                IntPtr handle = pi == null ? IntPtr.Zero : (IntPtr)pi.GetValue(this, null);
                 return handle;
             }
         }

@@ -68,22 +68,23 @@ namespace CCWin.Properties
         internal static Bitmap scroll_thumb_bottom { get { return Blank(16, 16); } }
         internal static Bitmap scroll_arrow_up { get { return Blank(16, 16); } }
         internal static Bitmap scroll_arrow_left { get { return Blank(16, 16); } }
+        internal static Bitmap scroll_arrow_right { get { return Blank(16, 16); } }
         internal static Bitmap scroll_arrow_down { get { return Blank(16, 16); } }
 
-        // FrmCapture.6
-        internal static Bitmap cMDMj2IG2P { get { return Blank(24, 24); } }
-        internal static Bitmap IHVMArjkaV { get { return Blank(24, 24); } }
-        internal static Bitmap ynwgH59HW8 { get { return Blank(24, 24); } }
-        internal static Bitmap g30gBUxXCq { get { return Blank(24, 24); } }
-        internal static Bitmap piTY7g2YlA { get { return Blank(24, 24); } }
-        internal static Bitmap A4C1u9etZX { get { return Blank(24, 24); } }
-        internal static Bitmap eWd56QjCl3 { get { return Blank(24, 24); } }
-        internal static Bitmap OOK1nCH25C { get { return Blank(24, 24); } }
-        internal static Bitmap XgI5lxIJvI { get { return Blank(24, 24); } }
-        internal static Bitmap qHvMByep87 { get { return Blank(24, 24); } }
-        internal static Bitmap Kd95KawEU1 { get { return Blank(24, 24); } }
-        internal static Bitmap jR05uYwmeN { get { return Blank(24, 24); } }
-        internal static Bitmap IlI4WWH8rJ { get { return Blank(24, 24); } }
-        internal static Bitmap zLA1MtnZFK { get { return Blank(24, 24); } }
+        // FrmCapture: 工具栏分隔线（1x17）与 13 个工具图标
+        internal static Bitmap cMDMj2IG2P { get { return Blank(1, 17); } }
+        internal static Bitmap IHVMArjkaV { get { return Blank(16, 16); } }
+        internal static Bitmap ynwgH59HW8 { get { return Blank(16, 16); } }
+        internal static Bitmap g30gBUxXCq { get { return Blank(16, 16); } }
+        internal static Bitmap piTY7g2YlA { get { return Blank(16, 16); } }
+        internal static Bitmap A4C1u9etZX { get { return Blank(16, 16); } }
+        internal static Bitmap eWd56QjCl3 { get { return Blank(16, 16); } }
+        internal static Bitmap OOK1nCH25C { get { return Blank(16, 16); } }
+        internal static Bitmap XgI5lxIJvI { get { return Blank(16, 16); } }
+        internal static Bitmap qHvMByep87 { get { return Blank(16, 16); } }
+        internal static Bitmap Kd95KawEU1 { get { return Blank(16, 16); } }
+        internal static Bitmap jR05uYwmeN { get { return Blank(16, 16); } }
+        internal static Bitmap IlI4WWH8rJ { get { return Blank(16, 16); } }
+        internal static Bitmap zLA1MtnZFK { get { return Blank(16, 16); } }
     }
 }

@@ -14,11 +14,11 @@ namespace CCWin.SkinControl
             Rectangle rectangle = this.imageBox.SelectedRectangle;
             if (rectangle.Contains(e.Location) && this.IsAnyButtonChecked() && this.imageBox.IsDrawed)
             {
-                this.Cursor = Cursors.Cross;
+                this.imageBox.Cursor = Cursors.Cross;
             }
             else if (!this.imageBox.SelectedRectangle.Contains(e.Location))
             {
-                this.Cursor = Cursors.Default;
+                this.imageBox.Cursor = Cursors.Default;
             }
             // Keeps the toolbar following the selection while the selection is still being drawn.
             if (this.imageBox.IsStartDraw && this.canvasPanel.Visible)
@@ -100,9 +100,10 @@ namespace CCWin.SkinControl
             }
         }
 
-        private void HandleCanvasMouseDown(object sender, MouseEventArgs e)
+        private void HandleCanvasMouseUp(object sender, MouseEventArgs e)
         {
-            if (this.IsFromClipBoard)
+            // A release can still arrive after a double-click has closed the form.
+            if (this.IsDisposed)
             {
                 return;
             }
@@ -224,9 +225,8 @@ namespace CCWin.SkinControl
             {
                 num = 14;
             }
-            // Compares Font.Height, which is a line height in pixels, with a point size. The two
-            // rarely match, so a new Font is usually created.
-            if (this.textEditor.Font.Height == num)
+            // The editor's font is replaced only when its point size differs.
+            if (this.textEditor.Font.Size == num)
             {
                 return;
             }

@@ -17,6 +17,7 @@ namespace CCWin.SkinControl
         {
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.Title = "保存图片";
+            dialog.Filter = "JPEG (*.jpg)|*.jpg|PNG (*.png)|*.png";
             // Index 2 is chosen by default, which is the PNG branch below; the switch only handles
             // 1 and 2.
             dialog.FilterIndex = 2;
@@ -137,9 +138,8 @@ namespace CCWin.SkinControl
             Bitmap bitmap = new Bitmap(bounds.Width, Screen.PrimaryScreen.Bounds.Height);
             if (refresh)
             {
-                // Lets pending paints run, for example this form hiding, before the screen is
-                // copied.
-                Application.DoEvents();
+                // Paints the mouse cursor onto the screen, so the copy below holds it.
+                DrawCurToScreen();
             }
 
             using (Graphics graphics = Graphics.FromImage(bitmap))

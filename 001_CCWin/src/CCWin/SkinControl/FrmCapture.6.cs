@@ -467,7 +467,7 @@ namespace CCWin.SkinControl
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource01()
         {
-            return Properties.Resources.cMDMj2IG2P();
+            return Properties.Resources.cMDMj2IG2P;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -527,13 +527,13 @@ namespace CCWin.SkinControl
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource02()
         {
-            return Properties.Resources.IHVMArjkaV();
+            return Properties.Resources.IHVMArjkaV;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetToolButtonImage(object button, object image)
         {
-            ((ToolButton)button).BtnImage = (Image)image;
+            ((ToolButton)button).ToolImage = (Image)image;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -551,73 +551,73 @@ namespace CCWin.SkinControl
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource03()
         {
-            return Properties.Resources.ynwgH59HW8();
+            return Properties.Resources.ynwgH59HW8;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource04()
         {
-            return Properties.Resources.g30gBUxXCq();
+            return Properties.Resources.g30gBUxXCq;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource05()
         {
-            return Properties.Resources.piTY7g2YlA();
+            return Properties.Resources.piTY7g2YlA;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource06()
         {
-            return Properties.Resources.A4C1u9etZX();
+            return Properties.Resources.A4C1u9etZX;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource07()
         {
-            return Properties.Resources.eWd56QjCl3();
+            return Properties.Resources.eWd56QjCl3;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource08()
         {
-            return Properties.Resources.OOK1nCH25C();
+            return Properties.Resources.OOK1nCH25C;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource09()
         {
-            return Properties.Resources.XgI5lxIJvI();
+            return Properties.Resources.XgI5lxIJvI;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource10()
         {
-            return Properties.Resources.qHvMByep87();
+            return Properties.Resources.qHvMByep87;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource11()
         {
-            return Properties.Resources.Kd95KawEU1();
+            return Properties.Resources.Kd95KawEU1;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource12()
         {
-            return Properties.Resources.jR05uYwmeN();
+            return Properties.Resources.jR05uYwmeN;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource13()
         {
-            return Properties.Resources.IlI4WWH8rJ();
+            return Properties.Resources.IlI4WWH8rJ;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadResource14()
         {
-            return Properties.Resources.zLA1MtnZFK();
+            return Properties.Resources.zLA1MtnZFK;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

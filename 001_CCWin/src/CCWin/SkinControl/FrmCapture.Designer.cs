@@ -26,7 +26,7 @@ namespace CCWin.SkinControl
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetSteelBluePen() 
+        internal static System.Drawing.Pen GetSteelBluePen() 
         { 
             return System.Drawing.Pens.SteelBlue; 
         }

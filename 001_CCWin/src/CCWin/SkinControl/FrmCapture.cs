@@ -34,58 +34,8 @@ namespace CCWin.SkinControl
 
         private System.Drawing.Bitmap bmpSnapshot = null;
 
-        #region Embedded Controls (22) 
-
-        // Components (2) 
-
-        /// <summary> 必需的设计器变量。</summary>
-        private System.ComponentModel.IContainer components = null;
-
-        private System.Windows.Forms.Timer refreshTimer;
-
-        // Controls (20) 
-
-        private System.Windows.Forms.Panel canvasPanel;
-
-        private ToolButton arrowButton;
-
-        private ToolButton rectangleButton;
-
-        private ToolButton lineButton;
-
-        private ToolButton freeButton;
-
-        private ToolButton cursorButton;
-
-        private ToolButton toolBrushSize;
-
-        private ToolButton toolZoom;
-
-        private ToolButton toolUndo;
-
-        private ToolButton toolSave;
-
-        private System.Windows.Forms.PictureBox pictureBoxTop;
-
-        private System.Windows.Forms.PictureBox pictureBoxBottom;
-
-        private ImageProcessBox imageBox;
-
-        private System.Windows.Forms.Panel optionsPanel;
-
-        private ColorBox colorPicker;
-
-        private ToolButton toolFillColor;
-
-        private ToolButton penButton;
-
-        private ToolButton saveButton;
-
-        private System.Windows.Forms.TextBox textEditor;
-
-        private ToolButton toolCrop;
-
-        #endregion Embedded Controls
+        /// <summary> 是否处于编辑状态（只被置为 false，没有读取） </summary>
+        private bool IsEditing;
 
         #endregion Fields
 
@@ -107,8 +57,8 @@ namespace CCWin.SkinControl
             this.DoubleBuffered = true;// 设置窗体为双缓冲
             this.ShowInTaskbar = false;
             this.mouseHook = new MouseHook();// 新建鼠标钩子
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.CaptureForm_FormClosing);
-            this.imageBox.DoubleClick += new System.EventHandler(this.imageBox_DoubleClick);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosingReleaseHook);
+            this.imageBox.MouseLeave += new System.EventHandler(this.OnLoadSetDefaultCursor);
             this.capturedBitmaps = new System.Collections.Generic.List<System.Drawing.Bitmap>();
         }
 
@@ -127,10 +77,10 @@ namespace CCWin.SkinControl
             this.DoubleBuffered = true;// 设置窗体为双缓冲
             this.ShowInTaskbar = false;
             this.mouseHook = new MouseHook();// 新建鼠标钩子
-            // This constructor wires the RichText variants of the close and double-click handlers,
-            // so the result is handed to the given RichTextBox and not processed the default way.
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.CaptureForm_FormClosingToRichText);
-            this.imageBox.DoubleClick += new System.EventHandler(this.imageBox_DoubleClickToRichText);
+            // The same closing and mouse-leave handlers as the other constructor; the result reaches
+            // the RichTextBox through notesBox when Done or a double-click pastes it.
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosingCleanup);
+            this.imageBox.MouseLeave += new System.EventHandler(this.OnShownSetDefaultCursor);
             this.capturedBitmaps = new System.Collections.Generic.List<System.Drawing.Bitmap>();
         }
 
@@ -190,21 +140,17 @@ namespace CCWin.SkinControl
         /// <summary> 清除所有Bmp内存</summary>
         private void DisposeLayers()
         {
-            // Each layer is disposed only if it exists; the fields are not set to null afterwards,
-            // so they refer to disposed bitmaps.
-            if (this.bmpLayerCurrent != null)
-            {
-                this.bmpLayerCurrent.Dispose();
-            }
+            // The result (bmpLayerCurrent) is kept: the caller reads it through BmpLayerCurrent
+            // after the dialog closes, and the clipboard may hold it.
             if (this.bmpSnapshot != null)
             {
                 this.bmpSnapshot.Dispose();
             }
             // Clear only empties the list; the bitmaps in it are not disposed here.
             this.capturedBitmaps.Clear();
-            // imageBox is disposed along with the layers, so this should run only when the form is
-            // closing.
-            this.imageBox.Dispose();
+            // Releases imageBox's screen image, its dimmed copy, pen and brush; runs only when the
+            // form is closing.
+            this.imageBox.DeleResource();
             System.GC.Collect();
         }
 
@@ -221,18 +167,18 @@ namespace CCWin.SkinControl
             this.canvasPanel.Height = this.toolBrushSize.Bottom + 3;
             // The options panel is as wide as the colour picker reaches.
             this.optionsPanel.Width = this.colorPicker.Right;
-            this.canvasPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.canvasPanel_Paint);
-            this.optionsPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.optionsPanel_Paint);
+            this.canvasPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnSelectionPanelPaint);
+            this.optionsPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnMagnifierPanelPaint);
             this.rectangleButton.Click += new System.EventHandler(this.OnToolClick);
             this.arrowButton.Click += new System.EventHandler(this.OnToolClick);
             this.lineButton.Click += new System.EventHandler(this.OnToolClick);
             this.freeButton.Click += new System.EventHandler(this.OnToolClick);
             this.cursorButton.Click += new System.EventHandler(this.OnToolClick);
-            this.toolZoom.Click += new System.EventHandler(this.toolZoom_Click);
+            this.toolZoom.Click += new System.EventHandler(this.OnCancelAndClose);
             this.textEditor.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.textEditor.Visible = false;
             this.textEditor.ForeColor = System.Drawing.Color.Red;
-            this.colorPicker.ColorChanged += new ColorBox.ColorChangedHandler(this.colorPicker_ColorChanged);
+            this.colorPicker.ColorChanged += new ColorBox.ColorChangedHandler(this.OnColorChangedUpdateText);
         }
 
         /// <summary> 开始截屏 </summary>
@@ -241,17 +187,17 @@ namespace CCWin.SkinControl
         private void OnTimerTick(object sender, System.EventArgs e)
         {
             this.InitializeControls();
-            // The base image is grabbed here, not in the constructor, so the capture starts only
-            // once the timer fires.
-            this.imageBox.BaseImage = GetScreenImage(this.captureCursor, this.fromClipBoard);
+            // The base image is grabbed here, on Load, before the form has painted itself.
+            this.imageBox.BaseImage = ComposeImage(this.captureCursor, this.fromClipBoard);
             this.mouseHook.SetHook();
             // The handler is attached after SetHook, so hook events arriving before this line are
             // not handled.
             this.mouseHook.MHookEvent += new MouseHook.MHookEventHandler(this.OnMouseHook);
-            this.imageBox.ShowDeltaInfo = false;
-            this.Invoke(new System.Windows.Forms.MethodInvoker(this.OnCaptureStarted));
-            // After the first tick the timer keeps running at 500 ms, and every tick runs this
-            // whole method again, re-grabbing the screen and re-attaching the handlers.
+            this.imageBox.IsDrawOperationDot = false;
+            // The form is disabled once it is shown, so the window walk skips it and picks the window
+            // under the cursor, until the first button press (OnMouseHook) enables it again.
+            this.BeginInvoke(new System.Windows.Forms.MethodInvoker(this.DisableInput));
+            // The timer's Tick runs FollowCursor every 500 ms from now on.
             this.refreshTimer.Interval = 500;
             this.refreshTimer.Enabled = true;
             this.FindWindowUnderCursor();
@@ -268,21 +214,24 @@ namespace CCWin.SkinControl
             {
                 this.imageBox.SetInfoPoint(System.Windows.Forms.Cursor.Position.X, System.Windows.Forms.Cursor.Position.Y);
             }
-            if (e.status == ButtonStatus.LeftDown || e.status == ButtonStatus.RightDown)
+            if (e.MButton == ButtonStatus.LeftDown || e.MButton == ButtonStatus.RightDown)
             {
-                // Any button press forces the form on top, and delta info is shown from then on.
+                // Any button press forces the form on top, ends the window picking by enabling the
+                // form, and turns the handles back on (a drawing press turns them off again).
                 this.TopMost = true;
-                this.imageBox.ShowDeltaInfo = true;
+                this.Enabled = true;
+                this.imageBox.IsDrawOperationDot = true;
             }
             // A right-button release before any region is drawn goes to OnRightButtonUp; once a
             // region exists the right release is ignored here.
-            if (e.status == ButtonStatus.RightUp && !this.imageBox.IsDrawed)
+            if (e.MButton == ButtonStatus.RightUp && !this.imageBox.IsDrawed)
             {
                 // The hook event may be raised outside the UI thread, so the handler is marshalled
                 // through Invoke.
-                this.Invoke(new System.Windows.Forms.MethodInvoker(this.OnRightButtonUp));
+                this.Invoke(new System.Windows.Forms.MethodInvoker(this.CancelAndCloseForm));
             }
-            if (!this.IsDisposed)
+            // The window under the cursor is picked only until the first press enables the form.
+            if (!this.IsDisposed && !this.Enabled)
             {
                 this.FindWindowUnderCursor();
             }
@@ -302,7 +251,7 @@ namespace CCWin.SkinControl
         /// <summary> 截取区域窗体MouseDown事件 </summary>
         /// <param name="sender">触发对象</param>
         /// <param name="e">鼠标参数</param>
-        private void imageBox_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void HandleCanvasMouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             // Any cursor other than Default or Cross means the selection is being moved or
             // resized, so the tool panel is hidden until the drag finishes.
@@ -315,10 +264,13 @@ namespace CCWin.SkinControl
             // tool button is checked; otherwise the press is left to the selection box.
             if (e.Button == System.Windows.Forms.MouseButtons.Left && this.imageBox.IsDrawed && this.IsAnyButtonChecked())
             {
-                System.Drawing.Rectangle tempRectangle = this.imageBox.ImgSrcRectangle;
+                System.Drawing.Rectangle tempRectangle = this.imageBox.SelectedRectangle;
                 // Presses outside the selected region never start a drawing operation.
                 if (tempRectangle.Contains(e.Location))
                 {
+                    // Without handles the selection can be neither moved nor resized, so the drag
+                    // below draws and leaves the selection where it is.
+                    this.imageBox.IsDrawOperationDot = false;
                     // With the text tool the press only places the editor, so the method returns
                     // before the drag state or dragStart is changed.
                     if (this.cursorButton.IsSelected)
@@ -331,7 +283,7 @@ namespace CCWin.SkinControl
                     this.isDragging = true;
                     // The cursor is clipped to the selected region so a stroke cannot leave the
                     // captured image while dragging.
-                    System.Windows.Forms.Cursor.Clip = this.imageBox.ImgSrcRectangle;
+                    System.Windows.Forms.Cursor.Clip = this.imageBox.SelectedRectangle;
                 }
             }
             // Recorded on every press, including those that begin no drawing, so dragStart always

@@ -67,7 +67,8 @@ namespace CCWin.SkinControl
 
         protected override void OnMouseClick(MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Right)
+            // Over the close box a right click opens the context menu instead.
+            if (e.Button == MouseButtons.Right && !closeHover)
             {
                 this.Close();
             }
@@ -126,13 +127,13 @@ namespace CCWin.SkinControl
                 if (!saveAllHover)
                 {
                     saveAllHover = true;
-                    this.Invalidate(saveAllHover);
+                    this.Invalidate(saveAllButtonRect);
                 }
             }
             else if (saveAllHover)
             {
                 saveAllHover = false;
-                this.Invalidate(saveAllHover);
+                this.Invalidate(saveAllButtonRect);
             }
 
             if (saveButtonRect.Contains(e.Location))
@@ -150,8 +151,7 @@ namespace CCWin.SkinControl
             }
 
             // The top-right 20x20 area is the close box. The context menu is attached only while
-            // the cursor is over it, so elsewhere a right click reaches OnMouseClick and closes
-            // the window.
+            // the cursor is over it; elsewhere a right click closes the window (OnMouseClick).
             if (e.X >= this.Width - 20 && e.Y <= 20)
             {
                 if (!closeHover)
@@ -537,7 +537,7 @@ namespace CCWin.SkinControl
             // 
             this.saveAllMenuItem.Name = "saveAllMenuItem";
             this.saveAllMenuItem.Size = new System.Drawing.Size(184, 22);
-            this.saveAllMenuItem.Text = "复制(&C)";
+            this.saveAllMenuItem.Text = "全部保存";
             this.saveAllMenuItem.Click += new System.EventHandler(this.SaveAllMenuItem_Click);
             // 
             // saveMenuItem
@@ -561,7 +561,7 @@ namespace CCWin.SkinControl
             // 
             this.aboutMenuItem.Name = "aboutMenuItem";
             this.aboutMenuItem.Size = new System.Drawing.Size(184, 22);
-            this.aboutMenuItem.Text = "还原(&R)";
+            this.aboutMenuItem.Text = "关于";
             this.aboutMenuItem.Click += new System.EventHandler(this.AboutMenuItem_Click);
             // 
             // closeMenuItem
@@ -587,14 +587,14 @@ namespace CCWin.SkinControl
             // 
             this.copyAllMenuItem.Name = "copyAllMenuItem";
             this.copyAllMenuItem.Size = new System.Drawing.Size(184, 22);
-            this.copyAllMenuItem.Text = "关于";
+            this.copyAllMenuItem.Text = "全部复制(&A)";
             this.copyAllMenuItem.Click += new System.EventHandler(this.CopyAllMenuItem_Click);
             // 
             // copyMenuItem
             // 
             this.copyMenuItem.Name = "copyMenuItem";
             this.copyMenuItem.Size = new System.Drawing.Size(184, 22);
-            this.copyMenuItem.Text = "全部复制(&A)";
+            this.copyMenuItem.Text = "复制(&C)";
             this.copyMenuItem.Click += new System.EventHandler(this.CopyMenuItem_Click);
 
             // 

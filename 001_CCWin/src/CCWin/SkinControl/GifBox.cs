@@ -45,7 +45,8 @@ namespace CCWin.SkinControl
                     animate = ImageAnimator.CanAnimate(image);
                 else
                     animate = false;
-                Invalidate(CalDrwingStyle());
+                // The whole control is repainted, so nothing of a larger previous image stays.
+                Invalidate();
                 // Animation does not run in the designer.
                 if (DesignMode == false)
                     StartAnimate();

@@ -448,7 +448,6 @@ namespace CCWin.SkinControl
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void OnKeyPress(KeyPressEventArgs e)
     {
-      Console.WriteLine("a" + e.KeyChar);
       // w, a, s and d nudge the mouse one pixel for precise edges. While a drag holds Cursor.Clip,
       // the cursor stays inside the image area.
       switch (e.KeyChar)

@@ -74,7 +74,7 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 圆角类型
         /// </summary>
-        [DefaultValue(typeof(RoundStyle), "15")]
+        [DefaultValue(typeof(RoundStyle), "1")]
         public RoundStyle RoundStyle
         {
             get { return _style; }

@@ -570,16 +570,16 @@ public class SkinChatRichTextBox : RichTextBox
             // All positions in content are relative to the start of content.Text, so they are
             // offset by the current text length.
             int position = this.Text.Length;
-            if (content.EmotionDictionary != null)
+            if (content.EmotionDictionary != null || content.ForeignImageDictionary != null)
             {
                 string text = content.Text;
-                // ForeignImageDictionary is read only when EmotionDictionary is present.
-                var emotions = new List<uint>(content.EmotionDictionary.Keys);
+                // Either dictionary may be null when the message holds none of its kind.
+                var emotions = content.EmotionDictionary != null ? new List<uint>(content.EmotionDictionary.Keys) : new List<uint>();
                 var newArray = new List<uint>();
                 newArray.AddRange(emotions);
-                foreach (var pos in content.ForeignImageDictionary.Keys)
+                if (content.ForeignImageDictionary != null)
                 {
-                    newArray.Add(pos);
+                    newArray.AddRange(content.ForeignImageDictionary.Keys);
                 }
                 // Each picture position holds one placeholder character in Text. The placeholders
                 // are removed from the highest position down so that lower indices stay valid. For
@@ -788,7 +788,7 @@ public class SkinChatRichTextBox : RichTextBox
                         return;
                     }
                   
-                    ImageForm form = new ImageForm(sctr.Image);
+                    FrmPrintscreen form = new FrmPrintscreen(new List<Image> { sctr.Image }, 0);
                     form.Show();
             }
         }
@@ -893,7 +893,7 @@ public class SkinChatRichTextBox : RichTextBox
     {
         try
         {
-            ImageForm form = new ImageForm(this.mImage);
+            FrmPrintscreen form = new FrmPrintscreen(new List<Image> { this.mImage }, 0);
             form.Show();
         }
         catch (Exception ee)

@@ -591,11 +591,6 @@ namespace CCWin.SkinControl
         {
             SkinComboBox _parnet;
 
-            [DllImport("user32.DLL")]
-            private static extern IntPtr GetDC(IntPtr hWnd);
-            [DllImport("user32.DLL")]
-            private static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
-
             public WaterMarkWindow(SkinComboBox s)
             {
                 _parnet = s;
@@ -614,7 +609,7 @@ namespace CCWin.SkinControl
                     return;
                 }
                 IntPtr intPtr = m.HWnd;
-                IntPtr dc = GetDC(intPtr);
+                IntPtr dc = NativeMethods.GetDC(intPtr);
                 if (dc == IntPtr.Zero)
                 {
                     return;
@@ -641,7 +636,7 @@ namespace CCWin.SkinControl
                 finally
                 {
                     // The DC from GetDC is always released in finally, even if drawing throws.
-                    ReleaseDC(intPtr, dc);
+                    NativeMethods.ReleaseDC(intPtr, dc);
                 }
             }
 

@@ -307,8 +307,8 @@ namespace CCWin.SkinControl
         }
 
         /// <summary>
-        /// Asks the header for the display order (HDI_ORDER mask) of the column at the given index.
-        /// Returns 0 if the header does not answer.
+        /// Asks the header for the display order (HDI_ORDER mask) of each column and returns the
+        /// index of the column shown at the given order. Returns 0 if no column answers with it.
         /// </summary>
         private int GetColumnOrder(int index)
         {
@@ -319,10 +319,10 @@ namespace CCWin.SkinControl
             {
                 if (NativeMethods.SendMessage(HeaderHandle,
                                               HDM_GETITEM,
-                                              index,
-                                              ref hdritem) != IntPtr.Zero)
+                                              column,
+                                              ref hdritem) != IntPtr.Zero && hdritem.iOrder == index)
                 {
-                    return hdritem.iOrder;
+                    return column;
                 }
             }
             return 0;
