@@ -322,6 +322,27 @@ static unsigned long own_first_child(unsigned long window)
     return first;
 }
 
+/* Sends out what Mono has drawn and not yet flushed on its own X connection (it draws a control's frame
+ * as the Expose event arrives, before the WM_NCPAINT it then sends), so that drawing here lands on top. */
+static void own_sync(void)
+{
+    void *(*image_loaded)(const char *) = (void *(*)(const char *))dlsym(RTLD_DEFAULT, "mono_image_loaded");
+    void *(*class_from_name)(void *, const char *, const char *) = (void *(*)(void *, const char *, const char *))dlsym(RTLD_DEFAULT, "mono_class_from_name");
+    void *(*find)(void *, const char *) = (void *(*)(void *, const char *))dlsym(RTLD_DEFAULT, "mono_class_get_field_from_name");
+    void *(*vtable)(void *, void *) = (void *(*)(void *, void *))dlsym(RTLD_DEFAULT, "mono_class_vtable");
+    void *(*domain)(void) = (void *(*)(void))dlsym(RTLD_DEFAULT, "mono_domain_get");
+    void (*get)(void *, void *, void *) = (void (*)(void *, void *, void *))dlsym(RTLD_DEFAULT, "mono_field_static_get_value");
+    int (*sync)(void *, int) = (int (*)(void *, int))own_x11("XSync");
+    void *image, *klass, *field, *display = NULL;
+    if (!image_loaded || !class_from_name || !find || !vtable || !domain || !get || !sync)
+        return;
+    if ((image = image_loaded("System.Windows.Forms")) && (klass = class_from_name(image, "System.Windows.Forms", "XplatUIX11"))
+        && (field = find(klass, "DisplayHandle")))
+        get(vtable(domain(), klass), field, &display);
+    if (display)
+        sync(display, 0);
+}
+
 /* The device contexts handed out by GetDC, so that ReleaseDC frees only those. */
 static intptr_t own_dcs[32];
 
@@ -333,6 +354,7 @@ intptr_t GetDC(intptr_t hwnd)
     int i;
     /* GetDC(NULL), the screen: the X root window (002 GdiHelper). */
     unsigned long drawable = hwnd ? (unsigned long)hwnd : root && own_display() ? root(own_display()) : 0;
+    own_sync();
     if ((hwnd && !own_hwnd(hwnd)) || !drawable || !create || !own_display() || create(drawable, own_display(), &graphics) != 0)
         return 0;
     for (i = 0; i < 32; i++)
@@ -357,12 +379,203 @@ int ReleaseDC(intptr_t hwnd, intptr_t hdc)
     return 0;
 }
 
-/* WM_GETTEXT / WM_GETTEXTLENGTH answer a window of the table; any other message to it is logged. */
+/* The objects behind this process's own windows under Mono: the Control of a window, its fields and
+ * methods (found on its class or a base class), for the messages that Mono's controls do not answer. */
+static void *own_control(intptr_t hwnd)
+{
+    static void *from_handle;
+    void *(*invoke)(void *, void *, void **, void **) = (void *(*)(void *, void *, void **, void **))dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+    void *args[1] = { &hwnd };
+    if (!from_handle) {
+        void *(*image_loaded)(const char *) = (void *(*)(const char *))dlsym(RTLD_DEFAULT, "mono_image_loaded");
+        void *(*class_from_name)(void *, const char *, const char *) = (void *(*)(void *, const char *, const char *))dlsym(RTLD_DEFAULT, "mono_class_from_name");
+        void *(*method)(void *, const char *, int) = (void *(*)(void *, const char *, int))dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+        void *image, *klass;
+        if (!image_loaded || !class_from_name || !method || !(image = image_loaded("System.Windows.Forms"))
+            || !(klass = class_from_name(image, "System.Windows.Forms", "Control")))
+            return NULL;
+        from_handle = method(klass, "FromHandle", 1);
+    }
+    return from_handle && invoke && own_hwnd(hwnd) ? invoke(from_handle, NULL, args, NULL) : NULL;
+}
+
+/* Copies the value of a field into value; 0 when the object has no such field. */
+static int own_field_get(void *obj, const char *name, void *value)
+{
+    void *(*get_class)(void *) = (void *(*)(void *))dlsym(RTLD_DEFAULT, "mono_object_get_class");
+    void *(*find)(void *, const char *) = (void *(*)(void *, const char *))dlsym(RTLD_DEFAULT, "mono_class_get_field_from_name");
+    void (*get)(void *, void *, void *) = (void (*)(void *, void *, void *))dlsym(RTLD_DEFAULT, "mono_field_get_value");
+    void *field;
+    if (!obj || !get_class || !find || !get || !(field = find(get_class(obj), name)))
+        return 0;
+    get(obj, field, value);
+    return 1;
+}
+
+/* The object in a field, or NULL. */
+static void *own_field(void *obj, const char *name)
+{
+    void *value = NULL;
+    own_field_get(obj, name, &value);
+    return value;
+}
+
+/* The result of a method (a value type comes boxed), or NULL when there is none or it throws. */
+static void *own_call(void *obj, const char *name, int argc, void **args)
+{
+    void *(*get_class)(void *) = (void *(*)(void *))dlsym(RTLD_DEFAULT, "mono_object_get_class");
+    void *(*method)(void *, const char *, int) = (void *(*)(void *, const char *, int))dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+    void *(*parent)(void *) = (void *(*)(void *))dlsym(RTLD_DEFAULT, "mono_class_get_parent");
+    void *(*invoke)(void *, void *, void **, void **) = (void *(*)(void *, void *, void **, void **))dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+    void *klass, *m = NULL, *exc = NULL, *result;
+    if (!obj || !get_class || !method || !parent || !invoke)
+        return NULL;
+    for (klass = get_class(obj); klass && !(m = method(klass, name, argc)); klass = parent(klass))
+        ;
+    if (!m)
+        return NULL;
+    result = invoke(m, obj, args, &exc);
+    return exc ? NULL : result;
+}
+
+/* The value inside a boxed int, IntPtr or Rectangle. */
+static void *own_unbox(void *boxed)
+{
+    void *(*unbox)(void *) = (void *(*)(void *))dlsym(RTLD_DEFAULT, "mono_object_unbox");
+    return boxed && unbox ? unbox(boxed) : NULL;
+}
+
+static int own_int(void *boxed, int fallback)
+{
+    int *p = (int *)own_unbox(boxed);
+    return p ? *p : fallback;
+}
+
+/* Mono's ListView and its header (ListView.HeaderControl) as the common controls answer: LVM_GETHEADER,
+ * and HDM_GETITEMCOUNT, HDM_GETITEM (width, display order) and HDM_GETITEMRECT (header coordinates). */
+typedef struct {
+    int mask, cxy;
+    void *pszText, *hbm;
+    int cchTextMax, fmt;
+    intptr_t lParam;
+    int iImage, iOrder;
+    unsigned type;
+    void *pvFilter;
+    unsigned state;
+} standin_hditem;
+
+static int own_listview(void *control, uint32_t msg, intptr_t wparam, intptr_t lparam, intptr_t *result)
+{
+    void *list, *columns, *column, *args[1];
+    int index = (int)wparam, count, *rect;
+    if (msg == 0x101F) { /* LVM_GETHEADER */
+        void *header = own_field(control, "header_control");
+        intptr_t *handle = header ? (intptr_t *)own_unbox(own_call(header, "get_Handle", 0, NULL)) : NULL;
+        *result = handle ? *handle : 0;
+        return header != NULL;
+    }
+    if ((msg != 0x1200 && msg != 0x1203 && msg != 0x1207) || !(list = own_field(control, "owner"))
+        || !(columns = own_field(list, "columns")))
+        return 0;
+    count = own_int(own_call(columns, "get_Count", 0, NULL), 0);
+    *result = msg == 0x1200 ? count : 0;
+    if (msg == 0x1200 || index < 0 || index >= count)
+        return 1;
+    args[0] = &index;
+    if (!(column = own_call(columns, "get_Item", 1, args)))
+        return 1;
+    if (msg == 0x1203) { /* HDM_GETITEM */
+        standin_hditem *item = (standin_hditem *)lparam;
+        if (item->mask & 0x1) /* HDI_WIDTH */
+            item->cxy = own_int(own_call(column, "get_Width", 0, NULL), 0);
+        if (item->mask & 0x80) /* HDI_ORDER */
+            item->iOrder = own_int(own_call(column, "get_DisplayIndex", 0, NULL), index);
+    } else if ((rect = (int *)own_unbox(own_call(column, "get_Rect", 0, NULL)))) { /* HDM_GETITEMRECT */
+        int *out = (int *)lparam, scrolled = 0; /* the list's horizontal scroll, h_marker */
+        own_field_get(list, "h_marker", &scrolled);
+        out[0] = rect[0] - scrolled; out[1] = rect[1];
+        out[2] = rect[0] + rect[2] - scrolled; out[3] = rect[1] + rect[3];
+    }
+    *result = 1;
+    return 1;
+}
+
+/* The rich edit link effect (CFE_LINK) that Mono's RichTextBox does not keep: EM_SETCHARFORMAT and
+ * EM_GETCHARFORMAT on the selection keep one flag a character position, for each text box. The flags
+ * stay at their positions when the text is edited. */
+typedef struct { intptr_t hwnd; unsigned char *flags; int size; } standin_links;
+static standin_links own_links[16];
+
+static int own_richedit(intptr_t hwnd, void *control, uint32_t msg, intptr_t wparam, intptr_t lparam, intptr_t *result)
+{
+    uint32_t *format = (uint32_t *)lparam; /* CHARFORMAT: cbSize, dwMask, dwEffects ... */
+    standin_links *links = NULL;
+    int start, length, i, on = 0, off = 0;
+    if ((msg != 0x0444 && msg != 0x043A) || !format)
+        return 0;
+    start = own_int(own_call(control, "get_SelectionStart", 0, NULL), -1);
+    length = own_int(own_call(control, "get_SelectionLength", 0, NULL), -1);
+    if (start < 0 || length < 0)
+        return 0;
+    for (i = 0; i < 16 && !links; i++)
+        if (own_links[i].hwnd == hwnd || !own_links[i].hwnd)
+            links = &own_links[i];
+    if (!links)
+        links = &own_links[0];
+    if (links->hwnd != hwnd) {
+        free(links->flags);
+        memset(links, 0, sizeof *links);
+        links->hwnd = hwnd;
+    }
+    if (msg == 0x0444) { /* EM_SETCHARFORMAT */
+        if (!(format[1] & 0x20)) /* CFM_LINK */
+            return *result = 1, 1;
+        if (start + length > links->size) {
+            unsigned char *grown = (unsigned char *)realloc(links->flags, start + length);
+            if (!grown)
+                return *result = 0, 1;
+            memset(grown + links->size, 0, start + length - links->size);
+            links->flags = grown;
+            links->size = start + length;
+        }
+        memset(links->flags + start, (format[2] & 0x20) ? 1 : 0, length);
+        return *result = 1, 1;
+    }
+    if (length == 0 && start > 0) /* EM_GETCHARFORMAT of a caret: the character before it */
+        start--, length = 1;
+    for (i = start; i < start + length; i++)
+        if (i < links->size && links->flags[i])
+            on++;
+        else
+            off++;
+    format[1] = on && off ? 0 : 0x20;
+    format[2] = on && !off ? 0x20 : 0;
+    *result = format[1];
+    return 1;
+}
+
+/* Messages to an own window that Mono's control does not answer; 0 when not one of them. EM_GETOLEINTERFACE
+ * is not one: Mono's RichTextBox has no rich edit OLE interface, so it answers 0 and no pointer. */
+static int own_message(intptr_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam, intptr_t *result)
+{
+    void *control = (msg == 0x101F || (msg >= 0x1200 && msg <= 0x1207) || msg == 0x0444 || msg == 0x043A) ? own_control(hwnd) : NULL;
+    if (!control)
+        return 0;
+    return own_listview(control, msg, wparam, lparam, result) || own_richedit(hwnd, control, msg, wparam, lparam, result);
+}
+
+/* WM_GETTEXT / WM_GETTEXTLENGTH answer a window of the table; any other message to it is logged. An own window
+ * answers the messages of own_message. */
+static int own_erase(intptr_t hwnd, intptr_t hdc);
+
 intptr_t SendMessageA(intptr_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
 {
     standin_window *w = window_find(hwnd);
+    intptr_t result = 0;
+    if (!w && msg == 0x0014) /* WM_ERASEBKGND */
+        return own_erase(hwnd, wparam);
     if (!w)
-        return 0;
+        return own_message(hwnd, msg, wparam, lparam, &result) ? result : 0;
     if (msg == 0x000D) /* WM_GETTEXT */
         return (int)wparam > 0 ? snprintf((char *)lparam, (int)wparam, "%s", w->title) : 0;
     if (msg == 0x000E) /* WM_GETTEXTLENGTH */
@@ -401,16 +614,21 @@ int GetClientRect(intptr_t hwnd, int *rect)
 int GetWindowLongA(intptr_t hwnd, int index) { return 0; }
 /* An own window: GetDC on Mono's whole X window (frame and client), whose client X window lies inside
  * it, so what is drawn shows on the frame only. */
-intptr_t GetWindowDC(intptr_t hwnd)
+static intptr_t own_whole(intptr_t hwnd)
 {
     void *obj = own_hwnd(hwnd), *field;
     void *(*get_class)(void *) = (void *(*)(void *))dlsym(RTLD_DEFAULT, "mono_object_get_class");
     void *(*find)(void *, const char *) = (void *(*)(void *, const char *))dlsym(RTLD_DEFAULT, "mono_class_get_field_from_name");
     void (*get)(void *, void *, void *) = (void (*)(void *, void *, void *))dlsym(RTLD_DEFAULT, "mono_field_get_value");
     intptr_t whole = 0;
-    if (!obj || !get_class || !find || !get || !(field = find(get_class(obj), "whole_window")))
-        return 0;
-    get(obj, field, &whole);
+    if (obj && get_class && find && get && (field = find(get_class(obj), "whole_window")))
+        get(obj, field, &whole);
+    return whole;
+}
+
+intptr_t GetWindowDC(intptr_t hwnd)
+{
+    intptr_t whole = own_whole(hwnd);
     return whole ? GetDC(whole) : 0;
 }
 int UpdateLayeredWindow(intptr_t hwnd, intptr_t dst, void *pt, void *size, intptr_t src, void *srcpt,
@@ -480,9 +698,21 @@ int GetCursorInfo(void *info) { return 0; }
 #define STANDIN_DESKTOP ((intptr_t)0x10010)
 intptr_t GetDesktopWindow(void) { return STANDIN_DESKTOP; }
 
+/* An own window: its whole X window (frame and client) on the screen. */
 int GetWindowRect(intptr_t hwnd, int *rect)
 {
     standin_window *w = window_find(hwnd);
+    int (*translate)(void *, unsigned long, unsigned long, int, int, int *, int *, unsigned long *) =
+        (int (*)(void *, unsigned long, unsigned long, int, int, int *, int *, unsigned long *))own_x11("XTranslateCoordinates");
+    unsigned long (*root)(void *) = (unsigned long (*)(void *))own_x11("XDefaultRootWindow");
+    unsigned long child;
+    own_geometry g;
+    intptr_t whole = w ? 0 : own_whole(hwnd);
+    if (whole && translate && root && own_geometry_of((unsigned long)whole, &g)
+        && translate(own_display(), (unsigned long)whole, root(own_display()), 0, 0, &rect[0], &rect[1], &child)) {
+        rect[2] = rect[0] + g.width; rect[3] = rect[1] + g.height;
+        return 1;
+    }
     if (!w)
         return 0;
     rect[0] = w->left; rect[1] = w->top; rect[2] = w->right; rect[3] = w->bottom;
@@ -859,15 +1089,123 @@ int GetWindowTextA(intptr_t hwnd, char *buf, int max)
 /* Nothing is drawn: CLR_INVALID. */
 uint32_t SetPixel(intptr_t hdc, int x, int y, uint32_t color) { return 0xFFFFFFFF; }
 
-/* 001 CCWin: device contexts and bitmaps answer zero, so nothing is selected or copied. */
-intptr_t CreateDCA(const char *driver, const char *device, const char *output, intptr_t mode) { return 0; }
-intptr_t CreateCompatibleDC(intptr_t hdc) { return 0; }
-intptr_t CreateCompatibleBitmap(intptr_t hdc, int width, int height) { return 0; }
-intptr_t SelectObject(intptr_t hdc, intptr_t object) { return 0; }
+/* 001 CCWin: memory device contexts made from the display DC, as ImageDc makes them (CreateDCA("DISPLAY"),
+ * CreateCompatibleDC, CreateCompatibleBitmap, SelectObject). Under Mono such a DC is a GDI+ graphics on a
+ * transparent 32-bit bitmap as large as the X screen (the bitmap selected into it only names the part the
+ * caller uses), which Graphics.FromHdc takes. BitBlt draws the part of its bitmap over the target DC, a
+ * GDI+ graphics too (alpha blended, so what is left transparent does not cover the target); ExcludeClipRect
+ * cuts a rectangle out of the clip of such a DC or of an own window's DC. Any other DC or bitmap (none
+ * when not under Mono) answers zero, so nothing is selected or copied. */
+#define STANDIN_DISPLAY_DC ((intptr_t)0xD15D)
+#define STANDIN_BITMAP ((intptr_t)0xB17B)
+static struct { intptr_t graphics; void *bitmap; } mem_dcs[16];
+static pthread_mutex_t mem_dcs_lock = PTHREAD_MUTEX_INITIALIZER;
+
+static int mem_dc_find(intptr_t hdc)
+{
+    for (int i = 0; hdc && i < 16; i++)
+        if (mem_dcs[i].graphics == hdc)
+            return i;
+    return -1;
+}
+
+intptr_t CreateDCA(const char *driver, const char *device, const char *output, intptr_t mode)
+{
+    return driver && !strcasecmp(driver, "DISPLAY") && own_display() ? STANDIN_DISPLAY_DC : 0;
+}
+
+intptr_t CreateCompatibleDC(intptr_t hdc)
+{
+    int (*width)(void *, int) = (int (*)(void *, int))own_x11("XDisplayWidth");
+    int (*height)(void *, int) = (int (*)(void *, int))own_x11("XDisplayHeight");
+    int (*create)(int, int, int, int, void *, void **) = (int (*)(int, int, int, int, void *, void **))own_gdiplus("GdipCreateBitmapFromScan0");
+    int (*context)(void *, void **) = (int (*)(void *, void **))own_gdiplus("GdipGetImageGraphicsContext");
+    int (*dispose)(void *) = (int (*)(void *))own_gdiplus("GdipDisposeImage");
+    void *bitmap = NULL, *graphics = NULL;
+    int i;
+    if (hdc != STANDIN_DISPLAY_DC || !width || !height || !create || !context || !dispose)
+        return 0;
+    if (create(width(own_display(), 0), height(own_display(), 0), 0, 0x26200A /* PixelFormat32bppARGB */, NULL, &bitmap) != 0)
+        return 0;
+    if (context(bitmap, &graphics) != 0) {
+        dispose(bitmap);
+        return 0;
+    }
+    pthread_mutex_lock(&mem_dcs_lock);
+    for (i = 0; i < 16 && mem_dcs[i].graphics; i++)
+        ;
+    if (i < 16) {
+        mem_dcs[i].graphics = (intptr_t)graphics;
+        mem_dcs[i].bitmap = bitmap;
+    }
+    pthread_mutex_unlock(&mem_dcs_lock);
+    if (i < 16)
+        return (intptr_t)graphics;
+    ((int (*)(void *))own_gdiplus("GdipDeleteGraphics"))(graphics);
+    dispose(bitmap);
+    return 0;
+}
+
+intptr_t CreateCompatibleBitmap(intptr_t hdc, int width, int height)
+{
+    return hdc == STANDIN_DISPLAY_DC && width > 0 && height > 0 ? STANDIN_BITMAP : 0;
+}
+
+intptr_t SelectObject(intptr_t hdc, intptr_t object) { return mem_dc_find(hdc) >= 0 && object ? STANDIN_BITMAP : 0; }
 int DeleteObject(intptr_t object) { return object != 0; }
-int DeleteDC(intptr_t hdc) { return hdc != 0; }
-int BitBlt(intptr_t hdc, int x, int y, int cx, int cy, intptr_t src, int x1, int y1, uint32_t rop) { return 0; }
-int ExcludeClipRect(intptr_t hdc, int left, int top, int right, int bottom) { return 0; }
+
+int DeleteDC(intptr_t hdc)
+{
+    int i;
+    pthread_mutex_lock(&mem_dcs_lock);
+    i = mem_dc_find(hdc);
+    if (i >= 0) {
+        ((int (*)(void *))own_gdiplus("GdipDeleteGraphics"))((void *)mem_dcs[i].graphics);
+        ((int (*)(void *))own_gdiplus("GdipDisposeImage"))(mem_dcs[i].bitmap);
+        mem_dcs[i].graphics = 0;
+    }
+    pthread_mutex_unlock(&mem_dcs_lock);
+    return hdc != 0;
+}
+
+int BitBlt(intptr_t hdc, int x, int y, int cx, int cy, intptr_t src, int x1, int y1, uint32_t rop)
+{
+    int (*draw)(void *, void *, int, int, int, int, int, int, int, int, int, void *, void *, void *) =
+        (int (*)(void *, void *, int, int, int, int, int, int, int, int, int, void *, void *, void *))own_gdiplus("GdipDrawImageRectRectI");
+    int i = mem_dc_find(src);
+    if (i < 0 || !hdc || hdc == STANDIN_DISPLAY_DC || !draw)
+        return 0;
+    return draw((void *)hdc, mem_dcs[i].bitmap, x, y, cx, cy, x1, y1, cx, cy, 2 /* UnitPixel */, NULL, NULL, NULL) == 0;
+}
+
+int ExcludeClipRect(intptr_t hdc, int left, int top, int right, int bottom)
+{
+    int (*clip)(void *, int, int, int, int, int) = (int (*)(void *, int, int, int, int, int))own_gdiplus("GdipSetClipRectI");
+    int own = mem_dc_find(hdc) >= 0;
+    for (int i = 0; hdc && !own && i < 32; i++)
+        own = own_dcs[i] == hdc;
+    if (!own || !clip || clip((void *)hdc, left, top, right - left, bottom - top, 4 /* CombineModeExclude */) != 0)
+        return 0; /* ERROR */
+    return 3; /* COMPLEXREGION */
+}
+
+/* WM_ERASEBKGND sent to an own window with a memory DC: the DC (within its clip) takes the window's
+ * BackColor, as the default erase does. Returns 1 when erased. */
+static int own_erase(intptr_t hwnd, intptr_t hdc)
+{
+    void *(*get_class)(void *) = (void *(*)(void *))dlsym(RTLD_DEFAULT, "mono_object_get_class");
+    void *(*unbox)(void *) = (void *(*)(void *))dlsym(RTLD_DEFAULT, "mono_object_unbox");
+    void *(*method)(void *, const char *, int) = (void *(*)(void *, const char *, int))dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+    void *(*invoke)(void *, void *, void **, void **) = (void *(*)(void *, void *, void **, void **))dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+    int (*clear)(void *, uint32_t) = (int (*)(void *, uint32_t))own_gdiplus("GdipGraphicsClear");
+    void *color, *to_argb, *argb, *exc = NULL;
+    if (mem_dc_find(hdc) < 0 || !get_class || !unbox || !method || !invoke || !clear)
+        return 0;
+    if (!(color = own_call(own_control(hwnd), "get_BackColor", 0, NULL)) || !(to_argb = method(get_class(color), "ToArgb", 0)))
+        return 0;
+    argb = invoke(to_argb, unbox(color), NULL, &exc);
+    return !exc && argb && clear((void *)hdc, *(uint32_t *)unbox(argb)) == 0;
+}
 
 /* 002 CommonHelper GdiHelper: the clip region selected into a device context (a GDI+ graphics and
  * region of libgdiplus under Mono) gives the clip box; a PatBlt is not drawn but logged to calls.log. */

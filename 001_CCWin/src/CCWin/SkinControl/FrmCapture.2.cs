@@ -102,8 +102,9 @@ namespace CCWin.SkinControl
 
         private void HandleCanvasMouseUp(object sender, MouseEventArgs e)
         {
-            // A release can still arrive after a double-click has closed the form.
-            if (this.IsDisposed)
+            // A release can still arrive after a double-click has closed (hidden or disposed) the
+            // form; it must not read the selection again from the released screen image.
+            if (this.IsDisposed || !this.Visible)
             {
                 return;
             }

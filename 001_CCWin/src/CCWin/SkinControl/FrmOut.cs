@@ -421,20 +421,21 @@ namespace CCWin.SkinControl
         /// </summary>
         private void CopyImage(bool bAll)
         {
+            // The clipboard may keep the image object itself rather than a copy of its pixels (Mono
+            // does, and reads it when another program pastes), so it gets a bitmap of its own that
+            // is never disposed here; bmp itself is disposed when the form closes.
             if (bAll)
             {
-                Clipboard.SetImage(bmp);
+                Clipboard.SetImage((Bitmap)bmp.Clone());
             }
             else
             {
-                using (Bitmap b = new Bitmap(this.Width - 2, this.Height - 2, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+                Bitmap b = new Bitmap(this.Width - 2, this.Height - 2, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                using (Graphics g = Graphics.FromImage(b))
                 {
-                    using (Graphics g = Graphics.FromImage(b))
-                    {
-                        g.DrawImage(bmp, 0, 0, this.Width - 2, this.Height - 2);
-                        Clipboard.SetImage(b);
-                    }
+                    g.DrawImage(bmp, 0, 0, this.Width - 2, this.Height - 2);
                 }
+                Clipboard.SetImage(b);
             }
         }
 

@@ -98,7 +98,7 @@ public class SkinChatRichTextBox : RichTextBox
     {
         // The custom scroll bar is attached using the handle, which exists by this point, before
         // base processing runs.
-        new ScrollBarHelper(this.Handle, CCWin.Properties.Resources.scroll_thumb_horiz, CCWin.Properties.Resources.scroll_thumb_top, CCWin.Properties.Resources.scroll_thumb_middle, CCWin.Properties.Resources.scroll_thumb_bottom, CCWin.Properties.Resources.scroll_arrow_up, CCWin.Properties.Resources.scroll_arrow_left, CCWin.Properties.Resources.scroll_arrow_down, CCWin.Properties.Resources.scroll_thumb_top);
+        new ScrollBarHelper(this.Handle, CCWin.Properties.Resources.scroll_thumb_horiz, CCWin.Properties.Resources.scroll_thumb_top, CCWin.Properties.Resources.scroll_thumb_middle, CCWin.Properties.Resources.scroll_thumb_bottom, CCWin.Properties.Resources.scroll_arrow_up, CCWin.Properties.Resources.scroll_arrow_left, CCWin.Properties.Resources.scroll_arrow_down, CCWin.Properties.Resources.scroll_arrow_right);
         base.OnCreateControl();
     }
 
