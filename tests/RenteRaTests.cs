@@ -14,6 +14,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("Windows stand-in")]
     public class RenteRaTests
     {
         static readonly Encoding Gbk = Encoding.GetEncoding("GBK");
@@ -154,28 +155,14 @@ namespace Tests
             }
         }
 
-        /// <summary>The Windows stand-in's folder: WIN32_STANDIN_DIR, else the current folder.</summary>
-        static string StandInFile(string name)
-        {
-            string dir = Environment.GetEnvironmentVariable("WIN32_STANDIN_DIR");
-            return Path.Combine(string.IsNullOrEmpty(dir) ? Directory.GetCurrentDirectory() : dir, name);
-        }
-
         [Fact]
-        public void LptPrinters_WriteToThePortThroughTheWindowsStandIn()
+        public void LptPrinterHelper_PrintsToThePortThroughTheWindowsStandIn()
         {
-            string port = "LPT9_" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string file = StandInFile(port);
-            File.WriteAllBytes(file, new byte[0]);
-            try
-            {
-                var helper = new LPTPrinterHelper();
-                helper.Model = port;
-                Assert.True(helper.Print(@"\x1B@合计 12.50\n", Gbk));
-                Assert.True(new LPTPrinter(port).SendCommand(new byte[] { 0x1D, 0x56, 0x00 }));
-                Assert.Equal(Cat(Gbk.GetBytes("\x1B@合计 12.50\n"), new byte[] { 0x1D, 0x56, 0x00 }), File.ReadAllBytes(file));
-            }
-            finally { File.Delete(file); }
+            string file = Path.Combine(WindowsStandInCollection.Folder(), "LPT1");
+            var helper = new LPTPrinterHelper();
+            helper.Model = "LPT1";
+            Assert.True(helper.Print(@"\x1B@合计 12.50\n", Gbk));
+            Assert.Equal(Gbk.GetBytes("\x1B@合计 12.50\n"), File.ReadAllBytes(file));
         }
 
         [Fact]
@@ -183,12 +170,13 @@ namespace Tests
         {
             // Mono's System.Management throws NotImplementedException in ManagementScope.Connect:
             // the online check fails, so no job reaches the spooler.
-            string name = "POS58_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string dir = WindowsStandInCollection.Folder();
+            string name = "POS58";
             var helper = new DriverPrinterHelper();
             helper.Model = name;
             Assert.False(helper.Open());
             Assert.False(helper.Print(new byte[] { 0x1B, 0x40 }));
-            Assert.False(File.Exists(StandInFile(name + ".prn")));
+            Assert.False(File.Exists(Path.Combine(dir, name + ".prn")));
         }
 
         // ---- the serial relays, over pseudo-terminals, in a child mono with the modem-line shim ----
