@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CCWin.Win32;
 using CCWin.Win32.Struct;
+using SCROLLBARINFO = CCWin.Win32.NativeMethods.SCROLLBARINFO;
 
 namespace CCWin.SkinControl
 {
@@ -19,22 +20,6 @@ namespace CCWin.SkinControl
         private const int STATE_SYSTEM_PRESSED = 0x8;
         private const int STATE_SYSTEM_INVISIBLE = 0x8000;
         private const int STATE_SYSTEM_OFFSCREEN = 0x10000;
-
-        [StructLayout(LayoutKind.Sequential)]
-        private struct SCROLLBARINFO
-        {
-            public int cbSize;
-            public RECT rcScrollBar;
-            public int dxyLineButton;
-            public int xyThumbTop;
-            public int xyThumbBottom;
-            public int reserved;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
-            public int[] rgstate;
-        }
-
-        [DllImport("user32.dll")]
-        private static extern bool GetScrollBarInfo(IntPtr hwnd, int idObject, ref SCROLLBARINFO psbi);
 
         // 每个方向：滑道、起端箭头、末端箭头、滑块的头/中/尾（头尾按原长画，中间拉伸）；为 null 的不画
         private readonly Bitmap[] horz;
@@ -130,7 +115,7 @@ namespace CCWin.SkinControl
             SCROLLBARINFO info = new SCROLLBARINFO();
             info.cbSize = Marshal.SizeOf(typeof(SCROLLBARINFO));
             info.rgstate = new int[6];
-            if (!GetScrollBarInfo(Handle, id, ref info))
+            if (!NativeMethods.GetScrollBarInfo(Handle, id, ref info))
             {
                 info.rgstate[0] = STATE_SYSTEM_INVISIBLE;
             }

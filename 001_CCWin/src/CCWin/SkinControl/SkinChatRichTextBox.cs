@@ -18,10 +18,6 @@ using System.Windows.Forms;
 [ToolboxBitmap(typeof(RichTextBox))]
 public class SkinChatRichTextBox : RichTextBox
 {
-    [DllImport("kernel32.dll", CharSet=CharSet.Auto)]
-    private static extern IntPtr LoadLibrary(string lpFileName);
-    [DllImport("user32.DLL", CharSet=CharSet.Auto)]
-    private static extern IntPtr SendMessage(IntPtr hWnd, int wMsg, IntPtr wParam, IntPtr lParam);
 
     private Dictionary<uint, Image> defaultEmotionDictionary = new Dictionary<uint, Image>();
     private ContextMenuStrip emotionImage_ContextMenuStrip;
@@ -56,7 +52,7 @@ public class SkinChatRichTextBox : RichTextBox
             // WS_EX_TRANSPARENT (0x20) and the RICHEDIT50W class are used only when IsTrank is set
             // and msftedit.dll loads, because that class name is registered only once the library
             // is loaded. If loading fails, the default class and style are kept.
-            if (this.IsTrank && (LoadLibrary("msftedit.dll") != IntPtr.Zero))
+            if (this.IsTrank && (NativeMethods.LoadLibrary("msftedit.dll") != IntPtr.Zero))
             {
                 // 0x20 is WS_EX_TRANSPARENT. CreateParams is read when the handle is created, so
                 // IsTrank must be set before the handle exists to take effect.
@@ -190,7 +186,7 @@ public class SkinChatRichTextBox : RichTextBox
         IntPtr ptr = new IntPtr(1);
         IntPtr lParam = Marshal.AllocCoTaskMem(Marshal.SizeOf(structure));
         Marshal.StructureToPtr(structure, lParam, false);
-        SendMessage(this.Handle, 0x444, ptr, lParam);
+        NativeMethods.SendMessage(this.Handle, 0x444, ptr, lParam);
         Marshal.FreeCoTaskMem(lParam);
     }
 
@@ -208,7 +204,7 @@ public class SkinChatRichTextBox : RichTextBox
         IntPtr ptr = new IntPtr(1);
         IntPtr lParam = Marshal.AllocCoTaskMem(Marshal.SizeOf(structure));
         Marshal.StructureToPtr(structure, lParam, false);
-        SendMessage(this.Handle, 0x43a, ptr, lParam);
+        NativeMethods.SendMessage(this.Handle, 0x43a, ptr, lParam);
         structure = (CharFormat) Marshal.PtrToStructure(lParam, typeof(CharFormat));
         int num = 0;
         // A missing link bit in the returned mask means the selection is partly linked, which is

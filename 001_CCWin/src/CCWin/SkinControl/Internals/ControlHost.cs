@@ -41,15 +41,6 @@ namespace CCWin.SkinControl.Internals
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int SetClientSiteMethod(IntPtr self, IntPtr site);
 
-        [DllImport("ole32.dll")]
-        private static extern int CreateILockBytesOnHGlobal(IntPtr hGlobal, bool deleteOnRelease, out IntPtr lockBytes);
-
-        [DllImport("ole32.dll")]
-        private static extern int StgCreateDocfileOnILockBytes(IntPtr lockBytes, uint mode, uint reserved, out IntPtr storage);
-
-        [DllImport("ole32.dll")]
-        private static extern int OleSetContainedObject(IntPtr unknown, bool contained);
-
         private readonly IRichEditOle richEditOle;
 
         public ControlHost(RichTextBox owner)
@@ -118,14 +109,14 @@ namespace CCWin.SkinControl.Internals
             try
             {
                 Marshal.ThrowExceptionForHR(this.richEditOle.GetClientSite(out site));
-                Marshal.ThrowExceptionForHR(CreateILockBytesOnHGlobal(IntPtr.Zero, true, out lockBytes));
-                Marshal.ThrowExceptionForHR(StgCreateDocfileOnILockBytes(lockBytes, STGM_SHARE_EXCLUSIVE | STGM_READWRITE | STGM_CREATE, 0, out storage));
+                Marshal.ThrowExceptionForHR(NativeMethods.CreateILockBytesOnHGlobal(IntPtr.Zero, true, out lockBytes));
+                Marshal.ThrowExceptionForHR(NativeMethods.StgCreateDocfileOnILockBytes(lockBytes, STGM_SHARE_EXCLUSIVE | STGM_READWRITE | STGM_CREATE, 0, out storage));
                 unknown = Marshal.GetIUnknownForObject(control);
                 Guid iid = IID_IOleObject;
                 Marshal.ThrowExceptionForHR(Marshal.QueryInterface(unknown, ref iid, out oleObject));
                 IntPtr setClientSite = Marshal.ReadIntPtr(Marshal.ReadIntPtr(oleObject), 3 * IntPtr.Size);
                 ((SetClientSiteMethod)Marshal.GetDelegateForFunctionPointer(setClientSite, typeof(SetClientSiteMethod)))(oleObject, site);
-                OleSetContainedObject(oleObject, true);
+                NativeMethods.OleSetContainedObject(oleObject, true);
 
                 REOBJECT reobject = new REOBJECT();
                 reobject.cbStruct = Marshal.SizeOf(typeof(REOBJECT));
