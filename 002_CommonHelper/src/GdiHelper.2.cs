@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Runtime.InteropServices;
 
 namespace CommonHelper
 {
@@ -11,15 +10,12 @@ namespace CommonHelper
         /// </summary>
         private const int FrameThickness = 3;
 
-        [DllImport("gdi32.dll")]
-        private static extern IntPtr CreateSolidBrush(int crColor);
-
         /// <summary>
         /// 创建高亮画刷：白色实心画刷，PATINVERT 时把屏幕反色
         /// </summary>
         private static IntPtr CreateHighlightBrush()
         {
-            return CreateSolidBrush(ColorTranslator.ToWin32(Color.White));
+            return WinAPI.CreateSolidBrush(ColorTranslator.ToWin32(Color.White));
         }
     }
 }

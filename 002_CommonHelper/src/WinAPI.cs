@@ -63,6 +63,9 @@ namespace CommonHelper
         public static extern int GetClipBox(IntPtr hdc, ref RECT lprc);
 
         [DllImport("gdi32.dll")]
+        public static extern IntPtr CreateSolidBrush(int crColor);
+
+        [DllImport("gdi32.dll")]
         public static extern IntPtr SelectObject(IntPtr hdc, IntPtr hgdiobj);
 
         [DllImport("gdi32.dll")]
