@@ -67,7 +67,7 @@ namespace CCWin.SkinControl
             // 
             // pictureBoxBottom
             // 
-            this.pictureBoxBottom.Image = global::CCWin.Properties.Resources.cMDMj2IG2P; // Separator
+            this.pictureBoxBottom.Image = global::CCWin.Properties.Resources.cMDMj2IG2P;
             this.pictureBoxBottom.Location = new System.Drawing.Point(226, 5);
             this.pictureBoxBottom.Name = "pictureBoxBottom";
             this.pictureBoxBottom.Size = new System.Drawing.Size(1, 17);
@@ -77,7 +77,7 @@ namespace CCWin.SkinControl
             // 
             // pictureBoxTop
             // 
-            this.pictureBoxTop.Image = global::CCWin.Properties.Resources.cMDMj2IG2P; // Separator
+            this.pictureBoxTop.Image = global::CCWin.Properties.Resources.cMDMj2IG2P;
             this.pictureBoxTop.Location = new System.Drawing.Point(138, 6);
             this.pictureBoxTop.Name = "pictureBoxTop";
             this.pictureBoxTop.Size = new System.Drawing.Size(1, 17);
@@ -113,7 +113,7 @@ namespace CCWin.SkinControl
             // 
             // toolFillColor
             // 
-            this.toolFillColor.ToolImage = global::CCWin.Properties.Resources.IHVMArjkaV; // 画笔
+            this.toolFillColor.ToolImage = global::CCWin.Properties.Resources.IHVMArjkaV;
             this.toolFillColor.IsSelected = true;
             this.toolFillColor.IsSelectedBtn = true;
             this.toolFillColor.IsSingleSelectedBtn = true;
@@ -124,7 +124,7 @@ namespace CCWin.SkinControl
             // 
             // penButton
             // 
-            this.penButton.ToolImage = global::CCWin.Properties.Resources.ynwgH59HW8; // 编辑_选择
+            this.penButton.ToolImage = global::CCWin.Properties.Resources.ynwgH59HW8;
             this.penButton.IsSelected = false;
             this.penButton.IsSelectedBtn = true;
             this.penButton.IsSingleSelectedBtn = true;
@@ -135,7 +135,7 @@ namespace CCWin.SkinControl
             // 
             // saveButton
             // 
-            this.saveButton.ToolImage = global::CCWin.Properties.Resources.g30gBUxXCq; // 相机
+            this.saveButton.ToolImage = global::CCWin.Properties.Resources.g30gBUxXCq;
             this.saveButton.IsSelected = false;
             this.saveButton.IsSelectedBtn = true;
             this.saveButton.IsSingleSelectedBtn = true;
@@ -154,7 +154,7 @@ namespace CCWin.SkinControl
             // 
             // toolCrop
             // 
-            this.toolCrop.ToolImage = global::CCWin.Properties.Resources.piTY7g2YlA; // 复制
+            this.toolCrop.ToolImage = global::CCWin.Properties.Resources.piTY7g2YlA;
             this.toolCrop.IsSelected = false;
             this.toolCrop.IsSelectedBtn = false;
             this.toolCrop.IsSingleSelectedBtn = false;
@@ -166,7 +166,7 @@ namespace CCWin.SkinControl
             // 
             // toolBrushSize
             // 
-            this.toolBrushSize.ToolImage = global::CCWin.Properties.Resources.A4C1u9etZX; // 撤消
+            this.toolBrushSize.ToolImage = global::CCWin.Properties.Resources.A4C1u9etZX;
             this.toolBrushSize.IsSelected = false;
             this.toolBrushSize.IsSelectedBtn = false;
             this.toolBrushSize.IsSingleSelectedBtn = false;
@@ -179,7 +179,7 @@ namespace CCWin.SkinControl
             // 
             // toolZoom
             // 
-            this.toolZoom.ToolImage = global::CCWin.Properties.Resources.eWd56QjCl3; // 文件_保存
+            this.toolZoom.ToolImage = global::CCWin.Properties.Resources.eWd56QjCl3;
             this.toolZoom.IsSelected = false;
             this.toolZoom.IsSelectedBtn = false;
             this.toolZoom.IsSingleSelectedBtn = false;
@@ -190,7 +190,7 @@ namespace CCWin.SkinControl
             // 
             // toolUndo
             // 
-            this.toolUndo.ToolImage = global::CCWin.Properties.Resources.OOK1nCH25C; // 截图2_正在截图
+            this.toolUndo.ToolImage = global::CCWin.Properties.Resources.OOK1nCH25C;
             this.toolUndo.IsSelected = false;
             this.toolUndo.IsSelectedBtn = false;
             this.toolUndo.IsSingleSelectedBtn = false;
@@ -202,7 +202,7 @@ namespace CCWin.SkinControl
             // 
             // toolSave
             // 
-            this.toolSave.ToolImage = global::CCWin.Properties.Resources.XgI5lxIJvI; // 文字
+            this.toolSave.ToolImage = global::CCWin.Properties.Resources.XgI5lxIJvI;
             this.toolSave.IsSelected = false;
             this.toolSave.IsSelectedBtn = false;
             this.toolSave.IsSingleSelectedBtn = false;
@@ -214,7 +214,7 @@ namespace CCWin.SkinControl
             // 
             // cursorButton
             // 
-            this.cursorButton.ToolImage = global::CCWin.Properties.Resources.qHvMByep87; // 橡皮
+            this.cursorButton.ToolImage = global::CCWin.Properties.Resources.qHvMByep87;
             this.cursorButton.IsSelected = false;
             this.cursorButton.IsSelectedBtn = true;
             this.cursorButton.IsSingleSelectedBtn = false;
@@ -225,7 +225,7 @@ namespace CCWin.SkinControl
             // 
             // freeButton
             // 
-            this.freeButton.ToolImage = global::CCWin.Properties.Resources.Kd95KawEU1; // _圆形
+            this.freeButton.ToolImage = global::CCWin.Properties.Resources.Kd95KawEU1;
             this.freeButton.IsSelected = false;
             this.freeButton.IsSelectedBtn = true;
             this.freeButton.IsSingleSelectedBtn = false;
@@ -236,7 +236,7 @@ namespace CCWin.SkinControl
             // 
             // lineButton
             // 
-            this.lineButton.ToolImage = global::CCWin.Properties.Resources.jR05uYwmeN; // 编辑_添加
+            this.lineButton.ToolImage = global::CCWin.Properties.Resources.jR05uYwmeN;
             this.lineButton.IsSelected = false;
             this.lineButton.IsSelectedBtn = true;
             this.lineButton.IsSingleSelectedBtn = false;
@@ -247,7 +247,7 @@ namespace CCWin.SkinControl
             // 
             // arrowButton
             // 
-            this.arrowButton.ToolImage = global::CCWin.Properties.Resources.IlI4WWH8rJ; // _箭头
+            this.arrowButton.ToolImage = global::CCWin.Properties.Resources.IlI4WWH8rJ;
             this.arrowButton.IsSelected = false;
             this.arrowButton.IsSelectedBtn = true;
             this.arrowButton.IsSingleSelectedBtn = false;
@@ -258,7 +258,7 @@ namespace CCWin.SkinControl
             // 
             // rectangleButton
             // 
-            this.rectangleButton.ToolImage = global::CCWin.Properties.Resources.zLA1MtnZFK; // _正在截图
+            this.rectangleButton.ToolImage = global::CCWin.Properties.Resources.zLA1MtnZFK;
             this.rectangleButton.IsSelected = false;
             this.rectangleButton.IsSelectedBtn = true;
             this.rectangleButton.IsSingleSelectedBtn = false;

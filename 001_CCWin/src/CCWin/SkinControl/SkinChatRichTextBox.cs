@@ -18,7 +18,6 @@ using System.Windows.Forms;
 [ToolboxBitmap(typeof(RichTextBox))]
 public class SkinChatRichTextBox : RichTextBox
 {
-
     private Dictionary<uint, Image> defaultEmotionDictionary = new Dictionary<uint, Image>();
     private ContextMenuStrip emotionImage_ContextMenuStrip;
     private IContainer components;
