@@ -124,7 +124,7 @@ namespace GlobalParams
         }
 
         /// <summary>
-        /// The helpers below take and return object and cast inside, so passing the wrong type
+        /// The helpers below take object and cast inside, so passing the wrong type
         /// fails with InvalidCastException at the call rather than at compile time.
         /// </summary>
         internal static string GetAppData()
