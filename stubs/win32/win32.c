@@ -719,6 +719,25 @@ int GetWindowRect(intptr_t hwnd, int *rect)
     return 1;
 }
 
+/* WINDOWINFO: cbSize, rcWindow, rcClient (on the screen), then styles and borders, left as they are.
+ * A window of the table has no frame; an own window's client is its X client window. */
+int GetWindowInfo(intptr_t hwnd, int *info)
+{
+    int (*translate)(void *, unsigned long, unsigned long, int, int, int *, int *, unsigned long *) =
+        (int (*)(void *, unsigned long, unsigned long, int, int, int *, int *, unsigned long *))own_x11("XTranslateCoordinates");
+    unsigned long (*root)(void *) = (unsigned long (*)(void *))own_x11("XDefaultRootWindow");
+    unsigned long child;
+    own_geometry g;
+    if (!GetWindowRect(hwnd, info + 1))
+        return 0;
+    memcpy(info + 5, info + 1, 4 * sizeof(int));
+    if (!window_find(hwnd) && own_hwnd(hwnd) && translate && root && own_geometry_of((unsigned long)hwnd, &g)
+        && translate(own_display(), (unsigned long)hwnd, root(own_display()), 0, 0, &info[5], &info[6], &child)) {
+        info[7] = info[5] + g.width; info[8] = info[6] + g.height;
+    }
+    return 1;
+}
+
 intptr_t FindWindowA(const char *cls, const char *title)
 {
     return windows_find(0, 0, cls, title);
