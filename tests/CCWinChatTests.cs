@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using CCWin.SkinControl;
 using CCWin.SkinControl.Internals;
 using Xunit;
+using static Tests.Reflect;
 
 namespace Tests
 {
@@ -17,21 +18,6 @@ namespace Tests
     [Collection("Windows stand-in")]
     public class CCWinChatTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-
-        static object Call(object o, string name, params object[] args)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
-                if (m != null)
-                {
-                    return m.Invoke(o, args);
-                }
-            }
-            throw new MissingMethodException(name);
-        }
-
         static Form Show(params Control[] controls)
         {
             Form f = new Form { ClientSize = new Size(500, 300) };

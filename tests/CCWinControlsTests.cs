@@ -5,35 +5,16 @@ using System.Reflection;
 using System.Windows.Forms;
 using CCWin.SkinControl;
 using Xunit;
+using static Tests.Reflect;
 
 namespace Tests
 {
     [Collection("Windows stand-in")]
     public class CCWinControlsTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-
-        static object Call(object o, string name, params object[] args)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
-                if (m != null)
-                {
-                    return m.Invoke(o, args);
-                }
-            }
-            throw new MissingMethodException(name);
-        }
-
         static object Field(object o, Type t, string name)
         {
             return t.GetField(name, Any).GetValue(o);
-        }
-
-        static MouseEventArgs Left(int x, int y)
-        {
-            return new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
         }
 
         static Form Show(params Control[] controls)

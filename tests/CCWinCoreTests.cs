@@ -9,32 +9,13 @@ using CCWin;
 using CCWin.Imaging;
 using CCWin.SkinClass;
 using Xunit;
+using static Tests.Reflect;
 
 namespace Tests
 {
     [Collection("Windows stand-in")]
     public class CCWinCoreTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-
-        static object Call(object o, string name, params object[] args)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
-                if (m != null)
-                {
-                    return m.Invoke(o, args);
-                }
-            }
-            throw new MissingMethodException(name);
-        }
-
-        static MouseEventArgs Left(int x, int y, int clicks = 1)
-        {
-            return new MouseEventArgs(MouseButtons.Left, clicks, x, y, 0);
-        }
-
         static Bitmap Solid(int w, int h, Color c)
         {
             Bitmap b = new Bitmap(w, h);
