@@ -5,12 +5,12 @@ namespace CCWin
     /// </summary>
     public static class CaptionLangInfo
     {
-        public static string Ok { get; set; } = "确定";
-        public static string Cancel { get; set; } = "取消";
-        public static string Abort { get; set; } = "中止";
-        public static string Retry { get; set; } = "重试";
-        public static string Ignore { get; set; } = "忽略";
-        public static string Yes { get; set; } = "是";
-        public static string No { get; set; } = "否";
+        public static string Ok { get; } = "确定";
+        public static string Cancel { get; } = "取消";
+        public static string Abort { get; } = "中止";
+        public static string Retry { get; } = "重试";
+        public static string Ignore { get; } = "忽略";
+        public static string Yes { get; } = "是";
+        public static string No { get; } = "否";
     }
 }
