@@ -7,6 +7,6 @@ namespace CommonHelper
         /// <summary>
         /// 窗体过程（SetWindowLong 换上的新过程）
         /// </summary>
-        private delegate int NewProc(IntPtr hwnd, int msg, int wParam, int lParam);
+        private delegate int NewProc(IntPtr hwnd, int msg, int wParam, IntPtr lParam);
     }
 }

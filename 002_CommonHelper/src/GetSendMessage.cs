@@ -26,7 +26,7 @@ namespace CommonHelper
                                         IntPtr hwnd,
                                         int Msg,
                                         int wParam,
-                                        int lParam);
+                                        IntPtr lParam);
         [DllImport("user32", EntryPoint = "ChangeWindowMessageFilter")]
         private static extern bool ChangeMessageFilter(uint message, int flag);
 
@@ -104,14 +104,14 @@ namespace CommonHelper
         private int WinProc(IntPtr hwnd,
                             int Msg,
                             int wParam,
-                            int lParam)
+                            IntPtr lParam)
         {
             if (Msg == WinMessage.WM_COPYDATA)
             {
                 // lParam points to the sender's COPYDATASTRUCT; lpData is read as an ANSI string.
                 COPYDATASTRUCT mystr =
                    (COPYDATASTRUCT)Marshal.PtrToStructure(
-                        new IntPtr(lParam),
+                        lParam,
                         typeof(COPYDATASTRUCT));
                 // The sender is passed as null and the text goes in the event argument's name.
                 if (eventHandler_1 != null)

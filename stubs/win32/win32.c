@@ -564,14 +564,49 @@ static int own_message(intptr_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lp
     return own_listview(control, msg, wparam, lparam, result) || own_richedit(hwnd, control, msg, wparam, lparam, result);
 }
 
+/* GetWindowLongA/SetWindowLongA keep each value set, per window (read through (int)) and index. On an own
+ * window GWL_WNDPROC (-4) keeps the procedure set, which SendMessageA then calls; what it answers as the
+ * previous procedure is STANDIN_WNDPROC (Mono's own, as an int can hold it): set back, it drops the kept
+ * procedure, and CallWindowProcA with it answers 0. */
+#define STANDIN_WNDPROC ((intptr_t)0x7F0C0DE1)
+typedef int (*standin_wndproc)(intptr_t hwnd, int msg, int wparam, intptr_t lparam);
+typedef struct { int hwnd, index; intptr_t value; } standin_long;
+static standin_long standin_longs[64];
+static pthread_mutex_t standin_longs_lock = PTHREAD_MUTEX_INITIALIZER;
+
+/* The kept value of a window and index (0 when none); with set, keeps value and answers the one before. */
+static intptr_t window_long(intptr_t hwnd, int index, int set, intptr_t value)
+{
+    standin_long *slot = NULL;
+    intptr_t before = 0;
+    int i;
+    pthread_mutex_lock(&standin_longs_lock);
+    for (i = 0; i < 64; i++)
+        if (standin_longs[i].hwnd == (int)hwnd && standin_longs[i].index == index)
+            slot = &standin_longs[i];
+        else if (!slot && !standin_longs[i].hwnd)
+            slot = &standin_longs[i];
+    if (slot && slot->hwnd == (int)hwnd && slot->index == index)
+        before = slot->value;
+    if (slot && set) {
+        slot->hwnd = value ? (int)hwnd : 0;
+        slot->index = index;
+        slot->value = value;
+    }
+    pthread_mutex_unlock(&standin_longs_lock);
+    return before;
+}
+
 /* WM_GETTEXT / WM_GETTEXTLENGTH answer a window of the table; any other message to it is logged. An own window
- * answers the messages of own_message. */
+ * with a kept procedure is answered by it, else by own_message. */
 static int own_erase(intptr_t hwnd, intptr_t hdc);
 
 intptr_t SendMessageA(intptr_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
 {
     standin_window *w = window_find(hwnd);
-    intptr_t result = 0;
+    intptr_t result = 0, proc = w ? 0 : window_long(hwnd, -4, 0, 0);
+    if (proc) /* an own window's kept procedure, on the caller's thread */
+        return ((standin_wndproc)proc)(hwnd, (int)msg, (int)wparam, lparam);
     if (!w && msg == 0x0014) /* WM_ERASEBKGND */
         return own_erase(hwnd, wparam);
     if (!w)
@@ -584,8 +619,16 @@ intptr_t SendMessageA(intptr_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lpa
     return 0;
 }
 
-/* No window procedure is replaced here: there is no previous value to give back. */
-int SetWindowLongA(intptr_t hwnd, int index, intptr_t value) { return 0; }
+int SetWindowLongA(intptr_t hwnd, int index, intptr_t value)
+{
+    if (index != -4)
+        return (int)window_long(hwnd, index, 1, value);
+    if (!own_hwnd(hwnd))
+        return 0;
+    window_long(hwnd, index, 1, value == STANDIN_WNDPROC ? 0 : value);
+    return (int)STANDIN_WNDPROC;
+}
+
 intptr_t CallWindowProcA(intptr_t proc, intptr_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam) { return 0; }
 int ChangeWindowMessageFilter(uint32_t msg, uint32_t flag) { return 1; }
 
@@ -611,7 +654,7 @@ int GetClientRect(intptr_t hwnd, int *rect)
 }
 
 /* 001 CCWin (skin library). No window of the table has styles, paint or layered bits here. */
-int GetWindowLongA(intptr_t hwnd, int index) { return 0; }
+int GetWindowLongA(intptr_t hwnd, int index) { return index == -4 ? 0 : (int)window_long(hwnd, index, 0, 0); }
 /* An own window: GetDC on Mono's whole X window (frame and client), whose client X window lies inside
  * it, so what is drawn shows on the frame only. */
 static intptr_t own_whole(intptr_t hwnd)
