@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CCWin.SkinControl;
 using Xunit;
@@ -78,12 +77,26 @@ namespace Tests
             using (Bitmap bmp = new Bitmap(200, 20))
             using (Graphics g = Graphics.FromImage(bmp))
             {
-                // The back buffer is drawn first, then handed to the window's DC (not available to a test).
-                try { Call(p, "Paint_Background", p.Handle); } catch (TargetInvocationException) { }
-                ((BufferedGraphics)Field(p, typeof(SkinProgressBar), "grafx")).Render(g);
+                // The bar is read from the screen, where its back buffer goes through the window's DC.
+                f.TopMost = true;
+                Action read = () =>
+                {
+                    for (int i = 0; i < 20; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    g.CopyFromScreen(p.PointToScreen(Point.Empty), Point.Empty, bmp.Size);
+                };
+                read();
                 Color inBar = bmp.GetPixel(30, 10), pastBar = bmp.GetPixel(70, 10);
                 Assert.True(inBar.B > 200 && inBar.R < 100, inBar.ToString());
                 Assert.False(pastBar.B > 200 && pastBar.R < 100, pastBar.ToString());
+                // A value set later is drawn again.
+                p.Value = 50;
+                read();
+                pastBar = bmp.GetPixel(70, 10);
+                Assert.True(pastBar.B > 200 && pastBar.R < 100, pastBar.ToString());
             }
         }
 
@@ -97,11 +110,29 @@ namespace Tests
             {
                 Call(d, "OnMouseDown", Left(d.Width - 5, 5));
                 SkinMonthCalendar cal = (SkinMonthCalendar)Field(d, typeof(SkinDateTimePicker), "_myCalendar");
-                Label day15 = cal.Controls.OfType<Label>().First(l => l.Text == "15");
-                Call(day15, "OnMouseClick", Left(3, 3));
-                string expected = DateTime.Today.Year + "-" + DateTime.Today.Month + "-15";
+                ToolStripDropDown drop = (ToolStripDropDown)Field(d, typeof(SkinDateTimePicker), "_myDrow");
+                // A click reaches the calendar only inside the drop-down; anywhere else it closes the drop-down.
+                Func<Control, Control> shown = c =>
+                {
+                    Assert.True(drop.Bounds.Contains(c.RectangleToScreen(c.ClientRectangle)), c.Name);
+                    return c;
+                };
+                Call(shown(cal.Controls["lb_NextMonth"]), "OnClick", EventArgs.Empty);
+                Call(shown(cal.Controls["lb_NextMonth"]), "OnClick", EventArgs.Empty);
+                Label day3 = cal.Controls.OfType<Label>().First(l => l.Text == "3");
+                Call(shown(day3), "OnMouseClick", Left(3, 3));
+                DateTime month = DateTime.Today.AddMonths(2);
+                string expected = month.Year + "-" + month.Month + "-3";
                 Assert.Equal(expected, d.Text);
                 Assert.Equal(expected, picked);
+                // Opened again, the close button closes it and leaves the text.
+                Call(d, "OnMouseDown", Left(d.Width - 5, 5));
+                cal = (SkinMonthCalendar)Field(d, typeof(SkinDateTimePicker), "_myCalendar");
+                drop = (ToolStripDropDown)Field(d, typeof(SkinDateTimePicker), "_myDrow");
+                Assert.True(drop.Visible);
+                Call(shown(cal.Controls["SetUpButton"]), "OnMouseDown", Left(5, 5));
+                Assert.False(drop.Visible);
+                Assert.Equal(expected, d.Text);
             }
         }
 

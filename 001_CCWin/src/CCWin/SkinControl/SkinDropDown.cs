@@ -28,5 +28,16 @@ namespace CCWin.SkinControl
             this.Items.Add(host);
             this.Size = content.Size;
         }
+
+        /// <summary>
+        /// 打开后按所承载控件此时的大小（构造之后按字体缩放过）设置宿主和下拉框；
+        /// 打开之前设置时，Mono 不重新摆放尚不可见的宿主中的控件
+        /// </summary>
+        protected override void OnOpened(System.EventArgs e)
+        {
+            host.Size = host.Control.Size;
+            this.Size = host.Control.Size;
+            base.OnOpened(e);
+        }
     }
 }

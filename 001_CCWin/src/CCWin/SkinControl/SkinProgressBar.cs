@@ -672,10 +672,12 @@ namespace CCWin.SkinControl
                 graphics.Restore(gstate);
             }
             smoothingModeGraphics.Dispose();
-            // The back buffer is drawn to a DC taken from the window handle and released straight
-            // after. Any hdc from BeginPaint is not used.
+            // The back buffer is drawn, through a Graphics made on it, to a DC taken from the window
+            // handle; both are released straight after. Any hdc from BeginPaint is not used.
             IntPtr hdc = NativeMethods.GetDC(g);
-            grafx.Render(hdc);
+            Graphics screen = Graphics.FromHdc(hdc);
+            grafx.Render(screen);
+            screen.Dispose();
             NativeMethods.ReleaseDC(g, hdc);
         }
 
