@@ -653,8 +653,8 @@ int GetClientRect(intptr_t hwnd, int *rect)
     return 1;
 }
 
-/* 001 CCWin (skin library). No window of the table has styles, paint or layered bits here. */
-int GetWindowLongA(intptr_t hwnd, int index) { return index == -4 ? 0 : (int)window_long(hwnd, index, 0, 0); }
+/* 001 CCWin (skin library). A window's styles are the values kept by SetWindowLongA (0 until set). */
+int GetWindowLongA(intptr_t hwnd, int index) { return (int)window_long(hwnd, index, 0, 0); }
 /* An own window: GetDC on Mono's whole X window (frame and client), whose client X window lies inside
  * it, so what is drawn shows on the frame only. */
 static intptr_t own_whole(intptr_t hwnd)
