@@ -549,6 +549,8 @@ namespace CommonHelper
 
                 Graphics g = Graphics.FromImage(bmp);
                 g.DrawImage(resultBitmap, 0, 0);
+                g.Dispose();
+                resultBitmap.Dispose();
 
                 return bmp;
             }
@@ -632,9 +634,8 @@ namespace CommonHelper
                 return false;
             }
 
-            // Empty parts are removed, so "1..2.3.4" splits into four parts and passes the count
-            // check.
-            string[] strValues = str.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
+            // Empty parts are kept, so "1..2.3.4" has five parts and fails the count check.
+            string[] strValues = str.Split(new string[] { "." }, StringSplitOptions.None);
             if (strValues.Length != 4)
             {
                 return false;
@@ -807,10 +808,10 @@ namespace CommonHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void TryDequeueNew<T>(this ConcurrentQueue<T> list, T _item)
+        public static void TryDequeueNew<T>(this ConcurrentQueue<T> list, out T _item)
         {
-            // _item is only a local copy and gets overwritten, so this removes whatever is at the
-            // head of the queue and spins, sleeping 1 ms per try, until an item is available.
+            // This removes whatever is at the head of the queue into _item and spins, sleeping
+            // 1 ms per try, until an item is available.
             while (true)
             {
                 var success = list.TryDequeue(out _item);

@@ -181,9 +181,11 @@ namespace CommonHelper
             // must be in screen coordinates.
             hdc = WinAPI.GetDC(IntPtr.Zero);
             // 设置Clip区域
+            Graphics graphics = Graphics.FromHdc(hdc);
+            IntPtr hRgn = region.GetHrgn(graphics);
             WinAPI.SelectClipRgn(
                 hdc,
-                region.GetHrgn(Graphics.FromHdc(hdc)));
+                hRgn);
             // PatBlt ignores regions, so the clip box bounds the blit and the clip region limits
             // the inversion to the region's shape.
             WinAPI.GetClipBox(hdc, ref clipBox);
@@ -198,10 +200,15 @@ namespace CommonHelper
                 (clipBox.Right - clipBox.Left),
                 (clipBox.Bottom - clipBox.Top),
                 0x005A0049u); // PATINVERT
-            // The old brush is put back and the clip cleared before the screen device context is
-            // released.
+            // The old brush is put back and the clip cleared, and the region handle and graphics
+            // freed, before the screen device context is released.
             WinAPI.SelectObject(hdc, hOldBrush);
             WinAPI.SelectClipRgn(hdc, IntPtr.Zero);
+            if (hRgn != IntPtr.Zero)
+            {
+                region.ReleaseHrgn(hRgn);
+            }
+            graphics.Dispose();
             WinAPI.ReleaseDC(IntPtr.Zero, hdc);
         }
         /// <summary>

@@ -255,8 +255,11 @@ namespace CommonHelper
 
                     // Before the child elements are merged into the container, its text is
                     // cleared. This drops the text node that InnerText set when the element was
-                    // created.
-                    one1.InnerText = "";
+                    // created; a container that already holds elements keeps them.
+                    if (one1.SelectSingleNode("*") == null)
+                    {
+                        one1.InnerText = "";
+                    }
                     foreach (XmlNode two in node.ChildNodes)
                     {
                         string sModeName3 = two.Name;
@@ -280,7 +283,10 @@ namespace CommonHelper
                             continue;
                         }
 
-                        two1.InnerText = "";
+                        if (two1.SelectSingleNode("*") == null)
+                        {
+                            two1.InnerText = "";
+                        }
                         foreach (XmlNode thr in two.ChildNodes)
                         {
                             string sModeName4 = thr.Name;

@@ -43,9 +43,10 @@ namespace CommonHelper
                     Directory.CreateDirectory(UnzipPath);
                 }
                 p.Start();
-                // Standard output is redirected, so it is read asynchronously, which lets
-                // WaitForExit return.
+                // Standard output and error are redirected, so both are read asynchronously, which
+                // lets WaitForExit return.
                 p.BeginOutputReadLine();
+                p.BeginErrorReadLine();
                 p.WaitForExit();
             }
             else

@@ -117,10 +117,10 @@ namespace CommonHelper.SingleClass
                 if (!File.Exists(filePath)) continue;
                 try
                 {
-                    // LoadFile throws on files that are not .NET assemblies, and the catch skips
-                    // those. The first match wins, and the ref argument is left unchanged when the
-                    // result is false.
-                    if (string.Equals(StringResources.ResourceLookup.F8dJIids8q(4050), Assembly.LoadFile(filePath).GetName().Name, StringComparison.CurrentCultureIgnoreCase))
+                    // GetAssemblyName reads the name without loading the file, and throws on files
+                    // that are not .NET assemblies, which the catch skips. The first match wins, and
+                    // the ref argument is left unchanged when the result is false.
+                    if (string.Equals(StringResources.ResourceLookup.F8dJIids8q(4050), AssemblyName.GetAssemblyName(filePath).Name, StringComparison.CurrentCultureIgnoreCase))
                     {
                         filePathWelbenoChajian = filePath;
                         r = true;
