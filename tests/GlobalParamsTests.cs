@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using GlobalParams;
@@ -177,6 +179,38 @@ namespace Tests
         }
 
         [Fact]
+        public void ASecondReaderWaitsForTheSettingsFileTheFirstIsStillLoading()
+        {
+            string file = UseSettingsFile("S256"), fifo = file + ".fifo";
+            Process.Start("mkfifo", fifo).WaitForExit();
+            SetStatic(typeof(ConfigInfo), "iniFilePath", fifo);
+            XmlNode seen = null;
+            var first = new Thread(() => ConfigInfo.GetAllSetUpIni.ToString());
+            var second = new Thread(() => seen = ConfigInfo.GetAllSetUpIni.SelectSingleNode("S256"));
+            // The settings file is a named pipe: the first reader stays inside Load until the writer,
+            // which says "opened" once that reader has the pipe open, passes on the text.
+            var writer = Process.Start(new ProcessStartInfo("sh", "-c \"exec 3>$0; echo opened; cat >&3\" " + fifo)
+                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            try
+            {
+                first.Start();
+                writer.StandardOutput.ReadLine();
+                second.Start();
+                second.Join(500);
+                writer.StandardInput.Write("<S256 />");
+                writer.StandardInput.Close();
+                first.Join();
+                second.Join();
+            }
+            finally
+            {
+                SetStatic(typeof(ConfigInfo), "iniFilePath", file);
+                File.Delete(fifo);
+            }
+            Assert.NotNull(seen);
+        }
+
+        [Fact]
         public void AHotKeySavedByItsSetterIsReadBackByTheLoader()
         {
             UseSettingsFile("S240KeysReceiveMoeny");
@@ -222,6 +256,21 @@ namespace Tests
         }
 
         [Fact]
+        public void AClearTableHotKeyWithAltReadsBackWithItsModifier()
+        {
+            string file = UseSettingsFile("图像处理");
+            var table = new M_ClearTable { KeyGroup = new M_HotKey { Key = Keys.A, KeyModifier = KeyModifiers.Alt, RealKeyModifier = Keys.Menu } };
+            ConfigInfo.SetSetClearTable(new List<M_ClearTable> { table }, "通用");
+
+            var doc = new XmlDocument();
+            doc.Load(file);
+            M_HotKey back = ConfigInfo.GetHotKeyFromChar(doc.SelectSingleNode("图像处理/通用/Image").Attributes["KeyGroup"].InnerText);
+            Assert.Equal(Keys.A, back.Key);
+            Assert.Equal(KeyModifiers.Alt, back.KeyModifier);
+            Assert.Equal(Keys.Menu, back.RealKeyModifier);
+        }
+
+        [Fact]
         public void InitalParmWritesAndLoadsTheDefaults()
         {
             string file = UseSettingsFile("S256");
@@ -243,6 +292,24 @@ namespace Tests
             Assert.True(GlobalStatic.IsPayEnable);
             Assert.False(GlobalStatic.KeyBoardDebug);
             Assert.True(GlobalStatic.ScanCodeAutoMoneyPage);
+        }
+
+        [Fact]
+        public void TheHotKeyListsHoldTheHotKeysInitalParmLoads()
+        {
+            UseSettingsFile("S256");
+            try
+            {
+                ConfigInfo.InitalParm();
+            }
+            catch (ArgumentException)
+            {
+                // As above: the printer encoding's name is a placeholder.
+            }
+
+            Assert.DoesNotContain(null, GlobalStatic.listPageHotKey);
+            Assert.DoesNotContain(null, GlobalStatic.listHotKey);
+            Assert.Same(GlobalStatic._KeyCloseForm, GlobalStatic.listHotKey[6]);
         }
     }
 }

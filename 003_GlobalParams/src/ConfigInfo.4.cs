@@ -122,6 +122,9 @@ namespace GlobalParams
             if (node != null)
                 foreach (System.Xml.XmlNode n in node.ChildNodes)
                 {
+                    // Only elements hold an entry; a comment or text child has no attributes.
+                    if (n.NodeType != System.Xml.XmlNodeType.Element)
+                        continue;
                     string[] vPoint;
 
                     if (n.Attributes["Location"] != null)

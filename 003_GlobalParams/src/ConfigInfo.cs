@@ -126,11 +126,12 @@ namespace GlobalParams
 					{
 						try
 						{
-							// cachedDocument is assigned before Load, so a failed load leaves a
-							// non-null, partly built document. Every catch path below replaces it
-							// before returning.
-							cachedDocument = new XmlDocument();
-							cachedDocument.Load(iniFilePath);
+							// cachedDocument is assigned only once the file is loaded, so a reader on
+							// the unlocked fast path never sees a document still being loaded; a failed
+							// load leaves it null, and every catch path below sets it before returning.
+							XmlDocument document = new XmlDocument();
+							document.Load(iniFilePath);
+							cachedDocument = document;
 						}
 						catch (Exception e)
 						{
@@ -143,8 +144,9 @@ namespace GlobalParams
 									// it. If that also fails, rebuild an empty document, so this
 									// getter never returns null.
 									File.Copy(backupFilePath, iniFilePath, true);
-									cachedDocument = new XmlDocument();
-									cachedDocument.Load(iniFilePath);
+									XmlDocument document = new XmlDocument();
+									document.Load(iniFilePath);
+									cachedDocument = document;
 									return cachedDocument;
 								}
 								catch
@@ -179,9 +181,10 @@ namespace GlobalParams
 		/// </summary>
 		private static void InitializeDocument()
 		{
-			cachedDocument = new XmlDocument();
-			XmlNode root = cachedDocument.CreateElement(LookupString(186));
-			cachedDocument.AppendChild(root);
+			XmlDocument document = new XmlDocument();
+			XmlNode root = document.CreateElement(LookupString(186));
+			document.AppendChild(root);
+			cachedDocument = document;
 			Save(cachedDocument);
 			LogInfo(LookupString(126) + Process.GetCurrentProcess().Id + LookupString(198));
 		}
@@ -194,16 +197,21 @@ namespace GlobalParams
 		public static void SetSetUpIni(string nodeName, string nodeValue)
 		{
 			XmlDocument getAllSetUpIni = GetAllSetUpIni;
-			XmlNode xmlNode = getAllSetUpIni.SelectSingleNode(LookupString(240) + nodeName);
-			if (xmlNode == null)
+			// The change is made under the lock that Save holds, so two setters do not both add the
+			// node and no save writes the document while it is being changed.
+			lock (cacheLock)
 			{
-				// Assumes the root node exists. GetAllSetUpIni always yields a document with a
-				// root, either loaded or built by InitializeDocument.
-				XmlNode xmlNode2 = getAllSetUpIni.SelectSingleNode(LookupString(256));
-				xmlNode = getAllSetUpIni.CreateElement(nodeName);
-				xmlNode2.AppendChild(xmlNode);
+				XmlNode xmlNode = getAllSetUpIni.SelectSingleNode(LookupString(240) + nodeName);
+				if (xmlNode == null)
+				{
+					// Assumes the root node exists. GetAllSetUpIni always yields a document with a
+					// root, either loaded or built by InitializeDocument.
+					XmlNode xmlNode2 = getAllSetUpIni.SelectSingleNode(LookupString(256));
+					xmlNode = getAllSetUpIni.CreateElement(nodeName);
+					xmlNode2.AppendChild(xmlNode);
+				}
+				xmlNode.InnerText = nodeValue;
 			}
-			xmlNode.InnerText = nodeValue;
 			bool saved = Save(getAllSetUpIni);
 			var v = new object[9];
 			v[0] = LookupString(126);

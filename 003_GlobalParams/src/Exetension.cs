@@ -188,14 +188,14 @@ namespace GlobalParams
             {
                 d = StringResources.tfi1g3XrJS(6928);
             }
-            // This compares the name of each Keys value, so the text must spell an enum name, not
-            // a number.
-            foreach (Keys key in Enum.GetValues(typeof(Keys)))
+            // This compares each name of the Keys values, so the text must spell an enum name, not
+            // a number; both names of a shared value (Enter and Return, PageUp and Prior) match.
+            foreach (string name in Enum.GetNames(typeof(Keys)))
             {
-                text = string.Concat(key).ToUpper().Trim();
+                text = name.ToUpper().Trim();
                 if (text == (string)d)
                 {
-                    return key;
+                    return (Keys)Enum.Parse(typeof(Keys), name);
                 }
             }
             return Keys.None;
@@ -223,7 +223,7 @@ namespace GlobalParams
         {
             // Only exact single-key values count here, so a combined value such as Control | A is
             // not a modifier.
-            if (_key != Keys.Shift && _key != Keys.Shift && _key != Keys.Control && _key != Keys.LShiftKey && _key != Keys.RControlKey && _key != Keys.LControlKey && _key != Keys.LControlKey && _key != Keys.ControlKey && _key != Keys.RShiftKey && _key != Keys.RShiftKey && _key != Keys.ShiftKey && _key != Keys.Alt && _key != Keys.Control && _key != Keys.Control)
+            if (_key != Keys.Shift && _key != Keys.Shift && _key != Keys.Control && _key != Keys.LShiftKey && _key != Keys.RControlKey && _key != Keys.LControlKey && _key != Keys.LControlKey && _key != Keys.ControlKey && _key != Keys.RShiftKey && _key != Keys.RShiftKey && _key != Keys.ShiftKey && _key != Keys.Alt && _key != Keys.Menu && _key != Keys.LMenu && _key != Keys.RMenu && _key != Keys.Control && _key != Keys.Control)
             {
                 return false;
             }
@@ -245,7 +245,7 @@ namespace GlobalParams
             {
                 return M_Model.KeyModifiers.Shift;
             }
-            if (_key == Keys.Alt)
+            if (_key == Keys.Alt || _key == Keys.Menu || _key == Keys.LMenu || _key == Keys.RMenu)
             {
                 return M_Model.KeyModifiers.Alt;
             }

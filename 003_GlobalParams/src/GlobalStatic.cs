@@ -883,16 +883,14 @@ namespace GlobalParams
         /// </summary>
         protected internal static bool _isSaveJietu;
         /// <summary>
-        /// Static initializers copy the hotkey fields' current references into this list once, when
-        /// the type is initialized. Assigning a new M_HotKey to one of those fields later leaves
-        /// the list holding the earlier reference.
+        /// The list is built from the hotkey fields on each read, so it holds the hotkeys that
+        /// InitalParm loaded or a setter assigned last.
         /// </summary>
-        public static List<M_HotKey> listPageHotKey = new List<M_HotKey> { _KeyReceiveMoeny, _KeyOpenSet, _KeyLockPort, _KeyReFundPage, _KeySumPage, _KeyOpenTool, _KeyDetailPort };
+        public static List<M_HotKey> listPageHotKey { get { return new List<M_HotKey> { _KeyReceiveMoeny, _KeyOpenSet, _KeyLockPort, _KeyReFundPage, _KeySumPage, _KeyOpenTool, _KeyDetailPort }; } }
         /// <summary>
-        /// As with listPageHotKey, the entries are the field values at type initialization, not
-        /// live links to the fields.
+        /// As with listPageHotKey, the entries are the hotkey fields' values at the time of the read.
         /// </summary>
-        public static List<M_HotKey> listHotKey = new List<M_HotKey> { _KeysReceiveMoeny, _KeyNumberOne, _KeyNumberTwo, _KeysOrderDetail, _KeyJiaojieban, _KeyHideShowKeyBoard, _KeyCloseForm };
+        public static List<M_HotKey> listHotKey { get { return new List<M_HotKey> { _KeysReceiveMoeny, _KeyNumberOne, _KeyNumberTwo, _KeysOrderDetail, _KeyJiaojieban, _KeyHideShowKeyBoard, _KeyCloseForm }; } }
         /// <summary>
         /// 当前激活键
         /// </summary>
