@@ -104,6 +104,13 @@ namespace Tests
         }
 
         [Fact]
+        public void PrinterContent_ContentThatBeginsWithASection()
+        {
+            Assert.Equal(Cat(BarCodes.GetQrCode("A1", 25), Gbk.GetBytes("谢谢")), PrinterContent.GetByte("[QRCODE]A1[/QRCODE]谢谢", Gbk));
+            Assert.Equal(Cat(BarCodes.GetBarCode("690123", 40, 10), Gbk.GetBytes("完")), PrinterContent.GetByte("[BARCODE]690123[/BARCODE]完", Gbk));
+        }
+
+        [Fact]
         public void NetPrinterHelper_PrintsToTheTcpPrinter()
         {
             const string text = @"\x1B@合计 12.50\n[QRCODE]A1[/QRCODE]谢谢\n";
@@ -124,6 +131,25 @@ namespace Tests
             var closed = new NetPrinterHelper();
             closed.Model = new M_NetPrinter { IP = "127.0.0.1", RemotePort = port };
             Assert.False(closed.Print(raw));
+            // no printer model: the send and its retry both fail
+            Assert.False(new NetPrinterHelper().Print(raw));
+        }
+
+        [Fact]
+        public void NetPrinterHelper_OpensOnceThePrinterIsUp()
+        {
+            int port = FreePort();
+            var helper = new NetPrinterHelper();
+            helper.Model = new M_NetPrinter { IP = "127.0.0.1", RemotePort = port };
+            Assert.False(helper.Open());
+            var printer = new TcpListener(IPAddress.Loopback, port);
+            printer.Start();
+            try
+            {
+                Assert.True(helper.Open());
+                Assert.True(helper.Close());
+            }
+            finally { printer.Stop(); }
         }
 
         [Fact]
@@ -152,6 +178,30 @@ namespace Tests
                 Thread.Sleep(200);
                 // Stop wakes its own listener; the printer sees only the relay's two connections
                 Assert.Equal(2, printer.Connections);
+            }
+        }
+
+        [Fact]
+        public void SocketTransferData_RelaysAgainAfterStopAndStart()
+        {
+            using (var printer = new PrinterStandIn(Encoding.ASCII.GetBytes("12")))
+            {
+                var relay = new SocketTransferData { TargetIP = "127.0.0.1", TargetPort = printer.Port, ListenPort = FreePort() };
+                Assert.True(relay.Start());
+                Thread.Sleep(300);
+                Assert.True(relay.Stop());
+                Assert.True(relay.Start());
+                Thread.Sleep(300);
+                using (var client = new TcpClient("127.0.0.1", relay.ListenPort))
+                {
+                    var s = client.GetStream();
+                    s.ReadTimeout = 3000;
+                    s.Write(Encoding.ASCII.GetBytes("Hi\n"), 0, 3);
+                    var reply = new byte[2];
+                    Assert.Equal(2, s.Read(reply, 0, 2));
+                }
+                Assert.Equal(Encoding.ASCII.GetBytes("Hi\n"), printer.Received(3));
+                Assert.True(relay.Stop());
             }
         }
 
@@ -201,7 +251,7 @@ namespace Tests
         static void Write(int fd, string s) { var b = Encoding.ASCII.GetBytes(s); write(fd, b, (IntPtr)b.Length); }
 
         const string RelayScript = @"
-using System; using System.Collections.Generic; using System.Reflection; using GlobalParams; using RenteRa;
+using System; using System.Collections.Generic; using System.IO.Ports; using System.Reflection; using GlobalParams; using RenteRa;
 // These two setters save to the settings file through a hidden-string XPath that the stand-in cannot answer.
 typeof(GlobalStatic).GetField(""_TransPrinterIPOrCom"", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Environment.GetEnvironmentVariable(""LISTEN""));
 typeof(GlobalStatic).GetField(""_TransBaurateOrPort"", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 9600);
@@ -209,18 +259,31 @@ GlobalStatic.LPTNumber = Environment.GetEnvironmentVariable(""PRINTER"");
 GlobalStatic.PrinterPort = 9600;
 ITransDataPrinter relay = Environment.GetEnvironmentVariable(""RELAY"") == ""lpt"" ? (ITransDataPrinter)new LPTPrinterTransferData() : new SerialPortTransferData();
 relay.ReceiveByteEvent += (IList<byte> data, object source, out bool forward) => { forward = data[0] != (byte)'X'; };
-Console.WriteLine(""Start "" + relay.Start());
+bool started = relay.Start();
+if (Environment.GetEnvironmentVariable(""RESTART"") != null) started = relay.Stop() && relay.Start();
+Console.WriteLine(""Start "" + started);
+// The serial listener's clear-to-send line goes up (Mono's own modem-line call, kept by the shim).
+var any = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+Func<string, SerialPort> port = name => (SerialPort)relay.GetType().GetField(name, any).GetValue(relay);
+if (relay is SerialPortTransferData)
+{
+    object stream = typeof(SerialPort).GetField(""stream"", any).GetValue(port(""portListenner""));
+    stream.GetType().GetMethod(""set_signal"", any).Invoke(null, new object[] { stream.GetType().GetField(""fd"", any).GetValue(stream),
+        Enum.ToObject(typeof(SerialPort).Assembly.GetType(""System.IO.Ports.SerialSignal""), 2), true });
+}
 string wait = Console.ReadLine();
-Console.WriteLine(""Stop "" + relay.Stop());
+string rts = relay is SerialPortTransferData ? "", printer RTS "" + port(""portPrinter"").RtsEnable : """";
+Console.WriteLine(""Stop "" + relay.Stop() + rts);
 Environment.Exit(0);
 ";
 
         /// <summary>
         /// Starts a relay in a child mono with the pty modem-line shim preloaded (stubs/ptymodem.c, built
-        /// beside Client.dll). Feeds its listener pty a receipt, a chunk the handler vetoes and "OK", and
-        /// returns what reached the printer: the printer pty (serial relay) or the stand-in's LPT1 file.
+        /// beside Client.dll), when restart is set once more after a Stop. Feeds its listener pty a receipt,
+        /// a chunk the handler vetoes and "OK", and returns what reached the printer: the printer pty
+        /// (serial relay, whose RTS follows the listener's raised CTS) or the stand-in's LPT1 file.
         /// </summary>
-        static byte[] RunRelay(string kind)
+        static byte[] RunRelay(string kind, bool restart = false)
         {
             string bin = Path.GetDirectoryName(typeof(PrinterContent).Assembly.Location);
             string dir = Path.Combine(Path.GetTempPath(), "renteRa_" + Guid.NewGuid().ToString("N"));
@@ -237,6 +300,7 @@ Environment.Exit(0);
             psi.EnvironmentVariables["RELAY"] = kind;
             psi.EnvironmentVariables["LISTEN"] = listen;
             psi.EnvironmentVariables["PRINTER"] = printer;
+            if (restart) psi.EnvironmentVariables["RESTART"] = "1";
             var child = Process.Start(psi);
             var got = new List<byte>();
             var buf = new byte[4096];
@@ -266,7 +330,7 @@ Environment.Exit(0);
                 Write(listenMaster, "OK\n");
                 awaitBytes(19);
                 child.StandardInput.WriteLine();
-                Assert.Equal("Stop True", child.StandardOutput.ReadLine());
+                Assert.Equal(kind == "serial" ? "Stop True, printer RTS True" : "Stop True", child.StandardOutput.ReadLine());
                 return got.ToArray();
             }
             finally
@@ -285,9 +349,21 @@ Environment.Exit(0);
         }
 
         [Fact]
+        public void SerialPortTransferData_RelaysAgainAfterStopAndStart()
+        {
+            Assert.Equal(Encoding.ASCII.GetBytes("\x1B@Receipt 12.50\nOK\n"), RunRelay("serial", true));
+        }
+
+        [Fact]
         public void LPTPrinterTransferData_CopiesTheListenerPortToLpt1_AndAHandlerCanVeto()
         {
             Assert.Equal(Encoding.ASCII.GetBytes("\x1B@Receipt 12.50\nOK\n"), RunRelay("lpt"));
+        }
+
+        [Fact]
+        public void LPTPrinterTransferData_RelaysAgainAfterStopAndStart()
+        {
+            Assert.Equal(Encoding.ASCII.GetBytes("\x1B@Receipt 12.50\nOK\n"), RunRelay("lpt", true));
         }
     }
 }

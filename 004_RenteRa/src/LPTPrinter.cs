@@ -72,10 +72,11 @@ namespace RenteRa
             {
                 return false;
             }
-            // Null or empty data returns false without writing, but the port opened above is left
-            // open.
+            // Null or empty data returns false without writing, and the port opened above is
+            // closed again.
             if (((cmd == null)) || ((cmd.Length == 0)))
             {
+                this.Close();
                 return false;
             }
             uint num = 0;

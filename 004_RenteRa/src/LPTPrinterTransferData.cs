@@ -112,7 +112,9 @@ namespace RenteRa
                     sPortReceiveObj.PortName = strPort;
                     sPortReceiveObj.Open();
                     // The loop watches this token itself and closes and disposes the port when it
-                    // sees cancellation.
+                    // sees cancellation. A source cancelled by Stop is renewed for this start.
+                    if (taskCancellationTokenSource.IsCancellationRequested)
+                        taskCancellationTokenSource = new CancellationTokenSource();
                     task = new Task(ReceiveTaskAction, taskCancellationTokenSource.Token);
                     task.Start();
                 }

@@ -33,15 +33,14 @@ namespace RenteRa
             string _gend = string.Empty;
             var gcontent = new List<byte>();
 
-            // A marker counts only when its index is above 0. Content that begins with a marker
-            // takes the plain-text branch.
-            if (_qrcode > 0)
+            // A marker counts wherever it is found, at the very start too.
+            if (_qrcode >= 0)
             {//二维码
                 _str1 = _content.Substring(0, _qrcode);
                 // The offsets are the marker lengths: 8 and 9 for [QRCODE] and [/QRCODE], 9 and 10
                 // for [BARCODE] and [/BARCODE]. Substring throws when an end marker is missing.
                 _ginstr = _content.Substring(_qrcode + 8, _qrcodeend - _qrcode - 8);
-                if (_barcode > 0)
+                if (_barcode >= 0)
                 {//一维码
                     // When both sections exist, the text that follows the QR section is taken only
                     // after the barcode.
@@ -57,7 +56,7 @@ namespace RenteRa
             else
             {
                 _ginstr = null;
-                if (_barcode > 0)
+                if (_barcode >= 0)
                 {//一维码
                     _str1 = _content.Substring(0, _barcode);
                     _gstr = _content.Substring(_barcode + 9, _barcodeend - _barcode - 9);

@@ -119,7 +119,10 @@ namespace RenteRa
                 portPrinter.Open();
                 // The token is passed both to the lambda and to the Task, so a cancel before the
                 // task starts leaves it Canceled without running. A cancel after it starts is seen
-                // by the loop, which then closes and disposes both ports itself.
+                // by the loop, which then closes and disposes both ports itself. A token cancelled by
+                // Stop is renewed for this start.
+                if (token.IsCancellationRequested)
+                    token = new CancellationTokenSource();
                 task_listen = new Task(() => { TransAndListen(portListenner, portPrinter, token.Token); }, token.Token);
                 task_listen.Start();
 
@@ -187,7 +190,7 @@ namespace RenteRa
 
                     // The handshake lines are copied from the listening port onto the printer port
                     // on every poll. The printer's RTS and DTR follow the listener's CTS and DSR.
-                    if (portListener.RtsEnable != this.portPrinter.CtsHolding)
+                    if (portPrinter.RtsEnable != portListener.CtsHolding)
                     {
                         portPrinter.RtsEnable = portListener.CtsHolding;
                     }

@@ -73,8 +73,9 @@ namespace RenteRa
                 else
                 {
                     // Any earlier listener is closed first, so calling Start again rebinds the
-                    // port instead of failing because it is already bound.
+                    // port instead of failing because it is already bound; Stop's flag is cleared.
                     _closeListener();
+                    _isClosed = false;
                     _socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                     IPEndPoint bindEndPoint = new IPEndPoint(IPAddress.Any, _transBaurateOrPort);
                     _socket.Bind(bindEndPoint);
