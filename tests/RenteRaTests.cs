@@ -190,6 +190,9 @@ namespace Tests
                 Assert.True(relay.Start());
                 Thread.Sleep(300);
                 Assert.True(relay.Stop());
+                // another listen port: Mono binds without SO_REUSEADDR, so the port just stopped
+                // may sit in TIME_WAIT
+                relay.ListenPort = FreePort();
                 Assert.True(relay.Start());
                 Thread.Sleep(300);
                 using (var client = new TcpClient("127.0.0.1", relay.ListenPort))

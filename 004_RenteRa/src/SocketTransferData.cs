@@ -81,6 +81,9 @@ namespace RenteRa
                     _socket.Bind(bindEndPoint);
                     // Backlog of up to 2000 pending connections.
                     _socket.Listen(2000);
+                    // The listen thread keeps its own socket, so an earlier thread that Stop woke
+                    // cannot close the listener of a later Start.
+                    Socket _listenSocket = _socket;
 
                     // The printer connection is made on its own thread, so Start returns without
                     // waiting for a connect that may be slow or fail.
@@ -98,14 +101,14 @@ namespace RenteRa
                             while (true)
                             {
                                 LogFileHelper.LoggerManagerHelp.AddWarn("监控=：监听中！");
-                                Socket _socketClient = _socket.Accept(); //接受新客户端
+                                Socket _socketClient = _listenSocket.Accept(); //接受新客户端
                                 // _isClosed is checked only after Accept returns. Once Stop has
                                 // set it, the next accepted connection is closed and the listening
                                 // socket is shut down instead of a receive task being started.
                                 if (_isClosed)
                                 {
                                     _socketClient.Close();
-                                    _socket.Close();
+                                    _listenSocket.Close();
                                     return;
                                 }
                                 // Each client gets its own task, so one blocked Receive does not
