@@ -87,21 +87,28 @@ namespace Tests
         }
 
         [Fact]
-        public void SearchCollectsTheControlsShowingTheNumberThenDropsThoseThatNowShowIt()
+        public void SearchCollectsTheControlsShowingTheNumberLeavingOutTheCallersWindow()
         {
-            string dir = WindowsStandInCollection.Folder(Windows);
+            WindowsStandInCollection.Folder(Windows);
             WindowText text = new WindowText();
             text.search("1212.60", true, (IntPtr)0x200);
             WindowText.SEARCH_CONTROL found = Assert.Single(text.search_control);
             Assert.Equal((IntPtr)0x100, found.hWnd);
             Assert.Equal((IntPtr)0x102, found.cWnd);
             Assert.Equal(",0,0", found.cIndex);
+        }
+
+        [Fact]
+        public void SearchAgainWithTheNewNumberKeepsOnlyTheControlsNowShowingIt()
+        {
+            string dir = WindowsStandInCollection.Folder(Windows);
+            WindowText text = new WindowText();
+            text.search("1212.60", true, IntPtr.Zero);
+            Assert.Equal(new[] { (IntPtr)0x102, (IntPtr)0x201 }, text.search_control.Select(c => c.cWnd));
 
             File.WriteAllLines(Path.Combine(dir, "windows.txt"), Windows.Select(l => l.Replace("1,212.60", "8.00")));
-            text.search("1212.60", true, IntPtr.Zero);
-            Assert.Single(text.search_control);
             text.search("8.00", true, IntPtr.Zero);
-            Assert.Empty(text.search_control);
+            Assert.Equal((IntPtr)0x102, Assert.Single(text.search_control).cWnd);
         }
     }
 }

@@ -18,6 +18,7 @@ namespace Tests
         [InlineData("1001.07", "壹S346零S340零S366壹S352零柒")]
         [InlineData("20000", "贰万零S346零S340零S366零S352零零")]
         [InlineData("123456789.12", "壹亿贰S346叁S340肆S366伍万陆S346柒S340捌S366玖S352壹贰")]
+        [InlineData("-5", "负伍S352零零")]
         public void ConvertSumWritesUpperCaseDigitsAndUnits(string amount, string expected)
         {
             Assert.Equal(expected, new ConvertMoney().ConvertSum(decimal.Parse(amount)));
@@ -27,6 +28,7 @@ namespace Tests
         public void ConvertSumRefusesAmountsAboveTheLimit()
         {
             Assert.Equal("不支持一千万亿及以上金额大写！", new ConvertMoney().ConvertSum(1000000000000m));
+            Assert.Equal("不支持一千万亿及以上金额大写！", new ConvertMoney().ConvertSum(-1000000000000m));
         }
 
         /// <summary>The app's clip folder (AppStartPath/SN52) with a clip for each given name.</summary>
@@ -37,7 +39,7 @@ namespace Tests
             Directory.CreateDirectory(dir);
             foreach (string name in names)
             {
-                File.WriteAllText(Path.Combine(dir, name + ".mp3"), "clip");
+                File.WriteAllText(Path.Combine(dir, name + ".wav"), "clip");
             }
             return dir;
         }
@@ -60,6 +62,18 @@ namespace Tests
 
             Assert.Equal(new[] { "收款成功", "伍", "S", "零", "零", "S" }, Queue(helper).Select(Path.GetFileNameWithoutExtension));
             Assert.All(Queue(helper), f => Assert.Equal(dir, Path.GetDirectoryName(f)));
+        }
+
+        [Fact]
+        public void PlaySoundQueuesTheWaveClipNotAnMp3ForTheWavePlayer()
+        {
+            string dir = ClipFolder("收款成功");
+            File.WriteAllText(Path.Combine(dir, "收款成功.mp3"), "ID3");
+            GlobalStatic.SoundType = 0;
+            var helper = new SoundHelper();
+
+            Assert.True(helper.PlaySound("收款成功"));
+            Assert.Equal(Path.Combine(dir, "收款成功.wav"), Assert.Single(Queue(helper)));
         }
 
         [Fact]

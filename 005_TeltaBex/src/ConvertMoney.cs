@@ -13,10 +13,12 @@ namespace TeltaBex
             string strDollar;
             //两位小数分割符
             char[] splitTwoDot = { '.' };
-            // Only the upper bound is checked. The limit keeps the whole part at no more than 12
-            // digits, which is the longest length ConvertYuan handles.
-            if (_money > 999999999999.99M)
+            // The limit keeps the whole part at no more than 12 digits, which is the longest length
+            // ConvertYuan handles. A negative amount is written as 负 and its absolute value.
+            if (Math.Abs(_money) > 999999999999.99M)
                 return "不支持一千万亿及以上金额大写！";
+            else if (_money < 0)
+                return "负" + ConvertSum(-_money);
             else
             {
                 // "f2" rounds to two decimals and always writes both of them. It uses the current

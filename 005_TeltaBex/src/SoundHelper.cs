@@ -175,7 +175,7 @@ namespace TeltaBex
             _queue = new ConcurrentQueue<string>();
             _exitMainEvent = new ManualResetEvent(true);
             soundSpeech = new SoundSpeech();
-            _fileExtension = ".mp3";
+            _fileExtension = ".wav";
             _maleMp3Dir = Path.Combine(GlobalStatic.AppStartPath, Str.SN52);
         }
     }

@@ -101,13 +101,13 @@ namespace KeyBoardHelper
             }
             else
             {
-                // Entries whose digits now equal txt are removed, and x is stepped back after each
-                // removal so the entry that shifts into that slot is checked too.
+                // Entries whose digits no longer equal txt are removed, and x is stepped back after
+                // each removal so the entry that shifts into that slot is checked too.
                 for (int x = 0; x < search_control.Count; x++)
                 {
                     string ai = this.GetText(search_control[x].cWnd, ext).Trim();
                     LoggerManagerHelp.AddInfo(GetLocalizedText(64) + search_control[x].hWnd + GetLocalizedText(76) + search_control[x].cWnd + " , " + ai);
-                    if (CharDeal.OnlyNumber(ai) == txt)
+                    if (CharDeal.OnlyNumber(ai) != txt)
                     {
                         search_control.RemoveAt(x);
                         x--;
