@@ -70,6 +70,20 @@ namespace Tests
         }
 
         [Fact]
+        public void SkinComboBoxSwallowsOnlyTheWheelAimedAtIt()
+        {
+            SkinComboBox c = new SkinComboBox();
+            ListBox other = new ListBox();
+            using (Form f = Show(c, other))
+            {
+                Message wheel = Message.Create(other.Handle, 0x020A, new IntPtr(-120 << 16), IntPtr.Zero);
+                Assert.False(c.PreFilterMessage(ref wheel));
+                wheel.HWnd = c.Handle;
+                Assert.True(c.PreFilterMessage(ref wheel));
+            }
+        }
+
+        [Fact]
         public void SkinProgressBarFillsItsShareOfTheTrack()
         {
             SkinProgressBar p = new SkinProgressBar { Size = new Size(200, 20), Value = 25, TrackFore = Color.Blue, TextFormat = SkinProgressBar.TxtFormat.None, BarGlass = false };
@@ -239,6 +253,17 @@ namespace Tests
             h.Value = 500;
             int mid = thumb.Bounds.Left;
             Assert.InRange(mid, 17 + 90, 17 + 96);
+        }
+
+        [Fact]
+        public void ScrollThumbMovesWithTheBarInItsOwner()
+        {
+            // A vertical bar moved down in its owner, its length kept: the track and the thumb move with it.
+            WLScrollBar v = new WLScrollBar(new Control(), Orientation.Vertical) { Bounds = new Rectangle(0, 0, 17, 300) };
+            WLButton thumb = (WLButton)Field(v, typeof(WLScrollBar), "WLScrollMiddleButton");
+            Assert.Equal(17, thumb.Bounds.Top);
+            v.Bounds = new Rectangle(0, 40, 17, 300);
+            Assert.Equal(40 + 17, thumb.Bounds.Top);
         }
 
         [Fact]

@@ -136,8 +136,8 @@ namespace CCWin
         protected override void OnClosed(EventArgs e)
         {
             base.OnClosed(e);
-            // Closing this form disposes it at once, which runs TalteNiaForm_Disposed and frees the
-            // stored bitmap handles.
+            // Closing this form disposes it at once, which runs TalteNiaForm_Disposed: it unhooks
+            // the main window's events and frees the stored bitmap handles.
             this.Dispose();
         }
 
@@ -286,8 +286,8 @@ namespace CCWin
         /// </summary>
         public void SetBits()
         {
-            // SetBits is also called from the SizeChanged handler, which can still fire once this
-            // form is disposed; reading Handle on a disposed form would throw.
+            // SetBits is public and can still be called once this form is disposed; reading Handle
+            // on a disposed form would throw.
             if (this.IsDisposed)
             {
                 return;
@@ -318,7 +318,9 @@ namespace CCWin
                 else if (Main.IsShadowStraight)
                 {
                     // The straight outline replaces the whole bitmap, so the Graphics g set up
-                    // above is not used for this path.
+                    // above is not used for this path, and both are freed first.
+                    g.Dispose();
+                    bitmap.Dispose();
                     bitmap = GetShadowBitmap();
                 }
                 else
@@ -369,6 +371,8 @@ namespace CCWin
                 // made, since both were obtained before the try block.
                 NativeMethods.ReleaseDC(IntPtr.Zero, screenDC);
                 NativeMethods.DeleteDC(memDC);
+                g.Dispose();
+                bitmap.Dispose();
             }
         }
 
@@ -424,6 +428,9 @@ namespace CCWin
         /// <param name="e"></param>
         private void TalteNiaForm_Disposed(object sender, EventArgs e)
         {
+            Main.LocationChanged -= new EventHandler(Main_LocationChanged);
+            Main.SizeChanged -= new EventHandler(Main_SizeChanged);
+            Main.VisibleChanged -= new EventHandler(Main_VisibleChanged);
             CommonHelperMelmeza.DisposeObject(BitmapHandles);
         }
 

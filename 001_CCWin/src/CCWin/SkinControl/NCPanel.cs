@@ -285,9 +285,10 @@ namespace CCWin.SkinControl
             try
             {
                 Rectangle bounds = new Rectangle(Point.Empty, this.Size);
-                Rectangle paintRect = this.ClientRectangle;
-                // The client rectangle sits at BorderWidth from the window origin in window
-                // coordinates, so this rectangle is the area that must not be painted.
+                Rectangle paintRect = new Rectangle(0, 0, this.Width - BorderWidth * 2, this.Height - BorderWidth * 2);
+                // Everything inside the frame, at BorderWidth from the window origin in window
+                // coordinates, must not be painted: the client area and the scroll bars that the
+                // base handler draws beside it.
                 paintRect.X = BorderWidth;
                 paintRect.Y = BorderWidth;
 

@@ -132,12 +132,12 @@ namespace CCWin.SkinControl
             this.editHwnd = info.hwndEdit;
         }
         /// <summary>
-        /// Every WM_MOUSEWHEEL in the application is swallowed while this filter is registered, not
-        /// only wheel messages aimed at this control.
+        /// Only WM_MOUSEWHEEL aimed at this control or its edit child is swallowed, so the wheel
+        /// never changes the selection here; every other control of the application still scrolls.
         /// </summary>
         public bool PreFilterMessage(ref Message m)
         {
-            if (m.Msg == WM_MOUSEWHEEL)
+            if (m.Msg == WM_MOUSEWHEEL && IsHandleCreated && (m.HWnd == Handle || m.HWnd == editHwnd))
             {
                 return true;
             }

@@ -1204,8 +1204,15 @@ namespace CCWin.SkinControl
             // handle, so ticks that arrive before the handle exists or after disposal are dropped.
             if (!IsHandleCreated || IsDisposed) return;
             // Invalidate is marshalled to the UI thread, and only the speed strip is repainted on
-            // each tick.
-            BeginInvoke(new MethodInvoker(_Timer_Callback_Local2));
+            // each tick. The UI thread can destroy the handle between the check above and this
+            // call; that tick is dropped too, since a throw here would end the process.
+            try
+            {
+                BeginInvoke(new MethodInvoker(_Timer_Callback_Local2));
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         private void _Timer_Callback_Local2()

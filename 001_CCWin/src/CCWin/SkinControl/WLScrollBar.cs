@@ -1352,9 +1352,11 @@ namespace CCWin.SkinControl
             int pointCount = LengthofPosRange;
 
             // If neither count has changed, the mapping is left as it is. Frequent size and
-            // location events then cost no recalculation.
+            // location events then cost no recalculation, but the thumb still follows a track
+            // that has moved, since its position is an absolute coordinate.
             if (valueCount == CPVPresenter.ValueCount && pointCount == CPVPresenter.PointCount)
             {
+                MiddleButtonUpdateBasedonValue();
                 return;
             }
 
