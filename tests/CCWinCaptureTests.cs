@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -56,6 +57,33 @@ namespace Tests
         static void Click(Control c)
         {
             Call(c, "OnClick", EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Runs the action while each save dialog that it opens (Mono's own) is answered with the file type at
+        /// that 1-based index and the file name; returns how many opened.
+        /// </summary>
+        internal static int AnsweringSaveDialogs(int type, string file, Action action)
+        {
+            int opened = 0;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Visible && x.GetType().Name == "DialogForm").ToList())
+                    {
+                        FileDialog d = Field<FileDialog>(f, "owner");
+                        Func<string, ComboBox> box = name => (ComboBox)typeof(FileDialog).GetField(name, Any).GetValue(d);
+                        box("fileTypeComboBox").SelectedIndex = type - 1;
+                        box("fileNameComboBox").Text = file;
+                        typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(d, new object[] { null, EventArgs.Empty });
+                        opened++;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return opened;
         }
 
         /// <summary>A shown FrmCapture after its first press (the hook's), with the selection dragged.</summary>
@@ -116,6 +144,21 @@ namespace Tests
         }
 
         [Fact]
+        public void CaptureSavesTheSelectionAsTheChosenFileType()
+        {
+            ImageProcessBox box;
+            FrmCapture f = Capture(null, out box);
+            string file = Path.Combine(WindowsStandInCollection.Folder(), "shot");
+            Assert.Equal(1, AnsweringSaveDialogs(1, file, () => Click(Field<ToolButton>(f, "toolUndo"))));
+            Assert.Equal(DialogResult.OK, f.DialogResult);
+            using (Image saved = Image.FromFile(file + ".jpg"))
+            {
+                Assert.Equal(ImageFormat.Jpeg.Guid, saved.RawFormat.Guid);
+                Assert.Equal(new Size(201, 121), saved.Size);
+            }
+        }
+
+        [Fact]
         public void CapturePinOpensFrmOutWithTheSelection()
         {
             ImageProcessBox box;
@@ -142,14 +185,27 @@ namespace Tests
             Call(o, "OnKeyPress", new KeyPressEventArgs('h'));
             Assert.Equal(left + 1, o.Left);
             Assert.Equal(223, o.Width);
-            Call(o, "CopyMenuItem_Click", o, EventArgs.Empty);
+            // The menu entries do what their captions say: copy opens no dialog, save all writes the whole bitmap.
+            string dir = WindowsStandInCollection.Folder();
+            Func<string, int> pick = caption => AnsweringSaveDialogs(2, Path.Combine(dir, "all"),
+                () => Field<ContextMenuStrip>(o, "MouseMenu").Items.Cast<ToolStripItem>().First(i => i.Text == caption).PerformClick());
+            Assert.Equal(0, pick("复制(&C)"));
             Assert.True(Clipboard.ContainsImage());
+            Assert.Equal(1, pick("全部保存"));
+            using (Image saved = Image.FromFile(Path.Combine(dir, "all.jpg")))
+            {
+                Assert.Equal(new Size(200, 100), saved.Size);
+            }
             // Over the close box a right click leaves the window to its context menu.
             Call(o, "OnMouseMove", Mouse(MouseButtons.None, o.Width - 5, 5));
             Call(o, "OnMouseClick", Mouse(MouseButtons.Right, o.Width - 5, 5));
             Assert.False(o.IsDisposed);
-            Call(o, "OnMouseMove", Mouse(MouseButtons.None, 50, 50));
-            Call(o, "OnMouseClick", Mouse(MouseButtons.Right, 50, 50));
+            // Elsewhere, even over a save button, it only closes the window.
+            Application.DoEvents();
+            Rectangle save = Field<Rectangle>(o, "saveButtonRect");
+            Assert.False(save.IsEmpty);
+            Call(o, "OnMouseMove", Mouse(MouseButtons.None, save.X + 2, save.Y + 2));
+            Assert.Equal(0, AnsweringSaveDialogs(2, Path.Combine(dir, "view"), () => Call(o, "OnMouseClick", Mouse(MouseButtons.Right, save.X + 2, save.Y + 2))));
             Assert.True(o.IsDisposed);
         }
 

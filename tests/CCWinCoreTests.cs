@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using CCWin;
 using CCWin.Imaging;
@@ -267,6 +270,53 @@ namespace Tests
             f.Index = 0;
             Assert.Same(shorter[0], f.BackgroundImage);
             f.Dispose();
+        }
+
+        [Fact]
+        public void PrintscreenSavesThePictureAsTheChosenFileType()
+        {
+            List<Image> list;
+            FrmPrintscreen f = Viewer(out list);
+            f.Index = 0;
+            string dir = WindowsStandInCollection.Folder();
+            foreach (var type in new[] { Tuple.Create(2, ".png", ImageFormat.Png), Tuple.Create(3, ".bmp", ImageFormat.Bmp), Tuple.Create(4, ".gif", ImageFormat.Gif) })
+            {
+                string file = Path.Combine(dir, "shot" + type.Item1);
+                CCWinCaptureTests.AnsweringSaveDialogs(type.Item1, file, () => Call(f, "skinButton_saveFile_Click", null, EventArgs.Empty));
+                using (Image saved = Image.FromFile(file + type.Item2))
+                {
+                    Assert.Equal(type.Item3.Guid, saved.RawFormat.Guid);
+                    Assert.Equal(new Size(400, 300), saved.Size);
+                }
+            }
+            f.Dispose();
+        }
+
+        [Fact]
+        public void PrintscreenHidesTheZoomLabelOnItsOwnThreadUntilClosed()
+        {
+            List<Image> list;
+            FrmPrintscreen f = Viewer(out list);
+            f.Show();
+            Control label = (Control)typeof(FrmPrintscreen).GetField("label1", Any).GetValue(f);
+            Thread hiddenOn = null;
+            label.VisibleChanged += (s, e) => hiddenOn = label.Visible ? null : Thread.CurrentThread;
+            Call(f, "skinButton_original_Click", null, EventArgs.Empty);
+            Assert.True(label.Visible);
+            Func<bool> pump = () =>
+            {
+                for (DateTime end = DateTime.Now.AddSeconds(1.5); hiddenOn == null && DateTime.Now < end; Thread.Sleep(20))
+                {
+                    Application.DoEvents();
+                }
+                return hiddenOn != null;
+            };
+            Assert.True(pump());
+            Assert.Same(Thread.CurrentThread, hiddenOn);
+            // Closed, the viewer leaves its label alone: the thread that hid it has ended.
+            f.Close();
+            label.Visible = true;
+            Assert.False(pump());
         }
 
         [Fact]

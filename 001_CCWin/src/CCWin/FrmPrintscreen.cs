@@ -75,8 +75,6 @@ namespace CCWin
         protected override void OnLoad(EventArgs e)
         {
             image = this.BackgroundImage;
-            // Turned off so the background thread in method can set label1.Visible.
-            Control.CheckForIllegalCrossThreadCalls = false;
             Thread threadOne = new Thread(method);
             threadOne.IsBackground = true;
             threadOne.Start();
@@ -92,11 +90,19 @@ namespace CCWin
 
         private void method()
         {
-            while (true)
+            try
             {
-                Thread.Sleep(500);
-                // Hides the zoom label about half a second after the last wheel or reset shows it.
-                label1.Visible = false;
+                while (true)
+                {
+                    Thread.Sleep(500);
+                    // Hides the zoom label about half a second after the last wheel or reset shows
+                    // it, on the window's own thread.
+                    this.BeginInvoke(new MethodInvoker(delegate { label1.Visible = false; }));
+                }
+            }
+            catch (InvalidOperationException)
+            {
+                // The viewer was closed and its window is gone, so the thread ends.
             }
         }
 

@@ -67,10 +67,12 @@ namespace CCWin.SkinControl
 
         protected override void OnMouseClick(MouseEventArgs e)
         {
-            // Over the close box a right click opens the context menu instead.
+            // Over the close box a right click opens the context menu instead. Elsewhere it only
+            // closes the window, which disposes the bitmap, so no save follows.
             if (e.Button == MouseButtons.Right && !closeHover)
             {
                 this.Close();
+                return;
             }
             if (e.Button == MouseButtons.Left)
             {
