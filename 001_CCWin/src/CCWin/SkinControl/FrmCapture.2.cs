@@ -252,7 +252,9 @@ namespace CCWin.SkinControl
             }
             if (this.capturedBitmaps.Count > 0)
             {
+                this.capturedBitmaps[this.capturedBitmaps.Count - 1].Dispose();
                 this.capturedBitmaps.RemoveAt(this.capturedBitmaps.Count - 1);
+                this.bmpLayerCurrent.Dispose();
                 // After the removal, the base becomes a clone of the new top layer, or the fresh
                 // selection image when no layers are left. Cloning keeps later drawing from
                 // altering the stored layer.
