@@ -193,6 +193,43 @@ namespace Tests
             }
             Assert.Equal(new[] { Color.Blue.ToArgb(), Color.Red.ToArgb() }, seen.OrderBy(c => c));
             g.Dispose();
+            // A box disposed before it was ever shown lets the next box animate the same picture.
+            GifBox shown = new GifBox { Size = new Size(40, 40) };
+            int invalidated = 0;
+            shown.Invalidated += (s, e) => Interlocked.Increment(ref invalidated);
+            using (Form f = new Form())
+            {
+                f.Controls.Add(shown);
+                f.Show();
+                shown.Image = gif;
+                Application.DoEvents();
+                invalidated = 0;
+                for (DateTime end = DateTime.Now.AddSeconds(1); DateTime.Now < end; Thread.Sleep(20))
+                {
+                    Application.DoEvents();
+                }
+                Assert.True(invalidated > 3, invalidated.ToString());
+            }
+        }
+
+        [Fact]
+        public void GifBoxFitsAPictureWiderAndProportionallyTallerThanItself()
+        {
+            using (Bitmap tall = new Bitmap(200, 400))
+            using (Bitmap b = new Bitmap(100, 100))
+            using (Graphics gr = Graphics.FromImage(b))
+            {
+                using (Graphics t = Graphics.FromImage(tall))
+                {
+                    t.Clear(Color.Red);
+                }
+                GifBox g = new GifBox { Size = new Size(100, 50), Image = tall };
+                Call(g, "OnPaint", new PaintEventArgs(gr, new Rectangle(0, 0, 100, 100)));
+                // Scaled to the height: 25x50.
+                Assert.Equal(Color.Red.ToArgb(), b.GetPixel(12, 25).ToArgb());
+                Assert.Equal(0, b.GetPixel(60, 25).A);
+                Assert.Equal(0, b.GetPixel(12, 75).A);
+            }
         }
 
         [Fact]

@@ -39,6 +39,46 @@ namespace Tests
         }
 
         [Fact]
+        public void SkinButtonRaisesClickOnceForAPressAndForTheAcceptButtonsEnter()
+        {
+            SkinButton b = new SkinButton { Size = new Size(80, 30) };
+            int clicks = 0;
+            b.Click += (s, e) => clicks++;
+            using (Form f = Show(b))
+            {
+                f.AcceptButton = b;
+                Call(b, "WndProc", Message.Create(b.Handle, 0x201, new IntPtr(1), new IntPtr(5 << 16 | 5)));
+                Call(b, "WndProc", Message.Create(b.Handle, 0x202, IntPtr.Zero, new IntPtr(5 << 16 | 5)));
+                Assert.Equal(1, clicks);
+                Call(f, "ProcessDialogKey", Keys.Enter);
+                Assert.Equal(2, clicks);
+                Assert.False(b.IsChecked);
+            }
+        }
+
+        [Fact]
+        public void SkinButtonDrawsItsTextAfterItsImageIsRemoved()
+        {
+            SkinButton b = new SkinButton { Size = new Size(100, 30), Text = "WWWW", ForeColor = Color.Black, Image = new Bitmap(16, 16) };
+            using (Form f = Show(b))
+            {
+                Func<int> darkPixels = () =>
+                {
+                    using (Bitmap bmp = new Bitmap(100, 30))
+                    using (Graphics g = Graphics.FromImage(bmp))
+                    {
+                        Call(b, "OnPaint", new PaintEventArgs(g, b.ClientRectangle));
+                        // The black text, against the button's blue body.
+                        return Enumerable.Range(0, 100 * 30).Select(i => bmp.GetPixel(i % 100, i / 100)).Count(c => c.A > 128 && c.R + c.G + c.B < 150);
+                    }
+                };
+                Assert.True(darkPixels() > 0);
+                b.Image = null;
+                Assert.True(darkPixels() > 0);
+            }
+        }
+
+        [Fact]
         public void SkinButtonGlowFramesFollowTheSize()
         {
             SkinButton b = new SkinButton { Size = new Size(100, 30) };

@@ -286,6 +286,35 @@ namespace Tests
         }
 
         [Fact]
+        public void SkinToolTipWrapsTheTextBesideItsIconInsideTheTip()
+        {
+            using (Form host = new Form())
+            using (SkinToolTip tip = new SkinToolTip { ToolTipIcon = ToolTipIcon.Info, TipFore = Color.Black })
+            {
+                Func<string, Bitmap> draw = text =>
+                {
+                    Bitmap bmp = new Bitmap(200, 60);
+                    using (Graphics g = Graphics.FromImage(bmp))
+                    {
+                        Call(tip, "ToolTipSkin_Draw", tip, new DrawToolTipEventArgs(g, null, host, new Rectangle(0, 0, 200, 60), text, Color.White, Color.Black, SystemFonts.DefaultFont));
+                    }
+                    return bmp;
+                };
+                using (Bitmap empty = draw(""), full = draw(new string('W', 60)))
+                {
+                    // The right margin, as wide as the left one, stays free of text.
+                    for (int x = 196; x < 199; x++)
+                    {
+                        for (int y = 20; y < 59; y++)
+                        {
+                            Assert.Equal(empty.GetPixel(x, y), full.GetPixel(x, y));
+                        }
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void AverageColourOfTwoHalvesAndNullThrows()
         {
             Bitmap b = new Bitmap(10, 10);

@@ -425,9 +425,10 @@ namespace CCWin
             // Text is measured with a fixed 9pt font, but the paint handler draws it with
             // this.Font. If the two fonts differ, the measured rectangle may not fit the drawn
             // text, and EndEllipsis will cut it off.
-            SizeF textSize = TextRenderer.MeasureText(Message.Text,
-                new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular,
-                System.Drawing.GraphicsUnit.Point, ((byte)(134))), textArea, wspaceFlags);
+            System.Drawing.Font measureFont = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular,
+                System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            SizeF textSize = TextRenderer.MeasureText(Message.Text, measureFont, textArea, wspaceFlags);
+            measureFont.Dispose();
 
             var wd = (int)Math.Ceiling(textSize.Width);
 

@@ -197,15 +197,17 @@ namespace CCWin
             if (!String.IsNullOrEmpty(e.ToolTipText))
             {
                 // Beside an icon the text lines up with the title; without one it uses the Left
-                // margin, which is 5 in both cases.
+                // margin, which is 5 in both cases. It ends at the same margin from the right edge.
                 int tipLeft = imgRect.IsEmpty ? rect.X + Left : imgRect.Right + 3;
-                Rectangle tipRect = new Rectangle(tipLeft, rect.Y + Top, rect.Width - Left * 2, rect.Height - Top);
+                Rectangle tipRect = new Rectangle(tipLeft, rect.Y + Top, rect.Right - Left - tipLeft, rect.Height - Top);
+                sf.Dispose();
                 sf = StringFormat.GenericTypographic;
                 using (Brush tip = new SolidBrush(Color.FromArgb(Alpha, TipFore)))
                 {
                     g.DrawString(e.ToolTipText, e.Font, tip, tipRect, sf);
                 }
             }
+            sf.Dispose();
         }
 
         /// <summary>

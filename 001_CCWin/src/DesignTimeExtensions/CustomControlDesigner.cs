@@ -67,6 +67,9 @@ namespace DesignTimeExtensions
             properties.Remove("ImageKey");
             properties.Remove("ForeColor");
             properties.Remove("BackColor");
+            // The base call comes after the removals, as for the events, and applies the
+            // inheritance rules to the properties left.
+            base.PostFilterProperties(properties);
         }
 
         protected override void PostFilterEvents(IDictionary events)

@@ -26,6 +26,8 @@ namespace CCWin.SkinClass
         public void Dispose()
         {
             this.targetGraphics.Clip = originalClip;
+            // The Clip setter takes a copy, so the saved region is freed here.
+            originalClip.Dispose();
 
             if (disposeNewClip)
             {

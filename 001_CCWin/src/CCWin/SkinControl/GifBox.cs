@@ -79,7 +79,7 @@ namespace CCWin.SkinControl
             if (drwingStyle != Rectangle.Empty || image == null)
                 return drwingStyle;
 
-            if (Image.Width > Width)
+            if (Image.Width > Width && Width * Image.Height / Image.Width <= Height)
             {
                 // Scales to the control width and keeps the aspect ratio. For a 400x300 image in a
                 // 200-wide control, s = 200*300/400 = 150, which gives 200x150. Multiplying before
@@ -89,8 +89,8 @@ namespace CCWin.SkinControl
             }
             else if (Image.Height > Height)
             {
-                // Reached only when the width fits. For a 50x200 image in a 100-high control, h =
-                // 100*50/200 = 25.
+                // Reached when the width fits, or when the picture scaled to the width would still
+                // be too high. For a 50x200 image in a 100-high control, h = 100*50/200 = 25.
                 int h = Height * Image.Width / Image.Height;
                 drwingStyle = new Rectangle(0, 0, h, Height);
             }
@@ -138,6 +138,9 @@ namespace CCWin.SkinControl
             base.Dispose(disposing);
             if (disposing)
             {
+                // A box disposed without ever having a handle gets no OnHandleDestroyed, so the
+                // animation is stopped here too.
+                StopAnimate();
                 onFrameChangedHandler = null;
                 animate = false ;
                 if (image != null)

@@ -635,7 +635,9 @@ namespace CCWin.SkinControl
       if (this.m_Image == null)
         return;
       // The dimmed copy is built once per image, not on every paint. It is a full copy with a
-      // black overlay at alpha 125.
+      // black overlay at alpha 125; the copy of an earlier image is freed first.
+      if (this.drawMarkBmp != null)
+        this.drawMarkBmp.Dispose();
       this.drawMarkBmp = new Bitmap(this.m_Image);
       try
       {

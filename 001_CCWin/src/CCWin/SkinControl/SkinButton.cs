@@ -730,9 +730,27 @@ namespace CCWin.SkinControl
 
         }
         public new event EventHandler Click;
+        // Set while the base handler of a release runs: the click it raises was raised on the press.
+        private bool mouseReleasing;
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            // The keyboard, the form's accept button and PerformClick reach only OnClick; they act
+            // as a left press does.
+            if (!mouseReleasing)
+            {
+                this.IsChecked = !this.IsChecked;
+                if (Click != null)
+                {
+                    Click(this, EventArgs.Empty);
+                }
+            }
+        }
         protected override void OnMouseUp(MouseEventArgs e)
         {
+            mouseReleasing = true;
             base.OnMouseUp(e);
+            mouseReleasing = false;
 
             if ((e.Button & MouseButtons.Left) == MouseButtons.Left)
             {
@@ -926,11 +944,13 @@ namespace CCWin.SkinControl
 
                 textButton.RightToLeft = this.RightToLeft;
 
-                // The helper's old image copy is disposed before a new one replaces it. The check
-                // against this.Image avoids disposing the caller's own image.
+                // The helper's old image copy is disposed and dropped before a new one replaces it,
+                // so no image leaves it holding a disposed copy. The check against this.Image avoids
+                // disposing the caller's own image.
                 if (textButton.Image != this.Image && textButton.Image != null)
                 {
                     textButton.Image.Dispose();
+                    textButton.Image = null;
                 }
 
                 if (this.Image != null)

@@ -158,9 +158,13 @@ namespace CCWin.SkinControl
 
         private void HotKeyChanged()
         {
-            // With no key set nothing is registered or released, so clearing Key while enabled
-            // leaves the earlier registration in place.
-            if (_Key == Keys.None) return;
+            // With no key set nothing is registered: clearing Key while enabled releases the
+            // earlier registration, and disabling still frees the window below.
+            if (_Key == Keys.None && _Enabled)
+            {
+                if (_IsRegistered) UnRegisgerHotKey();
+                return;
+            }
             // In the designer only the values are stored; the shortcut is never registered there.
             if (DesignMode) return;
             if (_Enabled)

@@ -268,14 +268,16 @@ namespace CCWin.SkinControl
         {
             var rect1 = GetInnerClientRect();
             var rect = Rectangle.FromLTRB(rect1.Left, rect1.Top, rect1.Right, rect1.Bottom);
-            var createParams = CreateParams;
+            // The window's current style: the list view sets WS_HSCROLL and WS_VSCROLL itself
+            // while its scroll bars show, which the creation style does not hold.
+            int style = NativeMethods.GetWindowLong(Handle, -16);
             // WS_HSCROLL is set: include the horizontal scroll bar's height.
-            if ((createParams.Style & 0x100000) != 0)
+            if ((style & 0x100000) != 0)
             {
                 rect.Height += SystemInformation.HorizontalScrollBarHeight;
             }
             // WS_VSCROLL is set: include the vertical scroll bar's width.
-            if ((createParams.Style & 0x200000) != 0)
+            if ((style & 0x200000) != 0)
             {
                 rect.Width += SystemInformation.VerticalScrollBarWidth;
             }
@@ -356,8 +358,11 @@ namespace CCWin.SkinControl
         private void borderPaint(ref Message a)
         {
             // This must run before drawing on the window DC, or the default frame paint would
-            // cover the custom border.
-            base.WndProc(ref a);
+            // cover the custom border. WndProc has run it already for WM_WINDOWPOSCHANGED.
+            if (a.Msg != 0x47)
+            {
+                base.WndProc(ref a);
+            }
             if (base.BorderStyle == BorderStyle.None)
             {
                 return;

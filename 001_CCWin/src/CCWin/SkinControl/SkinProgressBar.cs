@@ -478,14 +478,17 @@ namespace CCWin.SkinControl
             base.OnResize(e);
             PaintRegion();
             // The buffer limit is kept one pixel larger than the control, and the back buffer is
-            // reallocated at the new size on every resize.
+            // reallocated at the new size on every resize. The window Graphics it is made for is
+            // freed after; the buffer is rendered through a DC of its own.
             context.MaximumBuffer = new Size(base.Width + 1, base.Height + 1);
             if (grafx != null)
             {
                 grafx.Dispose();
                 grafx = null;
             }
-            grafx = context.Allocate(CreateGraphics(), new System.Drawing.Rectangle(Point.Empty, base.Size));
+            Graphics target = CreateGraphics();
+            grafx = context.Allocate(target, new System.Drawing.Rectangle(Point.Empty, base.Size));
+            target.Dispose();
         }
 
         protected override void WndProc(ref System.Windows.Forms.Message m)
@@ -570,12 +573,13 @@ namespace CCWin.SkinControl
             if (Back != null)
             {
                 // The bitmap scaled to the control size is used only to shape the region when
-                // Create is on. The image itself is drawn straight into rect.
+                // Create is on, and is freed after. The image itself is drawn straight into rect.
                 Bitmap bitmap = new Bitmap(Back, base.Size);
                 if (Create)
                 {
                     PaintRegion(bitmap);
                 }
+                bitmap.Dispose();
                 graphics.DrawImage(Back, rect);
             }
             else
@@ -602,6 +606,7 @@ namespace CCWin.SkinControl
                     {
                         Bitmap bitmap2 = new Bitmap(BarBack, base.Size);
                         graphics.DrawImageUnscaledAndClipped(bitmap2, rectangle);
+                        bitmap2.Dispose();
                     }
                     else
                     {
