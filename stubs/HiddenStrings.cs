@@ -45,7 +45,7 @@ namespace LocalizedText
 {
     internal static class ResourceLookup
     {
-        internal static string tcAKl9BRl(int id) { return Stand.In.HiddenStrings.Lookup(id); }
+        internal static string GetString(int id) { return Stand.In.HiddenStrings.Lookup(id); }
     }
 }
 

@@ -291,7 +291,7 @@ namespace TeltaBex
         private static string GetResourceString(int id)
         {
             // Text is fetched by numeric id. The result is cast directly to string.
-            return (string)LocalizedText.ResourceLookup.tcAKl9BRl(id);
+            return (string)LocalizedText.ResourceLookup.GetString(id);
         }
     }
 }
