@@ -290,8 +290,8 @@ namespace TeltaBex
 
         private static string GetResourceString(int id)
         {
-            // Text is fetched by numeric id. The result is cast directly to string.
-            return (string)LocalizedText.ResourceLookup.GetString(id);
+            // Text is fetched by numeric id.
+            return LocalizedText.ResourceLookup.GetString(id);
         }
     }
 }
