@@ -8,7 +8,6 @@ namespace TeltaBex
         public string ConvertSum(Decimal _money)
         {
             string _strMoney = null;
-            char[] temp;
             string[] aryFenAndYuan;
             string strDollar;
             //两位小数分割符
@@ -24,10 +23,9 @@ namespace TeltaBex
                 // "f2" rounds to two decimals and always writes both of them. It uses the current
                 // culture's decimal separator.
                 _strMoney = _money.ToString("f2");
-                temp = splitTwoDot;
                 // The text is split only on '.'. If the culture writes a different separator, the
                 // result has one element and the branch below returns just the whole part.
-                aryFenAndYuan = _strMoney.Split(temp[0]);
+                aryFenAndYuan = _strMoney.Split(splitTwoDot[0]);
                 strDollar = ConvertYuan(aryFenAndYuan[0]);
                 if (1 == aryFenAndYuan.Length)//整数
                     return strDollar;
