@@ -15,7 +15,7 @@ namespace TeltaBex
         private ConcurrentQueue<string> _queue;
         private SoundSpeech soundSpeech;
         private string _fileExtension;
-        private string _maleMp3Dir;
+        private string _maleWavDir;
         private bool _isStop = false;
         public void StartPlay()
         {
@@ -85,7 +85,7 @@ namespace TeltaBex
             if (GlobalStatic.SoundType == 0)
             {
                 // Returns false and queues nothing when no clip exists for the text.
-                string fileName = Path.Combine(_maleMp3Dir, str + _fileExtension);
+                string fileName = Path.Combine(_maleWavDir, str + _fileExtension);
                 if (!File.Exists(fileName))
                 {
                     return false;
@@ -116,7 +116,7 @@ namespace TeltaBex
                 for (int i = 0; i < moneys.Length; i++)
                 {
                     char m = moneys[i];
-                    string fileName = Path.Combine(_maleMp3Dir, m + _fileExtension);
+                    string fileName = Path.Combine(_maleWavDir, m + _fileExtension);
                     if (File.Exists(fileName))
                     {
                         _queue.Enqueue(fileName);
@@ -134,7 +134,7 @@ namespace TeltaBex
         {
             if (type == 0)
             {
-                string fileName = Path.Combine(_maleMp3Dir, str + _fileExtension);
+                string fileName = Path.Combine(_maleWavDir, str + _fileExtension);
                 if (File.Exists(fileName))
                 {
                     _queue.Enqueue(fileName);
@@ -176,7 +176,7 @@ namespace TeltaBex
             _exitMainEvent = new ManualResetEvent(true);
             soundSpeech = new SoundSpeech();
             _fileExtension = ".wav";
-            _maleMp3Dir = Path.Combine(GlobalStatic.AppStartPath, Str.SN52);
+            _maleWavDir = Path.Combine(GlobalStatic.AppStartPath, Str.SN52);
         }
     }
 }
