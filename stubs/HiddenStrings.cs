@@ -51,7 +51,7 @@ namespace LocalizedText
 
 internal static class MessageTextLookup
 {
-    internal static string qTUM9HaaQP(int id) { return Stand.In.HiddenStrings.Lookup(id); }
+    internal static string GetString(int id) { return Stand.In.HiddenStrings.Lookup(id); }
 }
 
 namespace ResourceLookup

@@ -444,7 +444,7 @@ namespace KeyBoardHelper
 
         private static string GetLocalizedText(int id)
         {
-            return (string)MessageTextLookup.qTUM9HaaQP(id);
+            return MessageTextLookup.GetString(id);
         }
     }
 }
