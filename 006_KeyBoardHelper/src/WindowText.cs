@@ -89,14 +89,14 @@ namespace KeyBoardHelper
             if (search_control == null)
             {
                 search_control = new List<SEARCH_CONTROL>();
-                List<IntPtr> o = CommonHelper.WinAPI.EnumWindows();
+                List<IntPtr> topWindows = CommonHelper.WinAPI.EnumWindows();
                 // The calling window is left out so its own controls are never reported as
                 // matches.
-                o.Remove(_this);
-                enumeratedHandles.AddRange(o);
-                foreach (IntPtr s in o)
+                topWindows.Remove(_this);
+                enumeratedHandles.AddRange(topWindows);
+                foreach (IntPtr topWindow in topWindows)
                 {
-                    EnumWnd(s, s, txt, " > " + s + " , ", "", ext);
+                    EnumWnd(topWindow, topWindow, txt, " > " + topWindow + " , ", "", ext);
                 }
             }
             else
@@ -105,9 +105,9 @@ namespace KeyBoardHelper
                 // each removal so the entry that shifts into that slot is checked too.
                 for (int x = 0; x < search_control.Count; x++)
                 {
-                    string ai = this.GetText(search_control[x].cWnd, ext).Trim();
-                    LoggerManagerHelp.AddInfo(GetLocalizedText(64) + search_control[x].hWnd + GetLocalizedText(76) + search_control[x].cWnd + " , " + ai);
-                    if (CharDeal.OnlyNumber(ai) != txt)
+                    string text = this.GetText(search_control[x].cWnd, ext).Trim();
+                    LoggerManagerHelp.AddInfo(GetLocalizedText(64) + search_control[x].hWnd + GetLocalizedText(76) + search_control[x].cWnd + " , " + text);
+                    if (CharDeal.OnlyNumber(text) != txt)
                     {
                         search_control.RemoveAt(x);
                         x--;
@@ -121,51 +121,51 @@ namespace KeyBoardHelper
         /// <summary>
         /// 查控件
         /// </summary>
-        /// <param name="so"></param>
-        /// <param name="s"></param>
-        /// <param name="x"></param>
-        /// <param name="ai"></param>
-        /// <param name="aj"></param>
+        /// <param name="topWindow"></param>
+        /// <param name="parent"></param>
+        /// <param name="txt"></param>
+        /// <param name="logPath"></param>
+        /// <param name="indexPath"></param>
         /// <param name="ext"></param>
-        private void EnumWnd(IntPtr so, IntPtr s, string x, string ai, string aj, bool ext)
+        private void EnumWnd(IntPtr topWindow, IntPtr parent, string txt, string logPath, string indexPath, bool ext)
         {
-            List<IntPtr> f = CommonHelper.WinAPI.EnumChildWindows(s);
-            for (int i = 0; i < f.Count; i++)
+            List<IntPtr> children = CommonHelper.WinAPI.EnumChildWindows(parent);
+            for (int i = 0; i < children.Count; i++)
             {
                 // enumeratedHandles stops a control reached through more than one parent from
                 // being logged, matched or descended into twice.
-                if (enumeratedHandles.Contains(f[i]))
+                if (enumeratedHandles.Contains(children[i]))
                 {
                     continue;
                 }
-                enumeratedHandles.Add(f[i]);
+                enumeratedHandles.Add(children[i]);
 
-                string cs = this.GetText(f[i], ext).Trim();
+                string cs = this.GetText(children[i], ext).Trim();
 
-                LoggerManagerHelp.AddInfo(GetLocalizedText(102) + ai + " > " + f[i].ToString("x8") + GetLocalizedText(118)
+                LoggerManagerHelp.AddInfo(GetLocalizedText(102) + logPath + " > " + children[i].ToString("x8") + GetLocalizedText(118)
                     + (ext ? GetLocalizedText(132) : GetLocalizedText(126)) + GetLocalizedText(138) + cs);
 
-                if (CharDeal.OnlyNumber(cs) == x)
+                if (CharDeal.OnlyNumber(cs) == txt)
                 {
                     this.search_control.Add(new SEARCH_CONTROL
                     {
-                        hWnd = so,
-                        cWnd = f[i],
-                        cIndex = aj + "," + i,
+                        hWnd = topWindow,
+                        cWnd = children[i],
+                        cIndex = indexPath + "," + i,
                         ext = ext,
                         text = cs
                     });
                 }
                 // Descends whether or not the control matched, because a matching control can
                 // still contain other matching controls.
-                this.EnumWnd(so, f[i], x, ai + " > " + f[i].ToString("x8") + " , ", aj + "," + i, ext);
+                this.EnumWnd(topWindow, children[i], txt, logPath + " > " + children[i].ToString("x8") + " , ", indexPath + "," + i, ext);
             }
         }
 
-        private string getText(IntPtr hWnd, bool e = false)
+        private string getText(IntPtr hWnd, bool ext = false)
         {
             string s;
-            if (e)
+            if (ext)
             {
                 s = CommonHelper.WinAPI.GetWindowTextRaw(hWnd);
             }
@@ -253,29 +253,29 @@ namespace KeyBoardHelper
                 CommonHelper.WinAPI.RECT rect = new CommonHelper.WinAPI.RECT();
 
                 //找到的窗体句柄
-                IntPtr fd = CommonHelper.WinAPI.FindWindow(a9[0], a9[1]);
+                IntPtr formHandle = CommonHelper.WinAPI.FindWindow(a9[0], a9[1]);
 
                 //如果找到的窗体句柄是空的,找窗体类名
-                if (fd == IntPtr.Zero)
+                if (formHandle == IntPtr.Zero)
                 {
-                    fd = CommonHelper.WinAPI.FindWindow(a9[0], null);
+                    formHandle = CommonHelper.WinAPI.FindWindow(a9[0], null);
                 }
 
                 //如果找到的窗体句柄是空的,找窗体标题
-                if (fd == IntPtr.Zero)
+                if (formHandle == IntPtr.Zero)
                 {
-                    fd = CommonHelper.WinAPI.FindWindow(null, a9[1]);
+                    formHandle = CommonHelper.WinAPI.FindWindow(null, a9[1]);
                 }
 
-                if (fd == IntPtr.Zero)
+                if (formHandle == IntPtr.Zero)
                 {
                     ret = -1;
                     return false;
                 }
 
                 visitedControls = new List<IntPtr>();
-                CommonHelper.WinAPI.GetWindowRect(fd, out rect);
-                ret = this.GetText(fd, ref rect);
+                CommonHelper.WinAPI.GetWindowRect(formHandle, out rect);
+                ret = this.GetText(formHandle, ref rect);
             }
             catch (Exception e)
             {
@@ -291,17 +291,17 @@ namespace KeyBoardHelper
         /// <summary>
         /// 查找控件
         /// </summary>
-        /// <param name="so"></param>
-        /// <param name="s"></param>
+        /// <param name="parent"></param>
+        /// <param name="indexPath"></param>
         /// <returns></returns>
-        private decimal FindByIndexPath(IntPtr so, List<int> s)
+        private decimal FindByIndexPath(IntPtr parent, List<int> indexPath)
         {
             decimal outResult = new decimal(0);
-            var v = CommonHelper.WinAPI.EnumChildWindows(so);
+            var children = CommonHelper.WinAPI.EnumChildWindows(parent);
             // An out-of-range position ends the walk with 0 instead of throwing.
-            if (v.Count > s[0])
+            if (children.Count > indexPath[0])
             {
-                var cHwnd = v[s[0]];
+                var cHwnd = children[indexPath[0]];
                 // Reaching a control already in visitedControls ends the walk with 0, which guards
                 // against cycles.
                 if (visitedControls.Contains(cHwnd))
@@ -313,8 +313,8 @@ namespace KeyBoardHelper
                 {
                     visitedControls.Add(cHwnd);
                 }
-                s.RemoveAt(0);
-                if (s.Count == 0)
+                indexPath.RemoveAt(0);
+                if (indexPath.Count == 0)
                 {
                     string stringBuilder = this.GetText(cHwnd, false);
                     String stringValue = CharDeal.OnlyNumber(stringBuilder);
@@ -330,7 +330,7 @@ namespace KeyBoardHelper
                 }
                 else
                 {
-                    outResult = this.FindByIndexPath(cHwnd, s);
+                    outResult = this.FindByIndexPath(cHwnd, indexPath);
                 }
             }
             return outResult;
@@ -339,53 +339,53 @@ namespace KeyBoardHelper
         /// <summary>
         /// 按位置查找控件并取值
         /// </summary>
-        /// <param name="o">窗体句柄</param>
-        /// <param name="s">窗体位置</param>
+        /// <param name="formHandle">窗体句柄</param>
+        /// <param name="formRect">窗体位置</param>
         /// <returns></returns>
-        private decimal GetText(IntPtr o, ref CommonHelper.WinAPI.RECT s)
+        private decimal GetText(IntPtr formHandle, ref CommonHelper.WinAPI.RECT formRect)
         {
-            List<IntPtr> x = new List<IntPtr>();
-            EnumWndtree(o, ref x);
-            foreach (IntPtr ai in x)
+            List<IntPtr> windows = new List<IntPtr>();
+            EnumWndtree(formHandle, ref windows);
+            foreach (IntPtr window in windows)
             {
-                CommonHelper.WinAPI.RECT aj = new CommonHelper.WinAPI.RECT();
-                CommonHelper.WinAPI.GetWindowRect(ai, out aj);
-                aj.Left = aj.Left - s.Left;
-                aj.Top = aj.Top - s.Top;
-                aj.Right = aj.Right - s.Left;
-                aj.Bottom = aj.Bottom - s.Top;
+                CommonHelper.WinAPI.RECT rect = new CommonHelper.WinAPI.RECT();
+                CommonHelper.WinAPI.GetWindowRect(window, out rect);
+                rect.Left = rect.Left - formRect.Left;
+                rect.Top = rect.Top - formRect.Top;
+                rect.Right = rect.Right - formRect.Left;
+                rect.Bottom = rect.Bottom - formRect.Top;
 
-                string ak = GlobalParams.GlobalStatic.FormLoaction_Read;
-                int r = GlobalParams.GlobalStatic.FormErrorRange_Read;
-                string[] al = ak.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
-                int am = 0;
-                int an = 0;
-                int ao = 0;
-                int ap = 0;
+                string location = GlobalParams.GlobalStatic.FormLoaction_Read;
+                int range = GlobalParams.GlobalStatic.FormErrorRange_Read;
+                string[] parts = location.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                int left = 0;
+                int top = 0;
+                int right = 0;
+                int bottom = 0;
                 // Any setting without exactly four parts leaves all four offsets at 0, so only a
-                // control sitting within r of the window's top-left corner can match.
-                if (al.Length == 4)
+                // control sitting within range of the window's top-left corner can match.
+                if (parts.Length == 4)
                 {
-                    am = Exetension.ToInt(al[0], 0);
-                    an = Exetension.ToInt(al[1], 0);
-                    ao = Exetension.ToInt(al[2], 0);
-                    ap = Exetension.ToInt(al[3], 0);
+                    left = Exetension.ToInt(parts[0], 0);
+                    top = Exetension.ToInt(parts[1], 0);
+                    right = Exetension.ToInt(parts[2], 0);
+                    bottom = Exetension.ToInt(parts[3], 0);
                 }
-                string aq;
-                decimal ar;
-                string @as;
-                // A child matches when every edge lies within r of the configured
+                string text;
+                decimal value;
+                string number;
+                // A child matches when every edge lies within range of the configured
                 // "left,top,right,bottom" offsets, measured from the top-left of the top-level
-                // window; e.g. setting "10,20,110,40" with r = 3 accepts a left edge from 7 to 13.
-                if (aj.Left >= am - r && aj.Left <= am + r && aj.Top >= an - r && aj.Top <= an + r && aj.Right >= ao - r && aj.Right <= ao + r && aj.Bottom >= ap - r && aj.Bottom <= ap + r)
+                // window; e.g. setting "10,20,110,40" with range = 3 accepts a left edge from 7 to 13.
+                if (rect.Left >= left - range && rect.Left <= left + range && rect.Top >= top - range && rect.Top <= top + range && rect.Right >= right - range && rect.Right <= right + range && rect.Bottom >= bottom - range && rect.Bottom <= bottom + range)
                 {
-                    aq = GetText(ai, true);
-                    @as = CharDeal.OnlyNumber(aq);
-                    Console.WriteLine(GetLocalizedText(172) + @as);
-                    if (decimal.TryParse(@as, out ar))
+                    text = GetText(window, true);
+                    number = CharDeal.OnlyNumber(text);
+                    Console.WriteLine(GetLocalizedText(172) + number);
+                    if (decimal.TryParse(number, out value))
                     {
-                        handerControl = ai;
-                        return ar;
+                        handerControl = window;
+                        return value;
                     }
                     // The first child whose rectangle matches ends the search, so a matching
                     // control with no parsable number yields -1 even if a later child would parse.
@@ -398,9 +398,9 @@ namespace KeyBoardHelper
         /// <summary>
         /// 控件位置是否在误差范围内
         /// </summary>
-        /// <param name="o">控件位置</param>
+        /// <param name="rect">控件位置</param>
         /// <returns></returns>
-        private bool IsInErrorRange(CommonHelper.WinAPI.RECT o)
+        private bool IsInErrorRange(CommonHelper.WinAPI.RECT rect)
         {
             string location = GlobalParams.GlobalStatic.FormLoaction_Read;
             int range = GlobalParams.GlobalStatic.FormErrorRange_Read;
@@ -417,28 +417,28 @@ namespace KeyBoardHelper
                 bottom = Exetension.ToInt(parts[3], 0);
             }
 
-            return o.Left >= left + range && o.Left <= left - range
-                && o.Top >= top + range && o.Top <= top - range
-                && o.Right >= right + range && o.Right <= right - range
-                && o.Bottom >= bottom + range && o.Bottom <= bottom - range;
+            return rect.Left >= left + range && rect.Left <= left - range
+                && rect.Top >= top + range && rect.Top <= top - range
+                && rect.Right >= right + range && rect.Right <= right - range
+                && rect.Bottom >= bottom + range && rect.Bottom <= bottom - range;
         }
 
         /// <summary>
         /// 子窗体递归与查找
         /// </summary>
-        /// <param name="o">父窗体句柄</param>
+        /// <param name="parent">父窗体句柄</param>
         /// <param name="Pid">查找对象的集合</param>
-        private void EnumWndtree(IntPtr o, ref List<IntPtr> Pid)
+        private void EnumWndtree(IntPtr parent, ref List<IntPtr> Pid)
         {
-            if (!Pid.Contains(o))
+            if (!Pid.Contains(parent))
             {
-                Pid.Add(o);
+                Pid.Add(parent);
             }
 
-            var c = CommonHelper.WinAPI.EnumChildWindows(o);
-            foreach (var ai in c)
+            var children = CommonHelper.WinAPI.EnumChildWindows(parent);
+            foreach (var child in children)
             {
-                EnumWndtree(ai, ref Pid);
+                EnumWndtree(child, ref Pid);
             }
         }
 
