@@ -31,9 +31,9 @@ namespace KeyBoardHelper
         static string formLocationText;
 
         /// <summary>
-        /// 表单Name文本
+        /// 控件显示状态文本
         /// </summary>
-        static string formNameText;
+        static string formWindowDisplayText;
 
         /// <summary>
         /// 表单序号文本
@@ -231,7 +231,7 @@ namespace KeyBoardHelper
             // equal the values stored with it; changing either forces a fresh search by position.
             if (m_handlerControl != IntPtr.Zero
                 && formLocationText == GlobalParams.GlobalStatic.FormLoaction_Read
-                && formNameText == GlobalParams.GlobalStatic.FormWindowDisplay_Read)
+                && formWindowDisplayText == GlobalParams.GlobalStatic.FormWindowDisplay_Read)
             {
                 string s = this.getText(m_handlerControl, true);
                 if (!decimal.TryParse(CharDeal.OnlyNumber(s), out ret))
@@ -275,7 +275,7 @@ namespace KeyBoardHelper
 
                 visitedControls = new List<IntPtr>();
                 CommonHelper.WinAPI.GetWindowRect(formHandle, out rect);
-                ret = this.GetText(formHandle, ref rect);
+                ret = this.FindByLocation(formHandle, ref rect);
             }
             catch (Exception e)
             {
@@ -284,7 +284,7 @@ namespace KeyBoardHelper
                 return false;
             }
 
-            // -1 is what GetText gives when no control at the configured place holds a number.
+            // -1 is what FindByLocation gives when no control at the configured place holds a number.
             return ret != -1;
         }
 
@@ -316,8 +316,8 @@ namespace KeyBoardHelper
                 indexPath.RemoveAt(0);
                 if (indexPath.Count == 0)
                 {
-                    string stringBuilder = this.GetText(cHwnd, false);
-                    String stringValue = CharDeal.OnlyNumber(stringBuilder);
+                    string text = this.GetText(cHwnd, false);
+                    String stringValue = CharDeal.OnlyNumber(text);
                     // A failed parse leaves outResult at 0.
                     decimal.TryParse(stringValue, out outResult);
 
@@ -325,7 +325,7 @@ namespace KeyBoardHelper
                     // location and display settings stay the same.
                     m_handlerControl = cHwnd;
                     formLocationText = GlobalParams.GlobalStatic.FormLoaction_Read;
-                    formNameText = GlobalParams.GlobalStatic.FormWindowDisplay_Read;
+                    formWindowDisplayText = GlobalParams.GlobalStatic.FormWindowDisplay_Read;
                     formIndexText = GlobalParams.GlobalStatic.FormCindex_Read;
                 }
                 else
@@ -342,7 +342,7 @@ namespace KeyBoardHelper
         /// <param name="formHandle">窗体句柄</param>
         /// <param name="formRect">窗体位置</param>
         /// <returns></returns>
-        private decimal GetText(IntPtr formHandle, ref CommonHelper.WinAPI.RECT formRect)
+        private decimal FindByLocation(IntPtr formHandle, ref CommonHelper.WinAPI.RECT formRect)
         {
             List<IntPtr> windows = new List<IntPtr>();
             EnumWndtree(formHandle, ref windows);
@@ -427,18 +427,18 @@ namespace KeyBoardHelper
         /// 子窗体递归与查找
         /// </summary>
         /// <param name="parent">父窗体句柄</param>
-        /// <param name="Pid">查找对象的集合</param>
-        private void EnumWndtree(IntPtr parent, ref List<IntPtr> Pid)
+        /// <param name="handles">查找对象的集合</param>
+        private void EnumWndtree(IntPtr parent, ref List<IntPtr> handles)
         {
-            if (!Pid.Contains(parent))
+            if (!handles.Contains(parent))
             {
-                Pid.Add(parent);
+                handles.Add(parent);
             }
 
             var children = CommonHelper.WinAPI.EnumChildWindows(parent);
             foreach (var child in children)
             {
-                EnumWndtree(child, ref Pid);
+                EnumWndtree(child, ref handles);
             }
         }
 
