@@ -220,8 +220,7 @@ namespace KeyBoardHelper
             //找到先前窗体是否已经关闭，已经关闭的话，句柄清空
             if (m_handlerControl != IntPtr.Zero)
             {
-                int iVisible = CommonHelper.WinAPI.IsWindow(m_handlerControl);
-                if (iVisible == 0)
+                if (CommonHelper.WinAPI.IsWindow(m_handlerControl) == 0)
                 {
                     m_handlerControl = IntPtr.Zero;
                 }
@@ -244,27 +243,21 @@ namespace KeyBoardHelper
 
             try
             {
-                String[] a9 = new String[2]
-                    {
-                        GlobalParams.GlobalStatic.FormclassName_Read,
-                        GlobalParams.GlobalStatic.FormText_Read
-                    };
-
                 CommonHelper.WinAPI.RECT rect = new CommonHelper.WinAPI.RECT();
 
                 //找到的窗体句柄
-                IntPtr formHandle = CommonHelper.WinAPI.FindWindow(a9[0], a9[1]);
+                IntPtr formHandle = CommonHelper.WinAPI.FindWindow(GlobalParams.GlobalStatic.FormclassName_Read, GlobalParams.GlobalStatic.FormText_Read);
 
                 //如果找到的窗体句柄是空的,找窗体类名
                 if (formHandle == IntPtr.Zero)
                 {
-                    formHandle = CommonHelper.WinAPI.FindWindow(a9[0], null);
+                    formHandle = CommonHelper.WinAPI.FindWindow(GlobalParams.GlobalStatic.FormclassName_Read, null);
                 }
 
                 //如果找到的窗体句柄是空的,找窗体标题
                 if (formHandle == IntPtr.Zero)
                 {
-                    formHandle = CommonHelper.WinAPI.FindWindow(null, a9[1]);
+                    formHandle = CommonHelper.WinAPI.FindWindow(null, GlobalParams.GlobalStatic.FormText_Read);
                 }
 
                 if (formHandle == IntPtr.Zero)
