@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using OskHook;
 using OskKeyboard;
-using Wr4Abl6gB3AFS16cqx;
 using Xunit;
 
 namespace Tests
@@ -34,13 +33,13 @@ namespace Tests
             }
         }
 
-        private static t89pu6YmuqGSYwvkbF Key(Form form, Keys code)
+        private static KeyButton Key(Form form, Keys code)
         {
-            return form.Controls.OfType<t89pu6YmuqGSYwvkbF>().Single(k => k.kVDwgxyxKL == (short)code);
+            return form.Controls.OfType<KeyButton>().Single(k => k.KeyCode == (short)code);
         }
 
         /// <summary>Clicks the keys in turn and gives the key events sent meanwhile.</summary>
-        private static List<string> Click(params t89pu6YmuqGSYwvkbF[] keys)
+        private static List<string> Click(params KeyButton[] keys)
         {
             List<string> sent = new List<string>();
             UserActivityHook hook = new UserActivityHook();
@@ -48,7 +47,7 @@ namespace Tests
             hook.KeyUp += (s, e) => sent.Add(e.KeyCode + " up");
             try
             {
-                foreach (t89pu6YmuqGSYwvkbF key in keys)
+                foreach (KeyButton key in keys)
                     key.PerformClick();
             }
             finally
@@ -81,20 +80,20 @@ namespace Tests
         {
             WithKeyboard(form =>
             {
-                t89pu6YmuqGSYwvkbF shift = Key(form, Keys.ShiftKey), b = Key(form, Keys.B);
+                KeyButton shift = Key(form, Keys.ShiftKey), b = Key(form, Keys.B);
                 Assert.Equal("b", b.Text);
 
                 Assert.Empty(Click(shift, shift));
-                Assert.False(shift.Wvt2wXBP3V);
+                Assert.False(shift.Pressed);
 
                 Assert.Empty(Click(shift));
-                Assert.True(shift.Wvt2wXBP3V);
+                Assert.True(shift.Pressed);
                 Assert.Equal("B", b.Text);
                 Assert.Equal("1", Key(form, Keys.D1).Text);
                 Assert.Equal("Shift", shift.Text);
 
                 Assert.Equal(new[] { "ShiftKey down", "B down", "B up", "ShiftKey up" }, Click(b));
-                Assert.False(shift.Wvt2wXBP3V);
+                Assert.False(shift.Pressed);
                 Assert.Equal("b", b.Text);
             });
         }
@@ -104,7 +103,7 @@ namespace Tests
         {
             OskKeyboardForm closed = new OskKeyboardForm();
             closed.Show();
-            t89pu6YmuqGSYwvkbF closedA = Key(closed, Keys.A);
+            KeyButton closedA = Key(closed, Keys.A);
             closed.Close();
             WithKeyboard(form =>
             {
@@ -113,14 +112,14 @@ namespace Tests
                 // Runs before the keyboards' own hooks see the key go up.
                 hook.KeyUp += (s, e) =>
                 {
-                    shownOpen = Key(form, Keys.A).Wvt2wXBP3V;
-                    shownClosed = closedA.Wvt2wXBP3V;
+                    shownOpen = Key(form, Keys.A).Pressed;
+                    shownClosed = closedA.Pressed;
                 };
                 Key(form, Keys.A).PerformClick();
                 hook.Stop();
                 Assert.True(shownOpen);
                 Assert.False(shownClosed);
-                Assert.False(Key(form, Keys.A).Wvt2wXBP3V);
+                Assert.False(Key(form, Keys.A).Pressed);
             });
         }
 

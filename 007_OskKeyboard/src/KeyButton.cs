@@ -1,40 +1,39 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Wr4Abl6gB3AFS16cqx
+namespace OskKeyboard
 {
     /// <summary>
     /// One key of the on-screen keyboard: a button that paints itself in the colours below, by
-    /// state (held down by the mouse, pressed or latched, under the mouse, plain). The names are
-    /// the ones the form's helpers use.
+    /// state (held down by the mouse, pressed or latched, under the mouse, plain).
     /// </summary>
-    public class t89pu6YmuqGSYwvkbF : Button
+    public class KeyButton : Button
     {
         /// <summary>The virtual-key code the key sends.</summary>
-        public short kVDwgxyxKL;
+        public short KeyCode;
 
         /// <summary>True for a modifier (Shift, Ctrl, Alt): a click latches it until the next key.</summary>
-        public bool q6nwui9W7c;
+        public bool IsModifier;
 
         /// <summary>True draws a border of the border colour.</summary>
-        public bool vuHwzL1Fyc;
+        public bool HasBorder;
 
         /// <summary>Border colour.</summary>
-        public Color m9bwJrPTG6;
+        public Color BorderColor;
 
         /// <summary>Back and fore colour while pressed or latched.</summary>
-        public Color QIrwXb8Tl4, MaIwhRBV2R;
+        public Color PressedBackColor, PressedForeColor;
 
         /// <summary>Back and fore colour while the mouse holds the key down.</summary>
-        public Color t9RwnrDOxa, XWrweOEwU2;
+        public Color MouseDownBackColor, MouseDownForeColor;
 
         /// <summary>Back, border and fore colour while the mouse is over the key.</summary>
-        public Color ABKw3fJ4sO, Dk5wFbqEO3, Mi6wy7Npge;
+        public Color MouseOverBackColor, MouseOverBorderColor, MouseOverForeColor;
 
         private bool pressed, mouseDown, mouseOver;
 
         /// <summary>Pressed or latched: a latched modifier, or a key held on the physical keyboard.</summary>
-        public bool Wvt2wXBP3V
+        public bool Pressed
         {
             get { return pressed; }
             set { pressed = value; Invalidate(); }
@@ -70,25 +69,25 @@ namespace Wr4Abl6gB3AFS16cqx
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Color back = BackColor, fore = ForeColor, border = m9bwJrPTG6;
+            Color back = BackColor, fore = ForeColor, border = BorderColor;
             if (mouseDown)
             {
-                back = t9RwnrDOxa;
-                fore = XWrweOEwU2;
+                back = MouseDownBackColor;
+                fore = MouseDownForeColor;
             }
             else if (pressed)
             {
-                back = QIrwXb8Tl4;
-                fore = MaIwhRBV2R;
+                back = PressedBackColor;
+                fore = PressedForeColor;
             }
             else if (mouseOver)
             {
-                back = ABKw3fJ4sO;
-                fore = Mi6wy7Npge;
-                border = Dk5wFbqEO3;
+                back = MouseOverBackColor;
+                fore = MouseOverForeColor;
+                border = MouseOverBorderColor;
             }
             e.Graphics.Clear(back);
-            if (vuHwzL1Fyc)
+            if (HasBorder)
             {
                 using (Pen pen = new Pen(border))
                 {

@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Wr4Abl6gB3AFS16cqx;
 
 namespace OskKeyboard
 {
@@ -49,7 +48,7 @@ namespace OskKeyboard
                 {
                     int halves = caption.Length == 1 ? 2 : caption == "Space" ? 12 : 3;
                     int vk = VirtualKey(caption);
-                    t89pu6YmuqGSYwvkbF key = new t89pu6YmuqGSYwvkbF();
+                    KeyButton key = new KeyButton();
                     SetKeyFlag(key, vk == (int)Keys.ShiftKey || vk == (int)Keys.ControlKey || vk == (int)Keys.Menu);
                     SetBackColor(key, ColorFromRgb(64, 64, 64));
                     SetKeyColor1(key, ColorFromRgb(96, 96, 96));

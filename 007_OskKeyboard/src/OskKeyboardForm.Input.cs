@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using OskHook;
-using Wr4Abl6gB3AFS16cqx;
 
 namespace OskKeyboard
 {
@@ -51,7 +50,7 @@ namespace OskKeyboard
         /// <summary>Milliseconds a sent key is held down.</summary>
         private const int KeyDownTime = 20;
 
-        private readonly List<t89pu6YmuqGSYwvkbF> keys = new List<t89pu6YmuqGSYwvkbF>();
+        private readonly List<KeyButton> keys = new List<KeyButton>();
         private readonly UserActivityHook hook;
         private Point dragStart;
 
@@ -66,7 +65,7 @@ namespace OskKeyboard
             {
                 while (MoveNext(controls))
                 {
-                    t89pu6YmuqGSYwvkbF key = GetCurrent(controls) as t89pu6YmuqGSYwvkbF;
+                    KeyButton key = GetCurrent(controls) as KeyButton;
                     if (key == null)
                         continue;
                     SetKeyCode(key, (short)GetCharAt(GetControlName(key), 3));
@@ -105,20 +104,20 @@ namespace OskKeyboard
         /// </summary>
         private void Key_Click(object sender, EventArgs e)
         {
-            t89pu6YmuqGSYwvkbF key = (t89pu6YmuqGSYwvkbF)sender;
-            if (key.q6nwui9W7c)
+            KeyButton key = (KeyButton)sender;
+            if (key.IsModifier)
             {
                 SetKeyPressed(key, !GetKeyPressed(key));
                 RefreshCaptions();
                 return;
             }
-            List<t89pu6YmuqGSYwvkbF> latched = new List<t89pu6YmuqGSYwvkbF>();
+            List<KeyButton> latched = new List<KeyButton>();
             for (int i = 0; i < GetKeyCount(keys); i++)
             {
-                if (keys[i].q6nwui9W7c && GetKeyPressed(keys[i]))
+                if (keys[i].IsModifier && GetKeyPressed(keys[i]))
                     latched.Add(keys[i]);
             }
-            foreach (t89pu6YmuqGSYwvkbF modifier in latched)
+            foreach (KeyButton modifier in latched)
                 SendKey(GetKeyCode(modifier), false);
             SendKey(GetKeyCode(key), false);
             SleepFor(KeyDownTime);

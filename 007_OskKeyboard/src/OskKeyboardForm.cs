@@ -98,7 +98,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyCode(object target, short value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).kVDwgxyxKL = value;
+            ((KeyButton)target).KeyCode = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -162,7 +162,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool GetKeyPressed(object target)
         {
-            return ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).Wvt2wXBP3V;
+            return ((KeyButton)target).Pressed;
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static short GetKeyCode(object target)
         {
-            return ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).kVDwgxyxKL;
+            return ((KeyButton)target).KeyCode;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -279,7 +279,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int GetKeyCount(object keys)
         {
-            return ((System.Collections.Generic.ICollection<Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF>)keys).Count;
+            return ((System.Collections.Generic.ICollection<KeyButton>)keys).Count;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -293,7 +293,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyPressed(object target, bool value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).Wvt2wXBP3V = value;
+            ((KeyButton)target).Pressed = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -358,7 +358,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyFlag(object target, bool value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).q6nwui9W7c = value;
+            ((KeyButton)target).IsModifier = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -405,19 +405,19 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyColor1(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).m9bwJrPTG6 = value;
+            ((KeyButton)target).BorderColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyColor2(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).QIrwXb8Tl4 = value;
+            ((KeyButton)target).PressedBackColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyColor3(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).MaIwhRBV2R = value;
+            ((KeyButton)target).PressedForeColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -435,31 +435,31 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyColor4(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).t9RwnrDOxa = value;
+            ((KeyButton)target).MouseDownBackColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyColor5(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).XWrweOEwU2 = value;
+            ((KeyButton)target).MouseDownForeColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyColor6(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).ABKw3fJ4sO = value;
+            ((KeyButton)target).MouseOverBackColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyColor7(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).Dk5wFbqEO3 = value;
+            ((KeyButton)target).MouseOverBorderColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyColor8(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).Mi6wy7Npge = value;
+            ((KeyButton)target).MouseOverForeColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -471,7 +471,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyOption(object target, bool value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).vuHwzL1Fyc = value;
+            ((KeyButton)target).HasBorder = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
