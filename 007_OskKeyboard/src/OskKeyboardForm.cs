@@ -356,7 +356,7 @@ namespace OskKeyboard
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyFlag(object target, bool value)
+        internal static void SetKeyIsModifier(object target, bool value)
         {
             ((KeyButton)target).IsModifier = value;
         }
@@ -403,19 +403,19 @@ namespace OskKeyboard
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor1(object target, System.Drawing.Color value)
+        internal static void SetKeyBorderColor(object target, System.Drawing.Color value)
         {
             ((KeyButton)target).BorderColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor2(object target, System.Drawing.Color value)
+        internal static void SetKeyPressedBackColor(object target, System.Drawing.Color value)
         {
             ((KeyButton)target).PressedBackColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor3(object target, System.Drawing.Color value)
+        internal static void SetKeyPressedForeColor(object target, System.Drawing.Color value)
         {
             ((KeyButton)target).PressedForeColor = value;
         }
@@ -433,31 +433,31 @@ namespace OskKeyboard
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor4(object target, System.Drawing.Color value)
+        internal static void SetKeyMouseDownBackColor(object target, System.Drawing.Color value)
         {
             ((KeyButton)target).MouseDownBackColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor5(object target, System.Drawing.Color value)
+        internal static void SetKeyMouseDownForeColor(object target, System.Drawing.Color value)
         {
             ((KeyButton)target).MouseDownForeColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor6(object target, System.Drawing.Color value)
+        internal static void SetKeyMouseOverBackColor(object target, System.Drawing.Color value)
         {
             ((KeyButton)target).MouseOverBackColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor7(object target, System.Drawing.Color value)
+        internal static void SetKeyMouseOverBorderColor(object target, System.Drawing.Color value)
         {
             ((KeyButton)target).MouseOverBorderColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor8(object target, System.Drawing.Color value)
+        internal static void SetKeyMouseOverForeColor(object target, System.Drawing.Color value)
         {
             ((KeyButton)target).MouseOverForeColor = value;
         }
@@ -469,7 +469,7 @@ namespace OskKeyboard
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyOption(object target, bool value)
+        internal static void SetKeyHasBorder(object target, bool value)
         {
             ((KeyButton)target).HasBorder = value;
         }
