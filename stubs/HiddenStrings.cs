@@ -62,11 +62,11 @@ namespace ResourceLookup
     }
 }
 
-namespace c5fNrO3CitpiNIJNOI
+namespace OskKeyboardProtector
 {
-    internal static class oPBLeGpmHkWYDldHCZ
+    internal static class StringTable
     {
-        internal static string LqxGAA5Lsv(int id) { return Stand.In.HiddenStrings.Lookup(id); }
+        internal static string GetString(int id) { return Stand.In.HiddenStrings.Lookup(id); }
     }
 }
 

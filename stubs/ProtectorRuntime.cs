@@ -42,18 +42,18 @@ namespace TypeResolverHost
     }
 }
 
-namespace samV7RF01Ae81Hxwkn
+namespace OskKeyboardProtector
 {
-    internal static class B8cu2fegRtDGvRpe95
+    internal static class Runtime
     {
-        internal static void sK5Y53Dz510tr() { }
+        internal static void Initialize() { }
     }
 }
 
-namespace jXUKLmC38hul9VGSO7
+namespace OskKeyboardProtector
 {
-    internal static class eHpkrwR6IA3naopY51
+    internal static class TypeHandleResolver
     {
-        internal static RuntimeTypeHandle GpLY53xd47i3N(int token) { return default(RuntimeTypeHandle); }
+        internal static RuntimeTypeHandle ResolveTypeHandle(int token) { return default(RuntimeTypeHandle); }
     }
 }

@@ -18,7 +18,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void InitializeRuntime()
         {
-            samV7RF01Ae81Hxwkn.B8cu2fegRtDGvRpe95.sK5Y53Dz510tr();
+            OskKeyboardProtector.Runtime.Initialize();
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object DecodeString(int id)
         {
-            return c5fNrO3CitpiNIJNOI.oPBLeGpmHkWYDldHCZ.LqxGAA5Lsv(id);
+            return OskKeyboardProtector.StringTable.GetString(id);
         }
 
         /// <summary>
@@ -336,7 +336,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.RuntimeTypeHandle ResolveTypeHandle(int token)
         {
-            return jXUKLmC38hul9VGSO7.eHpkrwR6IA3naopY51.GpLY53xd47i3N(token);
+            return OskKeyboardProtector.TypeHandleResolver.ResolveTypeHandle(token);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
