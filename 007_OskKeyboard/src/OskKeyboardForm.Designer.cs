@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Wr4Abl6gB3AFS16cqx;
 
 namespace OskKeyboard
 {
@@ -49,22 +48,22 @@ namespace OskKeyboard
                 {
                     int halves = caption.Length == 1 ? 2 : caption == "Space" ? 12 : 3;
                     int vk = VirtualKey(caption);
-                    t89pu6YmuqGSYwvkbF key = new t89pu6YmuqGSYwvkbF();
-                    SetKeyFlag(key, vk == (int)Keys.ShiftKey || vk == (int)Keys.ControlKey || vk == (int)Keys.Menu);
+                    KeyButton key = new KeyButton();
+                    SetKeyIsModifier(key, vk == (int)Keys.ShiftKey || vk == (int)Keys.ControlKey || vk == (int)Keys.Menu);
                     SetBackColor(key, ColorFromRgb(64, 64, 64));
-                    SetKeyColor1(key, ColorFromRgb(96, 96, 96));
-                    SetKeyColor2(key, ColorFromRgb(0, 120, 215));
-                    SetKeyColor3(key, GetWhite());
+                    SetKeyBorderColor(key, ColorFromRgb(96, 96, 96));
+                    SetKeyPressedBackColor(key, ColorFromRgb(0, 120, 215));
+                    SetKeyPressedForeColor(key, GetWhite());
                     SetFont(key, new Font("Microsoft Sans Serif", 12F));
                     SetControlLocation(key, new Point(x, y));
-                    SetKeyColor4(key, ColorFromRgb(0, 84, 153));
-                    SetKeyColor5(key, GetWhite());
-                    SetKeyColor6(key, ColorFromRgb(88, 88, 88));
-                    SetKeyColor7(key, ColorFromRgb(0, 120, 215));
-                    SetKeyColor8(key, GetWhite());
+                    SetKeyMouseDownBackColor(key, ColorFromRgb(0, 84, 153));
+                    SetKeyMouseDownForeColor(key, GetWhite());
+                    SetKeyMouseOverBackColor(key, ColorFromRgb(88, 88, 88));
+                    SetKeyMouseOverBorderColor(key, ColorFromRgb(0, 120, 215));
+                    SetKeyMouseOverForeColor(key, GetWhite());
                     // The fourth character of the name is the virtual-key code; the constructor reads it back.
                     SetControlName(key, "Key" + (char)vk);
-                    SetKeyOption(key, true);
+                    SetKeyHasBorder(key, true);
                     SetSize(key, new Size(halves * HalfKey - 4, RowHeight - 4));
                     SetTabIndex(key, tabIndex++);
                     SetTabStop(key, false);

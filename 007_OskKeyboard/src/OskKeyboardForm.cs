@@ -18,7 +18,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void InitializeRuntime()
         {
-            samV7RF01Ae81Hxwkn.B8cu2fegRtDGvRpe95.sK5Y53Dz510tr();
+            OskKeyboardProtector.Runtime.Initialize();
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object DecodeString(int id)
         {
-            return c5fNrO3CitpiNIJNOI.oPBLeGpmHkWYDldHCZ.LqxGAA5Lsv(id);
+            return OskKeyboardProtector.StringTable.GetString(id);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyCode(object target, short value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).kVDwgxyxKL = value;
+            ((KeyButton)target).KeyCode = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -162,7 +162,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool GetKeyPressed(object target)
         {
-            return ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).Wvt2wXBP3V;
+            return ((KeyButton)target).Pressed;
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static short GetKeyCode(object target)
         {
-            return ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).kVDwgxyxKL;
+            return ((KeyButton)target).KeyCode;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -279,7 +279,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int GetKeyCount(object keys)
         {
-            return ((System.Collections.Generic.ICollection<Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF>)keys).Count;
+            return ((System.Collections.Generic.ICollection<KeyButton>)keys).Count;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -293,7 +293,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyPressed(object target, bool value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).Wvt2wXBP3V = value;
+            ((KeyButton)target).Pressed = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -336,7 +336,7 @@ namespace OskKeyboard
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.RuntimeTypeHandle ResolveTypeHandle(int token)
         {
-            return jXUKLmC38hul9VGSO7.eHpkrwR6IA3naopY51.GpLY53xd47i3N(token);
+            return OskKeyboardProtector.TypeHandleResolver.ResolveTypeHandle(token);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -356,9 +356,9 @@ namespace OskKeyboard
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyFlag(object target, bool value)
+        internal static void SetKeyIsModifier(object target, bool value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).q6nwui9W7c = value;
+            ((KeyButton)target).IsModifier = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -403,21 +403,21 @@ namespace OskKeyboard
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor1(object target, System.Drawing.Color value)
+        internal static void SetKeyBorderColor(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).m9bwJrPTG6 = value;
+            ((KeyButton)target).BorderColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor2(object target, System.Drawing.Color value)
+        internal static void SetKeyPressedBackColor(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).QIrwXb8Tl4 = value;
+            ((KeyButton)target).PressedBackColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor3(object target, System.Drawing.Color value)
+        internal static void SetKeyPressedForeColor(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).MaIwhRBV2R = value;
+            ((KeyButton)target).PressedForeColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -433,33 +433,33 @@ namespace OskKeyboard
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor4(object target, System.Drawing.Color value)
+        internal static void SetKeyMouseDownBackColor(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).t9RwnrDOxa = value;
+            ((KeyButton)target).MouseDownBackColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor5(object target, System.Drawing.Color value)
+        internal static void SetKeyMouseDownForeColor(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).XWrweOEwU2 = value;
+            ((KeyButton)target).MouseDownForeColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor6(object target, System.Drawing.Color value)
+        internal static void SetKeyMouseOverBackColor(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).ABKw3fJ4sO = value;
+            ((KeyButton)target).MouseOverBackColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor7(object target, System.Drawing.Color value)
+        internal static void SetKeyMouseOverBorderColor(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).Dk5wFbqEO3 = value;
+            ((KeyButton)target).MouseOverBorderColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyColor8(object target, System.Drawing.Color value)
+        internal static void SetKeyMouseOverForeColor(object target, System.Drawing.Color value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).Mi6wy7Npge = value;
+            ((KeyButton)target).MouseOverForeColor = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -469,9 +469,9 @@ namespace OskKeyboard
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyOption(object target, bool value)
+        internal static void SetKeyHasBorder(object target, bool value)
         {
-            ((Wr4Abl6gB3AFS16cqx.t89pu6YmuqGSYwvkbF)target).vuHwzL1Fyc = value;
+            ((KeyButton)target).HasBorder = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
