@@ -58,7 +58,7 @@ namespace ResourceLookup
 {
     internal static class ResourceLookup
     {
-        internal static string YBy9xHf4u8(int id) { return Stand.In.HiddenStrings.Lookup(id); }
+        internal static string GetString(int id) { return Stand.In.HiddenStrings.Lookup(id); }
     }
 }
 

@@ -4,6 +4,6 @@ namespace RenteRa
 {
     public partial class LPTPrinter
     {
-        private static void qwseruVb3eTwRST90N(object instance) { }
+        private static void InitializeInstance(object instance) { }
     }
 }

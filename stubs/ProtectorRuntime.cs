@@ -6,7 +6,7 @@ namespace BootstrapHelpers
 {
     internal static class Bootstrapper
     {
-        internal static void kLjw4iIsCLsZtxc4lksN0j() { }
+        internal static void Run() { }
     }
 }
 
@@ -30,7 +30,7 @@ namespace NativeInteropNamespace
 {
     internal static class Instance
     {
-        internal static void SS7629FzmmK2i() { }
+        internal static void EnsureRuntimeReady() { }
     }
 }
 

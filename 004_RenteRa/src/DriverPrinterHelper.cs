@@ -30,22 +30,22 @@ namespace RenteRa
             string printerName = this.printerName;
             if (string.IsNullOrWhiteSpace(printerName))
             {
-                LoggerManagerHelp.AddFatal(ResourceLookup.ResourceLookup.YBy9xHf4u8(0));
+                LoggerManagerHelp.AddFatal(ResourceLookup.ResourceLookup.GetString(0));
                 return false;
             }
             // Offline or unreachable printers are refused before any spooler call, so no job is
             // queued for them.
             if (!this.GetPrinterOnlineState(printerName))
             {
-                LoggerManagerHelp.AddFatal(ResourceLookup.ResourceLookup.YBy9xHf4u8(28));
+                LoggerManagerHelp.AddFatal(ResourceLookup.ResourceLookup.GetString(28));
                 return false;
             }
             int lpdwWritten = 0;
             IntPtr pHandle = new IntPtr(0);
             PrinterHookWinAPI.DOCINFOA pDocInfo = new PrinterHookWinAPI.DOCINFOA();
             bool flag = false;
-            pDocInfo.pDocName = ResourceLookup.ResourceLookup.YBy9xHf4u8(50);
-            pDocInfo.pDataType = ResourceLookup.ResourceLookup.YBy9xHf4u8(100);
+            pDocInfo.pDocName = ResourceLookup.ResourceLookup.GetString(50);
+            pDocInfo.pDataType = ResourceLookup.ResourceLookup.GetString(100);
             // Open, StartDoc, StartPage nest so each End/Close runs only when its matching start
             // succeeded; the handle is always closed once opened.
             if (PrinterHookWinAPI.OpenPrinter(printerName.Normalize(), out pHandle, IntPtr.Zero))
@@ -79,9 +79,9 @@ namespace RenteRa
             try
             {
                 string text = string.Empty;
-                ManagementScope managementScope = new ManagementScope(ResourceLookup.ResourceLookup.YBy9xHf4u8(110));
+                ManagementScope managementScope = new ManagementScope(ResourceLookup.ResourceLookup.GetString(110));
                 managementScope.Connect();
-                using (ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(ResourceLookup.ResourceLookup.YBy9xHf4u8(136)))
+                using (ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(ResourceLookup.ResourceLookup.GetString(136)))
                 {
                     using (ManagementObjectCollection managementObjectCollection = managementObjectSearcher.Get())
                     {
@@ -92,11 +92,11 @@ namespace RenteRa
                                 ManagementObject managementObject = (ManagementObject)enumerator.Current;
                                 // Names are compared case-insensitively and ignoring surrounding
                                 // whitespace; the first match wins.
-                                if (printerName.ToUpper().Trim() == managementObject[ResourceLookup.ResourceLookup.YBy9xHf4u8(194)].ToStringNew().ToUpper().Trim())
+                                if (printerName.ToUpper().Trim() == managementObject[ResourceLookup.ResourceLookup.GetString(194)].ToStringNew().ToUpper().Trim())
                                 {
                                     // ToString throws if the status property is null, which the
                                     // catch below turns into offline.
-                                    text = managementObject[ResourceLookup.ResourceLookup.YBy9xHf4u8(206)].ToString().ToLower();
+                                    text = managementObject[ResourceLookup.ResourceLookup.GetString(206)].ToString().ToLower();
                                     break;
                                 }
                             }
@@ -107,12 +107,12 @@ namespace RenteRa
                 {
                     // Only the one status value compared here marks the printer offline; any other
                     // value counts as online.
-                    flag = !text.Equals(ResourceLookup.ResourceLookup.YBy9xHf4u8(232));
+                    flag = !text.Equals(ResourceLookup.ResourceLookup.GetString(232));
                 }
             }
             catch (Exception ex)
             {
-                LoggerManagerHelp.AddInfo(ResourceLookup.ResourceLookup.YBy9xHf4u8(28), ex);
+                LoggerManagerHelp.AddInfo(ResourceLookup.ResourceLookup.GetString(28), ex);
                 flag = false;
             }
             return flag;
@@ -122,7 +122,7 @@ namespace RenteRa
         public List<string> GetPrinterList()
         {
             List<string> list = new List<string>();
-            ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(ResourceLookup.ResourceLookup.YBy9xHf4u8(136));
+            ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(ResourceLookup.ResourceLookup.GetString(136));
             using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = managementObjectSearcher.Get().GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -130,9 +130,9 @@ namespace RenteRa
                     ManagementObject managementObject = (ManagementObject)enumerator.Current;
                     // Entries without a name are skipped, so the list holds only non-null names in
                     // query order.
-                    if (managementObject != null && managementObject[ResourceLookup.ResourceLookup.YBy9xHf4u8(194)] != null)
+                    if (managementObject != null && managementObject[ResourceLookup.ResourceLookup.GetString(194)] != null)
                     {
-                        list.Add(managementObject[ResourceLookup.ResourceLookup.YBy9xHf4u8(194)].ToString());
+                        list.Add(managementObject[ResourceLookup.ResourceLookup.GetString(194)].ToString());
                     }
                 }
             }
@@ -177,7 +177,7 @@ namespace RenteRa
                     this.printerName = (string)value;
                     return;
                 }
-                throw new Exception(ResourceLookup.ResourceLookup.YBy9xHf4u8(244));
+                throw new Exception(ResourceLookup.ResourceLookup.GetString(244));
             }
         }
 
@@ -187,7 +187,7 @@ namespace RenteRa
             InitializeRuntime();
             this.printerName = "";
             this.model = "";
-            uNVgl0TUiwYlvFgOtJ(this);
+            InitializeInstance(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -199,13 +199,13 @@ namespace RenteRa
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeRuntime()
         {
-            NativeInteropNamespace.Instance.SS7629FzmmK2i();
+            NativeInteropNamespace.Instance.EnsureRuntimeReady();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeStatics()
         {
-            BootstrapHelpers.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+            BootstrapHelpers.Bootstrapper.Run();
         }
     }
 

@@ -18,7 +18,7 @@ namespace RenteRa
             this.handle = -1;
             this.portName = "";
             // portName is set after this call, so the call sees an empty name.
-            qwseruVb3eTwRST90N(this);
+            InitializeInstance(this);
             this.portName = name;
         }
 
@@ -96,13 +96,13 @@ namespace RenteRa
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void EnsureRuntimeReady()
         {
-            NativeInteropNamespace.Instance.SS7629FzmmK2i();
+            NativeInteropNamespace.Instance.EnsureRuntimeReady();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeStatics()
         {
-            BootstrapHelpers.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+            BootstrapHelpers.Bootstrapper.Run();
         }
     }
 }

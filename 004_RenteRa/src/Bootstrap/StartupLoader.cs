@@ -18,7 +18,7 @@ namespace Bootstrap
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void Initialize()
         {
-            BootstrapHelpers.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+            BootstrapHelpers.Bootstrapper.Run();
         }
     }
 }
