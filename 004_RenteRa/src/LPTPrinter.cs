@@ -15,7 +15,7 @@ namespace RenteRa
         public LPTPrinter(string name)
         {
             EnsureRuntimeReady();
-            this.handle = -1;
+            this.handle = Const_InvalidHandle;
             this.portName = "";
             // portName is set after this call, so the call sees an empty name.
             InitializeInstance(this);
@@ -30,7 +30,7 @@ namespace RenteRa
                 // Flag is cleared before the handle is released so a second Close does nothing.
                 this.isOpen = false;
                 LPTWinAPI.CloseHandle(this.handle);
-                this.handle = -1;
+                this.handle = Const_InvalidHandle;
             }
             return true;
         }
@@ -57,7 +57,7 @@ namespace RenteRa
                 this.handle = LPTWinAPI.CreateFile(this.portName, 0x40000000, 0, IntPtr.Zero, 3, 0, IntPtr.Zero);
                 // CreateFile reports failure as -1 (INVALID_HANDLE_VALUE); only then does the
                 // printer stay closed.
-                this.isOpen = this.handle != -1;
+                this.isOpen = this.handle != Const_InvalidHandle;
             }
             return this.isOpen;
         }
@@ -68,13 +68,13 @@ namespace RenteRa
             // Open's result is not used; the handle check below decides instead, since a failed
             // open leaves it at -1.
             this.Open();
-            if (this.handle == -1)
+            if (this.handle == Const_InvalidHandle)
             {
                 return false;
             }
             // Null or empty data returns false without writing, and the port opened above is
             // closed again.
-            if (((cmd == null)) || ((cmd.Length == 0)))
+            if (cmd == null || cmd.Length == 0)
             {
                 this.Close();
                 return false;

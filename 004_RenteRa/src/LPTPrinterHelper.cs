@@ -8,7 +8,7 @@ namespace RenteRa
     public class LPTPrinterHelper : IPrinterHelper
     {
         string printerName = "";
-        object imagePath;
+        object model;
 
         public LPTPrinterHelper()
         {
@@ -16,13 +16,13 @@ namespace RenteRa
 
         public bool Print(string data, Encoding _Encode)
         {
-            byte[] dataByte = (byte[])PrinterContent.GetByte(data, _Encode);
+            byte[] dataByte = PrinterContent.GetByte(data, _Encode);
             return this.Print(dataByte);
         }
 
         public bool Print(byte[] data)
         {
-            int fileHandle = -1;
+            int fileHandle = LPTPrinter.Const_InvalidHandle;
             // Win32 device namespace prefix, so "LPT1" opens the port device itself rather than a
             // file of that name. Until Model is set, printerName is empty and the open fails.
             String pos = "\\\\.\\" + printerName;
@@ -31,7 +31,7 @@ namespace RenteRa
             fileHandle = LPTWinAPI.CreateFile(pos, 0x40000000u, 0u, IntPtr.Zero, 3u, 0u, IntPtr.Zero);
             uint dwWritten = 0;
 
-            if (fileHandle == -1)
+            if (fileHandle == LPTPrinter.Const_InvalidHandle)
             {
                 return false;
             }
@@ -70,7 +70,7 @@ namespace RenteRa
         {
             get
             {
-                return this.imagePath;
+                return this.model;
             }
             set
             {
@@ -80,7 +80,7 @@ namespace RenteRa
                 {
                     throw new Exception("打印机类型不一致！");
                 }
-                this.imagePath = value;
+                this.model = value;
                 this.printerName = (String)value;
             }
         }
