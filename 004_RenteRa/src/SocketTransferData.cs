@@ -20,11 +20,11 @@ namespace RenteRa
         private int _transBaurateOrPort = 9090;
         private Task _receiveTask;
         private Socket _socket;
-        private NetworkStream Netstream_read;
-        private static object socketStreamLock1 = new object();
-        private static object socketStreamLock2 = new object();
+        private NetworkStream _printerStream;
+        private static object socketStreamWriteLock = new object();
+        private static object socketStreamExchangeLock = new object();
         private TcpClient _client;
-        private static object socketStreamLock3 = new object();
+        private static object socketStreamReadLock = new object();
         private bool _isClosed;
         #endregion
 
@@ -141,7 +141,7 @@ namespace RenteRa
             }
         }
 
-        private void _receive(Socket o)
+        private void _receive(Socket clientSocket)
         {
             int times = 0;
             List<byte> datas = new List<byte>();
@@ -153,7 +153,7 @@ namespace RenteRa
                 {
                     try
                     {
-                        o.Close();
+                        clientSocket.Close();
                     }
                     catch { }
                     break;
@@ -162,7 +162,7 @@ namespace RenteRa
                 {
                     try
                     {
-                        o.Close();
+                        clientSocket.Close();
                     }
                     catch
                     {
@@ -172,30 +172,29 @@ namespace RenteRa
 
                 // -1 means no timeout, so Receive blocks until data arrives or the connection
                 // closes.
-                o.ReceiveTimeout = -1;
+                clientSocket.ReceiveTimeout = Timeout.Infinite;
                 try
                 {
                     byte[] bs = new byte[1024];
                     // Each call returns at most 1024 bytes, and each chunk is forwarded as its own
                     // printer exchange.
-                    int len = o.Receive(bs);
-                    var isc = o.Connected;
-                    Console.WriteLine(isc); //判断链接状态
+                    int len = clientSocket.Receive(bs);
+                    Console.WriteLine(clientSocket.Connected); //判断链接状态
                     if (len > 0)
                     {
                         byte[] _data = new byte[len];
                         Array.Copy(bs, _data, len);
-                        List<byte> l1 = new List<byte>();
-                        l1.AddRange(_data);
+                        List<byte> chunk = new List<byte>();
+                        chunk.AddRange(_data);
                         // Forwarding is the default. A ReceiveByteEvent handler sees the list
                         // before it is sent and can modify it, or set the out flag to false to
                         // stop this chunk from being forwarded.
                         bool _iscontinue = true;
                         if (this.ReceiveByteEvent != null)
-                            this.ReceiveByteEvent(l1, o, out _iscontinue);
-                        Console.WriteLine("转换为字符串2：" + Encoding.UTF8.GetString(l1.ToArray()));
+                            this.ReceiveByteEvent(chunk, clientSocket, out _iscontinue);
+                        Console.WriteLine("转换为字符串2：" + Encoding.UTF8.GetString(chunk.ToArray()));
                         if (_iscontinue)
-                            SendData(l1.ToArray(), o);
+                            SendData(chunk.ToArray(), clientSocket);
                         times = 0;
                     }
                     else
@@ -204,7 +203,7 @@ namespace RenteRa
                         // connection is closed.
                         try
                         {
-                            o.Close();
+                            clientSocket.Close();
                         }
                         catch
                         {
@@ -217,8 +216,7 @@ namespace RenteRa
                     times++;
                     if (datas.Count > 0)
                     {
-                        byte[] bs = datas.ToArray() as byte[];
-                        SendData(bs, o);
+                        SendData(datas.ToArray(), clientSocket);
                     }
                 }
                 catch (Exception)
@@ -233,7 +231,7 @@ namespace RenteRa
             // One printer connection is shared by all clients, so this lock covers the whole
             // write-then-read exchange. Without it, replies from concurrent clients could be read
             // by the wrong caller.
-            lock (socketStreamLock2)
+            lock (socketStreamExchangeLock)
             {
                 try
                 {
@@ -257,7 +255,7 @@ namespace RenteRa
 
         /// <summary>
         /// Connection errors are swallowed here. Callers notice a failure only when they next use
-        /// Netstream_read.
+        /// _printerStream.
         /// </summary>
         private void GetStreamConntect()
         {
@@ -271,18 +269,18 @@ namespace RenteRa
                 _client = new TcpClient();
                 point = new IPEndPoint(IPAddress.Parse(_printerIP), _printerPort);
                 _client.Connect(point);
-                Netstream_read = _client.GetStream();
+                _printerStream = _client.GetStream();
                 // These 100 ms timeouts apply to writes. ReadByte raises the read timeout to 200
                 // ms before reading.
-                Netstream_read.ReadTimeout = 100;
-                Netstream_read.WriteTimeout = 100;
+                _printerStream.ReadTimeout = 100;
+                _printerStream.WriteTimeout = 100;
             }
             catch { }
         }
 
         public bool WriteByte(byte[] bs, bool isCloseStream = true)
         {
-            lock (socketStreamLock1)
+            lock (socketStreamWriteLock)
             {
                 int i = 0;
                 bool ok = false;
@@ -310,10 +308,10 @@ namespace RenteRa
                     }
                     try
                     {
-                        // If the connect step failed, Netstream_read is null and this throws. The
+                        // If the connect step failed, _printerStream is null and this throws. The
                         // catch treats that as a failed attempt.
-                        Netstream_read.Write(bs, 0, bs.Length);
-                        Netstream_read.Flush();
+                        _printerStream.Write(bs, 0, bs.Length);
+                        _printerStream.Flush();
                         ok = true;
                         break;
                     }
@@ -332,10 +330,10 @@ namespace RenteRa
         {
             try
             {
-                if (Netstream_read != null)
+                if (_printerStream != null)
                 {
-                    Netstream_read.Close();
-                    Netstream_read = null;
+                    _printerStream.Close();
+                    _printerStream = null;
                 }
             }
             catch { }
@@ -354,7 +352,7 @@ namespace RenteRa
                     {
                         _client.Close();
                         _client = null;
-                        Netstream_read = null;
+                        _printerStream = null;
                     }
                     catch { }
                 }
@@ -393,9 +391,9 @@ namespace RenteRa
 
         private byte[] ReadByte()
         {
-            lock (socketStreamLock3)
+            lock (socketStreamReadLock)
             {
-                List<byte> RedtRase = new List<byte>();
+                List<byte> reply = new List<byte>();
                 int _count = 0;
                 byte[] bs = null;
                 try
@@ -404,23 +402,23 @@ namespace RenteRa
                     // The timeout throws, that exception is swallowed, and whatever was collected
                     // so far is returned. If nothing arrived in time, the result is empty and
                     // nothing is sent back to the client.
-                    Netstream_read.ReadTimeout = 200;
+                    _printerStream.ReadTimeout = 200;
                     while (true)
                     {
                         bs = new byte[1024];
-                        _count = Netstream_read.Read(bs, 0, bs.Length);
+                        _count = _printerStream.Read(bs, 0, bs.Length);
                         if (_count <= 0)
                             break;
                         byte[] _data = new byte[_count];
                         Array.Copy(bs, _data, _count);
-                        RedtRase.AddRange(_data);
+                        reply.AddRange(_data);
                     }
                 }
                 catch (Exception)
                 {
 
                 }
-                return RedtRase.ToArray();
+                return reply.ToArray();
             }
         }
         #endregion
