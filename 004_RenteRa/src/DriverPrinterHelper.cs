@@ -171,7 +171,7 @@ namespace RenteRa
             {
                 // Only strings are accepted; the same value becomes both the model and the printer
                 // name. Anything else, null included, throws.
-                if (((value is string)))
+                if (value is string)
                 {
                     this.model = value;
                     this.printerName = (string)value;

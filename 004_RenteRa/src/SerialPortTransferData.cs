@@ -12,7 +12,7 @@ namespace RenteRa
     /// </summary>
     public partial class SerialPortTransferData : ITransDataPrinter
     {
-        private static Object obj = new Object();
+        private static Object portWriteLock = new Object();
         private int readTime;
         /// <summary>
         /// 读取数据标记
@@ -231,7 +231,7 @@ namespace RenteRa
         {
             // The lock object is static, so relayed data and direct WriteByte calls from any
             // instance never interleave on a port.
-            lock (obj)
+            lock (portWriteLock)
             {
                 port.Write(data, 0, data.Length);
             }
