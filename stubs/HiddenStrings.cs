@@ -25,7 +25,7 @@ internal static class StringResources
 
     internal static class ResourceLookup
     {
-        internal static string F8dJIids8q(int id) { return Stand.In.HiddenStrings.Lookup(id); }
+        internal static string GetString(int id) { return Stand.In.HiddenStrings.Lookup(id); }
     }
 }
 

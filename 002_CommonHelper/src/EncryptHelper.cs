@@ -298,7 +298,7 @@ namespace CommonHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetLocalizedString(int e)
         {
-            return StringResources.ResourceLookup.F8dJIids8q(e);
+            return StringResources.ResourceLookup.GetString(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

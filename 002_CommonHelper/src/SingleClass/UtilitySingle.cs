@@ -37,8 +37,8 @@ namespace CommonHelper.SingleClass
                 // Components are compared by position, so ver1 [1, 2, 10] against ver2 [1, 2, 9]
                 // returns true because 10 > 9 at the third place. Text that does not parse counts
                 // as 0.
-                string[] _verList1 = ver1.Split(new string[] { StringResources.ResourceLookup.F8dJIids8q(524) }, StringSplitOptions.RemoveEmptyEntries);
-                string[] _verList2 = ver2.Split(new string[] { StringResources.ResourceLookup.F8dJIids8q(524) }, StringSplitOptions.RemoveEmptyEntries);
+                string[] _verList1 = ver1.Split(new string[] { StringResources.ResourceLookup.GetString(524) }, StringSplitOptions.RemoveEmptyEntries);
+                string[] _verList2 = ver2.Split(new string[] { StringResources.ResourceLookup.GetString(524) }, StringSplitOptions.RemoveEmptyEntries);
                 int i;
                 bool f = false;
                 // The loop runs over ver2's length, so extra trailing parts in ver1 are ignored
@@ -97,7 +97,7 @@ namespace CommonHelper.SingleClass
             {
                 // Only the last segment after the final backslash is matched against the pattern.
                 _dirname = _dirlist[i].Substring(_dirlist[i].LastIndexOf('\\') + 1);
-                if (System.Text.RegularExpressions.Regex.IsMatch(_dirname, StringResources.ResourceLookup.F8dJIids8q(3988))) _liststring.Add(_dirname);
+                if (System.Text.RegularExpressions.Regex.IsMatch(_dirname, StringResources.ResourceLookup.GetString(3988))) _liststring.Add(_dirname);
             }
             return _liststring;
         }
@@ -108,7 +108,7 @@ namespace CommonHelper.SingleClass
         public static bool GetStartExe(ref string filePathWelbenoChajian, string str )
         {
             bool r = false;
-            var filePathList = Directory.GetFiles(str, StringResources.ResourceLookup.F8dJIids8q(4036));
+            var filePathList = Directory.GetFiles(str, StringResources.ResourceLookup.GetString(4036));
             var filePath = "";
             for (int i = 0; i < filePathList.Length; i++)
             {
@@ -120,7 +120,7 @@ namespace CommonHelper.SingleClass
                     // GetAssemblyName reads the name without loading the file, and throws on files
                     // that are not .NET assemblies, which the catch skips. The first match wins, and
                     // the ref argument is left unchanged when the result is false.
-                    if (string.Equals(StringResources.ResourceLookup.F8dJIids8q(4050), AssemblyName.GetAssemblyName(filePath).Name, StringComparison.CurrentCultureIgnoreCase))
+                    if (string.Equals(StringResources.ResourceLookup.GetString(4050), AssemblyName.GetAssemblyName(filePath).Name, StringComparison.CurrentCultureIgnoreCase))
                     {
                         filePathWelbenoChajian = filePath;
                         r = true;
