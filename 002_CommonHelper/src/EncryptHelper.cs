@@ -52,16 +52,14 @@ namespace CommonHelper
                 return "";
             }
             byte[] keyArray = (byte[])EncodeString(GetUtf8Encoding(), key);
-            byte[] toEncryptArray = null;
+            byte[] toDecryptArray = null;
             RijndaelManaged rDel =null;
             try
             {
 
 
-            toEncryptArray = (byte[])FromBase64(str);
-                RijndaelManaged rDel1 = new RijndaelManaged();
-            
-            rDel =rDel1;
+            toDecryptArray = (byte[])FromBase64(str);
+            rDel = new RijndaelManaged();
             rDel.Key = keyArray;
             rDel.Mode = CipherMode.ECB;
             rDel.Padding = PaddingMode.PKCS7;
@@ -70,7 +68,7 @@ namespace CommonHelper
 
                 try
                 {
-                    byte[] resultArray = (byte[])TransformFinalBlock2(cTransform, toEncryptArray, 0, toEncryptArray.Length);
+                    byte[] resultArray = (byte[])TransformFinalBlock(cTransform, toDecryptArray, 0, toDecryptArray.Length);
                     string result = (string)DecodeUtf8Bytes(GetUtf8Encoding(), resultArray);
                     if (GlobalParams.GlobalStatic.LogHttpPostRaw)
                     {
@@ -101,16 +99,15 @@ namespace CommonHelper
             RijndaelManaged rDel = new RijndaelManaged();
             try
             {
-                RijndaelManaged rDel1 = rDel;
-                rDel1.Key = keyArray;
-                rDel1.Mode = CipherMode.ECB;
-                rDel1.Padding = PaddingMode.PKCS7;
+                rDel.Key = keyArray;
+                rDel.Mode = CipherMode.ECB;
+                rDel.Padding = PaddingMode.PKCS7;
 
-                ICryptoTransform cTransform = (ICryptoTransform)CreateEncryptor2(rDel1);
+                ICryptoTransform cTransform = (ICryptoTransform)CreateEncryptor(rDel);
 
                 try
                 {
-                    byte[] resultArray = (byte[])TransformFinalBlock2(cTransform, toEncryptArray, 0, toEncryptArray.Length);
+                    byte[] resultArray = (byte[])TransformFinalBlock(cTransform, toEncryptArray, 0, toEncryptArray.Length);
 
                     return (string)ToBase64String(resultArray, 0, resultArray.Length);
                 }
@@ -130,93 +127,91 @@ namespace CommonHelper
                 }
             }
         }
-        private static RSAParameters ParseRsaPublicKey(object e)
+        private static RSAParameters ParseRsaPublicKey(object pem)
         {
-            RSAParameters P = default(RSAParameters);
-            byte[] Q = (byte[])GetPemBytes(e);
-            if (Q[0] != 48)
+            RSAParameters parameters = default(RSAParameters);
+            byte[] der = (byte[])GetPemBytes(pem);
+            if (der[0] != 48)
             {
-                throw new Exception((string)FormatString(GetLocalizedString(148), Q[0].ToString((string)GetLocalizedString(188))));
+                throw new Exception((string)FormatString(GetLocalizedString(148), der[0].ToString((string)GetLocalizedString(188))));
             }
-            int A = 1;
-            ReadLength(Q, ref A);
-            A = A + 1 + 16;
-            ReadLength(Q, ref A);
-            A = A + 1 + 2;
-            ReadLength(Q, ref A);
-            A = A + 1;
-            P.Modulus = ReadInteger(Q, ref A);
-            P.Exponent = ReadInteger(Q, ref A);
-            return P;
+            int position = 1;
+            ReadLength(der, ref position);
+            position = position + 1 + 16;
+            ReadLength(der, ref position);
+            position = position + 1 + 2;
+            ReadLength(der, ref position);
+            position = position + 1;
+            parameters.Modulus = ReadInteger(der, ref position);
+            parameters.Exponent = ReadInteger(der, ref position);
+            return parameters;
         }
-        private static int ReadLength(object e, ref int o)
+        private static int ReadLength(object der, ref int position)
         {
-            int num = ((byte[])e)[o];
-            if (num == 0)
+            int lengthByte = ((byte[])der)[position];
+            if (lengthByte == 0)
             {
                 throw new ArgumentOutOfRangeException((string)GetLocalizedString(196), (string)GetLocalizedString(212));
             }
-            if (num < 128)
+            if (lengthByte < 128)
             {
-                return num;
+                return lengthByte;
             }
-            int count = num & 127;
-            int num2 = 0;
+            int count = lengthByte & 127;
+            int length = 0;
             for (int shift = count - 1; shift >= 0; shift--)
             {
-                o++;
-                num2 += ((byte[])e)[o] << shift * 8;
+                position++;
+                length += ((byte[])der)[position] << shift * 8;
             }
-            return num2;
+            return length;
         }
-        private static byte[] DecodePem(object e)
+        private static byte[] DecodePem(object pem)
         {
             string label = (string)GetLocalizedString(260);
-            string P = (string)e;
+            string text = (string)pem;
             string header = (string)FormatString(GetLocalizedString(284), label);
             string footer = (string)FormatString(GetLocalizedString(330), label);
-            int start = IndexOfString(P, header) + GetStringLength(header);
-            int end = IndexOfFrom(P, footer, start);
-            string body = P;
+            int start = IndexOfString(text, header) + GetStringLength(header);
+            int end = IndexOfFrom(text, footer, start);
+            string body = text;
             if (end > 0 && start > 0 && end - start > 0)
             {
-                body = (string)SubstringAt(P, start, end - start);
+                body = (string)SubstringAt(text, start, end - start);
             }
             return (byte[])FromBase64(body);
         }
-        private static byte[] ReadInteger(object e, ref int o)
+        private static byte[] ReadInteger(object der, ref int position)
         {
             ByteRange range = new ByteRange();
-            if (((byte[])e)[o] != 2)
+            if (((byte[])der)[position] != 2)
             {
                 throw new Exception((string)GetLocalizedString(368));
             }
-            o++;
-            int num = ReadLength(e, ref o);
-            range.Start = o + 1;
-            range.End = range.Start + num - 1;
-            o = range.Start;
-            while (((byte[])e)[o] == 0)
+            position++;
+            int length = ReadLength(der, ref position);
+            range.Start = position + 1;
+            range.End = range.Start + length - 1;
+            position = range.Start;
+            while (((byte[])der)[position] == 0)
             {
-                o++;
+                position++;
             }
-            if (((byte[])e)[o] > 127)
+            if (((byte[])der)[position] > 127)
             {
-                range.Start = o;
+                range.Start = position;
             }
-            byte[] array = System.Linq.Enumerable.ToArray<byte>(System.Linq.Enumerable.Where<byte>((IEnumerable<byte>)e, new Func<byte, int, bool>(range.IsInRange)));
-            o = range.End + 1;
+            byte[] array = System.Linq.Enumerable.ToArray<byte>(System.Linq.Enumerable.Where<byte>((IEnumerable<byte>)der, new Func<byte, int, bool>(range.IsInRange)));
+            position = range.End + 1;
             return array;
         }
         public static string Md5Hex(string data){
             MD5CryptoServiceProvider mD5CryptoServiceProvider = new MD5CryptoServiceProvider();
             byte[] array = mD5CryptoServiceProvider.ComputeHash((byte[])EncodeString(GetUtf8Encoding(), data));
-            byte[] array2 = array;
             StringBuilder stringBuilder = new StringBuilder();
-            byte[] array3 = array2;
-            for (int i = 0; i < array3.Length; i++)
+            for (int i = 0; i < array.Length; i++)
             {
-                byte b = array3[i];
+                byte b = array[i];
                 AppendString(stringBuilder, ToLowerString(b.ToString((string)GetLocalizedString(188))));
             }
             return stringBuilder.ToString();
@@ -236,7 +231,7 @@ namespace CommonHelper
 
                     MD5 md5 = (MD5)CreateMd5();
 
-                    byte[] array = (byte[])ComputeHash2(md5, ReadFileBytes(filePath));
+                    byte[] array = (byte[])ComputeHash(md5, ReadFileBytes(filePath));
                     string text = "";
                     for (int i = 0; i < array.Length; i++)
                     {
@@ -260,15 +255,15 @@ namespace CommonHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static RSAParameters ReadRsaParameters(object e)
+        internal static RSAParameters ReadRsaParameters(object pem)
         {
-            return ParseRsaPublicKey(e);
+            return ParseRsaPublicKey(pem);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void ImportRsaParameters(object e, RSAParameters o)
+        internal static void ImportRsaParameters(object rsa, RSAParameters parameters)
         {
-            ((RSA)e).ImportParameters(o);
+            ((RSA)rsa).ImportParameters(parameters);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -278,87 +273,87 @@ namespace CommonHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object EncodeString(object e, object o)
+        internal static object EncodeString(object encoding, object text)
         {
-            return ((System.Text.Encoding)e).GetBytes((string)o);
+            return ((System.Text.Encoding)encoding).GetBytes((string)text);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object RsaEncrypt(object e, object o, bool p)
+        internal static object RsaEncrypt(object rsa, object data, bool fOAEP)
         {
-            return ((RSACryptoServiceProvider)e).Encrypt((byte[])o, p);
+            return ((RSACryptoServiceProvider)rsa).Encrypt((byte[])data, fOAEP);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool FileExists(object e)
+        internal static bool FileExists(object path)
         {
-            return File.Exists((string)e);
+            return File.Exists((string)path);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLocalizedString(int e)
+        internal static object GetLocalizedString(int id)
         {
-            return StringResources.ResourceLookup.GetString(e);
+            return StringResources.ResourceLookup.GetString(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ReadFileText(object e)
+        internal static object ReadFileText(object path)
         {
-            return File.ReadAllText((string)e);
+            return File.ReadAllText((string)path);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object RsaEncryptWithPem(object e, object o)
+        internal static object RsaEncryptWithPem(object text, object pem)
         {
-            return RSAEncry((string)e, (string)o);
+            return RSAEncry((string)text, (string)pem);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object DecodeUtf8Bytes(object e, object o)
+        internal static object DecodeUtf8Bytes(object encoding, object bytes)
         {
-            return ((System.Text.Encoding)e).GetString((byte[])o);
+            return ((System.Text.Encoding)encoding).GetString((byte[])bytes);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool IsNullOrWhiteSpace(object e)
+        internal static bool IsNullOrWhiteSpace(object text)
         {
-            return string.IsNullOrWhiteSpace((string)e);
+            return string.IsNullOrWhiteSpace((string)text);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object FromBase64(object e)
+        internal static object FromBase64(object text)
         {
-            return Convert.FromBase64String((string)e);
+            return Convert.FromBase64String((string)text);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetKey(object e, object o)
+        internal static void SetKey(object algorithm, object key)
         {
-            ((SymmetricAlgorithm)e).Key = (byte[])o;
+            ((SymmetricAlgorithm)algorithm).Key = (byte[])key;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetMode(object e, CipherMode o)
+        internal static void SetMode(object algorithm, CipherMode mode)
         {
-            ((SymmetricAlgorithm)e).Mode = o;
+            ((SymmetricAlgorithm)algorithm).Mode = mode;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetPadding(object e, PaddingMode o)
+        internal static void SetPadding(object algorithm, PaddingMode padding)
         {
-            ((SymmetricAlgorithm)e).Padding = o;
+            ((SymmetricAlgorithm)algorithm).Padding = padding;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateDecryptor2(object e)
+        internal static object CreateDecryptor(object algorithm)
         {
-            return ((SymmetricAlgorithm)e).CreateDecryptor();
+            return ((SymmetricAlgorithm)algorithm).CreateDecryptor();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object TransformFinalBlock2(object e, object o, int p, int r)
+        internal static object TransformFinalBlock(object transform, object input, int offset, int count)
         {
-            return ((ICryptoTransform)e).TransformFinalBlock((byte[])o, p, r);
+            return ((ICryptoTransform)transform).TransformFinalBlock((byte[])input, offset, count);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -368,87 +363,87 @@ namespace CommonHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ConcatStrings(object e, object o)
+        internal static object ConcatStrings(object first, object second)
         {
-            return string.Concat((string)e, (string)o);
+            return string.Concat((string)first, (string)second);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void LogInfo(object e)
+        internal static void LogInfo(object message)
         {
-            LogFileHelper.LoggerManagerHelp.AddInfo((string)e);
+            LogFileHelper.LoggerManagerHelp.AddInfo((string)message);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void DisposeResource(object e)
+        internal static void DisposeResource(object resource)
         {
-            ((IDisposable)e).Dispose();
+            ((IDisposable)resource).Dispose();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateEncryptor2(object e)
+        internal static object CreateEncryptor(object algorithm)
         {
-            return ((SymmetricAlgorithm)e).CreateEncryptor();
+            return ((SymmetricAlgorithm)algorithm).CreateEncryptor();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ToBase64String(object e, int o, int p)
+        internal static object ToBase64String(object bytes, int offset, int length)
         {
-            return Convert.ToBase64String((byte[])e, o, p);
+            return Convert.ToBase64String((byte[])bytes, offset, length);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetPemBytes(object e)
+        internal static object GetPemBytes(object pem)
         {
-            return DecodePem(e);
+            return DecodePem(pem);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object FormatString(object e, object o)
+        internal static object FormatString(object format, object arg)
         {
-            return string.Format((string)e, o);
+            return string.Format((string)format, arg);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int IndexOfString(object e, object o)
+        internal static int IndexOfString(object text, object value)
         {
-            return ((string)e).IndexOf((string)o);
+            return ((string)text).IndexOf((string)value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetStringLength(object e)
+        internal static int GetStringLength(object text)
         {
-            return ((string)e).Length;
+            return ((string)text).Length;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int IndexOfFrom(object e, object o, int p)
+        internal static int IndexOfFrom(object text, object value, int startIndex)
         {
-            return ((string)e).IndexOf((string)o, p);
+            return ((string)text).IndexOf((string)value, startIndex);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object SubstringAt(object e, int o, int p)
+        internal static object SubstringAt(object text, int startIndex, int length)
         {
-            return ((string)e).Substring(o, p);
+            return ((string)text).Substring(startIndex, length);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ComputeHash2(object e, object o)
+        internal static object ComputeHash(object algorithm, object data)
         {
-            return ((HashAlgorithm)e).ComputeHash((byte[])o);
+            return ((HashAlgorithm)algorithm).ComputeHash((byte[])data);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ToLowerString(object e)
+        internal static object ToLowerString(object text)
         {
-            return ((string)e).ToLower();
+            return ((string)text).ToLower();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object AppendString(object e, object o)
+        internal static object AppendString(object builder, object text)
         {
-            return ((StringBuilder)e).Append((string)o);
+            return ((StringBuilder)builder).Append((string)text);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -458,15 +453,15 @@ namespace CommonHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ReadFileBytes(object e)
+        internal static object ReadFileBytes(object path)
         {
-            return File.ReadAllBytes((string)e);
+            return File.ReadAllBytes((string)path);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void LogWarning(object e, object o)
+        internal static void LogWarning(object message, object exception)
         {
-            LogFileHelper.LoggerManagerHelp.AddWarn((string)e, (Exception)o);
+            LogFileHelper.LoggerManagerHelp.AddWarn((string)message, (Exception)exception);
         }
 
         private sealed class ByteRange
