@@ -215,9 +215,7 @@ namespace CommonHelper
                     }
                 }
 
-                byte[] fnial = listB.ToArray();
-
-                return fnial;
+                return listB.ToArray();
             }
             catch (Exception)
             {
@@ -367,12 +365,12 @@ namespace CommonHelper
                 return DateTime.MinValue;
             }
 
-            string str = (string)obj.ToStringNew();
+            string str = obj.ToStringNew();
             DateTime time;
 
-            bool exceptionValid;
-            exceptionValid = DateTime.TryParse(str, out time);
-            if (!exceptionValid)
+            bool isSuccess;
+            isSuccess = DateTime.TryParse(str, out time);
+            if (!isSuccess)
             {
                 time = DateTime.MinValue;
             }
@@ -388,12 +386,12 @@ namespace CommonHelper
                 return _default;
             }
 
-            String str = (string)obj.ToStringNew();
+            String str = obj.ToStringNew();
             double result;
 
-            bool exceptionInValid;
-            exceptionInValid = double.TryParse(str, out result);
-            if (!exceptionInValid)
+            bool isSuccess;
+            isSuccess = double.TryParse(str, out result);
+            if (!isSuccess)
             {
                 return _default;
             }
@@ -732,9 +730,8 @@ namespace CommonHelper
             TimeZone localZone = TimeZone.CurrentTimeZone;
             //时间戳开始时间
             DateTime dt = localZone.ToLocalTime(new DateTime(1970, 1, 1));
-            DateTime dt2 = _dateTime;
             // Example: in a UTC+8 zone, 1970-01-01 08:00 local gives 0.
-            return (long)((dt2 - dt).TotalMilliseconds); //相差毫秒数  
+            return (long)((_dateTime - dt).TotalMilliseconds); //相差毫秒数  
         }
 
         /// <param name="_Milliseconds">毫秒值</param>
@@ -745,8 +742,7 @@ namespace CommonHelper
             TimeZone localZone = TimeZone.CurrentTimeZone;
             //时间戳开始时间
             DateTime dt = localZone.ToLocalTime(new DateTime(1970, 1, 1));
-            DateTime dt2 = dt.AddMilliseconds((double)_Milliseconds);
-            return dt2;
+            return dt.AddMilliseconds(_Milliseconds);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
