@@ -43,9 +43,9 @@ namespace CommonHelper
             }
 
             string className = ReadClassName(hwnd);// находим имя класса окна по хэндлу
-            Rectangle Bounds1 = GetWindowBounds(hwnd);
+            Rectangle bounds = GetWindowBounds(hwnd);
 
-            return new WindowInfo(className, hwnd, text, Bounds1, _POINT);
+            return new WindowInfo(className, hwnd, text, bounds, _POINT);
         }
 
         public static WindowInfo GetParentWindowInfo(WinAPI.POINT _POINT)
@@ -55,7 +55,7 @@ namespace CommonHelper
             string className = string.Empty;
             IntPtr hwndParent = IntPtr.Zero;
             string text = string.Empty;
-            Rectangle Bounds1 = default(Rectangle);
+            Rectangle bounds = default(Rectangle);
 
             // With no parent, the result carries a zero handle, empty class and text, and empty
             // bounds, but still keeps the point.
@@ -64,10 +64,10 @@ namespace CommonHelper
                 hwndParent = hwndTmp;
                 text = ReadWindowText(hwndTmp);
                 className = ReadClassName(hwndTmp);
-                Bounds1 = GetWindowBounds(hwndTmp);
+                bounds = GetWindowBounds(hwndTmp);
             }
 
-            return new WindowInfo(className, hwndParent, text, Bounds1, _POINT);
+            return new WindowInfo(className, hwndParent, text, bounds, _POINT);
         }
 
         /// <summary>
@@ -107,8 +107,7 @@ namespace CommonHelper
             if (!parentInfo.Text.Contains(_controlParent.Text))
                 return "";
 
-            string _windowText = currentWindow.Text;
-            return _windowText;
+            return currentWindow.Text;
         }
 
         public static WindowInfo GetWindowInfo(IntPtr _handle)
@@ -116,8 +115,8 @@ namespace CommonHelper
             // The point is the current cursor position, not a point inside the window behind the
             // handle.
             WinAPI.POINT point = default(WinAPI.POINT);
-            point.X = (int)Cursor.Position.X;
-            point.Y = (int)Cursor.Position.Y;
+            point.X = Cursor.Position.X;
+            point.Y = Cursor.Position.Y;
 
             string text = ReadWindowText(_handle);
 
@@ -132,12 +131,12 @@ namespace CommonHelper
             return new WindowInfo(className, _handle, text, bounds, point);
         }
 
-        private static string ReadWindowText(IntPtr e)
+        private static string ReadWindowText(IntPtr hwnd)
         {
-            return ReadTextForMode(e, GlobalStatic.FormReginzeMoneyExt == 1);
+            return ReadTextForMode(hwnd, GlobalStatic.FormReginzeMoneyExt == 1);
         }
 
-        private static string ReadTextForMode(IntPtr e, bool preferRaw)
+        private static string ReadTextForMode(IntPtr hwnd, bool preferRaw)
         {
             string text;
 
@@ -145,31 +144,31 @@ namespace CommonHelper
             // or empty.
             if (preferRaw)
             {
-                text = WinAPI.GetWindowTextRaw(e);
+                text = WinAPI.GetWindowTextRaw(hwnd);
 
                 if (string.IsNullOrEmpty(text))
-                    text = WinAPI.GetWindowText(e);
+                    text = WinAPI.GetWindowText(hwnd);
             }
             else
             {
-                text = WinAPI.GetWindowText(e);
+                text = WinAPI.GetWindowText(hwnd);
 
                 if (string.IsNullOrEmpty(text))
-                    text = WinAPI.GetWindowTextRaw(e);
+                    text = WinAPI.GetWindowTextRaw(hwnd);
             }
 
             return text;
         }
 
-        private static string ReadClassName(IntPtr e)
+        private static string ReadClassName(IntPtr hwnd)
         {
-            return WinAPI.GetClassName(e);
+            return WinAPI.GetClassName(hwnd);
         }
 
-        private static Rectangle GetWindowBounds(IntPtr e)
+        private static Rectangle GetWindowBounds(IntPtr hwnd)
         {
             WinAPI.RECT rect;
-            WinAPI.GetWindowRect(e, out rect);
+            WinAPI.GetWindowRect(hwnd, out rect);
 
             // Falls back to 96 DPI (scale 1.0) if the screen device context cannot be opened,
             // because the empty catch keeps that default.
@@ -185,7 +184,7 @@ namespace CommonHelper
             {
             }
 
-            var Scale = Convert.ToSingle(DeviceDpi) / 96f;// - стандарт отображающий 100 процентов масштаб отображения
+            var Scale = DeviceDpi / 96f;// - стандарт отображающий 100 процентов масштаб отображения
 
             // Worked example: at 144 DPI the scale is 1.5, so a window at screen X 100 with width
             // 200 becomes X 150, width 300. Convert.ToInt32 rounds halves to even.
