@@ -28,35 +28,35 @@ namespace CommonHelper
         {
             // The bounds start at 0, so the combined box always contains the origin. Monitors only
             // ever push it further left, up, right or down.
-            var num = 0;
-            var num2 = 0;
-            var num3 = 0;
-            var num4 = 0;
+            var left = 0;
+            var top = 0;
+            var right = 0;
+            var bottom = 0;
             var allScreens = Screen.AllScreens;
             var length = allScreens.Length;
             for (var i = 0; i < length; i++)
             {
                 var workingArea = allScreens[i].WorkingArea;
-                if (workingArea.X < num)
-                    num = workingArea.X;
-                if (workingArea.X + workingArea.Width > num3)
-                    num3 = workingArea.X + workingArea.Width;
-                if (workingArea.Y < num2)
-                    num2 = workingArea.Y;
-                if (workingArea.Y + workingArea.Height > num4)
-                    num4 = workingArea.Y + workingArea.Height;
+                if (workingArea.X < left)
+                    left = workingArea.X;
+                if (workingArea.X + workingArea.Width > right)
+                    right = workingArea.X + workingArea.Width;
+                if (workingArea.Y < top)
+                    top = workingArea.Y;
+                if (workingArea.Y + workingArea.Height > bottom)
+                    bottom = workingArea.Y + workingArea.Height;
             }
 
             // A coordinate outside the combined working-area bounds is reset to 0 on that axis
             // only, not clamped to the nearest edge. A point in a gap between monitors that still
             // lies inside these bounds is returned unchanged.
-            if (_point.X < num)
+            if (_point.X < left)
                 _point.X = 0;
-            if (_point.X > num3)
+            if (_point.X > right)
                 _point.X = 0;
-            if (_point.Y < num2)
+            if (_point.Y < top)
                 _point.Y = 0;
-            if (_point.Y > num4)
+            if (_point.Y > bottom)
                 _point.Y = 0;
             return _point;
         }
@@ -125,8 +125,7 @@ namespace CommonHelper
         public static Bitmap CreateQRCode(string code)
         {
             var qrEncoder = new QrEncoder(ErrorCorrectionLevel.L);
-            var qrCode = new QrCode();
-            qrCode = qrEncoder.Encode(code);
+            var qrCode = qrEncoder.Encode(code);
             // The bitmap is one pixel per module and has no quiet zone around it. Note that the
             // loop passes the row index i as the x coordinate.
             var bitmap = new Bitmap(qrCode.Matrix.Width, qrCode.Matrix.Height);
