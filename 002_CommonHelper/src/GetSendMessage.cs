@@ -7,11 +7,11 @@ namespace CommonHelper
 {
     public partial class GetSendMessage
     {
-        private int GWAPI_255 = 2;
+        private int DISALLOW_MESSAGES = 2;
         private int ALLOW_MESSAGES = 1;
         private int NextHookProc = 0;
-        private NewProc NewProc_1;
-        private EventHandler<ResolveEventArgs> eventHandler_1;
+        private NewProc _newProc;
+        private EventHandler<ResolveEventArgs> _getMessageEvent;
 
         [DllImport("user32.dll", EntryPoint = "SetWindowLongA")]
         private static extern int SetWindowLong(IntPtr hwnd,
@@ -47,12 +47,12 @@ namespace CommonHelper
             _window = handle;
             // The delegate is kept in a field so it stays alive while native code holds a pointer
             // to it; if it were collected, the next message to the window would call freed code.
-            NewProc_1 = new NewProc(WinProc);
+            _newProc = new NewProc(WinProc);
             // SetWindowLong returns the previous window procedure, which every message is passed
             // on to and which Stop puts back.
             NextHookProc = SetWindowLong(_window,
                                     GlobalParams.WinMessage.GWL_WNDPROC,
-                                    NewProc_1);
+                                    _newProc);
         }
 
         public void Stop()
@@ -68,7 +68,7 @@ namespace CommonHelper
                 }
             }
             // 恢复线程允许的消息
-            ChangeMessageFilter(GlobalParams.WinMessage.WM_COPYDATA, GWAPI_255);
+            ChangeMessageFilter(GlobalParams.WinMessage.WM_COPYDATA, DISALLOW_MESSAGES);
         }
 
         public event EventHandler<ResolveEventArgs> GetMessageEvent
@@ -77,25 +77,25 @@ namespace CommonHelper
             // changed the field in between, otherwise it retries with the new value.
             add
             {
-                EventHandler<ResolveEventArgs> handler = eventHandler_1;
+                EventHandler<ResolveEventArgs> handler = _getMessageEvent;
                 EventHandler<ResolveEventArgs> handler2;
                 do
                 {
                     handler2 = handler;
                     EventHandler<ResolveEventArgs> value2 = (EventHandler<ResolveEventArgs>)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<EventHandler<ResolveEventArgs>>(ref eventHandler_1, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange<EventHandler<ResolveEventArgs>>(ref _getMessageEvent, value2, handler2);
                 }
                 while (handler != handler2);
             }
             remove
             {
-                EventHandler<ResolveEventArgs> handler = eventHandler_1;
+                EventHandler<ResolveEventArgs> handler = _getMessageEvent;
                 EventHandler<ResolveEventArgs> handler2;
                 do
                 {
                     handler2 = handler;
                     EventHandler<ResolveEventArgs> value2 = (EventHandler<ResolveEventArgs>)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<EventHandler<ResolveEventArgs>>(ref eventHandler_1, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange<EventHandler<ResolveEventArgs>>(ref _getMessageEvent, value2, handler2);
                 }
                 while (handler != handler2);
             }
@@ -114,9 +114,9 @@ namespace CommonHelper
                         lParam,
                         typeof(COPYDATASTRUCT));
                 // The sender is passed as null and the text goes in the event argument's name.
-                if (eventHandler_1 != null)
+                if (_getMessageEvent != null)
                 {
-                    eventHandler_1(null, new ResolveEventArgs(mystr.lpData));
+                    _getMessageEvent(null, new ResolveEventArgs(mystr.lpData));
                 }
             }
             // Every message, WM_COPYDATA included, still goes to the previous procedure so the
