@@ -19,8 +19,6 @@ internal static class StringResources
 {
     internal static string GetString(int id) { return Stand.In.HiddenStrings.Lookup(id); }
 
-    internal static string tfi1g3XrJS(int id) { return Stand.In.HiddenStrings.Lookup(id); }
-
     internal static string GetMessage(int id) { return Stand.In.HiddenStrings.Lookup(id); }
 
     internal static class ResourceLookup

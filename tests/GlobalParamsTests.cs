@@ -280,7 +280,7 @@ namespace Tests
             }
             catch (ArgumentException)
             {
-                // The printer encoding's name is a hidden-string placeholder (ConfigInfo.3.cs, ResolveEncoding).
+                // The printer encoding's name is a hidden-string placeholder (ConfigInfo.InitalParm.cs, ResolveEncoding).
             }
 
             Assert.Equal(file, Path.Combine(GlobalStatic.AppData, "Welbeno", "S876"));

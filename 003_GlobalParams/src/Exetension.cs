@@ -118,7 +118,7 @@ namespace GlobalParams
                 }
                 else
                 {
-                    text = text + StringResources.tfi1g3XrJS(5980) + _hotKey.Key;
+                    text = text + StringResources.GetString(5980) + _hotKey.Key;
                 }
             }
             return text;
@@ -156,7 +156,7 @@ namespace GlobalParams
             List<Keys> keyList = new List<Keys>();
             // The text may use either of two separators. Unknown parts are still added, as
             // Keys.None.
-            string[] strList = str.Split(new string[] {StringResources.tfi1g3XrJS(5980),StringResources.tfi1g3XrJS(82) }, StringSplitOptions.RemoveEmptyEntries);
+            string[] strList = str.Split(new string[] {StringResources.GetString(5980),StringResources.GetString(82) }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var t in strList)
             {
                 var _key = GetKeysEx(t);
@@ -170,7 +170,7 @@ namespace GlobalParams
         {
             // This writes the numeric form, the two enum values as integers joined by a separator.
             // ConvertHotKey reads names, so it cannot read this form back.
-            return (int)_hotKey.RealKeyModifier + StringResources.tfi1g3XrJS(82) + (int)_hotKey.Key;
+            return (int)_hotKey.RealKeyModifier + StringResources.GetString(82) + (int)_hotKey.Key;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -184,9 +184,9 @@ namespace GlobalParams
             // Matching ignores case and surrounding spaces. One alias is renamed to another key
             // name before the enum lookup.
             d = ((string)d).ToUpper().Trim();
-            if ((string)d == StringResources.tfi1g3XrJS(6914).ToUpper())
+            if ((string)d == StringResources.GetString(6914).ToUpper())
             {
-                d = StringResources.tfi1g3XrJS(6928);
+                d = StringResources.GetString(6928);
             }
             // This compares each name of the Keys values, so the text must spell an enum name, not
             // a number; both names of a shared value (Enter and Return, PageUp and Prior) match.
@@ -259,7 +259,7 @@ namespace GlobalParams
             {
                 return null;
             }
-            var strArr = _str.Split(new string[] { StringResources.tfi1g3XrJS(82), StringResources.tfi1g3XrJS(5974), StringResources.tfi1g3XrJS(6944) }, StringSplitOptions.RemoveEmptyEntries);
+            var strArr = _str.Split(new string[] { StringResources.GetString(82), StringResources.GetString(5974), StringResources.GetString(6944) }, StringSplitOptions.RemoveEmptyEntries);
             // Exactly three parts are required, and empty parts are dropped first, so doubled
             // separators still count as one break; two or four values give null.
             if (strArr.Length != 3)
