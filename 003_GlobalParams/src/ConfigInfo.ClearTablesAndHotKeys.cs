@@ -218,7 +218,7 @@ namespace GlobalParams
         public static M_Model.M_HotKey GetHotKey(string key)
         {
             // An empty or missing setting gives a default hotkey with no key and no modifier.
-            string keyValue = GetSetUpIni3(key);
+            string keyValue = GetSetUpIni(key);
             if (!string.IsNullOrWhiteSpace(keyValue))
             {
                 var values = keyValue.Split(new[] {",", " "}, StringSplitOptions.RemoveEmptyEntries);

@@ -277,11 +277,6 @@ namespace GlobalParams
             return string.Concat((object[])d);
         }
 
-        internal static object GetSetUpNode2(object d)
-        {
-            return GetSetUpNode((string)d);
-        }
-
         internal static object GetInnerText(object d)
         {
             return ((XmlNode)d).InnerText;
@@ -355,11 +350,6 @@ namespace GlobalParams
             return ((List<string>)d).ToArray();
         }
 
-        internal static string GetSetUpIni3(object d)
-        {
-            return GetSetUpIni((string)d);
-        }
-
         internal static int ObjectToInt(object d)
         {
             return Exetension.ObjectToInt(d);
@@ -391,9 +381,9 @@ namespace GlobalParams
         /// <summary>
         /// Reads a hotkey in the JSON form its setter writes; an empty setting gives an empty hotkey.
         /// </summary>
-        internal static object ReadHotKey(object d)
+        internal static M_HotKey ReadHotKey(string nodeName)
         {
-            string json = GetSetUpIni3(d);
+            string json = GetSetUpIni(nodeName);
             return string.IsNullOrWhiteSpace(json) ? new M_HotKey() : new JavaScriptSerializer().Deserialize<M_HotKey>(json);
         }
 

@@ -74,7 +74,7 @@ namespace GlobalParams
             // A saved position is mapped onto a visible screen point. The corrected value is
             // written back only when it differs, so a window saved on a removed monitor is not
             // restored off-screen on later starts.
-            _moneyReceivePoint = GetPoint(GetSetUpIni3(LookupString(88)));
+            _moneyReceivePoint = GetPoint(GetSetUpIni(LookupString(88)));
             Point screenFormPoint = GetScreenPoint(_moneyReceivePoint);
             if (screenFormPoint.X != _moneyReceivePoint.X || screenFormPoint.Y != _moneyReceivePoint.Y)
             {
@@ -84,7 +84,7 @@ namespace GlobalParams
 
             // The origin point gets the same screen correction and write-back as the form
             // position.
-            originPoint = GetPoint(GetSetUpIni3(LookupString(58)));
+            originPoint = GetPoint(GetSetUpIni(LookupString(58)));
             Point screenOriginPoint = GetScreenPoint(originPoint);
             if (screenOriginPoint.X != originPoint.X || screenOriginPoint.Y != originPoint.Y)
             {
@@ -92,14 +92,14 @@ namespace GlobalParams
                 originPoint = screenOriginPoint;
             }
 
-            GlobalStatic._ProxyIP = (string)GetSetUpIni3(LookupString(924));
+            GlobalStatic._ProxyIP = GetSetUpIni(LookupString(924));
             // If the port is absent or not a number, it falls back to 9600.
-            GlobalStatic._ProxyPort = Exetension.ToIntGlobal(GetSetUpIni3(LookupString(942)), 9600);
-            GlobalStatic._IsAutoLogin = ToBoolValue(GetSetUpIni3(LookupString(964)), LookupString(990));
-            GlobalStatic._IsRecordPWD = ToBoolValue(GetSetUpIni3(LookupString(996)), LookupString(990));
-            GlobalStatic._LoginInfo = (string)NormalizeText(GetSetUpIni3(LookupString(1022)));
+            GlobalStatic._ProxyPort = Exetension.ToIntGlobal(GetSetUpIni(LookupString(942)), 9600);
+            GlobalStatic._IsAutoLogin = ToBoolValue(GetSetUpIni(LookupString(964)), LookupString(990));
+            GlobalStatic._IsRecordPWD = ToBoolValue(GetSetUpIni(LookupString(996)), LookupString(990));
+            GlobalStatic._LoginInfo = (string)NormalizeText(GetSetUpIni(LookupString(1022)));
 
-            string loginType = (string)GetSetUpIni3(LookupString(1044));
+            string loginType = GetSetUpIni(LookupString(1044));
             // A missing login type is stored as the same token that ToIntGlobal then parses. This
             // keeps the file and the in-memory value in agreement.
             if (IsNullOrWhiteSpace(loginType))
@@ -109,19 +109,19 @@ namespace GlobalParams
             }
             GlobalStatic._LoginType = Exetension.ToIntGlobal(loginType, 0);
 
-            string scanCodeAutoMoneyPage = (string)GetSetUpIni3(LookupString(1072));
+            string scanCodeAutoMoneyPage = GetSetUpIni(LookupString(1072));
             // An empty entry means enabled. Nothing is written back, so the file keeps the blank
             // entry.
             GlobalStatic._ScanCodeAutoMoneyPage = IsNullOrWhiteSpace(scanCodeAutoMoneyPage) || ToBoolValue(scanCodeAutoMoneyPage, LookupString(990));
 
-            string enableUsbScanCode = (string)GetSetUpIni3(LookupString(1118));
+            string enableUsbScanCode = GetSetUpIni(LookupString(1118));
             GlobalStatic._EnableUsbScanCode = IsNullOrWhiteSpace(enableUsbScanCode) || ToBoolValue(enableUsbScanCode, LookupString(990));
 
-            string receiveMoneyPageScanCodeAutoReceive = (string)GetSetUpIni3(LookupString(1156));
+            string receiveMoneyPageScanCodeAutoReceive = GetSetUpIni(LookupString(1156));
             // This one has no blank-means-true rule. A missing entry reads as false.
             GlobalStatic._ReceiveMoneyPageScanCodeAutoReceive = ToBoolValue(receiveMoneyPageScanCodeAutoReceive, LookupString(990));
 
-            string scanCodeTimeOut = (string)GetSetUpIni3(LookupString(1230));
+            string scanCodeTimeOut = GetSetUpIni(LookupString(1230));
             // The file gets 50 while the value is parsed from the empty string with fallback 50.
             // Both paths must use the same number, or the first run and later runs will disagree.
             if (IsNullOrWhiteSpace(scanCodeTimeOut))
@@ -130,7 +130,7 @@ namespace GlobalParams
             }
             GlobalStatic._ScanCodeTimeOut = Exetension.ToIntGlobal(scanCodeTimeOut, 50);
 
-            string keyBoardDebug = (string)GetSetUpIni3(LookupString(1264));
+            string keyBoardDebug = GetSetUpIni(LookupString(1264));
             if (IsNullOrWhiteSpace(keyBoardDebug))
             {
                 keyBoardDebug = (string)LookupString(1066);
@@ -138,7 +138,7 @@ namespace GlobalParams
             }
             GlobalStatic._KeyBoardDebug = ToBoolValue(keyBoardDebug, LookupString(990));
 
-            string payEnable = (string)GetSetUpIni3(LookupString(1294));
+            string payEnable = GetSetUpIni(LookupString(1294));
             if (IsNullOrWhiteSpace(payEnable))
             {
                 payEnable = (string)LookupString(990);
@@ -146,32 +146,32 @@ namespace GlobalParams
             }
             GlobalStatic._isPayEnable = ToBoolValue(payEnable, LookupString(990));
 
-            GlobalStatic._EnableInspireScanCode = ToBoolValue(GetSetUpIni3(LookupString(1320)), LookupString(990));
-            GlobalStatic._EnabelSerialPortScanCode = ToBoolValue(GetSetUpIni3(LookupString(1366)), LookupString(990));
-            GlobalStatic._SerialPortScanCodeName = (string)GetSetUpIni3(LookupString(1418));
-            GlobalStatic._ScanCodeAutoPay = ToBoolValue(GetSetUpIni3(LookupString(1466)), LookupString(990));
+            GlobalStatic._EnableInspireScanCode = ToBoolValue(GetSetUpIni(LookupString(1320)), LookupString(990));
+            GlobalStatic._EnabelSerialPortScanCode = ToBoolValue(GetSetUpIni(LookupString(1366)), LookupString(990));
+            GlobalStatic._SerialPortScanCodeName = GetSetUpIni(LookupString(1418));
+            GlobalStatic._ScanCodeAutoPay = ToBoolValue(GetSetUpIni(LookupString(1466)), LookupString(990));
 
-            GlobalStatic._KeysReceiveMoeny = (M_HotKey)ReadHotKey(LookupString(1500));
-            GlobalStatic._KeysOrderDetail = (M_HotKey)ReadHotKey(LookupString(1536));
-            GlobalStatic._KeyHideShowKeyBoard = (M_HotKey)ReadHotKey(LookupString(1570));
-            GlobalStatic._KeyLockPort = (M_HotKey)ReadHotKey(LookupString(1612));
-            GlobalStatic._KeyOpenTool = (M_HotKey)ReadHotKey(LookupString(1638));
-            GlobalStatic._KeyNumberOne = (M_HotKey)ReadHotKey(LookupString(1664));
-            GlobalStatic._KeyNumberTwo = (M_HotKey)ReadHotKey(LookupString(1692));
-            GlobalStatic._KeyReFundPage = (M_HotKey)ReadHotKey(LookupString(1720));
-            GlobalStatic._KeySumPage = (M_HotKey)ReadHotKey(LookupString(1750));
-            GlobalStatic._KeyCloseForm = (M_HotKey)ReadHotKey(LookupString(1774));
-            GlobalStatic._KeyReceiveMoeny = (M_HotKey)ReadHotKey(LookupString(1802));
-            GlobalStatic._KeyOpenSet = (M_HotKey)ReadHotKey(LookupString(1836));
-            GlobalStatic._KeyDetailPort = (M_HotKey)ReadHotKey(LookupString(1860));
-            GlobalStatic._KeyJiaojieban = (M_HotKey)ReadHotKey(LookupString(1890));
+            GlobalStatic._KeysReceiveMoeny = ReadHotKey(LookupString(1500));
+            GlobalStatic._KeysOrderDetail = ReadHotKey(LookupString(1536));
+            GlobalStatic._KeyHideShowKeyBoard = ReadHotKey(LookupString(1570));
+            GlobalStatic._KeyLockPort = ReadHotKey(LookupString(1612));
+            GlobalStatic._KeyOpenTool = ReadHotKey(LookupString(1638));
+            GlobalStatic._KeyNumberOne = ReadHotKey(LookupString(1664));
+            GlobalStatic._KeyNumberTwo = ReadHotKey(LookupString(1692));
+            GlobalStatic._KeyReFundPage = ReadHotKey(LookupString(1720));
+            GlobalStatic._KeySumPage = ReadHotKey(LookupString(1750));
+            GlobalStatic._KeyCloseForm = ReadHotKey(LookupString(1774));
+            GlobalStatic._KeyReceiveMoeny = ReadHotKey(LookupString(1802));
+            GlobalStatic._KeyOpenSet = ReadHotKey(LookupString(1836));
+            GlobalStatic._KeyDetailPort = ReadHotKey(LookupString(1860));
+            GlobalStatic._KeyJiaojieban = ReadHotKey(LookupString(1890));
 
             GlobalStatic._M_HotKey_Maps = GetM_HotKey_Maps();
-            GlobalStatic._IsAutoRun = ToBoolValue(GetSetUpIni3(LookupString(1920)), LookupString(990));
+            GlobalStatic._IsAutoRun = ToBoolValue(GetSetUpIni(LookupString(1920)), LookupString(990));
 
             // The file is written with the number 1, but the in-memory value comes from the true
             // token. Change both together to keep the first run and later runs consistent.
-            string protectProcess = (string)GetSetUpIni3(LookupString(1942));
+            string protectProcess = GetSetUpIni(LookupString(1942));
             if (IsNullOrWhiteSpace(protectProcess))
             {
                 protectProcess = (string)LookupString(990);
@@ -180,14 +180,14 @@ namespace GlobalParams
             GlobalStatic._IsProtectProcess = ToBoolValue(protectProcess, LookupString(990));
 
             // If the entry is missing or not a number, the size type falls back to 2.
-            GlobalStatic._IsXuanfuSizeType = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(1978)), 2);
+            GlobalStatic._IsXuanfuSizeType = Exetension.ToIntGlobal(GetSetUpIni(LookupString(1978)), 2);
 
-            string startVoliceService = (string)GetSetUpIni3(LookupString(2014));
+            string startVoliceService = GetSetUpIni(LookupString(2014));
             // Like the scan-code flags above, a blank entry turns the voice service on without
             // writing a value.
             GlobalStatic._IsStartVoliceService = IsNullOrWhiteSpace(startVoliceService) || ToBoolValue(NormalizeText(startVoliceService), LookupString(990));
 
-            string soundType = (string)GetSetUpIni3(LookupString(2058));
+            string soundType = GetSetUpIni(LookupString(2058));
             if (IsNullOrWhiteSpace(soundType))
             {
                 soundType = (string)LookupString(1066);
@@ -195,7 +195,7 @@ namespace GlobalParams
             }
             GlobalStatic._SoundType = Exetension.ToIntGlobal(soundType, 0);
 
-            string soundSpeed = (string)GetSetUpIni3(LookupString(2080));
+            string soundSpeed = GetSetUpIni(LookupString(2080));
             if (IsNullOrWhiteSpace(soundSpeed))
             {
                 soundSpeed = (string)LookupString(1066);
@@ -209,7 +209,7 @@ namespace GlobalParams
             if (GlobalStatic._SoundSpeed > 4)
                 GlobalStatic._SoundSpeed = 4;
 
-            string soundAlipay = (string)GetSetUpIni3(LookupString(2104));
+            string soundAlipay = GetSetUpIni(LookupString(2104));
             if (IsNullOrWhiteSpace(soundAlipay))
             {
                 soundAlipay = (string)LookupString(990);
@@ -219,7 +219,7 @@ namespace GlobalParams
             // the parse fallback.
             GlobalStatic._SoundAlipay = Exetension.ToIntGlobal(soundAlipay, 1);
 
-            string soundWX = (string)GetSetUpIni3(LookupString(2130));
+            string soundWX = GetSetUpIni(LookupString(2130));
             if (IsNullOrWhiteSpace(soundWX))
             {
                 soundWX = (string)LookupString(990);
@@ -227,7 +227,7 @@ namespace GlobalParams
             }
             GlobalStatic._SoundWX = Exetension.ToIntGlobal(soundWX, 1);
 
-            string soundYunShanFu = (string)GetSetUpIni3(LookupString(2148));
+            string soundYunShanFu = GetSetUpIni(LookupString(2148));
             if (IsNullOrWhiteSpace(soundYunShanFu))
             {
                 soundYunShanFu = (string)LookupString(990);
@@ -235,24 +235,24 @@ namespace GlobalParams
             }
             GlobalStatic._SoundYunShanFu = Exetension.ToIntGlobal(soundYunShanFu, 1);
 
-            string receiveSuccessAutoClose = (string)GetSetUpIni3(LookupString(2180));
+            string receiveSuccessAutoClose = GetSetUpIni(LookupString(2180));
             // A blank entry turns auto-close on. The close delay then falls back to 1 when
             // missing.
             GlobalStatic._ReceiveSuccessAutoClose = IsNullOrWhiteSpace(receiveSuccessAutoClose) || ToBoolValue(NormalizeText(receiveSuccessAutoClose), LookupString(990));
 
-            GlobalStatic._CloseFormAutoTime = Exetension.ObjectToDecimal(GetSetUpIni3(LookupString(2230)), 1m);
-            GlobalStatic._printerType = (M_PrinterType)ObjectToInt(GetSetUpIni3(LookupString(2268)));
-            GlobalStatic._LPTNumber = (string)GetSetUpIni3(LookupString(2294));
-            GlobalStatic._PrinterPort = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2316)), 0);
-            GlobalStatic._PrinterIP = (string)GetSetUpIni3(LookupString(2342));
-            GlobalStatic._PayPrintEnable = ToBoolValue(GetSetUpIni3(LookupString(2364)), LookupString(990));
-            GlobalStatic._PayPrinterTime = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2396)), 1);
-            GlobalStatic._RefundPrinterEnable = ToBoolValue(GetSetUpIni3(LookupString(2428)), LookupString(990));
-            GlobalStatic._RefundPrinterTime = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2470)), 1);
+            GlobalStatic._CloseFormAutoTime = Exetension.ObjectToDecimal(GetSetUpIni(LookupString(2230)), 1m);
+            GlobalStatic._printerType = (M_PrinterType)ObjectToInt(GetSetUpIni(LookupString(2268)));
+            GlobalStatic._LPTNumber = GetSetUpIni(LookupString(2294));
+            GlobalStatic._PrinterPort = Exetension.ToIntGlobal(GetSetUpIni(LookupString(2316)), 0);
+            GlobalStatic._PrinterIP = GetSetUpIni(LookupString(2342));
+            GlobalStatic._PayPrintEnable = ToBoolValue(GetSetUpIni(LookupString(2364)), LookupString(990));
+            GlobalStatic._PayPrinterTime = Exetension.ToIntGlobal(GetSetUpIni(LookupString(2396)), 1);
+            GlobalStatic._RefundPrinterEnable = ToBoolValue(GetSetUpIni(LookupString(2428)), LookupString(990));
+            GlobalStatic._RefundPrinterTime = Exetension.ToIntGlobal(GetSetUpIni(LookupString(2470)), 1);
 
             // The file gets 0, and the in-memory value is taken from the token used elsewhere as
             // the false/zero default. Both must name the same recognition type.
-            string currentMoneyRec = (string)GetSetUpIni3(LookupString(2508));
+            string currentMoneyRec = GetSetUpIni(LookupString(2508));
             if (IsNullOrWhiteSpace(currentMoneyRec))
             {
                 SetSetUpIni(LookupString(2508), 0);
@@ -260,25 +260,25 @@ namespace GlobalParams
             }
             GlobalStatic._CurrentMoneyRec = (M_RecoginzeMoneyType)ObjectToInt(currentMoneyRec);
 
-            GlobalStatic._OCRX = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2542)), 0);
-            GlobalStatic._OCRY = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2554)), 0);
-            GlobalStatic._OCRWidth = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2566)), 0);
-            GlobalStatic._OCRHeight = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2586)), 0);
+            GlobalStatic._OCRX = Exetension.ToIntGlobal(GetSetUpIni(LookupString(2542)), 0);
+            GlobalStatic._OCRY = Exetension.ToIntGlobal(GetSetUpIni(LookupString(2554)), 0);
+            GlobalStatic._OCRWidth = Exetension.ToIntGlobal(GetSetUpIni(LookupString(2566)), 0);
+            GlobalStatic._OCRHeight = Exetension.ToIntGlobal(GetSetUpIni(LookupString(2586)), 0);
 
-            string ocrMillSecond = (string)GetSetUpIni3(LookupString(2608));
+            string ocrMillSecond = GetSetUpIni(LookupString(2608));
             if (IsNullOrWhiteSpace(ocrMillSecond))
             {
                 SetSetUpIni(LookupString(2608), 1000);
             }
             GlobalStatic._OCRMillSecond = Exetension.ToIntGlobal(ocrMillSecond, 1000);
 
-            GlobalStatic._OCRWindowClassInfo = (string)GetSetUpIni3(LookupString(2638));
-            GlobalStatic._FormclassName = (string)GetSetUpIni3(LookupString(2678));
-            GlobalStatic._FormLoaction = (string)GetSetUpIni3(LookupString(2708));
-            GlobalStatic._FormText = (string)GetSetUpIni3(LookupString(2736));
-            GlobalStatic._FormCindex = (string)GetSetUpIni3(LookupString(2756));
+            GlobalStatic._OCRWindowClassInfo = GetSetUpIni(LookupString(2638));
+            GlobalStatic._FormclassName = GetSetUpIni(LookupString(2678));
+            GlobalStatic._FormLoaction = GetSetUpIni(LookupString(2708));
+            GlobalStatic._FormText = GetSetUpIni(LookupString(2736));
+            GlobalStatic._FormCindex = GetSetUpIni(LookupString(2756));
 
-            string formErrorRange = (string)GetSetUpIni3(LookupString(2780));
+            string formErrorRange = GetSetUpIni(LookupString(2780));
             // The number 20 written here and the token assigned on the next line both stand for
             // the default range. ToIntGlobal's fallback is 20 as well.
             if (IsNullOrWhiteSpace(formErrorRange))
@@ -288,7 +288,7 @@ namespace GlobalParams
             }
             GlobalStatic._FormErrorRange = Exetension.ToIntGlobal(formErrorRange, 20);
 
-            string formErrorRangeVertical = (string)GetSetUpIni3(LookupString(2820));
+            string formErrorRangeVertical = GetSetUpIni(LookupString(2820));
             if (IsNullOrWhiteSpace(formErrorRangeVertical))
             {
                 SetSetUpIni(LookupString(2820), 20);
@@ -296,18 +296,18 @@ namespace GlobalParams
             }
             GlobalStatic._FormErrorRangeVertical = Exetension.ToIntGlobal(formErrorRangeVertical, 20);
 
-            GlobalStatic._FormWindowDisplay = (string)GetSetUpIni3(LookupString(2868));
-            GlobalStatic._FormTimeRead = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(2906)), 100);
+            GlobalStatic._FormWindowDisplay = GetSetUpIni(LookupString(2868));
+            GlobalStatic._FormTimeRead = Exetension.ToIntGlobal(GetSetUpIni(LookupString(2906)), 100);
 
-            string formReginzeMoneyExt = (string)GetSetUpIni3(LookupString(2934));
+            string formReginzeMoneyExt = GetSetUpIni(LookupString(2934));
             if (IsNullOrWhiteSpace(formReginzeMoneyExt))
             {
                 SetSetUpIni(LookupString(2934), 1);
             }
             GlobalStatic._FormReginzeMoneyExt = Exetension.ToIntGlobal(formReginzeMoneyExt, 1);
 
-            GlobalStatic._VirtualPortNameIn = (string)GetSetUpIni3(LookupString(2976));
-            string virtualPortBaurateIn = (string)GetSetUpIni3(LookupString(3014));
+            GlobalStatic._VirtualPortNameIn = GetSetUpIni(LookupString(2976));
+            string virtualPortBaurateIn = GetSetUpIni(LookupString(3014));
             // Missing baud rates for both virtual ports are written as 9600 and parsed with the
             // same fallback.
             if (IsNullOrWhiteSpace(virtualPortBaurateIn))
@@ -316,17 +316,17 @@ namespace GlobalParams
             }
             GlobalStatic._VirtualPortBaurateIn = Exetension.ToIntGlobal(virtualPortBaurateIn, 9600);
 
-            GlobalStatic._VirtualPortNameOut = (string)GetSetUpIni3(LookupString(3058));
-            string virtualPortBaurateOut = (string)GetSetUpIni3(LookupString(3098));
+            GlobalStatic._VirtualPortNameOut = GetSetUpIni(LookupString(3058));
+            string virtualPortBaurateOut = GetSetUpIni(LookupString(3098));
             if (IsNullOrWhiteSpace(virtualPortBaurateOut))
             {
                 SetSetUpIni(LookupString(3098), 9600);
             }
             GlobalStatic._VirtualPortBaurateOut = Exetension.ToIntGlobal(virtualPortBaurateOut, 9600);
 
-            GlobalStatic._LedSerialPortMoney = (string)GetSetUpIni3(LookupString(3144));
+            GlobalStatic._LedSerialPortMoney = GetSetUpIni(LookupString(3144));
 
-            string serailMoitorSRegex = (string)GetSetUpIni3(LookupString(3184));
+            string serailMoitorSRegex = GetSetUpIni(LookupString(3184));
             // The default is whatever GlobalStatic already holds. That value is persisted on the
             // first run, so the field's initial value acts as the shipped default.
             if (IsNullOrWhiteSpace(serailMoitorSRegex))
@@ -336,7 +336,7 @@ namespace GlobalParams
             }
             GlobalStatic._SerailMoitorSRegex = serailMoitorSRegex;
 
-            string ledSerialPortTimeOut = (string)GetSetUpIni3(LookupString(3224));
+            string ledSerialPortTimeOut = GetSetUpIni(LookupString(3224));
             // The current static timeout is used as the default here too. The fallback 20 applies
             // only when the stored text does not parse.
             if (IsNullOrWhiteSpace(ledSerialPortTimeOut))
@@ -346,7 +346,7 @@ namespace GlobalParams
             }
             GlobalStatic._LedSerialPortTimeOut = Exetension.ToIntGlobal(ledSerialPortTimeOut, 20);
 
-            string ledReginizeMoneyCommand = (string)GetSetUpIni3(LookupString(3268));
+            string ledReginizeMoneyCommand = GetSetUpIni(LookupString(3268));
             // Unlike most flags, a missing entry here is persisted as the false token and the
             // value set directly to false.
             if (!IsNullOrWhiteSpace(ledReginizeMoneyCommand))
@@ -359,41 +359,41 @@ namespace GlobalParams
                 GlobalStatic._LedReginizeMoneyCommand = false;
             }
 
-            GlobalStatic._IsPayWayBill = ToBoolValue(GetSetUpIni3(LookupString(3318)), LookupString(990));
+            GlobalStatic._IsPayWayBill = ToBoolValue(GetSetUpIni(LookupString(3318)), LookupString(990));
 
             GlobalStatic._ClearTablesTongyong = GetClearTable((string)LookupString(3346));
             GlobalStatic._ClearTableYunshanfu = GetClearTable((string)LookupString(3386));
             GlobalStatic._ClearTableWeChat = GetClearTable((string)LookupString(3428));
             GlobalStatic._ClearTableZhifubao = GetClearTable((string)LookupString(3464));
 
-            GlobalStatic._ReceiveMoenyVisable = ToBoolValue(GetSetUpIni3(LookupString(3504)), LookupString(990));
-            GlobalStatic._RegisterCode = (string)GetSetUpIni3(LookupString(3546));
-            GlobalStatic._Paid_sendkey_timeout = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(3574)), 100);
-            GlobalStatic._KeyBoardScanJiaqiangRegex = (string)GetSetUpIni3(LookupString(3618));
-            GlobalStatic._KeyBoardType = (M_KeyBoardType)Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(3672)), 1);
+            GlobalStatic._ReceiveMoenyVisable = ToBoolValue(GetSetUpIni(LookupString(3504)), LookupString(990));
+            GlobalStatic._RegisterCode = GetSetUpIni(LookupString(3546));
+            GlobalStatic._Paid_sendkey_timeout = Exetension.ToIntGlobal(GetSetUpIni(LookupString(3574)), 100);
+            GlobalStatic._KeyBoardScanJiaqiangRegex = GetSetUpIni(LookupString(3618));
+            GlobalStatic._KeyBoardType = (M_KeyBoardType)Exetension.ToIntGlobal(GetSetUpIni(LookupString(3672)), 1);
 
             // GetSetUpIni2 returns null only for an absent key. An empty value is left alone. Either
             // way the in-memory ignore-version is reset to empty on every start.
-            string ignoreVersion = (string)GetSetUpIni2(LookupString(3700));
+            string ignoreVersion = GetSetUpIni2(LookupString(3700));
             if (ignoreVersion == null)
             {
                 SetIniValue(LookupString(3700), "");
             }
             GlobalStatic._IgnoreVersion = "";
 
-            GlobalStatic._FormControlRectangleNew = GetRectangle(GetSetUpIni3(LookupString(3730)));
-            GlobalStatic._FormControlClassNameNew = (string)GetSetUpIni3(LookupString(3780));
-            GlobalStatic._FormControlPatrentRectangleNew = GetRectangle(GetSetUpIni3(LookupString(3830)));
-            GlobalStatic._FormControlParentClassNameNew = (string)GetSetUpIni3(LookupString(3894));
-            GlobalStatic._FormControlParentTextNew = (string)GetSetUpIni3(LookupString(3956));
-            GlobalStatic._FormControlPosionNew = GetPoint(GetSetUpIni3(LookupString(4008)));
+            GlobalStatic._FormControlRectangleNew = GetRectangle(GetSetUpIni(LookupString(3730)));
+            GlobalStatic._FormControlClassNameNew = GetSetUpIni(LookupString(3780));
+            GlobalStatic._FormControlPatrentRectangleNew = GetRectangle(GetSetUpIni(LookupString(3830)));
+            GlobalStatic._FormControlParentClassNameNew = GetSetUpIni(LookupString(3894));
+            GlobalStatic._FormControlParentTextNew = GetSetUpIni(LookupString(3956));
+            GlobalStatic._FormControlPosionNew = GetPoint(GetSetUpIni(LookupString(4008)));
 
             // The default encoding is assigned before the try block, so a name ResolveEncoding
             // rejects keeps the default instead of leaving the field unset.
             GlobalStatic._PrinterEncodeing = (Encoding)ResolveEncoding(LookupString(4052));
             try
             {
-                string printerEncodeing = (string)GetSetUpIni3(LookupString(4070));
+                string printerEncodeing = GetSetUpIni(LookupString(4070));
                 if (IsNullOrWhiteSpace(printerEncodeing))
                 {
                     // Only a missing entry is filled in. A stored but unresolvable name stays in
@@ -410,7 +410,7 @@ namespace GlobalParams
             {
             }
 
-            string codeReturnRegex = (string)GetSetUpIni3(LookupString(4106));
+            string codeReturnRegex = GetSetUpIni(LookupString(4106));
             // A missing regex is persisted from the current static default, and a present one is
             // applied. The same pattern is used for the URL host below.
             if (!IsNullOrWhiteSpace(codeReturnRegex))
@@ -422,7 +422,7 @@ namespace GlobalParams
                 SetIniValue(LookupString(4106), GlobalStatic._CodeReturnRegex);
             }
 
-            string urlHost = (string)GetSetUpIni3(LookupString(4140));
+            string urlHost = GetSetUpIni(LookupString(4140));
             if (IsNullOrWhiteSpace(urlHost))
             {
                 SetIniValue(LookupString(4140), GlobalStatic._URLHost);
@@ -432,20 +432,20 @@ namespace GlobalParams
                 GlobalStatic._URLHost = urlHost;
             }
 
-            string updateNext = (string)GetSetUpIni3(LookupString(4158));
+            string updateNext = GetSetUpIni(LookupString(4158));
             // The compare token here is the false token, so update-next is true when the entry is
             // blank or holds anything other than that token.
             GlobalStatic._IsUpdateNext = IsNullOrWhiteSpace(updateNext) || !ToBoolValue(updateNext, LookupString(1066));
 
-            GlobalStatic._LastLoginRoleName = (string)GetSetUpIni3(LookupString(4186));
-            GlobalStatic._LastLoginRoleID = (string)GetSetUpIni3(LookupString(4224));
-            GlobalStatic._LastLoginShopNo = (string)GetSetUpIni3(LookupString(4258));
-            GlobalStatic._LastLoginShopName = (string)GetSetUpIni3(LookupString(4292));
-            GlobalStatic._TransPrinterEnable = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(4330)), 0);
-            GlobalStatic._TransPrinterIPOrCom = (string)GetSetUpIni3(LookupString(4370));
-            GlobalStatic._TransBaurateOrPort = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(4412)), 9600);
+            GlobalStatic._LastLoginRoleName = GetSetUpIni(LookupString(4186));
+            GlobalStatic._LastLoginRoleID = GetSetUpIni(LookupString(4224));
+            GlobalStatic._LastLoginShopNo = GetSetUpIni(LookupString(4258));
+            GlobalStatic._LastLoginShopName = GetSetUpIni(LookupString(4292));
+            GlobalStatic._TransPrinterEnable = Exetension.ToIntGlobal(GetSetUpIni(LookupString(4330)), 0);
+            GlobalStatic._TransPrinterIPOrCom = GetSetUpIni(LookupString(4370));
+            GlobalStatic._TransBaurateOrPort = Exetension.ToIntGlobal(GetSetUpIni(LookupString(4412)), 9600);
 
-            string imageOCRDisturb = (string)GetSetUpIni3(LookupString(4452));
+            string imageOCRDisturb = GetSetUpIni(LookupString(4452));
             // If missing, the default DisturbImage text is written to the file, while the
             // in-memory value is parsed from what was read.
             if (IsNullOrWhiteSpace(imageOCRDisturb))
@@ -456,14 +456,14 @@ namespace GlobalParams
 
             // An absent key is written as empty. Whatever was read, including null, goes to
             // ToColor.
-            string colorMoneyOCR = (string)GetSetUpIni2(LookupString(4486));
+            string colorMoneyOCR = GetSetUpIni2(LookupString(4486));
             if (colorMoneyOCR == null)
             {
                 SetIniValue(LookupString(4486), "");
             }
             GlobalStatic._ColorMoney_OCR = Exetension.ToColor(colorMoneyOCR);
 
-            string chengyi6 = (string)GetSetUpIni3(LookupString(4518));
+            string chengyi6 = GetSetUpIni(LookupString(4518));
             if (IsNullOrWhiteSpace(chengyi6))
             {
                 chengyi6 = (string)LookupString(990);
@@ -471,7 +471,7 @@ namespace GlobalParams
             }
             GlobalStatic._IsChengyi6 = ToBoolValue(chengyi6, LookupString(990));
 
-            string optionA = (string)GetSetUpIni3(LookupString(4542));
+            string optionA = GetSetUpIni(LookupString(4542));
             if (IsNullOrWhiteSpace(optionA))
             {
                 optionA = (string)LookupString(1066);
@@ -479,7 +479,7 @@ namespace GlobalParams
             }
             GlobalStatic.flagFive = ToBoolValue(optionA, LookupString(990));
 
-            string optionB = (string)GetSetUpIni3(LookupString(4568));
+            string optionB = GetSetUpIni(LookupString(4568));
             if (IsNullOrWhiteSpace(optionB))
             {
                 optionB = (string)LookupString(1066);
@@ -487,7 +487,7 @@ namespace GlobalParams
             }
             GlobalStatic.flagSix = ToBoolValue(optionB, LookupString(990));
 
-            string usbScanCodeAtPayment = (string)GetSetUpIni3(LookupString(4600));
+            string usbScanCodeAtPayment = GetSetUpIni(LookupString(4600));
             if (IsNullOrWhiteSpace(usbScanCodeAtPayment))
             {
                 usbScanCodeAtPayment = (string)LookupString(1066);
@@ -497,7 +497,7 @@ namespace GlobalParams
 
             // Absent keys become empty strings both in the file and in memory. An existing empty
             // value is kept as it is.
-            string extendedText = (string)GetSetUpIni2(LookupString(4644));
+            string extendedText = GetSetUpIni2(LookupString(4644));
             if (extendedText == null)
             {
                 extendedText = "";
@@ -505,7 +505,7 @@ namespace GlobalParams
             }
             GlobalStatic._IgnoreScanCodeRegex = extendedText;
 
-            string delayedStartUP = (string)GetSetUpIni3(LookupString(4686));
+            string delayedStartUP = GetSetUpIni(LookupString(4686));
             if (IsNullOrWhiteSpace(delayedStartUP))
             {
                 delayedStartUP = (string)LookupString(1066);
@@ -513,9 +513,9 @@ namespace GlobalParams
             }
             GlobalStatic._DelayedStartUP = ToBoolValue(delayedStartUP, LookupString(990));
 
-            GlobalStatic._DelayedStartName = (string)GetSetUpIni3(LookupString(4718));
+            GlobalStatic._DelayedStartName = GetSetUpIni(LookupString(4718));
 
-            string delayedStartTime = (string)GetSetUpIni3(LookupString(4754));
+            string delayedStartTime = GetSetUpIni(LookupString(4754));
             // A specific stored token is treated the same as a blank entry and replaced with the
             // default token. If parsing fails, the fallback is 2.
             if (IsNullOrWhiteSpace(delayedStartTime) || delayedStartTime == LookupString(4790))
@@ -525,7 +525,7 @@ namespace GlobalParams
             }
             GlobalStatic._DelayedStartTime = Exetension.ToIntGlobal(delayedStartTime, 2);
 
-            string extendedPath = (string)GetSetUpIni2(LookupString(4802));
+            string extendedPath = GetSetUpIni2(LookupString(4802));
             if (extendedPath == null)
             {
                 extendedPath = "";
@@ -533,7 +533,7 @@ namespace GlobalParams
             }
             GlobalStatic.lastImagePath = (string)NormalizeText(extendedPath);
 
-            string enableHookEnter = (string)GetSetUpIni3(LookupString(4842));
+            string enableHookEnter = GetSetUpIni(LookupString(4842));
             if (IsNullOrWhiteSpace(enableHookEnter))
             {
                 enableHookEnter = (string)LookupString(1066);
@@ -541,15 +541,15 @@ namespace GlobalParams
             }
             GlobalStatic._EnableHookEnter = ToBoolValue(enableHookEnter, LookupString(990));
 
-            GlobalStatic._FormclassName_Read = (string)GetSetUpIni3(LookupString(4876));
-            GlobalStatic._FormLoaction_Read = (string)GetSetUpIni3(LookupString(4916));
-            GlobalStatic._FormText_Read = (string)GetSetUpIni3(LookupString(4954));
-            GlobalStatic._FormCindex_Read = (string)GetSetUpIni3(LookupString(4984));
-            GlobalStatic._FormWindowDisplay_Read = (string)GetSetUpIni3(LookupString(5018));
-            GlobalStatic._FormErrorRange_Read = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5066)), 20);
-            GlobalStatic._FocusWindowClassInfo = (string)GetSetUpIni3(LookupString(5108));
+            GlobalStatic._FormclassName_Read = GetSetUpIni(LookupString(4876));
+            GlobalStatic._FormLoaction_Read = GetSetUpIni(LookupString(4916));
+            GlobalStatic._FormText_Read = GetSetUpIni(LookupString(4954));
+            GlobalStatic._FormCindex_Read = GetSetUpIni(LookupString(4984));
+            GlobalStatic._FormWindowDisplay_Read = GetSetUpIni(LookupString(5018));
+            GlobalStatic._FormErrorRange_Read = Exetension.ToIntGlobal(GetSetUpIni(LookupString(5066)), 20);
+            GlobalStatic._FocusWindowClassInfo = GetSetUpIni(LookupString(5108));
 
-            string optionC = (string)GetSetUpIni3(LookupString(5152));
+            string optionC = GetSetUpIni(LookupString(5152));
             if (IsNullOrWhiteSpace(optionC))
             {
                 optionC = (string)LookupString(1066);
@@ -559,7 +559,7 @@ namespace GlobalParams
 
             // A missing interval is written from a token, and 10000 is used only if that text does
             // not parse.
-            string checkInterval = (string)GetSetUpIni3(LookupString(5192));
+            string checkInterval = GetSetUpIni(LookupString(5192));
             if (IsNullOrWhiteSpace(checkInterval))
             {
                 checkInterval = (string)LookupString(5238);
@@ -573,7 +573,7 @@ namespace GlobalParams
                 GlobalStatic.HttpWebRequestTimeout = 5000;
             }
 
-            string savePicture = (string)GetSetUpIni3(LookupString(5252));
+            string savePicture = GetSetUpIni(LookupString(5252));
             if (IsNullOrWhiteSpace(savePicture))
             {
                 savePicture = (string)LookupString(1066);
@@ -581,7 +581,7 @@ namespace GlobalParams
             }
             GlobalStatic._IsSavePicture = ToBoolValue(savePicture, LookupString(990));
 
-            string focusSoftPath = (string)GetSetUpIni2(LookupString(5282));
+            string focusSoftPath = GetSetUpIni2(LookupString(5282));
             if (focusSoftPath == null)
             {
                 focusSoftPath = "";
@@ -591,7 +591,7 @@ namespace GlobalParams
 
             // The null check means only an absent key gets the true default. A key present with an
             // empty value is passed to ToBoolValue unchanged.
-            string noFocusMode = (string)GetSetUpIni2(LookupString(5312));
+            string noFocusMode = GetSetUpIni2(LookupString(5312));
             if (noFocusMode == null)
             {
                 noFocusMode = (string)LookupString(990);
@@ -600,7 +600,7 @@ namespace GlobalParams
             GlobalStatic._IsNoFocusMode = ToBoolValue(noFocusMode, LookupString(990));
 
             // The same absent-key rule applies here: only an absent key gets the true default.
-            string focusPosionClose = (string)GetSetUpIni2(LookupString(5342));
+            string focusPosionClose = GetSetUpIni2(LookupString(5342));
             if (focusPosionClose == null)
             {
                 focusPosionClose = (string)LookupString(990);
@@ -608,7 +608,7 @@ namespace GlobalParams
             }
             GlobalStatic._FocusPosionClose = ToBoolValue(focusPosionClose, LookupString(990));
 
-            string logUrlAddress = (string)GetSetUpIni3(LookupString(5378));
+            string logUrlAddress = GetSetUpIni(LookupString(5378));
             if (IsNullOrWhiteSpace(logUrlAddress))
             {
                 logUrlAddress = (string)LookupString(1066);
@@ -616,7 +616,7 @@ namespace GlobalParams
             }
             GlobalStatic._LogUrlAddress = ToBoolValue(logUrlAddress, LookupString(990));
 
-            string printerWidth = (string)GetSetUpIni3(LookupString(5408));
+            string printerWidth = GetSetUpIni(LookupString(5408));
             if (IsNullOrWhiteSpace(printerWidth))
             {
                 printerWidth = (string)LookupString(5436);
@@ -626,7 +626,7 @@ namespace GlobalParams
             // unparsable widths.
             GlobalStatic._PrinterWidth = ObjectToInt(printerWidth);
 
-            string manuallyEnterPayCode = (string)GetSetUpIni3(LookupString(5444));
+            string manuallyEnterPayCode = GetSetUpIni(LookupString(5444));
             if (IsNullOrWhiteSpace(manuallyEnterPayCode))
             {
                 manuallyEnterPayCode = (string)LookupString(990);
@@ -634,23 +634,23 @@ namespace GlobalParams
             }
             GlobalStatic._ManuallyEnterPayCode = ToBoolValue(manuallyEnterPayCode, LookupString(990));
 
-            GlobalStatic._LocationPosFilePath = (string)GetSetUpIni3(LookupString(5488));
-            GlobalStatic._LocationDebug = ToBoolValue(GetSetUpIni3(LookupString(5530)), LookupString(990));
-            GlobalStatic._LocationLeft = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5560)), 0);
-            GlobalStatic._LocationTop = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5588)), 0);
-            GlobalStatic._LocationRight = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5614)), 0);
-            GlobalStatic._LocationBottom = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5644)), 0);
+            GlobalStatic._LocationPosFilePath = GetSetUpIni(LookupString(5488));
+            GlobalStatic._LocationDebug = ToBoolValue(GetSetUpIni(LookupString(5530)), LookupString(990));
+            GlobalStatic._LocationLeft = Exetension.ToIntGlobal(GetSetUpIni(LookupString(5560)), 0);
+            GlobalStatic._LocationTop = Exetension.ToIntGlobal(GetSetUpIni(LookupString(5588)), 0);
+            GlobalStatic._LocationRight = Exetension.ToIntGlobal(GetSetUpIni(LookupString(5614)), 0);
+            GlobalStatic._LocationBottom = Exetension.ToIntGlobal(GetSetUpIni(LookupString(5644)), 0);
 
             // Only values above 5 are reset to 0. The result is kept as text, so readers compare
             // strings, not numbers.
-            int locationType = Exetension.ToIntGlobal((string)GetSetUpIni3(LookupString(5676)), 0);
+            int locationType = Exetension.ToIntGlobal(GetSetUpIni(LookupString(5676)), 0);
             if (locationType > 5)
             {
                 locationType = 0;
             }
             GlobalStatic._LocationType = (string)ConcatObject(locationType);
 
-            string logMoneyWindowKeys = (string)GetSetUpIni3(LookupString(5704));
+            string logMoneyWindowKeys = GetSetUpIni(LookupString(5704));
             if (IsNullOrWhiteSpace(logMoneyWindowKeys))
             {
                 logMoneyWindowKeys = (string)LookupString(1066);
@@ -658,7 +658,7 @@ namespace GlobalParams
             }
             GlobalStatic._LogMoneyWindowKeys = ToBoolValue(logMoneyWindowKeys, LookupString(990));
 
-            string saveJietu = (string)GetSetUpIni3(LookupString(5744));
+            string saveJietu = GetSetUpIni(LookupString(5744));
             if (IsNullOrWhiteSpace(saveJietu))
             {
                 saveJietu = (string)LookupString(990);
@@ -667,7 +667,7 @@ namespace GlobalParams
             GlobalStatic._isSaveJietu = ToBoolValue(saveJietu, LookupString(990));
 
             // An absent key is persisted as empty. A present empty value is kept as it is.
-            string catchKeys = (string)GetSetUpIni2(LookupString(5770));
+            string catchKeys = GetSetUpIni2(LookupString(5770));
             if (catchKeys == null)
             {
                 catchKeys = "";

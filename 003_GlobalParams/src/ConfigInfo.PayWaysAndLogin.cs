@@ -90,7 +90,7 @@ namespace GlobalParams
         {
             // Convert.ToInt32 returns 0 for null, so a missing node falls back to _default;
             // non-numeric text throws FormatException.
-            string strValue = GetSetUpIni3(nodeName);
+            string strValue = GetSetUpIni(nodeName);
 
             int getValue = Convert.ToInt32(strValue);
 
@@ -158,12 +158,12 @@ namespace GlobalParams
             if (string.IsNullOrEmpty(GlobalStatic._UserName))
             {
                 //登陆用户名
-                GlobalStatic._UserName = GetSetUpIni3("LoginName");
+                GlobalStatic._UserName = GetSetUpIni("LoginName");
             }
             if (string.IsNullOrEmpty(GlobalStatic._UserPwd))
             {
                 //登陆密码
-                GlobalStatic._UserPwd = GetSetUpIni3("LoginPass");
+                GlobalStatic._UserPwd = GetSetUpIni("LoginPass");
             }
         }
     }
