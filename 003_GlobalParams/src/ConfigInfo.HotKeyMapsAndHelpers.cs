@@ -170,14 +170,9 @@ namespace GlobalParams
             return ScreenHelper.GetScreenPoint(_point);
         }
 
-        internal static object ConcatThree(object d, object o, object t)
+        internal static string ConcatThree(object d, object o, object t)
         {
             return string.Concat(d, o, t);
-        }
-
-        internal static void SetIniValue(object d, object o)
-        {
-            SetSetUpIni((string)d, (string)o);
         }
 
         internal static bool FileExists(object d)
@@ -247,11 +242,6 @@ namespace GlobalParams
         internal static object ConcatObject(object d)
         {
             return string.Concat(d);
-        }
-
-        internal static XmlDocument GetSetUpDocument()
-        {
-            return GetAllSetUpIni;
         }
 
         internal static object ConcatStrings(object d, object o)

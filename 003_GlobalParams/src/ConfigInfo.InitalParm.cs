@@ -78,7 +78,7 @@ namespace GlobalParams
             Point screenFormPoint = GetScreenPoint(_moneyReceivePoint);
             if (screenFormPoint.X != _moneyReceivePoint.X || screenFormPoint.Y != _moneyReceivePoint.Y)
             {
-                SetIniValue(LookupString(88), ConcatThree(screenFormPoint.X, LookupString(82), screenFormPoint.Y));
+                SetSetUpIni(LookupString(88), ConcatThree(screenFormPoint.X, LookupString(82), screenFormPoint.Y));
                 _moneyReceivePoint = screenFormPoint;
             }
 
@@ -88,7 +88,7 @@ namespace GlobalParams
             Point screenOriginPoint = GetScreenPoint(originPoint);
             if (screenOriginPoint.X != originPoint.X || screenOriginPoint.Y != originPoint.Y)
             {
-                SetIniValue(LookupString(58), ConcatThree(screenOriginPoint.X, LookupString(82), screenOriginPoint.Y));
+                SetSetUpIni(LookupString(58), ConcatThree(screenOriginPoint.X, LookupString(82), screenOriginPoint.Y));
                 originPoint = screenOriginPoint;
             }
 
@@ -105,7 +105,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(loginType))
             {
                 loginType = (string)LookupString(1066);
-                SetIniValue(LookupString(1044), loginType);
+                SetSetUpIni(LookupString(1044), loginType);
             }
             GlobalStatic._LoginType = Exetension.ToIntGlobal(loginType, 0);
 
@@ -134,7 +134,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(keyBoardDebug))
             {
                 keyBoardDebug = (string)LookupString(1066);
-                SetIniValue(LookupString(1264), keyBoardDebug);
+                SetSetUpIni(LookupString(1264), keyBoardDebug);
             }
             GlobalStatic._KeyBoardDebug = ToBoolValue(keyBoardDebug, LookupString(990));
 
@@ -142,7 +142,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(payEnable))
             {
                 payEnable = (string)LookupString(990);
-                SetIniValue(LookupString(1294), payEnable);
+                SetSetUpIni(LookupString(1294), payEnable);
             }
             GlobalStatic._isPayEnable = ToBoolValue(payEnable, LookupString(990));
 
@@ -191,7 +191,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(soundType))
             {
                 soundType = (string)LookupString(1066);
-                SetIniValue(LookupString(2058), soundType);
+                SetSetUpIni(LookupString(2058), soundType);
             }
             GlobalStatic._SoundType = Exetension.ToIntGlobal(soundType, 0);
 
@@ -199,7 +199,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(soundSpeed))
             {
                 soundSpeed = (string)LookupString(1066);
-                SetIniValue(LookupString(2080), soundSpeed);
+                SetSetUpIni(LookupString(2080), soundSpeed);
             }
             // Speed is clamped to the range -4 to 4 after parsing. A stored 7 becomes 4 and -9
             // becomes -4. The clamped value is not written back.
@@ -213,7 +213,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(soundAlipay))
             {
                 soundAlipay = (string)LookupString(990);
-                SetIniValue(LookupString(2104), soundAlipay);
+                SetSetUpIni(LookupString(2104), soundAlipay);
             }
             // These three payment-sound entries default to the true token in the file and to 1 in
             // the parse fallback.
@@ -223,7 +223,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(soundWX))
             {
                 soundWX = (string)LookupString(990);
-                SetIniValue(LookupString(2130), soundWX);
+                SetSetUpIni(LookupString(2130), soundWX);
             }
             GlobalStatic._SoundWX = Exetension.ToIntGlobal(soundWX, 1);
 
@@ -231,7 +231,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(soundYunShanFu))
             {
                 soundYunShanFu = (string)LookupString(990);
-                SetIniValue(LookupString(2148), soundYunShanFu);
+                SetSetUpIni(LookupString(2148), soundYunShanFu);
             }
             GlobalStatic._SoundYunShanFu = Exetension.ToIntGlobal(soundYunShanFu, 1);
 
@@ -332,7 +332,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(serailMoitorSRegex))
             {
                 serailMoitorSRegex = GlobalStatic._SerailMoitorSRegex;
-                SetIniValue(LookupString(3184), serailMoitorSRegex);
+                SetSetUpIni(LookupString(3184), serailMoitorSRegex);
             }
             GlobalStatic._SerailMoitorSRegex = serailMoitorSRegex;
 
@@ -355,7 +355,7 @@ namespace GlobalParams
             }
             else
             {
-                SetIniValue(LookupString(3268), LookupString(1066));
+                SetSetUpIni(LookupString(3268), LookupString(1066));
                 GlobalStatic._LedReginizeMoneyCommand = false;
             }
 
@@ -377,7 +377,7 @@ namespace GlobalParams
             string ignoreVersion = GetSetUpIni2(LookupString(3700));
             if (ignoreVersion == null)
             {
-                SetIniValue(LookupString(3700), "");
+                SetSetUpIni(LookupString(3700), "");
             }
             GlobalStatic._IgnoreVersion = "";
 
@@ -398,7 +398,7 @@ namespace GlobalParams
                 {
                     // Only a missing entry is filled in. A stored but unresolvable name stays in
                     // the file and falls back silently.
-                    SetIniValue(LookupString(4070), LookupString(4052));
+                    SetSetUpIni(LookupString(4070), LookupString(4052));
                 }
                 else
                 {
@@ -419,13 +419,13 @@ namespace GlobalParams
             }
             else
             {
-                SetIniValue(LookupString(4106), GlobalStatic._CodeReturnRegex);
+                SetSetUpIni(LookupString(4106), GlobalStatic._CodeReturnRegex);
             }
 
             string urlHost = GetSetUpIni(LookupString(4140));
             if (IsNullOrWhiteSpace(urlHost))
             {
-                SetIniValue(LookupString(4140), GlobalStatic._URLHost);
+                SetSetUpIni(LookupString(4140), GlobalStatic._URLHost);
             }
             else
             {
@@ -450,7 +450,7 @@ namespace GlobalParams
             // in-memory value is parsed from what was read.
             if (IsNullOrWhiteSpace(imageOCRDisturb))
             {
-                SetIniValue(LookupString(4452), default(DisturbImage).ToString());
+                SetSetUpIni(LookupString(4452), default(DisturbImage).ToString());
             }
             GlobalStatic._ImageOCRDisturb = GetDisturbImage(imageOCRDisturb);
 
@@ -459,7 +459,7 @@ namespace GlobalParams
             string colorMoneyOCR = GetSetUpIni2(LookupString(4486));
             if (colorMoneyOCR == null)
             {
-                SetIniValue(LookupString(4486), "");
+                SetSetUpIni(LookupString(4486), "");
             }
             GlobalStatic._ColorMoney_OCR = Exetension.ToColor(colorMoneyOCR);
 
@@ -467,7 +467,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(chengyi6))
             {
                 chengyi6 = (string)LookupString(990);
-                SetIniValue(LookupString(4518), chengyi6);
+                SetSetUpIni(LookupString(4518), chengyi6);
             }
             GlobalStatic._IsChengyi6 = ToBoolValue(chengyi6, LookupString(990));
 
@@ -475,7 +475,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(optionA))
             {
                 optionA = (string)LookupString(1066);
-                SetIniValue(LookupString(4542), optionA);
+                SetSetUpIni(LookupString(4542), optionA);
             }
             GlobalStatic.flagFive = ToBoolValue(optionA, LookupString(990));
 
@@ -483,7 +483,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(optionB))
             {
                 optionB = (string)LookupString(1066);
-                SetIniValue(LookupString(4568), optionB);
+                SetSetUpIni(LookupString(4568), optionB);
             }
             GlobalStatic.flagSix = ToBoolValue(optionB, LookupString(990));
 
@@ -491,7 +491,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(usbScanCodeAtPayment))
             {
                 usbScanCodeAtPayment = (string)LookupString(1066);
-                SetIniValue(LookupString(4600), usbScanCodeAtPayment);
+                SetSetUpIni(LookupString(4600), usbScanCodeAtPayment);
             }
             GlobalStatic._USBScanCodeAtPayment = ToBoolValue(usbScanCodeAtPayment, LookupString(990));
 
@@ -501,7 +501,7 @@ namespace GlobalParams
             if (extendedText == null)
             {
                 extendedText = "";
-                SetIniValue(LookupString(4644), extendedText);
+                SetSetUpIni(LookupString(4644), extendedText);
             }
             GlobalStatic._IgnoreScanCodeRegex = extendedText;
 
@@ -509,7 +509,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(delayedStartUP))
             {
                 delayedStartUP = (string)LookupString(1066);
-                SetIniValue(LookupString(4686), delayedStartUP);
+                SetSetUpIni(LookupString(4686), delayedStartUP);
             }
             GlobalStatic._DelayedStartUP = ToBoolValue(delayedStartUP, LookupString(990));
 
@@ -521,7 +521,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(delayedStartTime) || delayedStartTime == LookupString(4790))
             {
                 delayedStartTime = (string)LookupString(4796);
-                SetIniValue(LookupString(4754), delayedStartTime);
+                SetSetUpIni(LookupString(4754), delayedStartTime);
             }
             GlobalStatic._DelayedStartTime = Exetension.ToIntGlobal(delayedStartTime, 2);
 
@@ -529,7 +529,7 @@ namespace GlobalParams
             if (extendedPath == null)
             {
                 extendedPath = "";
-                SetIniValue(LookupString(4802), extendedPath);
+                SetSetUpIni(LookupString(4802), extendedPath);
             }
             GlobalStatic.lastImagePath = (string)NormalizeText(extendedPath);
 
@@ -537,7 +537,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(enableHookEnter))
             {
                 enableHookEnter = (string)LookupString(1066);
-                SetIniValue(LookupString(4842), enableHookEnter);
+                SetSetUpIni(LookupString(4842), enableHookEnter);
             }
             GlobalStatic._EnableHookEnter = ToBoolValue(enableHookEnter, LookupString(990));
 
@@ -553,7 +553,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(optionC))
             {
                 optionC = (string)LookupString(1066);
-                SetIniValue(LookupString(5152), optionC);
+                SetSetUpIni(LookupString(5152), optionC);
             }
             GlobalStatic.HideWelbenoWatingPngs = ToBoolValue(optionC, LookupString(990));
 
@@ -563,7 +563,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(checkInterval))
             {
                 checkInterval = (string)LookupString(5238);
-                SetIniValue(LookupString(5192), checkInterval);
+                SetSetUpIni(LookupString(5192), checkInterval);
             }
             GlobalStatic.HttpWebRequestTimeout = Exetension.ToIntGlobal(checkInterval, 10000);
             // The interval has a floor of 5000. A stored 3000 runs as 5000, but the file keeps
@@ -577,7 +577,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(savePicture))
             {
                 savePicture = (string)LookupString(1066);
-                SetIniValue(LookupString(5252), LookupString(1066));
+                SetSetUpIni(LookupString(5252), LookupString(1066));
             }
             GlobalStatic._IsSavePicture = ToBoolValue(savePicture, LookupString(990));
 
@@ -585,7 +585,7 @@ namespace GlobalParams
             if (focusSoftPath == null)
             {
                 focusSoftPath = "";
-                SetIniValue(LookupString(5282), focusSoftPath);
+                SetSetUpIni(LookupString(5282), focusSoftPath);
             }
             GlobalStatic._FocusSoftPath = focusSoftPath;
 
@@ -595,7 +595,7 @@ namespace GlobalParams
             if (noFocusMode == null)
             {
                 noFocusMode = (string)LookupString(990);
-                SetIniValue(LookupString(5312), noFocusMode);
+                SetSetUpIni(LookupString(5312), noFocusMode);
             }
             GlobalStatic._IsNoFocusMode = ToBoolValue(noFocusMode, LookupString(990));
 
@@ -604,7 +604,7 @@ namespace GlobalParams
             if (focusPosionClose == null)
             {
                 focusPosionClose = (string)LookupString(990);
-                SetIniValue(LookupString(5342), focusPosionClose);
+                SetSetUpIni(LookupString(5342), focusPosionClose);
             }
             GlobalStatic._FocusPosionClose = ToBoolValue(focusPosionClose, LookupString(990));
 
@@ -612,7 +612,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(logUrlAddress))
             {
                 logUrlAddress = (string)LookupString(1066);
-                SetIniValue(LookupString(5378), logUrlAddress);
+                SetSetUpIni(LookupString(5378), logUrlAddress);
             }
             GlobalStatic._LogUrlAddress = ToBoolValue(logUrlAddress, LookupString(990));
 
@@ -620,7 +620,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(printerWidth))
             {
                 printerWidth = (string)LookupString(5436);
-                SetIniValue(LookupString(5408), printerWidth);
+                SetSetUpIni(LookupString(5408), printerWidth);
             }
             // ObjectToInt is used here instead of ToIntGlobal, so there is no explicit fallback for
             // unparsable widths.
@@ -630,7 +630,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(manuallyEnterPayCode))
             {
                 manuallyEnterPayCode = (string)LookupString(990);
-                SetIniValue(LookupString(5444), manuallyEnterPayCode);
+                SetSetUpIni(LookupString(5444), manuallyEnterPayCode);
             }
             GlobalStatic._ManuallyEnterPayCode = ToBoolValue(manuallyEnterPayCode, LookupString(990));
 
@@ -654,7 +654,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(logMoneyWindowKeys))
             {
                 logMoneyWindowKeys = (string)LookupString(1066);
-                SetIniValue(LookupString(5704), logMoneyWindowKeys);
+                SetSetUpIni(LookupString(5704), logMoneyWindowKeys);
             }
             GlobalStatic._LogMoneyWindowKeys = ToBoolValue(logMoneyWindowKeys, LookupString(990));
 
@@ -662,7 +662,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(saveJietu))
             {
                 saveJietu = (string)LookupString(990);
-                SetIniValue(LookupString(5744), saveJietu);
+                SetSetUpIni(LookupString(5744), saveJietu);
             }
             GlobalStatic._isSaveJietu = ToBoolValue(saveJietu, LookupString(990));
 
@@ -671,7 +671,7 @@ namespace GlobalParams
             if (catchKeys == null)
             {
                 catchKeys = "";
-                SetIniValue(LookupString(5770), catchKeys);
+                SetSetUpIni(LookupString(5770), catchKeys);
             }
             GlobalStatic._catchKeys = catchKeys;
 

@@ -26,7 +26,7 @@ namespace GlobalParams
                 XmlDocument objDoc = null;
                 XmlNode objNode = null;
 
-                objDoc = GetSetUpDocument();
+                objDoc = GetAllSetUpIni;
                 objNode = objDoc.SelectSingleNode("Database");
                 if (objNode != null)
                 {
@@ -55,7 +55,7 @@ namespace GlobalParams
                     SetSetUpPayWay("solvelor", "银行IC", "银嘉IC", "银行CPU");
                     // Reloaded so the nodes written by SetSetUpPayWay are picked up; the earlier
                     // objDoc does not contain them.
-                    objDoc = GetSetUpDocument();
+                    objDoc = GetAllSetUpIni;
                     objNode = objDoc.SelectSingleNode("Database");
                     if (objNode != null)
                     {
