@@ -124,7 +124,7 @@ namespace GlobalParams
         }
 
         /// <summary>
-        /// The helpers below take object and cast inside, so passing the wrong type
+        /// Some helpers below take object and cast inside, so passing the wrong type
         /// fails with InvalidCastException at the call rather than at compile time.
         /// </summary>
         internal static string GetAppData()
@@ -137,9 +137,9 @@ namespace GlobalParams
             return StringResources.GetString(d);
         }
 
-        internal static object CombinePath(object d, object o)
+        internal static string CombinePath(string path1, string path2)
         {
-            return Path.Combine((string)d, (string)o);
+            return Path.Combine(path1, path2);
         }
 
         internal static bool DirectoryExists(object d)
@@ -175,9 +175,9 @@ namespace GlobalParams
             return string.Concat(d, o, t);
         }
 
-        internal static bool FileExists(object d)
+        internal static bool FileExists(string path)
         {
-            return File.Exists((string)d);
+            return File.Exists(path);
         }
 
         internal static void LoadXmlDocument(object d, object o)
@@ -195,14 +195,14 @@ namespace GlobalParams
             return ((Process)d).Id;
         }
 
-        internal static void LogError(object d, object o)
+        internal static void LogError(string message, Exception e)
         {
-            LoggerManagerHelp.AddError((string)d, (Exception)o);
+            LoggerManagerHelp.AddError(message, e);
         }
 
-        internal static void CopyFile(object d, object o, bool t)
+        internal static void CopyFile(string sourceFileName, string destFileName, bool overwrite)
         {
-            File.Copy((string)d, (string)o, t);
+            File.Copy(sourceFileName, destFileName, overwrite);
         }
 
         internal static void InitializeSetUp()
@@ -234,12 +234,12 @@ namespace GlobalParams
             return Save((XmlDocument)d);
         }
 
-        internal static void LogInfo(object d)
+        internal static void LogInfo(string message)
         {
-            LoggerManagerHelp.AddInfo((string)d);
+            LoggerManagerHelp.AddInfo(message);
         }
 
-        internal static object ConcatObject(object d)
+        internal static string ConcatObject(object d)
         {
             return string.Concat(d);
         }
@@ -272,9 +272,9 @@ namespace GlobalParams
             return ((XmlNode)d).InnerText;
         }
 
-        internal static bool IsNullOrWhiteSpace(object d)
+        internal static bool IsNullOrWhiteSpace(string value)
         {
-            return string.IsNullOrWhiteSpace((string)d);
+            return string.IsNullOrWhiteSpace(value);
         }
 
         internal static void SetXmlAttribute(object d, object o, object t)
@@ -287,9 +287,9 @@ namespace GlobalParams
             ((XmlDocument)d).Save((string)o);
         }
 
-        internal static void LogFatal(object d, object o)
+        internal static void LogFatal(string message, Exception e)
         {
-            LoggerManagerHelp.AddFatal((string)d, (Exception)o);
+            LoggerManagerHelp.AddFatal(message, e);
         }
 
         internal static void SaveXmlDocumentToStream(object d, object o)
@@ -350,22 +350,22 @@ namespace GlobalParams
         /// setters write: the true token, "1", "Y" or "True", or the false token, "0", "N" or
         /// "False" (any case).
         /// </summary>
-        internal static bool ToBoolValue(object d, object o)
+        internal static bool ToBoolValue(string value, string token)
         {
-            string text = ((string)d ?? "").Trim();
+            string text = (value ?? "").Trim();
             foreach (string[] forms in new[] { new[] { LookupString(990), "1", "Y", "True" }, new[] { LookupString(1066), "0", "N", "False" } })
             {
-                if (Array.Exists(forms, f => string.Equals(f, (string)o, StringComparison.OrdinalIgnoreCase)))
+                if (Array.Exists(forms, f => string.Equals(f, token, StringComparison.OrdinalIgnoreCase)))
                 {
                     return Array.Exists(forms, f => string.Equals(f, text, StringComparison.OrdinalIgnoreCase));
                 }
             }
-            return text == (string)o;
+            return text == token;
         }
 
-        internal static object NormalizeText(object d)
+        internal static string NormalizeText(string text)
         {
-            return ((string)d ?? "").Trim();
+            return (text ?? "").Trim();
         }
 
         /// <summary>
@@ -377,9 +377,9 @@ namespace GlobalParams
             return string.IsNullOrWhiteSpace(json) ? new M_HotKey() : new JavaScriptSerializer().Deserialize<M_HotKey>(json);
         }
 
-        internal static object ResolveEncoding(object d)
+        internal static System.Text.Encoding ResolveEncoding(string name)
         {
-            return System.Text.Encoding.GetEncoding((string)d);
+            return System.Text.Encoding.GetEncoding(name);
         }
 
         internal static int LastIndexOfString(object d, object o)

@@ -15,14 +15,14 @@ namespace GlobalParams
         {
             // These two fields start out pointing beside the executable and are repointed to the
             // profile copy further down.
-            iniFilePath = (string)CombinePath(GlobalStatic.AppStartPath, LookupString(876));
-            backupFilePath = (string)CombinePath(GlobalStatic.AppStartPath, LookupString(900));
+            iniFilePath = CombinePath(GlobalStatic.AppStartPath, LookupString(876));
+            backupFilePath = CombinePath(GlobalStatic.AppStartPath, LookupString(900));
             // Two older locations are searched: the startup folder and the legacy folder. Both use
             // the same file names as the profile copies.
-            string legacyIniPath = (string)CombinePath(GlobalStatic.AppData, LookupString(876));
-            string legacyBackupPath = (string)CombinePath(GlobalStatic.AppData, LookupString(900));
-            string appDataIniPath = (string)CombinePath(GetAppData(), LookupString(876));
-            string appDataBackupPath = (string)CombinePath(GetAppData(), LookupString(900));
+            string legacyIniPath = CombinePath(GlobalStatic.AppData, LookupString(876));
+            string legacyBackupPath = CombinePath(GlobalStatic.AppData, LookupString(900));
+            string appDataIniPath = CombinePath(GetAppData(), LookupString(876));
+            string appDataBackupPath = CombinePath(GetAppData(), LookupString(900));
 
             // The startup folder is migrated first. A legacy file is then copied only if the
             // profile still has no file, so the startup copy wins when both exist.
@@ -97,14 +97,14 @@ namespace GlobalParams
             GlobalStatic._ProxyPort = Exetension.ToIntGlobal(GetSetUpIni(LookupString(942)), 9600);
             GlobalStatic._IsAutoLogin = ToBoolValue(GetSetUpIni(LookupString(964)), LookupString(990));
             GlobalStatic._IsRecordPWD = ToBoolValue(GetSetUpIni(LookupString(996)), LookupString(990));
-            GlobalStatic._LoginInfo = (string)NormalizeText(GetSetUpIni(LookupString(1022)));
+            GlobalStatic._LoginInfo = NormalizeText(GetSetUpIni(LookupString(1022)));
 
             string loginType = GetSetUpIni(LookupString(1044));
             // A missing login type is stored as the same token that ToIntGlobal then parses. This
             // keeps the file and the in-memory value in agreement.
             if (IsNullOrWhiteSpace(loginType))
             {
-                loginType = (string)LookupString(1066);
+                loginType = LookupString(1066);
                 SetSetUpIni(LookupString(1044), loginType);
             }
             GlobalStatic._LoginType = Exetension.ToIntGlobal(loginType, 0);
@@ -133,7 +133,7 @@ namespace GlobalParams
             string keyBoardDebug = GetSetUpIni(LookupString(1264));
             if (IsNullOrWhiteSpace(keyBoardDebug))
             {
-                keyBoardDebug = (string)LookupString(1066);
+                keyBoardDebug = LookupString(1066);
                 SetSetUpIni(LookupString(1264), keyBoardDebug);
             }
             GlobalStatic._KeyBoardDebug = ToBoolValue(keyBoardDebug, LookupString(990));
@@ -141,7 +141,7 @@ namespace GlobalParams
             string payEnable = GetSetUpIni(LookupString(1294));
             if (IsNullOrWhiteSpace(payEnable))
             {
-                payEnable = (string)LookupString(990);
+                payEnable = LookupString(990);
                 SetSetUpIni(LookupString(1294), payEnable);
             }
             GlobalStatic._isPayEnable = ToBoolValue(payEnable, LookupString(990));
@@ -174,7 +174,7 @@ namespace GlobalParams
             string protectProcess = GetSetUpIni(LookupString(1942));
             if (IsNullOrWhiteSpace(protectProcess))
             {
-                protectProcess = (string)LookupString(990);
+                protectProcess = LookupString(990);
                 SetSetUpIni(LookupString(1942), 1);
             }
             GlobalStatic._IsProtectProcess = ToBoolValue(protectProcess, LookupString(990));
@@ -190,7 +190,7 @@ namespace GlobalParams
             string soundType = GetSetUpIni(LookupString(2058));
             if (IsNullOrWhiteSpace(soundType))
             {
-                soundType = (string)LookupString(1066);
+                soundType = LookupString(1066);
                 SetSetUpIni(LookupString(2058), soundType);
             }
             GlobalStatic._SoundType = Exetension.ToIntGlobal(soundType, 0);
@@ -198,7 +198,7 @@ namespace GlobalParams
             string soundSpeed = GetSetUpIni(LookupString(2080));
             if (IsNullOrWhiteSpace(soundSpeed))
             {
-                soundSpeed = (string)LookupString(1066);
+                soundSpeed = LookupString(1066);
                 SetSetUpIni(LookupString(2080), soundSpeed);
             }
             // Speed is clamped to the range -4 to 4 after parsing. A stored 7 becomes 4 and -9
@@ -212,7 +212,7 @@ namespace GlobalParams
             string soundAlipay = GetSetUpIni(LookupString(2104));
             if (IsNullOrWhiteSpace(soundAlipay))
             {
-                soundAlipay = (string)LookupString(990);
+                soundAlipay = LookupString(990);
                 SetSetUpIni(LookupString(2104), soundAlipay);
             }
             // These three payment-sound entries default to the true token in the file and to 1 in
@@ -222,7 +222,7 @@ namespace GlobalParams
             string soundWX = GetSetUpIni(LookupString(2130));
             if (IsNullOrWhiteSpace(soundWX))
             {
-                soundWX = (string)LookupString(990);
+                soundWX = LookupString(990);
                 SetSetUpIni(LookupString(2130), soundWX);
             }
             GlobalStatic._SoundWX = Exetension.ToIntGlobal(soundWX, 1);
@@ -230,7 +230,7 @@ namespace GlobalParams
             string soundYunShanFu = GetSetUpIni(LookupString(2148));
             if (IsNullOrWhiteSpace(soundYunShanFu))
             {
-                soundYunShanFu = (string)LookupString(990);
+                soundYunShanFu = LookupString(990);
                 SetSetUpIni(LookupString(2148), soundYunShanFu);
             }
             GlobalStatic._SoundYunShanFu = Exetension.ToIntGlobal(soundYunShanFu, 1);
@@ -256,7 +256,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(currentMoneyRec))
             {
                 SetSetUpIni(LookupString(2508), 0);
-                currentMoneyRec = (string)LookupString(1066);
+                currentMoneyRec = LookupString(1066);
             }
             GlobalStatic._CurrentMoneyRec = (M_RecoginzeMoneyType)ObjectToInt(currentMoneyRec);
 
@@ -284,7 +284,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(formErrorRange))
             {
                 SetSetUpIni(LookupString(2780), 20);
-                formErrorRange = (string)LookupString(2812);
+                formErrorRange = LookupString(2812);
             }
             GlobalStatic._FormErrorRange = Exetension.ToIntGlobal(formErrorRange, 20);
 
@@ -292,7 +292,7 @@ namespace GlobalParams
             if (IsNullOrWhiteSpace(formErrorRangeVertical))
             {
                 SetSetUpIni(LookupString(2820), 20);
-                formErrorRangeVertical = (string)LookupString(2812);
+                formErrorRangeVertical = LookupString(2812);
             }
             GlobalStatic._FormErrorRangeVertical = Exetension.ToIntGlobal(formErrorRangeVertical, 20);
 
@@ -341,7 +341,7 @@ namespace GlobalParams
             // only when the stored text does not parse.
             if (IsNullOrWhiteSpace(ledSerialPortTimeOut))
             {
-                ledSerialPortTimeOut = (string)ConcatObject(GlobalStatic._LedSerialPortTimeOut);
+                ledSerialPortTimeOut = ConcatObject(GlobalStatic._LedSerialPortTimeOut);
                 SetSetUpIni(LookupString(3224), GlobalStatic._LedSerialPortTimeOut);
             }
             GlobalStatic._LedSerialPortTimeOut = Exetension.ToIntGlobal(ledSerialPortTimeOut, 20);
@@ -361,10 +361,10 @@ namespace GlobalParams
 
             GlobalStatic._IsPayWayBill = ToBoolValue(GetSetUpIni(LookupString(3318)), LookupString(990));
 
-            GlobalStatic._ClearTablesTongyong = GetClearTable((string)LookupString(3346));
-            GlobalStatic._ClearTableYunshanfu = GetClearTable((string)LookupString(3386));
-            GlobalStatic._ClearTableWeChat = GetClearTable((string)LookupString(3428));
-            GlobalStatic._ClearTableZhifubao = GetClearTable((string)LookupString(3464));
+            GlobalStatic._ClearTablesTongyong = GetClearTable(LookupString(3346));
+            GlobalStatic._ClearTableYunshanfu = GetClearTable(LookupString(3386));
+            GlobalStatic._ClearTableWeChat = GetClearTable(LookupString(3428));
+            GlobalStatic._ClearTableZhifubao = GetClearTable(LookupString(3464));
 
             GlobalStatic._ReceiveMoenyVisable = ToBoolValue(GetSetUpIni(LookupString(3504)), LookupString(990));
             GlobalStatic._RegisterCode = GetSetUpIni(LookupString(3546));
@@ -390,7 +390,7 @@ namespace GlobalParams
 
             // The default encoding is assigned before the try block, so a name ResolveEncoding
             // rejects keeps the default instead of leaving the field unset.
-            GlobalStatic._PrinterEncodeing = (Encoding)ResolveEncoding(LookupString(4052));
+            GlobalStatic._PrinterEncodeing = ResolveEncoding(LookupString(4052));
             try
             {
                 string printerEncodeing = GetSetUpIni(LookupString(4070));
@@ -402,7 +402,7 @@ namespace GlobalParams
                 }
                 else
                 {
-                    Encoding encoding = (Encoding)ResolveEncoding(printerEncodeing);
+                    Encoding encoding = ResolveEncoding(printerEncodeing);
                     GlobalStatic._PrinterEncodeing = encoding;
                 }
             }
@@ -466,7 +466,7 @@ namespace GlobalParams
             string chengyi6 = GetSetUpIni(LookupString(4518));
             if (IsNullOrWhiteSpace(chengyi6))
             {
-                chengyi6 = (string)LookupString(990);
+                chengyi6 = LookupString(990);
                 SetSetUpIni(LookupString(4518), chengyi6);
             }
             GlobalStatic._IsChengyi6 = ToBoolValue(chengyi6, LookupString(990));
@@ -474,7 +474,7 @@ namespace GlobalParams
             string optionA = GetSetUpIni(LookupString(4542));
             if (IsNullOrWhiteSpace(optionA))
             {
-                optionA = (string)LookupString(1066);
+                optionA = LookupString(1066);
                 SetSetUpIni(LookupString(4542), optionA);
             }
             GlobalStatic.flagFive = ToBoolValue(optionA, LookupString(990));
@@ -482,7 +482,7 @@ namespace GlobalParams
             string optionB = GetSetUpIni(LookupString(4568));
             if (IsNullOrWhiteSpace(optionB))
             {
-                optionB = (string)LookupString(1066);
+                optionB = LookupString(1066);
                 SetSetUpIni(LookupString(4568), optionB);
             }
             GlobalStatic.flagSix = ToBoolValue(optionB, LookupString(990));
@@ -490,7 +490,7 @@ namespace GlobalParams
             string usbScanCodeAtPayment = GetSetUpIni(LookupString(4600));
             if (IsNullOrWhiteSpace(usbScanCodeAtPayment))
             {
-                usbScanCodeAtPayment = (string)LookupString(1066);
+                usbScanCodeAtPayment = LookupString(1066);
                 SetSetUpIni(LookupString(4600), usbScanCodeAtPayment);
             }
             GlobalStatic._USBScanCodeAtPayment = ToBoolValue(usbScanCodeAtPayment, LookupString(990));
@@ -508,7 +508,7 @@ namespace GlobalParams
             string delayedStartUP = GetSetUpIni(LookupString(4686));
             if (IsNullOrWhiteSpace(delayedStartUP))
             {
-                delayedStartUP = (string)LookupString(1066);
+                delayedStartUP = LookupString(1066);
                 SetSetUpIni(LookupString(4686), delayedStartUP);
             }
             GlobalStatic._DelayedStartUP = ToBoolValue(delayedStartUP, LookupString(990));
@@ -520,7 +520,7 @@ namespace GlobalParams
             // default token. If parsing fails, the fallback is 2.
             if (IsNullOrWhiteSpace(delayedStartTime) || delayedStartTime == LookupString(4790))
             {
-                delayedStartTime = (string)LookupString(4796);
+                delayedStartTime = LookupString(4796);
                 SetSetUpIni(LookupString(4754), delayedStartTime);
             }
             GlobalStatic._DelayedStartTime = Exetension.ToIntGlobal(delayedStartTime, 2);
@@ -531,12 +531,12 @@ namespace GlobalParams
                 extendedPath = "";
                 SetSetUpIni(LookupString(4802), extendedPath);
             }
-            GlobalStatic.lastImagePath = (string)NormalizeText(extendedPath);
+            GlobalStatic.lastImagePath = NormalizeText(extendedPath);
 
             string enableHookEnter = GetSetUpIni(LookupString(4842));
             if (IsNullOrWhiteSpace(enableHookEnter))
             {
-                enableHookEnter = (string)LookupString(1066);
+                enableHookEnter = LookupString(1066);
                 SetSetUpIni(LookupString(4842), enableHookEnter);
             }
             GlobalStatic._EnableHookEnter = ToBoolValue(enableHookEnter, LookupString(990));
@@ -552,7 +552,7 @@ namespace GlobalParams
             string optionC = GetSetUpIni(LookupString(5152));
             if (IsNullOrWhiteSpace(optionC))
             {
-                optionC = (string)LookupString(1066);
+                optionC = LookupString(1066);
                 SetSetUpIni(LookupString(5152), optionC);
             }
             GlobalStatic.HideWelbenoWatingPngs = ToBoolValue(optionC, LookupString(990));
@@ -562,7 +562,7 @@ namespace GlobalParams
             string checkInterval = GetSetUpIni(LookupString(5192));
             if (IsNullOrWhiteSpace(checkInterval))
             {
-                checkInterval = (string)LookupString(5238);
+                checkInterval = LookupString(5238);
                 SetSetUpIni(LookupString(5192), checkInterval);
             }
             GlobalStatic.HttpWebRequestTimeout = Exetension.ToIntGlobal(checkInterval, 10000);
@@ -576,7 +576,7 @@ namespace GlobalParams
             string savePicture = GetSetUpIni(LookupString(5252));
             if (IsNullOrWhiteSpace(savePicture))
             {
-                savePicture = (string)LookupString(1066);
+                savePicture = LookupString(1066);
                 SetSetUpIni(LookupString(5252), LookupString(1066));
             }
             GlobalStatic._IsSavePicture = ToBoolValue(savePicture, LookupString(990));
@@ -594,7 +594,7 @@ namespace GlobalParams
             string noFocusMode = GetSetUpIni2(LookupString(5312));
             if (noFocusMode == null)
             {
-                noFocusMode = (string)LookupString(990);
+                noFocusMode = LookupString(990);
                 SetSetUpIni(LookupString(5312), noFocusMode);
             }
             GlobalStatic._IsNoFocusMode = ToBoolValue(noFocusMode, LookupString(990));
@@ -603,7 +603,7 @@ namespace GlobalParams
             string focusPosionClose = GetSetUpIni2(LookupString(5342));
             if (focusPosionClose == null)
             {
-                focusPosionClose = (string)LookupString(990);
+                focusPosionClose = LookupString(990);
                 SetSetUpIni(LookupString(5342), focusPosionClose);
             }
             GlobalStatic._FocusPosionClose = ToBoolValue(focusPosionClose, LookupString(990));
@@ -611,7 +611,7 @@ namespace GlobalParams
             string logUrlAddress = GetSetUpIni(LookupString(5378));
             if (IsNullOrWhiteSpace(logUrlAddress))
             {
-                logUrlAddress = (string)LookupString(1066);
+                logUrlAddress = LookupString(1066);
                 SetSetUpIni(LookupString(5378), logUrlAddress);
             }
             GlobalStatic._LogUrlAddress = ToBoolValue(logUrlAddress, LookupString(990));
@@ -619,7 +619,7 @@ namespace GlobalParams
             string printerWidth = GetSetUpIni(LookupString(5408));
             if (IsNullOrWhiteSpace(printerWidth))
             {
-                printerWidth = (string)LookupString(5436);
+                printerWidth = LookupString(5436);
                 SetSetUpIni(LookupString(5408), printerWidth);
             }
             // ObjectToInt is used here instead of ToIntGlobal, so there is no explicit fallback for
@@ -629,7 +629,7 @@ namespace GlobalParams
             string manuallyEnterPayCode = GetSetUpIni(LookupString(5444));
             if (IsNullOrWhiteSpace(manuallyEnterPayCode))
             {
-                manuallyEnterPayCode = (string)LookupString(990);
+                manuallyEnterPayCode = LookupString(990);
                 SetSetUpIni(LookupString(5444), manuallyEnterPayCode);
             }
             GlobalStatic._ManuallyEnterPayCode = ToBoolValue(manuallyEnterPayCode, LookupString(990));
@@ -648,12 +648,12 @@ namespace GlobalParams
             {
                 locationType = 0;
             }
-            GlobalStatic._LocationType = (string)ConcatObject(locationType);
+            GlobalStatic._LocationType = ConcatObject(locationType);
 
             string logMoneyWindowKeys = GetSetUpIni(LookupString(5704));
             if (IsNullOrWhiteSpace(logMoneyWindowKeys))
             {
-                logMoneyWindowKeys = (string)LookupString(1066);
+                logMoneyWindowKeys = LookupString(1066);
                 SetSetUpIni(LookupString(5704), logMoneyWindowKeys);
             }
             GlobalStatic._LogMoneyWindowKeys = ToBoolValue(logMoneyWindowKeys, LookupString(990));
@@ -661,7 +661,7 @@ namespace GlobalParams
             string saveJietu = GetSetUpIni(LookupString(5744));
             if (IsNullOrWhiteSpace(saveJietu))
             {
-                saveJietu = (string)LookupString(990);
+                saveJietu = LookupString(990);
                 SetSetUpIni(LookupString(5744), saveJietu);
             }
             GlobalStatic._isSaveJietu = ToBoolValue(saveJietu, LookupString(990));

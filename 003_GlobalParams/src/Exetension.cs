@@ -174,26 +174,26 @@ namespace GlobalParams
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static Keys GetKeysEx(object d)
+        private static Keys GetKeysEx(string keyName)
         {
             string text = null;
-            if (string.IsNullOrWhiteSpace((string)d))
+            if (string.IsNullOrWhiteSpace(keyName))
             {
                 return Keys.None;
             }
             // Matching ignores case and surrounding spaces. One alias is renamed to another key
             // name before the enum lookup.
-            d = ((string)d).ToUpper().Trim();
-            if ((string)d == StringResources.GetString(6914).ToUpper())
+            keyName = keyName.ToUpper().Trim();
+            if (keyName == StringResources.GetString(6914).ToUpper())
             {
-                d = StringResources.GetString(6928);
+                keyName = StringResources.GetString(6928);
             }
             // This compares each name of the Keys values, so the text must spell an enum name, not
             // a number; both names of a shared value (Enter and Return, PageUp and Prior) match.
             foreach (string name in Enum.GetNames(typeof(Keys)))
             {
                 text = name.ToUpper().Trim();
-                if (text == (string)d)
+                if (text == keyName)
                 {
                     return (Keys)Enum.Parse(typeof(Keys), name);
                 }

@@ -321,22 +321,22 @@ namespace GlobalParams
         }
 
         /// <summary>
-        /// Builds a ticket set from the XML file at path d. Any missing node is skipped, so that
+        /// Builds a ticket set from the XML file at path. Any missing node is skipped, so that
         /// field keeps the value a new M_TicketSet gives it.
         /// </summary>
-        private static M_TicketSet ParseTicketSet(object d)
+        private static M_TicketSet ParseTicketSet(string path)
         {
             M_TicketSet array = null;
             try
             {
-                if (ConfigInfo.FileExists(d) && (array == null))
+                if (ConfigInfo.FileExists(path) && (array == null))
                 {
                     array = new M_TicketSet();
                     XmlDocument document = new XmlDocument();
                     // With no resolver, the loader does not fetch external DTDs or entities that a
                     // settings file names.
                     document.XmlResolver = null;
-                    document.Load((string)d);
+                    document.Load(path);
                     XmlNode node = document.SelectSingleNode("root/TicketSetItemArray");
                     if (node != null)
                     {
@@ -365,7 +365,7 @@ namespace GlobalParams
                 // Returns null whenever the file is absent, so callers cannot tell a missing file
                 // from an unreadable one. Any load or parse exception is swallowed by the empty
                 // catch and also gives null.
-                if (!ConfigInfo.FileExists(d))
+                if (!ConfigInfo.FileExists(path))
                 {
                     array = null;
                 }
@@ -377,10 +377,10 @@ namespace GlobalParams
         }
 
         /// <summary>
-        /// Writes ticket set o to path d as XML and overwrites any existing file. Returns false on
-        /// any exception, including a failed cast of d or o.
+        /// Writes ticketSet to path as XML and overwrites any existing file. Returns false on
+        /// any exception.
         /// </summary>
-        private static bool BuildTicketXml(object d, object o)
+        private static bool BuildTicketXml(string path, M_TicketSet ticketSet)
         {
             bool result;
             try
@@ -388,13 +388,13 @@ namespace GlobalParams
                 XmlDocument document = new XmlDocument();
                 XmlElement newChild = document.CreateElement("root");
                 XmlElement element3 = document.CreateElement("TicketSetItemArray");
-                element3.InnerText = ((M_TicketSet)o).OverContent;
+                element3.InnerText = ticketSet.OverContent;
                 newChild.AppendChild(element3);
                 element3 = document.CreateElement("MAXCount");
-                element3.InnerText = ((M_TicketSet)o).PrinterShopName;
+                element3.InnerText = ticketSet.PrinterShopName;
                 newChild.AppendChild(element3);
                 XmlElement element2 = document.CreateElement("PayTicketSets");
-                foreach (M_PayTicketSetItem item in ((M_TicketSet)o).PayTicketSetArray)
+                foreach (M_PayTicketSetItem item in ticketSet.PayTicketSetArray)
                 {
                     XmlElement element = document.CreateElement("PayTicketSet");
                     element.SetAttribute("SfabTicketName", item.Name);
@@ -405,7 +405,7 @@ namespace GlobalParams
                 }
                 newChild.AppendChild(element2);
                 document.AppendChild(newChild);
-                document.Save((string)d);
+                document.Save(path);
                 result = true;
             }
             catch

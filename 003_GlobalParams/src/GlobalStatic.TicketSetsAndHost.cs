@@ -19,12 +19,12 @@ namespace GlobalParams
                 // The file path is rebuilt on every read, but the file is only loaded while the
                 // cache is null; after the first successful load the data file is not read again
                 // until the cache is cleared.
-                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12638));
+                string path = ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12638));
                 if (payTicketSetCache == null)
                 {
                     // If ParseTicketSet yields null, the cache stays null and the next read loads the
                     // file again.
-                    payTicketSetCache = (M_TicketSet)ParseTicketSet(path);
+                    payTicketSetCache = ParseTicketSet(path);
                 }
                 return payTicketSetCache;
             }
@@ -33,7 +33,7 @@ namespace GlobalParams
                 // The cache is updated before the write, so readers see the new layout even if
                 // saving to the data file fails.
                 payTicketSetCache = value;
-                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12638));
+                string path = ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12638));
                 BuildTicketXml(path, payTicketSetCache);
             }
         }
@@ -44,19 +44,19 @@ namespace GlobalParams
         {
             get
             {
-                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12668));
+                string path = ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12668));
                 if (refundMoneySetCache == null)
                 {
                     // Same lazy load as the payment layout, but from its own data file, so the
                     // refund and payment layouts are cached separately.
-                    refundMoneySetCache = (M_TicketSet)ParseTicketSet(path);
+                    refundMoneySetCache = ParseTicketSet(path);
                 }
                 return refundMoneySetCache;
             }
             set
             {
                 refundMoneySetCache = value;
-                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12668));
+                string path = ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12668));
                 BuildTicketXml(path, refundMoneySetCache);
             }
         }
@@ -67,19 +67,19 @@ namespace GlobalParams
         {
             get
             {
-                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12702));
+                string path = ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12702));
                 if (ticketJiaojiebanCache == null)
                 {
                     // Shift-handover layout follows the same rule: one load per process unless the
                     // cache is reset to null.
-                    ticketJiaojiebanCache = (M_TicketSet)ParseTicketSet(path);
+                    ticketJiaojiebanCache = ParseTicketSet(path);
                 }
                 return ticketJiaojiebanCache;
             }
             set
             {
                 ticketJiaojiebanCache = value;
-                string path = (string)ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12702));
+                string path = ConfigInfo.CombinePath(ConfigInfo.DataSavePath, ConfigInfo.LookupString(12702));
                 BuildTicketXml(path, ticketJiaojiebanCache);
             }
         }
