@@ -10,8 +10,8 @@ namespace GlobalParams
         /// </summary>
         public static string UrlSunFlower
         {
-            get { return configDirectory; }
-            set { configDirectory = value; }
+            get { return urlSunFlower; }
+            set { urlSunFlower = value; }
         }
 
         /// <summary>
@@ -19,8 +19,8 @@ namespace GlobalParams
         /// </summary>
         public static string UrlSerialPortMointort
         {
-            get { return dataDirectory; }
-            set { dataDirectory = value; }
+            get { return urlSerialPortMonitor; }
+            set { urlSerialPortMonitor = value; }
         }
 
 
@@ -30,8 +30,8 @@ namespace GlobalParams
         /// </summary>
         public static string UrlVirtualPort
         {
-            get { return logDirectory; }
-            set { logDirectory = value; }
+            get { return urlVirtualPort; }
+            set { urlVirtualPort = value; }
         }
 
  
@@ -319,8 +319,8 @@ namespace GlobalParams
                     node.AppendChild(e);
                 }
             // A failed save does not throw. The result is only recorded in the log line below.
-            var vv = Save(doc);
-            LogFileHelper.LoggerManagerHelp.AddInfo("线程ID:" + System.Diagnostics.Process.GetCurrentProcess().Id + ", 将 " + nodeName + " 保存到指定路径, 结果：" + (vv ? "成功" : "失败") + "! ");
+            var saved = Save(doc);
+            LogFileHelper.LoggerManagerHelp.AddInfo("线程ID:" + System.Diagnostics.Process.GetCurrentProcess().Id + ", 将 " + nodeName + " 保存到指定路径, 结果：" + (saved ? "成功" : "失败") + "! ");
         }
         #endregion
         #endregion

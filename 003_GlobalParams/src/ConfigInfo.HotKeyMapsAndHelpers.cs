@@ -61,8 +61,8 @@ namespace GlobalParams
 
             // The result of Save is only written to the log together with the process id; callers
             // get no success or failure back.
-            bool b = Save(doc);
-            LogFileHelper.LoggerManagerHelp.AddInfo("更新快捷映射表：" + Process.GetCurrentProcess().Id + " --> " + (b ? "成功" : "失败") + "：");
+            bool saved = Save(doc);
+            LogFileHelper.LoggerManagerHelp.AddInfo("更新快捷映射表：" + Process.GetCurrentProcess().Id + " --> " + (saved ? "成功" : "失败") + "：");
         }
 
         /// <summary>
@@ -115,12 +115,11 @@ namespace GlobalParams
             // IsSave starts as true.
             IsSave = true;
             cacheLock = new object();
-            // The directory and file names come from the string resource table by id, so changing
-            // an id changes where settings and logs live.
-            configDirectory = (string)LookupString(6272);
-            dataDirectory = (string)LookupString(6414);
-            logDirectory = (string)LookupString(6558);
-            reservedTextD = (string)LookupString(6698);
+            // The three URLs come from the string resource table by id.
+            urlSunFlower = LookupString(6272);
+            urlSerialPortMonitor = LookupString(6414);
+            urlVirtualPort = LookupString(6558);
+            reservedTextD = LookupString(6698);
         }
 
         /// <summary>

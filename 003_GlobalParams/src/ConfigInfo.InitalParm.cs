@@ -497,13 +497,13 @@ namespace GlobalParams
 
             // Absent keys become empty strings both in the file and in memory. An existing empty
             // value is kept as it is.
-            string extendedText = GetSetUpIni2(LookupString(4644));
-            if (extendedText == null)
+            string ignoreScanCodeRegex = GetSetUpIni2(LookupString(4644));
+            if (ignoreScanCodeRegex == null)
             {
-                extendedText = "";
-                SetSetUpIni(LookupString(4644), extendedText);
+                ignoreScanCodeRegex = "";
+                SetSetUpIni(LookupString(4644), ignoreScanCodeRegex);
             }
-            GlobalStatic._IgnoreScanCodeRegex = extendedText;
+            GlobalStatic._IgnoreScanCodeRegex = ignoreScanCodeRegex;
 
             string delayedStartUP = GetSetUpIni(LookupString(4686));
             if (IsNullOrWhiteSpace(delayedStartUP))
@@ -525,13 +525,13 @@ namespace GlobalParams
             }
             GlobalStatic._DelayedStartTime = Exetension.ToIntGlobal(delayedStartTime, 2);
 
-            string extendedPath = GetSetUpIni2(LookupString(4802));
-            if (extendedPath == null)
+            string lastImagePath = GetSetUpIni2(LookupString(4802));
+            if (lastImagePath == null)
             {
-                extendedPath = "";
-                SetSetUpIni(LookupString(4802), extendedPath);
+                lastImagePath = "";
+                SetSetUpIni(LookupString(4802), lastImagePath);
             }
-            GlobalStatic.lastImagePath = NormalizeText(extendedPath);
+            GlobalStatic.lastImagePath = NormalizeText(lastImagePath);
 
             string enableHookEnter = GetSetUpIni(LookupString(4842));
             if (IsNullOrWhiteSpace(enableHookEnter))
@@ -549,24 +549,24 @@ namespace GlobalParams
             GlobalStatic._FormErrorRange_Read = Exetension.ToIntGlobal(GetSetUpIni(LookupString(5066)), 20);
             GlobalStatic._FocusWindowClassInfo = GetSetUpIni(LookupString(5108));
 
-            string optionC = GetSetUpIni(LookupString(5152));
-            if (IsNullOrWhiteSpace(optionC))
+            string hideWelbenoWatingPngs = GetSetUpIni(LookupString(5152));
+            if (IsNullOrWhiteSpace(hideWelbenoWatingPngs))
             {
-                optionC = LookupString(1066);
-                SetSetUpIni(LookupString(5152), optionC);
+                hideWelbenoWatingPngs = LookupString(1066);
+                SetSetUpIni(LookupString(5152), hideWelbenoWatingPngs);
             }
-            GlobalStatic.HideWelbenoWatingPngs = ToBoolValue(optionC, LookupString(990));
+            GlobalStatic.HideWelbenoWatingPngs = ToBoolValue(hideWelbenoWatingPngs, LookupString(990));
 
-            // A missing interval is written from a token, and 10000 is used only if that text does
+            // A missing timeout is written from a token, and 10000 is used only if that text does
             // not parse.
-            string checkInterval = GetSetUpIni(LookupString(5192));
-            if (IsNullOrWhiteSpace(checkInterval))
+            string httpWebRequestTimeout = GetSetUpIni(LookupString(5192));
+            if (IsNullOrWhiteSpace(httpWebRequestTimeout))
             {
-                checkInterval = LookupString(5238);
-                SetSetUpIni(LookupString(5192), checkInterval);
+                httpWebRequestTimeout = LookupString(5238);
+                SetSetUpIni(LookupString(5192), httpWebRequestTimeout);
             }
-            GlobalStatic.HttpWebRequestTimeout = Exetension.ToIntGlobal(checkInterval, 10000);
-            // The interval has a floor of 5000. A stored 3000 runs as 5000, but the file keeps
+            GlobalStatic.HttpWebRequestTimeout = Exetension.ToIntGlobal(httpWebRequestTimeout, 10000);
+            // The timeout has a floor of 5000. A stored 3000 runs as 5000, but the file keeps
             // 3000.
             if (GlobalStatic.HttpWebRequestTimeout < 5000)
             {

@@ -25,11 +25,11 @@ namespace GlobalParams
 
 		private static object cacheLock = new object();
 
-		private static string configDirectory;
+		private static string urlSunFlower;
 
-		private static string dataDirectory;
+		private static string urlSerialPortMonitor;
 
-		private static string logDirectory;
+		private static string urlVirtualPort;
 
 		private static string reservedTextD;
 
