@@ -256,9 +256,7 @@ namespace GlobalParams
 			{
 				return null;
 			}
-			XmlDocument getAllSetUpIni = GetAllSetUpIni;
-			XmlNode xmlNode = getAllSetUpIni.SelectSingleNode(LookupString(240) + nodeName);
-			return xmlNode;
+			return GetAllSetUpIni.SelectSingleNode(LookupString(240) + nodeName);
 		}
 
 		public static void SetSetUpPayWay(string nodeName, string nodeValue, string payName, string fileName = "葫芦到账")
@@ -345,12 +343,7 @@ namespace GlobalParams
 
 		public static XmlNode GetSetUpPayWay(string nodeName)
 		{
-			XmlNode setUpNode = GetAllSetUpIni.SelectSingleNode(LookupString(544) + nodeName);
-			if (setUpNode != null)
-			{
-				return setUpNode;
-			}
-			return null;
+			return GetAllSetUpIni.SelectSingleNode(LookupString(544) + nodeName);
 		}
 	}
 }

@@ -150,18 +150,15 @@ namespace GlobalParams
         {
             get
             {
-                bool bflag;
                 //首先判断，登录成功
                 if (IsLogin == false || IsSelectedStore == false)
                 {
                     //登录界面也是不显示的
-                    bflag = false;
-                    return bflag;
+                    return false;
                 }
                 else
                 {
-                    bflag = true;
-                    return bflag;
+                    return true;
                 }
             }
         }
