@@ -131,9 +131,9 @@ namespace GlobalParams
             return GlobalStatic.AppDataWelbeno;
         }
 
-        internal static string LookupString(int d)
+        internal static string LookupString(int id)
         {
-            return StringResources.GetString(d);
+            return StringResources.GetString(id);
         }
 
         internal static string CombinePath(string path1, string path2)
@@ -169,9 +169,9 @@ namespace GlobalParams
             return ScreenHelper.GetScreenPoint(_point);
         }
 
-        internal static string ConcatThree(object d, object o, object t)
+        internal static string ConcatThree(object arg0, object arg1, object arg2)
         {
-            return string.Concat(d, o, t);
+            return string.Concat(arg0, arg1, arg2);
         }
 
         internal static bool FileExists(string path)
@@ -238,9 +238,9 @@ namespace GlobalParams
             LoggerManagerHelp.AddInfo(message);
         }
 
-        internal static string ConcatObject(object d)
+        internal static string ConcatObject(object value)
         {
-            return string.Concat(d);
+            return string.Concat(value);
         }
 
         internal static object ConcatStrings(object d, object o)
@@ -339,9 +339,9 @@ namespace GlobalParams
             return ((List<string>)d).ToArray();
         }
 
-        internal static int ObjectToInt(object d)
+        internal static int ObjectToInt(object value)
         {
-            return Exetension.ObjectToInt(d);
+            return Exetension.ObjectToInt(value);
         }
 
         /// <summary>
