@@ -285,8 +285,7 @@ namespace GlobalParams
             {
                 if (_OCRX != value)
                 {
-                    // The (int) cast has no effect on an int value; the number is logged as it is.
-                    SystemLog.Instance.RunLog("OCRX改变" + ((int)value).ToString());
+                    SystemLog.Instance.RunLog("OCRX改变" + value.ToString());
                     _OCRX = value;
                 }
             }
@@ -299,7 +298,7 @@ namespace GlobalParams
             {
                 if (_OCRY != value)
                 {
-                    SystemLog.Instance.RunLog("OCRY改变" + ((int)value).ToString());
+                    SystemLog.Instance.RunLog("OCRY改变" + value.ToString());
                     _OCRY = value;
                 }
             }
@@ -312,7 +311,7 @@ namespace GlobalParams
             {
                 if (_OCRWidth != value)
                 {
-                    SystemLog.Instance.RunLog("ocr宽度改变" + ((int)value).ToString());
+                    SystemLog.Instance.RunLog("ocr宽度改变" + value.ToString());
                     _OCRWidth = value;
                 }
             }
@@ -325,7 +324,7 @@ namespace GlobalParams
             {
                 if (_OCRHeight != value)
                 {
-                    SystemLog.Instance.RunLog("ocr高度改变" + ((int)value).ToString());
+                    SystemLog.Instance.RunLog("ocr高度改变" + value.ToString());
                     _OCRHeight = value;
                 }
             }
@@ -338,7 +337,7 @@ namespace GlobalParams
             {
                 if (_OCRMillSecond != value)
                 {
-                    SystemLog.Instance.RunLog("ocr识别间隔改变" + ((int)value).ToString());
+                    SystemLog.Instance.RunLog("ocr识别间隔改变" + value.ToString());
                     _OCRMillSecond = value;
                 }
             }
@@ -351,7 +350,7 @@ namespace GlobalParams
             {
                 if (_LedSerialPortTimeOut != value)
                 {
-                    SystemLog.Instance.RunLog("串口屏超时关闭改变:" + ((int)value).ToString());
+                    SystemLog.Instance.RunLog("串口屏超时关闭改变:" + value.ToString());
                     _LedSerialPortTimeOut = value;
                 }
             }
