@@ -61,8 +61,8 @@ namespace GlobalParams
 
             // The result of Save is only written to the log together with the process id; callers
             // get no success or failure back.
-            bool b = Save(doc);
-            LogFileHelper.LoggerManagerHelp.AddInfo("更新快捷映射表：" + Process.GetCurrentProcess().Id + " --> " + (b ? "成功" : "失败") + "：");
+            bool saved = Save(doc);
+            LogFileHelper.LoggerManagerHelp.AddInfo("更新快捷映射表：" + Process.GetCurrentProcess().Id + " --> " + (saved ? "成功" : "失败") + "：");
         }
 
         /// <summary>
@@ -115,16 +115,15 @@ namespace GlobalParams
             // IsSave starts as true.
             IsSave = true;
             cacheLock = new object();
-            // The directory and file names come from the string resource table by id, so changing
-            // an id changes where settings and logs live.
-            configDirectory = (string)LookupString(6272);
-            dataDirectory = (string)LookupString(6414);
-            logDirectory = (string)LookupString(6558);
-            reservedTextD = (string)LookupString(6698);
+            // The three URLs come from the string resource table by id.
+            urlSunFlower = LookupString(6272);
+            urlSerialPortMonitor = LookupString(6414);
+            urlVirtualPort = LookupString(6558);
+            reservedTextD = LookupString(6698);
         }
 
         /// <summary>
-        /// The helpers below take object and cast inside, so passing the wrong type
+        /// Some helpers below take object and cast inside, so passing the wrong type
         /// fails with InvalidCastException at the call rather than at compile time.
         /// </summary>
         internal static string GetAppData()
@@ -132,14 +131,14 @@ namespace GlobalParams
             return GlobalStatic.AppDataWelbeno;
         }
 
-        internal static string LookupString(int d)
+        internal static string LookupString(int id)
         {
-            return StringResources.GetString(d);
+            return StringResources.GetString(id);
         }
 
-        internal static object CombinePath(object d, object o)
+        internal static string CombinePath(string path1, string path2)
         {
-            return Path.Combine((string)d, (string)o);
+            return Path.Combine(path1, path2);
         }
 
         internal static bool DirectoryExists(object d)
@@ -170,19 +169,14 @@ namespace GlobalParams
             return ScreenHelper.GetScreenPoint(_point);
         }
 
-        internal static object ConcatThree(object d, object o, object t)
+        internal static string ConcatThree(object arg0, object arg1, object arg2)
         {
-            return string.Concat(d, o, t);
+            return string.Concat(arg0, arg1, arg2);
         }
 
-        internal static void SetIniValue(object d, object o)
+        internal static bool FileExists(string path)
         {
-            SetSetUpIni((string)d, (string)o);
-        }
-
-        internal static bool FileExists(object d)
-        {
-            return File.Exists((string)d);
+            return File.Exists(path);
         }
 
         internal static void LoadXmlDocument(object d, object o)
@@ -200,14 +194,14 @@ namespace GlobalParams
             return ((Process)d).Id;
         }
 
-        internal static void LogError(object d, object o)
+        internal static void LogError(string message, Exception e)
         {
-            LoggerManagerHelp.AddError((string)d, (Exception)o);
+            LoggerManagerHelp.AddError(message, e);
         }
 
-        internal static void CopyFile(object d, object o, bool t)
+        internal static void CopyFile(string sourceFileName, string destFileName, bool overwrite)
         {
-            File.Copy((string)d, (string)o, t);
+            File.Copy(sourceFileName, destFileName, overwrite);
         }
 
         internal static void InitializeSetUp()
@@ -239,19 +233,14 @@ namespace GlobalParams
             return Save((XmlDocument)d);
         }
 
-        internal static void LogInfo(object d)
+        internal static void LogInfo(string message)
         {
-            LoggerManagerHelp.AddInfo((string)d);
+            LoggerManagerHelp.AddInfo(message);
         }
 
-        internal static object ConcatObject(object d)
+        internal static string ConcatObject(object value)
         {
-            return string.Concat(d);
-        }
-
-        internal static XmlDocument GetSetUpDocument()
-        {
-            return GetAllSetUpIni;
+            return string.Concat(value);
         }
 
         internal static object ConcatStrings(object d, object o)
@@ -277,19 +266,14 @@ namespace GlobalParams
             return string.Concat((object[])d);
         }
 
-        internal static object GetSetUpNode2(object d)
-        {
-            return GetSetUpNode((string)d);
-        }
-
         internal static object GetInnerText(object d)
         {
             return ((XmlNode)d).InnerText;
         }
 
-        internal static bool IsNullOrWhiteSpace(object d)
+        internal static bool IsNullOrWhiteSpace(string value)
         {
-            return string.IsNullOrWhiteSpace((string)d);
+            return string.IsNullOrWhiteSpace(value);
         }
 
         internal static void SetXmlAttribute(object d, object o, object t)
@@ -302,9 +286,9 @@ namespace GlobalParams
             ((XmlDocument)d).Save((string)o);
         }
 
-        internal static void LogFatal(object d, object o)
+        internal static void LogFatal(string message, Exception e)
         {
-            LoggerManagerHelp.AddFatal((string)d, (Exception)o);
+            LoggerManagerHelp.AddFatal(message, e);
         }
 
         internal static void SaveXmlDocumentToStream(object d, object o)
@@ -355,14 +339,9 @@ namespace GlobalParams
             return ((List<string>)d).ToArray();
         }
 
-        internal static string GetSetUpIni3(object d)
+        internal static int ObjectToInt(object value)
         {
-            return GetSetUpIni((string)d);
-        }
-
-        internal static int ObjectToInt(object d)
-        {
-            return Exetension.ObjectToInt(d);
+            return Exetension.ObjectToInt(value);
         }
 
         /// <summary>
@@ -370,36 +349,36 @@ namespace GlobalParams
         /// setters write: the true token, "1", "Y" or "True", or the false token, "0", "N" or
         /// "False" (any case).
         /// </summary>
-        internal static bool ToBoolValue(object d, object o)
+        internal static bool ToBoolValue(string value, string token)
         {
-            string text = ((string)d ?? "").Trim();
+            string text = (value ?? "").Trim();
             foreach (string[] forms in new[] { new[] { LookupString(990), "1", "Y", "True" }, new[] { LookupString(1066), "0", "N", "False" } })
             {
-                if (Array.Exists(forms, f => string.Equals(f, (string)o, StringComparison.OrdinalIgnoreCase)))
+                if (Array.Exists(forms, f => string.Equals(f, token, StringComparison.OrdinalIgnoreCase)))
                 {
                     return Array.Exists(forms, f => string.Equals(f, text, StringComparison.OrdinalIgnoreCase));
                 }
             }
-            return text == (string)o;
+            return text == token;
         }
 
-        internal static object NormalizeText(object d)
+        internal static string NormalizeText(string text)
         {
-            return ((string)d ?? "").Trim();
+            return (text ?? "").Trim();
         }
 
         /// <summary>
         /// Reads a hotkey in the JSON form its setter writes; an empty setting gives an empty hotkey.
         /// </summary>
-        internal static object ReadHotKey(object d)
+        internal static M_HotKey ReadHotKey(string nodeName)
         {
-            string json = GetSetUpIni3(d);
+            string json = GetSetUpIni(nodeName);
             return string.IsNullOrWhiteSpace(json) ? new M_HotKey() : new JavaScriptSerializer().Deserialize<M_HotKey>(json);
         }
 
-        internal static object ResolveEncoding(object d)
+        internal static System.Text.Encoding ResolveEncoding(string name)
         {
-            return System.Text.Encoding.GetEncoding((string)d);
+            return System.Text.Encoding.GetEncoding(name);
         }
 
         internal static int LastIndexOfString(object d, object o)

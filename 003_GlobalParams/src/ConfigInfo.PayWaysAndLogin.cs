@@ -26,7 +26,7 @@ namespace GlobalParams
                 XmlDocument objDoc = null;
                 XmlNode objNode = null;
 
-                objDoc = GetSetUpDocument();
+                objDoc = GetAllSetUpIni;
                 objNode = objDoc.SelectSingleNode("Database");
                 if (objNode != null)
                 {
@@ -55,7 +55,7 @@ namespace GlobalParams
                     SetSetUpPayWay("solvelor", "银行IC", "银嘉IC", "银行CPU");
                     // Reloaded so the nodes written by SetSetUpPayWay are picked up; the earlier
                     // objDoc does not contain them.
-                    objDoc = GetSetUpDocument();
+                    objDoc = GetAllSetUpIni;
                     objNode = objDoc.SelectSingleNode("Database");
                     if (objNode != null)
                     {
@@ -90,7 +90,7 @@ namespace GlobalParams
         {
             // Convert.ToInt32 returns 0 for null, so a missing node falls back to _default;
             // non-numeric text throws FormatException.
-            string strValue = GetSetUpIni3(nodeName);
+            string strValue = GetSetUpIni(nodeName);
 
             int getValue = Convert.ToInt32(strValue);
 
@@ -158,12 +158,12 @@ namespace GlobalParams
             if (string.IsNullOrEmpty(GlobalStatic._UserName))
             {
                 //登陆用户名
-                GlobalStatic._UserName = GetSetUpIni3("LoginName");
+                GlobalStatic._UserName = GetSetUpIni("LoginName");
             }
             if (string.IsNullOrEmpty(GlobalStatic._UserPwd))
             {
                 //登陆密码
-                GlobalStatic._UserPwd = GetSetUpIni3("LoginPass");
+                GlobalStatic._UserPwd = GetSetUpIni("LoginPass");
             }
         }
     }
