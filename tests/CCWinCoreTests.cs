@@ -413,8 +413,8 @@ namespace Tests
             {
                 (g, r) => ButtonRendering.ButtonPainter.DrawGradientButtonWithGlass(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
                 (g, r) => SkinPainting.SkinPainter.DrawGlassGradient(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
-                (g, r) => GradientPaint.SkinPainter.DrawGlassBorder(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
-                (g, r) => SkinPainting2.GdiPaintHelper.PaintGradientDefaultStop(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
+                (g, r) => GradientPaint.GradientPainter.DrawGlassBorder(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
+                (g, r) => SkinPainting.GdiPaintHelper.PaintGradientDefaultStop(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
             };
             foreach (var paint in painters)
             {

@@ -8,7 +8,7 @@ using CCWin.SkinClass;
 
 namespace GradientPaint
 {
-    internal class SkinPainter
+    internal class GradientPainter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DrawGradientBorder(object graphics, Rectangle rect, Color baseColor, Color borderColor, Color innerBorderColor, RoundStyle style, bool drawBorder, bool drawGlass, LinearGradientMode mode)

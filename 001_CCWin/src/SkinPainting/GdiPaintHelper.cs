@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using CCWin.SkinClass;
 using CCWin.SkinControl;
 
-namespace SkinPainting2
+namespace SkinPainting
 {
 	internal class GdiPaintHelper
 	{
