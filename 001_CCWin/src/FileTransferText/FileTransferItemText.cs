@@ -56,7 +56,7 @@ namespace FileTransferText
         }
         internal static void InitializeResources()
         {
-            Bootstrap2.StartupHelper.LoadTheme();
+            Bootstrap.StartupHelper.LoadTheme();
         }
         internal static bool IsSupported()
         {
