@@ -7,6 +7,7 @@ using System.Drawing.Text;
 using System.Reflection;
 using CCWin.SkinClass;
 using CCWin.Win32;
+using CCWin.Win32.Const;
 using CCWin.Win32.Struct;
 using SkinPainting;
 
@@ -92,7 +93,7 @@ namespace CCWin
 
             // Copies the screen area under the tip from the desktop device context into the
             // snapshot; the desktop DC is released right after.
-            CCWin.Win32.NativeMethods.BitBlt(_popBitmap.Hdc, 0, 0, wsz.Width, wsz.Height, hdc, dsk.Left, dsk.Top, 0xCC0020);
+            CCWin.Win32.NativeMethods.BitBlt(_popBitmap.Hdc, 0, 0, wsz.Width, wsz.Height, hdc, dsk.Left, dsk.Top, TernaryRasterOperations.SRCCOPY);
             CCWin.Win32.NativeMethods.ReleaseDC(hWndDesk, hdc);
         }
 
@@ -120,7 +121,7 @@ namespace CCWin
                 // gradient drawn next with alpha below 255 blends over it. This relies on Popup
                 // having run Update for this showing; if _popBitmap is still null here, this line
                 // throws.
-                CCWin.Win32.NativeMethods.BitBlt(iDC, 0, 0, rect.Width, rect.Height, _popBitmap.Hdc, 0, 0, 0xCC0020);
+                CCWin.Win32.NativeMethods.BitBlt(iDC, 0, 0, rect.Width, rect.Height, _popBitmap.Hdc, 0, 0, TernaryRasterOperations.SRCCOPY);
                 g.ReleaseHdc(iDC);
             }
             Color c1 = Color.FromArgb(Alpha, BackColor);

@@ -76,7 +76,7 @@ namespace SkinTabDesigners
         {
             base.WndProc(ref m);
             // WM_NCHITTEST: turn HTTRANSPARENT into HTCLIENT
-            if (m.Msg == 0x84 && m.Result.ToInt32() == -1)
+            if (m.Msg == CCWin.Win32.Const.WM.WM_NCHITTEST && m.Result.ToInt32() == -1)
             {
                 m.Result = (IntPtr) 1;
             }
