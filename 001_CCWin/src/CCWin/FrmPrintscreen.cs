@@ -337,7 +337,7 @@ namespace CCWin
 
         private static string GetLocalizedText(int id)
         {
-            return (string)ResourceHost.StringResources.GetMessage(id);
+            return ResourceHost.StringResources.GetMessage(id);
         }
 
         protected override void Dispose(bool disposing)

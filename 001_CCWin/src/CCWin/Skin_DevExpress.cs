@@ -53,14 +53,14 @@ namespace CCWin
             this.MiniNormlBack = global::CCWin.Properties.Resources.p0tgnlVGA4;
             this.MiniSize = new System.Drawing.Size(26, 20);
             this.InnerBorderColor = Color.White;
-            this.Name = (string)ResourceHost.StringResources.GetMessage(860);
+            this.Name = ResourceHost.StringResources.GetMessage(860);
             this.RestoreDownBack = global::CCWin.Properties.Resources.zOd1Bif7Lp;
             this.RestoreMouseBack = global::CCWin.Properties.Resources.Rbl1vyEliw;
             this.RestoreNormlBack = global::CCWin.Properties.Resources.gcI1iR1ZLU;
             this.Radius = 1;
             this.RoundStyle = CCWin.SkinClass.RoundStyle.None;
             this.Shadow = false;
-            this.Text = (string)ResourceHost.StringResources.GetMessage(860);
+            this.Text = ResourceHost.StringResources.GetMessage(860);
             this.TitleCenter = true;
             this.ResumeLayout(false);
         }

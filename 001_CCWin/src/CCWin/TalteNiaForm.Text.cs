@@ -378,7 +378,7 @@ namespace CCWin
 
         private static string GetLocalizedString(int index)
         {
-            return (string)ResourceHost.StringResources.GetMessage(index);
+            return ResourceHost.StringResources.GetMessage(index);
         }
 
         #endregion 方法

@@ -72,7 +72,7 @@ namespace GradientPaint
                 brush.InterpolationColors = colorBlend;
                 if (style != RoundStyle.None)
                 {
-                    using (GraphicsPath graphicsPath = (GraphicsPath)GraphicsPathHelper.CreatePath(rect, radius, style, false))
+                    using (GraphicsPath graphicsPath = GraphicsPathHelper.CreatePath(rect, radius, style, false))
                     {
                         ((Graphics)graphics).FillPath(brush, graphicsPath);
                     }
@@ -86,15 +86,15 @@ namespace GradientPaint
                             // Height is truncated toward zero, so a 31 px tall area with
                             // basePosition 0.45 gets a 13 px highlight (31 × 0.45 = 13.95), not
                             // 14.
-                            highlightRect.Height = (int)((float)highlightRect.Height * basePosition);
+                            highlightRect.Height = (int)(highlightRect.Height * basePosition);
                         }
                         else
                         {
-                            highlightRect.Width = (int)((float)rect.Width * basePosition);
+                            highlightRect.Width = (int)(rect.Width * basePosition);
                         }
                         // The highlight always rounds only its top corners, whatever style the
                         // fill uses, so it sits flush along the top of the fill.
-                        using (GraphicsPath graphicsPath2 = (GraphicsPath)GraphicsPathHelper.CreatePath(highlightRect, radius, RoundStyle.Top, false))
+                        using (GraphicsPath graphicsPath2 = GraphicsPathHelper.CreatePath(highlightRect, radius, RoundStyle.Top, false))
                         {
                             using (Brush highlightBrush = new SolidBrush(Color.FromArgb(128, 255, 255, 255)))
                             {
@@ -104,19 +104,19 @@ namespace GradientPaint
                     }
                     if (drawGlass)
                     {
-                        RectangleF glassRect = (RectangleF)rect;
+                        RectangleF glassRect = rect;
                         if (mode == LinearGradientMode.Vertical)
                         {
-                            glassRect.Y = (float)rect.Y + (float)rect.Height * basePosition;
+                            glassRect.Y = rect.Y + rect.Height * basePosition;
                             // The glass area starts at the colour break and is twice the remaining
                             // height. With Height 30 and basePosition 0.45 it starts 13.5 below
                             // the top and is 33 tall, so it runs past the bottom edge.
-                            glassRect.Height = ((float)rect.Height - (float)rect.Height * basePosition) * 2f;
+                            glassRect.Height = (rect.Height - rect.Height * basePosition) * 2f;
                         }
                         else
                         {
-                            glassRect.X = (float)rect.X + (float)rect.Width * basePosition;
-                            glassRect.Width = ((float)rect.Width - (float)rect.Width * basePosition) * 2f;
+                            glassRect.X = rect.X + rect.Width * basePosition;
+                            glassRect.Width = (rect.Width - rect.Width * basePosition) * 2f;
                         }
                         // The rounded branch draws the shine with 170 and the square branch uses
                         // 200 at the same place.
@@ -124,7 +124,7 @@ namespace GradientPaint
                     }
                     if (drawBorder)
                     {
-                        using (GraphicsPath graphicsPath3 = (GraphicsPath)GraphicsPathHelper.CreatePath(rect, radius, style, false))
+                        using (GraphicsPath graphicsPath3 = GraphicsPathHelper.CreatePath(rect, radius, style, false))
                         {
                             using (Pen pen = new Pen(borderColor))
                             {
@@ -134,7 +134,7 @@ namespace GradientPaint
                         // The inner border follows one pixel inside the outer one, so the outer
                         // line must be drawn first. Radius stays the same for both paths.
                         rect.Inflate(-1, -1);
-                        using (GraphicsPath graphicsPath4 = (GraphicsPath)GraphicsPathHelper.CreatePath(rect, radius, style, false))
+                        using (GraphicsPath graphicsPath4 = GraphicsPathHelper.CreatePath(rect, radius, style, false))
                         {
                             using (Pen pen2 = new Pen(innerBorderColor))
                             {
@@ -151,11 +151,11 @@ namespace GradientPaint
                         Rectangle highlightRect2 = rect;
                         if (mode == LinearGradientMode.Vertical)
                         {
-                            highlightRect2.Height = (int)((float)highlightRect2.Height * basePosition);
+                            highlightRect2.Height = (int)(highlightRect2.Height * basePosition);
                         }
                         else
                         {
-                            highlightRect2.Width = (int)((float)rect.Width * basePosition);
+                            highlightRect2.Width = (int)(rect.Width * basePosition);
                         }
                         using (Brush brush2 = new SolidBrush(Color.FromArgb(128, 255, 255, 255)))
                         {
@@ -164,16 +164,16 @@ namespace GradientPaint
                     }
                     if (drawGlass)
                     {
-                        RectangleF glassRect2 = (RectangleF)rect;
+                        RectangleF glassRect2 = rect;
                         if (mode == LinearGradientMode.Vertical)
                         {
-                            glassRect2.Y = (float)rect.Y + (float)rect.Height * basePosition;
-                            glassRect2.Height = ((float)rect.Height - (float)rect.Height * basePosition) * 2f;
+                            glassRect2.Y = rect.Y + rect.Height * basePosition;
+                            glassRect2.Height = (rect.Height - rect.Height * basePosition) * 2f;
                         }
                         else
                         {
-                            glassRect2.X = (float)rect.X + (float)rect.Width * basePosition;
-                            glassRect2.Width = ((float)rect.Width - (float)rect.Width * basePosition) * 2f;
+                            glassRect2.X = rect.X + rect.Width * basePosition;
+                            glassRect2.Width = (rect.Width - rect.Width * basePosition) * 2f;
                         }
                         ControlPaintEx.DrawGlass((Graphics)graphics, glassRect2, 200, 0);
                     }
@@ -197,7 +197,7 @@ namespace GradientPaint
                 // throws.
                 if (brush != null)
                 {
-                    ((IDisposable)brush).Dispose();
+                    brush.Dispose();
                 }
             }
         }
@@ -206,10 +206,10 @@ namespace GradientPaint
         {
             // The base channels are read before the parameters are overwritten with the clamped
             // sums.
-            int baseAlpha = (int)color.A;
-            int baseRed = (int)color.R;
-            int baseGreen = (int)color.G;
-            int baseBlue = (int)color.B;
+            int baseAlpha = color.A;
+            int baseRed = color.R;
+            int baseGreen = color.G;
+            int baseBlue = color.B;
             if (alpha + baseAlpha > 255)
             {
                 alpha = 255;

@@ -86,11 +86,11 @@ namespace SkinPainting
 						{
 							// The highlight rectangle is cut by truncation: a height of 30 at 0.45
 							// gives 13 pixels.
-							rectangle.Height = (int)((float)rectangle.Height * basePosition);
+							rectangle.Height = (int)(rectangle.Height * basePosition);
 						}
 						else
 						{
-							rectangle.Width = (int)((float)rect.Width * basePosition);
+							rectangle.Width = (int)(rect.Width * basePosition);
 						}
 						// Only the top corners are rounded, because the lower edge of the
 						// highlight meets the middle of the control.
@@ -126,13 +126,13 @@ namespace SkinPainting
 						global::System.Drawing.RectangleF rectangleF = GdiPaintHelper.ToRectangleF(rect);
 						if (mode == global::System.Drawing.Drawing2D.LinearGradientMode.Vertical)
 						{
-							rectangleF.Y = (float)rect.Y + (float)rect.Height * basePosition;
-							rectangleF.Height = ((float)rect.Height - (float)rect.Height * basePosition) * 2f;
+							rectangleF.Y = rect.Y + rect.Height * basePosition;
+							rectangleF.Height = (rect.Height - rect.Height * basePosition) * 2f;
 						}
 						else
 						{
-							rectangleF.X = (float)rect.X + (float)rect.Width * basePosition;
-							rectangleF.Width = ((float)rect.Width - (float)rect.Width * basePosition) * 2f;
+							rectangleF.X = rect.X + rect.Width * basePosition;
+							rectangleF.Width = (rect.Width - rect.Width * basePosition) * 2f;
 						}
 						// The rounded case uses a centre alpha of 170, lighter than the 200 used
 						// for square corners.
@@ -203,11 +203,11 @@ namespace SkinPainting
 						global::System.Drawing.Rectangle rectangle2 = rect;
 						if (mode == global::System.Drawing.Drawing2D.LinearGradientMode.Vertical)
 						{
-							rectangle2.Height = (int)((float)rectangle2.Height * basePosition);
+							rectangle2.Height = (int)(rectangle2.Height * basePosition);
 						}
 						else
 						{
-							rectangle2.Width = (int)((float)rect.Width * basePosition);
+							rectangle2.Width = (int)(rect.Width * basePosition);
 						}
 						global::System.Drawing.SolidBrush solidBrush2 = new global::System.Drawing.SolidBrush(GdiPaintHelper.MakeArgbColor(128, 255, 255, 255));
 						try
@@ -227,13 +227,13 @@ namespace SkinPainting
 						global::System.Drawing.RectangleF rectangleF2 = GdiPaintHelper.ToRectangleF(rect);
 						if (mode == global::System.Drawing.Drawing2D.LinearGradientMode.Vertical)
 						{
-							rectangleF2.Y = (float)rect.Y + (float)rect.Height * basePosition;
-							rectangleF2.Height = ((float)rect.Height - (float)rect.Height * basePosition) * 2f;
+							rectangleF2.Y = rect.Y + rect.Height * basePosition;
+							rectangleF2.Height = (rect.Height - rect.Height * basePosition) * 2f;
 						}
 						else
 						{
-							rectangleF2.X = (float)rect.X + (float)rect.Width * basePosition;
-							rectangleF2.Width = ((float)rect.Width - (float)rect.Width * basePosition) * 2f;
+							rectangleF2.X = rect.X + rect.Width * basePosition;
+							rectangleF2.Width = (rect.Width - rect.Width * basePosition) * 2f;
 						}
 						GdiPaintHelper.DrawGlassEffect(graphics, rectangleF2, 200, 0);
 					}

@@ -82,11 +82,11 @@ namespace SkinPainting
 						{
 							// The highlight covers the part before basePosition. It is truncated
 							// to whole pixels: height 30 with 0.45 gives 13.
-							highlightRect.Height = (int)((float)highlightRect.Height * basePosition);
+							highlightRect.Height = (int)(highlightRect.Height * basePosition);
 						}
 						else
 						{
-							highlightRect.Width = (int)((float)rect.Width * basePosition);
+							highlightRect.Width = (int)(rect.Width * basePosition);
 						}
 						// White at alpha 128 brightens whatever lies underneath by about half.
 						System.Drawing.SolidBrush solidBrush = new System.Drawing.SolidBrush(SkinPainting.SkinPainter.MakeColor(128, 255, 255, 255));
@@ -111,13 +111,13 @@ namespace SkinPainting
 							// the rectangle. For height 30 and 0.45 it starts 13.5 down and is 33
 							// tall, so it runs past the bottom edge. This lets the glowing centre
 							// sit near the lower edge.
-							glassRect.Y = (float)rect.Y + (float)rect.Height * basePosition;
-							glassRect.Height = ((float)rect.Height - (float)rect.Height * basePosition) * 2f;
+							glassRect.Y = rect.Y + rect.Height * basePosition;
+							glassRect.Height = (rect.Height - rect.Height * basePosition) * 2f;
 						}
 						else
 						{
-							glassRect.X = (float)rect.X + (float)rect.Width * basePosition;
-							glassRect.Width = ((float)rect.Width - (float)rect.Width * basePosition) * 2f;
+							glassRect.X = rect.X + rect.Width * basePosition;
+							glassRect.Width = (rect.Width - rect.Width * basePosition) * 2f;
 						}
 						// Square controls use centre alpha 200 and rounded ones use 170. The
 						// surround alpha is 0 in both.
@@ -169,11 +169,11 @@ namespace SkinPainting
 					System.Drawing.Rectangle highlightRect = rect;
 					if (mode == System.Drawing.Drawing2D.LinearGradientMode.Vertical)
 					{
-						highlightRect.Height = (int)((float)highlightRect.Height * basePosition);
+						highlightRect.Height = (int)(highlightRect.Height * basePosition);
 					}
 					else
 					{
-						highlightRect.Width = (int)((float)rect.Width * basePosition);
+						highlightRect.Width = (int)(rect.Width * basePosition);
 					}
 					// The highlight always rounds only the top corners, whatever style the body
 					// uses, even for horizontal gradients.
@@ -190,13 +190,13 @@ namespace SkinPainting
 					System.Drawing.RectangleF glassRect = SkinPainting.SkinPainter.ToRectangleF(rect);
 					if (mode == System.Drawing.Drawing2D.LinearGradientMode.Vertical)
 					{
-						glassRect.Y = (float)rect.Y + (float)rect.Height * basePosition;
-						glassRect.Height = ((float)rect.Height - (float)rect.Height * basePosition) * 2f;
+						glassRect.Y = rect.Y + rect.Height * basePosition;
+						glassRect.Height = (rect.Height - rect.Height * basePosition) * 2f;
 					}
 					else
 					{
-						glassRect.X = (float)rect.X + (float)rect.Width * basePosition;
-						glassRect.Width = ((float)rect.Width - (float)rect.Width * basePosition) * 2f;
+						glassRect.X = rect.X + rect.Width * basePosition;
+						glassRect.Width = (rect.Width - rect.Width * basePosition) * 2f;
 					}
 					SkinPainting.SkinPainter.DrawGlassEffect(graphics, glassRect, 170, 0);
 				}

@@ -19,21 +19,21 @@ namespace CCWin.Imaging
 			width = ownerRect.Width;
 			// The cast truncates, so small sizes can round down to 0; callers skip drawing when a
 			// side is under 1.
-			height = (int)((float)ownerRect.Height * glassLengthFactor);
+			height = (int)(ownerRect.Height * glassLengthFactor);
 			break;
 		case GlassPosition.Bottom:
-			height = (int)((float)ownerRect.Height * glassLengthFactor);
+			height = (int)(ownerRect.Height * glassLengthFactor);
 			width = ownerRect.Width;
 			// A bottom band is shifted down by the remaining height; for example, a height of 40
 			// with factor 0.5 gives a 20-pixel band starting 20 below the top.
 			location.Offset(0, ownerRect.Height - height);
 			break;
 		case GlassPosition.Left:
-			width = (int)((float)ownerRect.Width * glassLengthFactor);
+			width = (int)(ownerRect.Width * glassLengthFactor);
 			height = ownerRect.Height;
 			break;
 		case GlassPosition.Right:
-			width = (int)((float)ownerRect.Width * glassLengthFactor);
+			width = (int)(ownerRect.Width * glassLengthFactor);
 			height = ownerRect.Height;
 			location.Offset(ownerRect.Width - width, 0);
 			break;
@@ -132,22 +132,22 @@ namespace CCWin.Imaging
 
 	private static PointF EsitmateEllipseGlassCenter(Rectangle ownerRect, GlassPosition position, float positionFactor)
 	{
-		PointF result = new PointF((float)ownerRect.X + (float)ownerRect.Width * 0.5f, (float)ownerRect.Y + (float)ownerRect.Height * 0.5f);
+		PointF result = new PointF(ownerRect.X + ownerRect.Width * 0.5f, ownerRect.Y + ownerRect.Height * 0.5f);
 		switch (position)
 		{
 		case GlassPosition.Left:
-			result.X = (float)ownerRect.X + (float)ownerRect.Width * positionFactor;
+			result.X = ownerRect.X + ownerRect.Width * positionFactor;
 			break;
 		case GlassPosition.Top:
-			result.Y = (float)ownerRect.Y + (float)ownerRect.Height * positionFactor;
+			result.Y = ownerRect.Y + ownerRect.Height * positionFactor;
 			break;
 		case GlassPosition.Bottom:
 			// Bottom and Right measure the factor back from the far edge, so 0.25 places the
 			// highlight a quarter of the way in from that side.
-			result.Y = (float)ownerRect.Bottom - (float)ownerRect.Height * positionFactor;
+			result.Y = ownerRect.Bottom - ownerRect.Height * positionFactor;
 			break;
 		case GlassPosition.Right:
-			result.X = (float)ownerRect.Right - (float)ownerRect.Width * positionFactor;
+			result.X = ownerRect.Right - ownerRect.Width * positionFactor;
 			break;
 		// Fill and any other value leave the gradient centre in the middle of the rectangle.
 		default:
