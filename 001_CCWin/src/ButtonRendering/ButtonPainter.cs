@@ -66,7 +66,7 @@ namespace ButtonRendering
                 {
                     using (GraphicsPath path = (GraphicsPath)CreateRoundPath(bounds, radius, style, false))
                     {
-                        FillPath4(graphics, linearGradientBrush, path);
+                        FillPath(graphics, linearGradientBrush, path);
                     }
                     if (drawGlass)
                     {
@@ -92,7 +92,7 @@ namespace ButtonRendering
                             {
                                 using (SolidBrush brush = new SolidBrush(ArgbColor(128, 255, 255, 255)))
                                 {
-                                    FillPath4(graphics, brush, path);
+                                    FillPath(graphics, brush, path);
                                 }
                             }
                         }
@@ -232,7 +232,7 @@ namespace ButtonRendering
                     array[2] = new Point(point.X, point.Y + 2);
                     break;
             }
-            FillPolygon3(graphics, brush, array);
+            FillPolygon(graphics, brush, array);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -248,7 +248,7 @@ namespace ButtonRendering
                 SetNewColor(colorMap, ArgbColor(0, 0, 0, 0));
                 ColorMap[] array = new ColorMap[1];
                 array[0] = colorMap;
-                SetRemapTable2(imageAttributes, array, ColorAdjustType.Bitmap);
+                SetRemapTable(imageAttributes, array, ColorAdjustType.Bitmap);
                 float[][] array2 = new float[5][];
                 array2[0] = new float[] { 1f, 0f, 0f, 0f, 0f };
                 array2[1] = new float[] { 0f, 1f, 0f, 0f, 0f };
@@ -258,7 +258,7 @@ namespace ButtonRendering
                 array2[3] = new float[] { 0f, 0f, 0f, alpha, 0f };
                 array2[4] = new float[] { 0f, 0f, 0f, 0f, 1f };
                 ColorMatrix colorMatrix = new ColorMatrix(array2);
-                SetColorMatrix2(imageAttributes, colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+                SetColorMatrix(imageAttributes, colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
                 // The whole source image is scaled into the bounds. Both settings were registered
                 // for ColorAdjustType.Bitmap, so they apply to this draw.
                 DrawImageRegion(graphics, image, bounds, 0, 0, GetImageWidth(image), GetImageHeight(image), GraphicsUnit.Pixel, imageAttributes);
@@ -372,7 +372,7 @@ namespace ButtonRendering
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void FillPath4(object graphics, object brush, object path)
+        internal static void FillPath(object graphics, object brush, object path)
         {
             ((Graphics)graphics).FillPath((Brush)brush, (GraphicsPath)path);
         }
@@ -422,7 +422,7 @@ namespace ButtonRendering
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void FillPolygon3(object graphics, object brush, object points)
+        internal static void FillPolygon(object graphics, object brush, object points)
         {
             ((Graphics)graphics).FillPolygon((Brush)brush, (Point[])points);
         }
@@ -440,13 +440,13 @@ namespace ButtonRendering
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetRemapTable2(object attributes, object map, ColorAdjustType type)
+        internal static void SetRemapTable(object attributes, object map, ColorAdjustType type)
         {
             ((ImageAttributes)attributes).SetRemapTable((ColorMap[])map, type);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetColorMatrix2(object attributes, object matrix, ColorMatrixFlag flags, ColorAdjustType type)
+        internal static void SetColorMatrix(object attributes, object matrix, ColorMatrixFlag flags, ColorAdjustType type)
         {
             ((ImageAttributes)attributes).SetColorMatrix((ColorMatrix)matrix, flags, type);
         }

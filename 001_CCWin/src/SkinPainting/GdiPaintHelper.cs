@@ -366,7 +366,7 @@ namespace SkinPainting
 				GdiPaintHelper.SetNewColor(colorMap, GdiPaintHelper.MakeArgbColor(0, 0, 0, 0));
 				global::System.Drawing.Imaging.ColorMap[] remapTable = new global::System.Drawing.Imaging.ColorMap[1];
 				remapTable[0] = colorMap;
-				GdiPaintHelper.SetRemapTable3(imageAttributes, remapTable, global::System.Drawing.Imaging.ColorAdjustType.Bitmap);
+				GdiPaintHelper.SetRemapTable(imageAttributes, remapTable, global::System.Drawing.Imaging.ColorAdjustType.Bitmap);
 				float[][] matrixItems = new float[5][];
 				matrixItems[0] = new float[] { 1f, 0f, 0f, 0f, 0f };
 				matrixItems[1] = new float[] { 0f, 1f, 0f, 0f, 0f };
@@ -376,7 +376,7 @@ namespace SkinPainting
 				matrixItems[3] = new float[] { 0f, 0f, 0f, opacity, 0f };
 				matrixItems[4] = new float[] { 0f, 0f, 0f, 0f, 1f };
 				global::System.Drawing.Imaging.ColorMatrix colorMatrix = new global::System.Drawing.Imaging.ColorMatrix(matrixItems);
-				GdiPaintHelper.SetColorMatrix3(imageAttributes, colorMatrix, global::System.Drawing.Imaging.ColorMatrixFlag.Default, global::System.Drawing.Imaging.ColorAdjustType.Bitmap);
+				GdiPaintHelper.SetColorMatrix(imageAttributes, colorMatrix, global::System.Drawing.Imaging.ColorMatrixFlag.Default, global::System.Drawing.Imaging.ColorAdjustType.Bitmap);
 				GdiPaintHelper.DrawImageRegion(graphics, image, destRect, 0, 0, GdiPaintHelper.GetImageWidth(image), GdiPaintHelper.GetImageHeight(image), global::System.Drawing.GraphicsUnit.Pixel, imageAttributes);
 			}
 			finally
@@ -545,12 +545,12 @@ namespace SkinPainting
 			((global::System.Drawing.Imaging.ColorMap)colorMap).NewColor = color;
 		}
 
-		internal static void SetRemapTable3(object attributes, object map, global::System.Drawing.Imaging.ColorAdjustType type)
+		internal static void SetRemapTable(object attributes, object map, global::System.Drawing.Imaging.ColorAdjustType type)
 		{
 			((global::System.Drawing.Imaging.ImageAttributes)attributes).SetRemapTable((global::System.Drawing.Imaging.ColorMap[])map, type);
 		}
 
-		internal static void SetColorMatrix3(object attributes, object matrix, global::System.Drawing.Imaging.ColorMatrixFlag flags, global::System.Drawing.Imaging.ColorAdjustType type)
+		internal static void SetColorMatrix(object attributes, object matrix, global::System.Drawing.Imaging.ColorMatrixFlag flags, global::System.Drawing.Imaging.ColorAdjustType type)
 		{
 			((global::System.Drawing.Imaging.ImageAttributes)attributes).SetColorMatrix((global::System.Drawing.Imaging.ColorMatrix)matrix, flags, type);
 		}

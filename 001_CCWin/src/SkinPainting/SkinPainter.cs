@@ -299,7 +299,7 @@ namespace SkinPainting
 				System.Drawing.Imaging.ColorMap[] remapTable = new System.Drawing.Imaging.ColorMap[1] { colorMap };
 				// Both the remap and the matrix are registered for ColorAdjustType.Bitmap, which
 				// is the category DrawImage uses for bitmaps.
-				SkinPainting.SkinPainter.SetRemapTable4(imageAttributes, remapTable, System.Drawing.Imaging.ColorAdjustType.Bitmap);
+				SkinPainting.SkinPainter.SetRemapTable(imageAttributes, remapTable, System.Drawing.Imaging.ColorAdjustType.Bitmap);
 				float[][] matrixItems = new float[5][];
 				matrixItems[0] = new float[5] { 1f, 0f, 0f, 0f, 0f };
 				matrixItems[1] = new float[5] { 0f, 1f, 0f, 0f, 0f };
@@ -309,7 +309,7 @@ namespace SkinPainting
 				matrixItems[3] = new float[5] { 0f, 0f, 0f, opacity, 0f };
 				matrixItems[4] = new float[5] { 0f, 0f, 0f, 0f, 1f };
 				System.Drawing.Imaging.ColorMatrix colorMatrix = new System.Drawing.Imaging.ColorMatrix(matrixItems);
-				SkinPainting.SkinPainter.SetColorMatrix4(imageAttributes, colorMatrix, System.Drawing.Imaging.ColorMatrixFlag.Default, System.Drawing.Imaging.ColorAdjustType.Bitmap);
+				SkinPainting.SkinPainter.SetColorMatrix(imageAttributes, colorMatrix, System.Drawing.Imaging.ColorMatrixFlag.Default, System.Drawing.Imaging.ColorAdjustType.Bitmap);
 				// The whole source image is stretched into rect in pixel units. Aspect ratio is
 				// not kept.
 				SkinPainting.SkinPainter.DrawImageRegion(graphics, image, rect, 0, 0, SkinPainting.SkinPainter.GetImageWidth(image), SkinPainting.SkinPainter.GetImageHeight(image), System.Drawing.GraphicsUnit.Pixel, imageAttributes);
@@ -482,13 +482,13 @@ namespace SkinPainting
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static void SetRemapTable4(object attributes, object map, System.Drawing.Imaging.ColorAdjustType adjustType)
+		internal static void SetRemapTable(object attributes, object map, System.Drawing.Imaging.ColorAdjustType adjustType)
 		{
 			((System.Drawing.Imaging.ImageAttributes)attributes).SetRemapTable((System.Drawing.Imaging.ColorMap[])map, adjustType);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static void SetColorMatrix4(object attributes, object matrix, System.Drawing.Imaging.ColorMatrixFlag flag, System.Drawing.Imaging.ColorAdjustType adjustType)
+		internal static void SetColorMatrix(object attributes, object matrix, System.Drawing.Imaging.ColorMatrixFlag flag, System.Drawing.Imaging.ColorAdjustType adjustType)
 		{
 			((System.Drawing.Imaging.ImageAttributes)attributes).SetColorMatrix((System.Drawing.Imaging.ColorMatrix)matrix, flag, adjustType);
 		}
