@@ -249,9 +249,9 @@ namespace Tests
             Assert.Same(list[1], f.BackgroundImage);
             f.Index = 2;
             Assert.Same(list[2], f.BackgroundImage);
-            Call(f, "skinButton_prev_Click", null, EventArgs.Empty);
-            Assert.Equal(0, f.Index);
             Call(f, "skinButton_next_Click", null, EventArgs.Empty);
+            Assert.Equal(0, f.Index);
+            Call(f, "skinButton_prev_Click", null, EventArgs.Empty);
             Assert.Equal(2, f.Index);
             Call(f, "skinButton_90_Click", null, EventArgs.Empty);
             Assert.Equal(new Size(400, 300), f.BackgroundImage.Size);

@@ -68,14 +68,14 @@ namespace CCWin
                 // SelectIndex must be a valid index; OnLoad reads BackgroundImage back into image.
                 this.BackgroundImage = ListImg[SelectIndex];
                 index = SelectIndex;
-                skinButton_prev.Enabled = skinButton_next.Enabled = true;
+                skinButton_next.Enabled = skinButton_prev.Enabled = true;
             }
         }
         
         protected override void OnLoad(EventArgs e)
         {
             image = this.BackgroundImage;
-            Thread threadOne = new Thread(method);
+            Thread threadOne = new Thread(HideZoomLabelLoop);
             threadOne.IsBackground = true;
             threadOne.Start();
 
@@ -88,7 +88,7 @@ namespace CCWin
             base.OnLoad(e);
         }
 
-        private void method()
+        private void HideZoomLabelLoop()
         {
             try
             {
@@ -155,10 +155,10 @@ namespace CCWin
 
         private void FrmPrintscreen_MouseMove(object sender, MouseEventArgs e)
         {
-            // skinButton_next sits at the left edge and shows when the pointer is within 100 px of
-            // it; skinButton_prev mirrors this on the right.
-            skinButton_next.Visible = e.X <= 100;
-            skinButton_prev.Visible = e.X >= this.Width - 100;
+            // skinButton_prev sits at the left edge and shows when the pointer is within 100 px of
+            // it; skinButton_next mirrors this on the right.
+            skinButton_prev.Visible = e.X <= 100;
+            skinButton_next.Visible = e.X >= this.Width - 100;
             // The timer tick casts Tag to bool, so Tag must be set before timer_lead starts; both
             // places that start the timer set it first.
             skinPanel1.Tag = e.Y <= 80;
@@ -178,7 +178,7 @@ namespace CCWin
             }
         }
         //上一张
-        private void skinButton_next_Click(object sender, EventArgs e)
+        private void skinButton_prev_Click(object sender, EventArgs e)
         {
             // Wraps around: stepping back from the first image goes to the last.
             if (index == 0)
@@ -192,7 +192,7 @@ namespace CCWin
             this.BackgroundImage = image = list[index];
         }
         //下一张
-        private void skinButton_prev_Click(object sender, EventArgs e)
+        private void skinButton_next_Click(object sender, EventArgs e)
         {
             // Wraps around: stepping on from the last image returns to the first.
             if (index == ListImg.Count - 1)
@@ -206,9 +206,9 @@ namespace CCWin
             this.BackgroundImage = image = list[index];
         }
         //鼠标离开
-        private void async_image_MouseLeave(object sender, EventArgs e)
+        private void browseButtons_MouseLeave(object sender, EventArgs e)
         {
-            skinButton_next.Visible = skinButton_prev.Visible = false;
+            skinButton_prev.Visible = skinButton_next.Visible = false;
         }
         //计时器触发
         private void timer_lead_Tick(object sender, EventArgs e)
@@ -289,7 +289,7 @@ namespace CCWin
 
 
         //复制到剪贴板
-        private void skinButton_save_Click(object sender, EventArgs e)
+        private void toolStripMenuItem_copy_Click(object sender, EventArgs e)
         {
             Clipboard.SetImage(image);
         }
@@ -307,7 +307,7 @@ namespace CCWin
         private void skinButton_saveFile_Click(object sender, EventArgs e)
         {
             // A cast, not a copy; image must be a Bitmap.
-            Bitmap clone = (Bitmap)image;
+            Bitmap bitmap = (Bitmap)image;
             SaveFileDialog d = new SaveFileDialog();
             d.Filter = "JPEG图片文件（*.jpg）|*.jpg|PNG图片文件（*.png）|*.png|BMP图片文件(*.bmp)|*.bmp|GIF图片文件(*.gif,*gif)|*.gif";
             d.FileName = DateTime.Now.ToString(GetLocalizedText(1010));
@@ -317,17 +317,17 @@ namespace CCWin
                 switch (d.FilterIndex)
                 {
                     case 1:
-                        clone.Save(d.FileName, ImageFormat.Jpeg);
+                        bitmap.Save(d.FileName, ImageFormat.Jpeg);
                         break;
                     case 2:
-                        clone.Save(d.FileName, ImageFormat.Png);
+                        bitmap.Save(d.FileName, ImageFormat.Png);
                         break;
                     case 3:
                         //重新画一遍，确保拷贝下来的内容为24位彩色
-                        clone.Clone(new Rectangle(0, 0, clone.Width, clone.Height), PixelFormat.Format24bppRgb).Save(d.FileName, ImageFormat.Bmp);
+                        bitmap.Clone(new Rectangle(0, 0, bitmap.Width, bitmap.Height), PixelFormat.Format24bppRgb).Save(d.FileName, ImageFormat.Bmp);
                         break;
                     case 4:
-                        clone.Save(d.FileName, ImageFormat.Gif);
+                        bitmap.Save(d.FileName, ImageFormat.Gif);
                         break;
                     default:
                         break;
@@ -354,7 +354,7 @@ namespace CCWin
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmPrintscreen));
             this.label1 = new CCWin.SkinControl.SkinButton();
-            this.skinButton_next = new CCWin.SkinControl.SkinButton();
+            this.skinButton_prev = new CCWin.SkinControl.SkinButton();
             this.skinPanel1 = new CCWin.SkinControl.SkinPanel();
             this.skinToolStrip1 = new CCWin.SkinControl.SkinToolStrip();
             this.skinButton_original = new System.Windows.Forms.ToolStripButton();
@@ -368,7 +368,7 @@ namespace CCWin
             this.skinContextMenuStrip1 = new CCWin.SkinControl.SkinContextMenuStrip();
             this.toolStripMenuItem_copy = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem_save = new System.Windows.Forms.ToolStripMenuItem();
-            this.skinButton_prev = new CCWin.SkinControl.SkinButton();
+            this.skinButton_next = new CCWin.SkinControl.SkinButton();
             this.skinPanel1.SuspendLayout();
             this.skinToolStrip1.SuspendLayout();
             this.skinContextMenuStrip1.SuspendLayout();
@@ -394,26 +394,26 @@ namespace CCWin
             this.label1.UseVisualStyleBackColor = false;
             this.label1.Visible = false;
             // 
-            // skinButton_next
+            // skinButton_prev
             // 
-            this.skinButton_next.Anchor = System.Windows.Forms.AnchorStyles.Left;
-            this.skinButton_next.BackColor = System.Drawing.Color.Transparent;
-            this.skinButton_next.BaseColor = System.Drawing.Color.FromArgb(20, 20, 20);
-            this.skinButton_next.ControlState = CCWin.SkinClass.ControlState.Normal;
-            this.skinButton_next.DownBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(1164))));
-            this.skinButton_next.DrawType = CCWin.SkinControl.DrawStyle.Img;
-            this.skinButton_next.Enabled = false;
-            this.skinButton_next.FadeGlow = false;
-            this.skinButton_next.Location = new System.Drawing.Point(12, 181);
-            this.skinButton_next.MouseBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(1206))));
-            this.skinButton_next.Name = GetLocalizedText(1250);
-            this.skinButton_next.NormlBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(1274))));
-            this.skinButton_next.Size = new System.Drawing.Size(48, 48);
-            this.skinButton_next.TabIndex = 3;
-            this.skinButton_next.UseVisualStyleBackColor = false;
-            this.skinButton_next.Visible = false;
-            this.skinButton_next.Click += new System.EventHandler(this.skinButton_next_Click);
-            this.skinButton_next.MouseLeave += new System.EventHandler(this.async_image_MouseLeave);
+            this.skinButton_prev.Anchor = System.Windows.Forms.AnchorStyles.Left;
+            this.skinButton_prev.BackColor = System.Drawing.Color.Transparent;
+            this.skinButton_prev.BaseColor = System.Drawing.Color.FromArgb(20, 20, 20);
+            this.skinButton_prev.ControlState = CCWin.SkinClass.ControlState.Normal;
+            this.skinButton_prev.DownBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(1164))));
+            this.skinButton_prev.DrawType = CCWin.SkinControl.DrawStyle.Img;
+            this.skinButton_prev.Enabled = false;
+            this.skinButton_prev.FadeGlow = false;
+            this.skinButton_prev.Location = new System.Drawing.Point(12, 181);
+            this.skinButton_prev.MouseBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(1206))));
+            this.skinButton_prev.Name = GetLocalizedText(1250);
+            this.skinButton_prev.NormlBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(1274))));
+            this.skinButton_prev.Size = new System.Drawing.Size(48, 48);
+            this.skinButton_prev.TabIndex = 3;
+            this.skinButton_prev.UseVisualStyleBackColor = false;
+            this.skinButton_prev.Visible = false;
+            this.skinButton_prev.Click += new System.EventHandler(this.skinButton_prev_Click);
+            this.skinButton_prev.MouseLeave += new System.EventHandler(this.browseButtons_MouseLeave);
             // 
             // skinPanel1
             // 
@@ -627,7 +627,7 @@ namespace CCWin
             this.toolStripMenuItem_copy.Name = GetLocalizedText(2210);
             this.toolStripMenuItem_copy.Size = new System.Drawing.Size(152, 22);
             this.toolStripMenuItem_copy.Text = GetLocalizedText(2230);
-            this.toolStripMenuItem_copy.Click += new System.EventHandler(this.skinButton_save_Click);
+            this.toolStripMenuItem_copy.Click += new System.EventHandler(this.toolStripMenuItem_copy_Click);
             // 
             // toolStripMenuItem_save
             // 
@@ -636,26 +636,26 @@ namespace CCWin
             this.toolStripMenuItem_save.Text = GetLocalizedText(2266);
             this.toolStripMenuItem_save.Click += new System.EventHandler(this.skinButton_saveFile_Click);
             // 
-            // skinButton_prev
+            // skinButton_next
             // 
-            this.skinButton_prev.Anchor = System.Windows.Forms.AnchorStyles.Right;
-            this.skinButton_prev.BackColor = System.Drawing.Color.Transparent;
-            this.skinButton_prev.BaseColor = System.Drawing.Color.FromArgb(20, 20, 20);
-            this.skinButton_prev.ControlState = CCWin.SkinClass.ControlState.Normal;
-            this.skinButton_prev.DownBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(2290))));
-            this.skinButton_prev.DrawType = CCWin.SkinControl.DrawStyle.Img;
-            this.skinButton_prev.Enabled = false;
-            this.skinButton_prev.FadeGlow = false;
-            this.skinButton_prev.Location = new System.Drawing.Point(555, 181);
-            this.skinButton_prev.MouseBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(2334))));
-            this.skinButton_prev.Name = GetLocalizedText(2380);
-            this.skinButton_prev.NormlBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(2406))));
-            this.skinButton_prev.Size = new System.Drawing.Size(48, 48);
-            this.skinButton_prev.TabIndex = 127;
-            this.skinButton_prev.UseVisualStyleBackColor = false;
-            this.skinButton_prev.Visible = false;
-            this.skinButton_prev.Click += new System.EventHandler(this.skinButton_prev_Click);
-            this.skinButton_prev.MouseLeave += new System.EventHandler(this.async_image_MouseLeave);
+            this.skinButton_next.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.skinButton_next.BackColor = System.Drawing.Color.Transparent;
+            this.skinButton_next.BaseColor = System.Drawing.Color.FromArgb(20, 20, 20);
+            this.skinButton_next.ControlState = CCWin.SkinClass.ControlState.Normal;
+            this.skinButton_next.DownBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(2290))));
+            this.skinButton_next.DrawType = CCWin.SkinControl.DrawStyle.Img;
+            this.skinButton_next.Enabled = false;
+            this.skinButton_next.FadeGlow = false;
+            this.skinButton_next.Location = new System.Drawing.Point(555, 181);
+            this.skinButton_next.MouseBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(2334))));
+            this.skinButton_next.Name = GetLocalizedText(2380);
+            this.skinButton_next.NormlBack = ((System.Drawing.Image)(resources.GetObject(GetLocalizedText(2406))));
+            this.skinButton_next.Size = new System.Drawing.Size(48, 48);
+            this.skinButton_next.TabIndex = 127;
+            this.skinButton_next.UseVisualStyleBackColor = false;
+            this.skinButton_next.Visible = false;
+            this.skinButton_next.Click += new System.EventHandler(this.skinButton_next_Click);
+            this.skinButton_next.MouseLeave += new System.EventHandler(this.browseButtons_MouseLeave);
             // 
             // FrmPrintscreen
             // 
@@ -673,9 +673,9 @@ namespace CCWin
             this.CloseNormlBack = Properties.Resources.rGL4GgoEK6;
             this.ContextMenuStrip = this.skinContextMenuStrip1;
             this.ControlBoxOffset = new System.Drawing.Point(4, 4);
-            this.Controls.Add(this.skinButton_prev);
-            this.Controls.Add(this.skinPanel1);
             this.Controls.Add(this.skinButton_next);
+            this.Controls.Add(this.skinPanel1);
+            this.Controls.Add(this.skinButton_prev);
             this.Controls.Add(this.label1);
             this.DropBack = false;
             this.EffectCaption = TitleType.None;
@@ -708,7 +708,7 @@ namespace CCWin
 
         private System.ComponentModel.IContainer components;
         private CCWin.SkinControl.SkinButton label1;
-        private CCWin.SkinControl.SkinButton skinButton_next;
+        private CCWin.SkinControl.SkinButton skinButton_prev;
         private CCWin.SkinControl.SkinPanel skinPanel1;
         private CCWin.SkinControl.SkinToolStrip skinToolStrip1;
         private System.Windows.Forms.ToolStripButton skinButton_original;
@@ -722,6 +722,6 @@ namespace CCWin
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem_copy;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem_save;
         private System.Windows.Forms.ToolStripButton skinButton_saveFile;
-        private CCWin.SkinControl.SkinButton skinButton_prev;
+        private CCWin.SkinControl.SkinButton skinButton_next;
     }
 }

@@ -228,7 +228,7 @@ namespace CCWin
             // with the buttons, feed the final form size and button placement.
             CreateDialogButton();
             InitIconRect();
-            AdjustControlVisible();
+            InitMessageRect();
             InitFormControl();
 
             Form topForm = owner as Form;
@@ -389,7 +389,7 @@ namespace CCWin
         /// <summary>
         /// 计算消息文本位置
         /// </summary>
-        private void AdjustControlVisible()
+        private void InitMessageRect()
         {
             int y = IconRect.Y;
             int x;
