@@ -40,14 +40,12 @@ namespace CCWin{
             {
                 // Frees handles from the front and re-reads Count after each removal; if a call
                 // throws, the loop stops and the rest stay listed.
-                int _objCountForList = @listHbitmap.Count;
+                int _objCountForList = listHbitmap.Count;
                 while (_objCountForList > 0)
                 {
-                    IntPtr _itemPtr = listHbitmap[0];
-                    NativeMethods.DeleteObject(_itemPtr);
-                    _itemPtr = IntPtr.Zero;
+                    NativeMethods.DeleteObject(listHbitmap[0]);
                     listHbitmap.RemoveAt(0);
-                    _objCountForList = @listHbitmap.Count;
+                    _objCountForList = listHbitmap.Count;
                 }                
             }
             catch

@@ -123,8 +123,7 @@ namespace CCWin
                 Size s = image.Size;
                 // Always scaled from the unscaled image, so repeated zooms do not compound
                 // resampling.
-                Image n = new Bitmap(image,Convert.ToInt32(s.Width*(f/100)),Convert.ToInt32(s.Height * (f/100)));
-                this.BackgroundImage = n;
+                this.BackgroundImage = new Bitmap(image,Convert.ToInt32(s.Width*(f/100)),Convert.ToInt32(s.Height * (f/100)));
                 base.OnMouseWheel(e);
             }
         }
@@ -265,8 +264,7 @@ namespace CCWin
             label1.Visible = true;
             label1.Text = GetLocalizedText(924);
             // A copy at the original size; image itself is left untouched for later zooms.
-            Bitmap newBitmap = new Bitmap(image);
-            this.BackgroundImage = newBitmap;
+            this.BackgroundImage = new Bitmap(image);
         }
         //向左旋转90度
         private void skinButton_270_Click(object sender, EventArgs e)

@@ -333,8 +333,7 @@ namespace CCWin
             int i = 0;
             while (i < SkinButtons.Length)
             {
-                var mb = SkinButtons[i];
-                mb.BaseColor = Color.FromArgb(200, this.BorderColor);
+                SkinButtons[i].BaseColor = Color.FromArgb(200, this.BorderColor);
                 i += 1;
             }
         }

@@ -444,8 +444,7 @@ namespace CCWin
                 // reflection.
                 PropertyInfo pi = type.GetProperty("Handle", BindingFlags.Instance | BindingFlags.NonPublic);
                 // A runtime whose ToolTip has no such property (Mono) gives no handle.
-                IntPtr handle = pi == null ? IntPtr.Zero : (IntPtr)pi.GetValue(this, null);
-                return handle;
+                return pi == null ? IntPtr.Zero : (IntPtr)pi.GetValue(this, null);
             }
         }
         #endregion

@@ -102,10 +102,9 @@ namespace SkinTabDesigners
                 // The buffer is freed right after the call, and Flags is never read back from it,
                 // so tchit.Flags keeps the value set above.
                 Marshal.FreeHGlobal(lParam);
-                IntPtr result = message.Result;
                 // A result of -1 means no tab lies under the point, so the designer keeps the
                 // mouse.
-                if (result.ToInt32() == -1)
+                if (message.Result.ToInt32() == -1)
                 {
                     return false;
                 }

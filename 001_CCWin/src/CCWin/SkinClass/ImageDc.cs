@@ -73,8 +73,7 @@ namespace CCWin.SkinClass
         /// <param name="hBmp">原来位图</param>
         private void CreateImageMemDC(int width, int height, IntPtr hBmp)
         {
-            IntPtr hDCScreen = IntPtr.Zero;
-            hDCScreen = NativeMethods.CreateDCA("DISPLAY", "", "", 0);
+            IntPtr hDCScreen = NativeMethods.CreateDCA("DISPLAY", "", "", 0);
             srcdc = NativeMethods.CreateCompatibleDC(hDCScreen);
 
             if (hBmp == IntPtr.Zero)
@@ -97,7 +96,6 @@ namespace CCWin.SkinClass
             // The screen DC is needed only as the format template for the memory DC and the new
             // bitmap, so it is deleted once both exist.
             NativeMethods.DeleteDC(hDCScreen);
-            hDCScreen = IntPtr.Zero;
         }
         /// <summary>
         /// 释放DC
