@@ -22,23 +22,23 @@ namespace DesignTimeExtensions
                 // Every side is made sizeable, whatever the base rules allowed. The flag below can
                 // only take sides away.
                 selectionRules |= SelectionRules.AllSizeable;
-                PropertyDescriptor propertyDescriptor = TypeDescriptor.GetProperties(component)["BorderType"];
-                if (propertyDescriptor == null)
+                PropertyDescriptor borderTypeProperty = TypeDescriptor.GetProperties(component)["BorderType"];
+                if (borderTypeProperty == null)
                 {
                     // Without a BorderType property, the control resizes freely from every side.
                     return selectionRules;
                 }
                 // The cast throws if BorderType is not a bool, so the component's BorderType must
                 // be a bool property.
-                bool flag = (bool)propertyDescriptor.GetValue(component);
-                PropertyDescriptor propertyDescriptor2 = TypeDescriptor.GetProperties(component)["Orientation"];
+                bool borderType = (bool)borderTypeProperty.GetValue(component);
+                PropertyDescriptor orientationProperty = TypeDescriptor.GetProperties(component)["Orientation"];
                 // Horizontal is the fallback when the component has no Orientation property.
                 Orientation orientation = Orientation.Horizontal;
-                if (propertyDescriptor2 != null)
+                if (orientationProperty != null)
                 {
-                    orientation = (Orientation)propertyDescriptor2.GetValue(component);
+                    orientation = (Orientation)orientationProperty.GetValue(component);
                 }
-                if (!flag)
+                if (!borderType)
                 {
                     return selectionRules;
                 }
