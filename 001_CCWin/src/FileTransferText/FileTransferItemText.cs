@@ -50,9 +50,9 @@ namespace FileTransferText
         /// Each caption is fetched from the string store on every property read; nothing is cached
         /// here.
         /// </summary>
-        internal static object LookupValue(int a)
+        internal static object LookupValue(int id)
         {
-            return ResourceHost.StringResources.GetMessage(a);
+            return ResourceHost.StringResources.GetMessage(id);
         }
         internal static void InitializeResources()
         {

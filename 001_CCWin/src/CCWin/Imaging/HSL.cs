@@ -104,15 +104,15 @@ namespace CCWin.Imaging
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetFormatString(int a)
+		internal static object GetFormatString(int id)
 		{
-			return ResourceHost.StringResources.GetMessage(a);
+			return ResourceHost.StringResources.GetMessage(id);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object FormatValues(object a, object b, object c, object e)
+		internal static object FormatValues(object format, object arg0, object arg1, object arg2)
 		{
-			return string.Format((string)a, b, c, e);
+			return string.Format((string)format, arg0, arg1, arg2);
 		}
 	}
 }
