@@ -249,9 +249,9 @@ namespace Tests
             Assert.Same(list[1], f.BackgroundImage);
             f.Index = 2;
             Assert.Same(list[2], f.BackgroundImage);
-            Call(f, "skinButton_prev_Click", null, EventArgs.Empty);
-            Assert.Equal(0, f.Index);
             Call(f, "skinButton_next_Click", null, EventArgs.Empty);
+            Assert.Equal(0, f.Index);
+            Call(f, "skinButton_prev_Click", null, EventArgs.Empty);
             Assert.Equal(2, f.Index);
             Call(f, "skinButton_90_Click", null, EventArgs.Empty);
             Assert.Equal(new Size(400, 300), f.BackgroundImage.Size);
@@ -413,8 +413,8 @@ namespace Tests
             {
                 (g, r) => ButtonRendering.ButtonPainter.DrawGradientButtonWithGlass(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
                 (g, r) => SkinPainting.SkinPainter.DrawGlassGradient(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
-                (g, r) => GradientPaint.SkinPainter.DrawGlassBorder(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
-                (g, r) => SkinPainting2.GdiPaintHelper.PaintGradientDefaultStop(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
+                (g, r) => GradientPaint.GradientPainter.DrawGlassBorder(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
+                (g, r) => SkinPainting.GdiPaintHelper.PaintGradientDefaultStop(g, new Rectangle(0, 0, 60, 30), Color.SteelBlue, Color.Navy, Color.White, RoundStyle.All, r, true, false, LinearGradientMode.Vertical),
             };
             foreach (var paint in painters)
             {

@@ -228,7 +228,7 @@ namespace CCWin
             // with the buttons, feed the final form size and button placement.
             CreateDialogButton();
             InitIconRect();
-            AdjustControlVisible();
+            InitMessageRect();
             InitFormControl();
 
             Form topForm = owner as Form;
@@ -333,8 +333,7 @@ namespace CCWin
             int i = 0;
             while (i < SkinButtons.Length)
             {
-                var mb = SkinButtons[i];
-                mb.BaseColor = Color.FromArgb(200, this.BorderColor);
+                SkinButtons[i].BaseColor = Color.FromArgb(200, this.BorderColor);
                 i += 1;
             }
         }
@@ -389,7 +388,7 @@ namespace CCWin
         /// <summary>
         /// 计算消息文本位置
         /// </summary>
-        private void AdjustControlVisible()
+        private void InitMessageRect()
         {
             int y = IconRect.Y;
             int x;
