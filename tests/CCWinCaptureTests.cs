@@ -127,17 +127,17 @@ namespace Tests
         {
             ImageProcessBox box;
             FrmCapture f = Capture(new RichTextBox(), out box);
-            Assert.True(Field<Panel>(f, "canvasPanel").Visible);
+            Assert.True(Field<Panel>(f, "toolbarPanel").Visible);
             Click(Field<ToolButton>(f, "rectangleButton"));
             Assert.True(Field<Panel>(f, "optionsPanel").Visible);
-            Click(Field<ToolButton>(f, "penButton"));
+            Click(Field<ToolButton>(f, "largeSizeButton"));
             Drag(box, 150, 120, 250, 170);
             // The drawing press leaves the selection where it is; the 5 px red outline starts at 50,40.
             Assert.Equal(new Rectangle(100, 80, 201, 121), box.SelectedRectangle);
             Assert.Equal(Color.Red.ToArgb(), f.BmpLayerCurrent.GetPixel(50, 60).ToArgb());
-            Click(Field<ToolButton>(f, "toolSave"));
+            Click(Field<ToolButton>(f, "toolUndo"));
             Assert.Equal(box.GetResultBmp().GetPixel(50, 60), f.BmpLayerCurrent.GetPixel(50, 60));
-            Click(Field<ToolButton>(f, "toolBrushSize"));
+            Click(Field<ToolButton>(f, "toolDone"));
             Assert.Equal(DialogResult.OK, f.DialogResult);
             Assert.Equal(new Size(201, 121), f.BmpLayerCurrent.Size);
             Assert.True(Clipboard.ContainsImage());
@@ -149,7 +149,7 @@ namespace Tests
             ImageProcessBox box;
             FrmCapture f = Capture(null, out box);
             string file = Path.Combine(WindowsStandInCollection.Folder(), "shot");
-            Assert.Equal(1, AnsweringSaveDialogs(1, file, () => Click(Field<ToolButton>(f, "toolUndo"))));
+            Assert.Equal(1, AnsweringSaveDialogs(1, file, () => Click(Field<ToolButton>(f, "toolSave"))));
             Assert.Equal(DialogResult.OK, f.DialogResult);
             using (Image saved = Image.FromFile(file + ".jpg"))
             {
@@ -163,7 +163,7 @@ namespace Tests
         {
             ImageProcessBox box;
             FrmCapture f = Capture(null, out box);
-            Click(Field<ToolButton>(f, "toolCrop"));
+            Click(Field<ToolButton>(f, "toolPin"));
             Assert.Equal(DialogResult.Cancel, f.DialogResult);
             FrmOut o = Application.OpenForms.OfType<FrmOut>().Last();
             Assert.Equal(new Size(201, 121), o.Bmp.Size);

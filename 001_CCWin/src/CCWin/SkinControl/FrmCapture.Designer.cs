@@ -19,77 +19,77 @@ namespace CCWin.SkinControl
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.canvasPanel = new System.Windows.Forms.Panel();
-            this.pictureBoxBottom = new System.Windows.Forms.PictureBox();
-            this.pictureBoxTop = new System.Windows.Forms.PictureBox();
+            this.toolbarPanel = new System.Windows.Forms.Panel();
+            this.rightSeparator = new System.Windows.Forms.PictureBox();
+            this.leftSeparator = new System.Windows.Forms.PictureBox();
             this.optionsPanel = new System.Windows.Forms.Panel();
             this.textEditor = new System.Windows.Forms.TextBox();
             this.refreshTimer = new System.Windows.Forms.Timer(this.components);
-            this.toolFillColor = new CCWin.SkinControl.ToolButton();
-            this.penButton = new CCWin.SkinControl.ToolButton();
-            this.saveButton = new CCWin.SkinControl.ToolButton();
+            this.smallSizeButton = new CCWin.SkinControl.ToolButton();
+            this.largeSizeButton = new CCWin.SkinControl.ToolButton();
+            this.mediumSizeButton = new CCWin.SkinControl.ToolButton();
             this.colorPicker = new CCWin.SkinControl.ColorBox();
-            this.toolCrop = new CCWin.SkinControl.ToolButton();
-            this.toolBrushSize = new CCWin.SkinControl.ToolButton();
-            this.toolZoom = new CCWin.SkinControl.ToolButton();
-            this.toolUndo = new CCWin.SkinControl.ToolButton();
+            this.toolPin = new CCWin.SkinControl.ToolButton();
+            this.toolDone = new CCWin.SkinControl.ToolButton();
+            this.toolCancel = new CCWin.SkinControl.ToolButton();
             this.toolSave = new CCWin.SkinControl.ToolButton();
-            this.cursorButton = new CCWin.SkinControl.ToolButton();
+            this.toolUndo = new CCWin.SkinControl.ToolButton();
+            this.textButton = new CCWin.SkinControl.ToolButton();
             this.freeButton = new CCWin.SkinControl.ToolButton();
-            this.lineButton = new CCWin.SkinControl.ToolButton();
             this.arrowButton = new CCWin.SkinControl.ToolButton();
+            this.ellipseButton = new CCWin.SkinControl.ToolButton();
             this.rectangleButton = new CCWin.SkinControl.ToolButton();
             this.imageBox = new CCWin.SkinControl.ImageProcessBox();
-            this.canvasPanel.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxBottom)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxTop)).BeginInit();
+            this.toolbarPanel.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.rightSeparator)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.leftSeparator)).BeginInit();
             this.optionsPanel.SuspendLayout();
             this.SuspendLayout();
             // 
-            // canvasPanel
+            // toolbarPanel
             // 
-            this.canvasPanel.Controls.Add(this.toolCrop);
-            this.canvasPanel.Controls.Add(this.pictureBoxBottom);
-            this.canvasPanel.Controls.Add(this.pictureBoxTop);
-            this.canvasPanel.Controls.Add(this.toolBrushSize);
-            this.canvasPanel.Controls.Add(this.toolZoom);
-            this.canvasPanel.Controls.Add(this.toolUndo);
-            this.canvasPanel.Controls.Add(this.toolSave);
-            this.canvasPanel.Controls.Add(this.cursorButton);
-            this.canvasPanel.Controls.Add(this.freeButton);
-            this.canvasPanel.Controls.Add(this.lineButton);
-            this.canvasPanel.Controls.Add(this.arrowButton);
-            this.canvasPanel.Controls.Add(this.rectangleButton);
-            this.canvasPanel.Location = new System.Drawing.Point(12, 83);
-            this.canvasPanel.Name = "canvasPanel";
-            this.canvasPanel.Size = new System.Drawing.Size(321, 25);
-            this.canvasPanel.TabIndex = 1;
+            this.toolbarPanel.Controls.Add(this.toolPin);
+            this.toolbarPanel.Controls.Add(this.rightSeparator);
+            this.toolbarPanel.Controls.Add(this.leftSeparator);
+            this.toolbarPanel.Controls.Add(this.toolDone);
+            this.toolbarPanel.Controls.Add(this.toolCancel);
+            this.toolbarPanel.Controls.Add(this.toolSave);
+            this.toolbarPanel.Controls.Add(this.toolUndo);
+            this.toolbarPanel.Controls.Add(this.textButton);
+            this.toolbarPanel.Controls.Add(this.freeButton);
+            this.toolbarPanel.Controls.Add(this.arrowButton);
+            this.toolbarPanel.Controls.Add(this.ellipseButton);
+            this.toolbarPanel.Controls.Add(this.rectangleButton);
+            this.toolbarPanel.Location = new System.Drawing.Point(12, 83);
+            this.toolbarPanel.Name = "toolbarPanel";
+            this.toolbarPanel.Size = new System.Drawing.Size(321, 25);
+            this.toolbarPanel.TabIndex = 1;
             // 
-            // pictureBoxBottom
+            // rightSeparator
             // 
-            this.pictureBoxBottom.Image = global::CCWin.Properties.Resources.cMDMj2IG2P;
-            this.pictureBoxBottom.Location = new System.Drawing.Point(226, 5);
-            this.pictureBoxBottom.Name = "pictureBoxBottom";
-            this.pictureBoxBottom.Size = new System.Drawing.Size(1, 17);
-            this.pictureBoxBottom.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
-            this.pictureBoxBottom.TabIndex = 10;
-            this.pictureBoxBottom.TabStop = false;
+            this.rightSeparator.Image = global::CCWin.Properties.Resources.cMDMj2IG2P;
+            this.rightSeparator.Location = new System.Drawing.Point(226, 5);
+            this.rightSeparator.Name = "rightSeparator";
+            this.rightSeparator.Size = new System.Drawing.Size(1, 17);
+            this.rightSeparator.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this.rightSeparator.TabIndex = 10;
+            this.rightSeparator.TabStop = false;
             // 
-            // pictureBoxTop
+            // leftSeparator
             // 
-            this.pictureBoxTop.Image = global::CCWin.Properties.Resources.cMDMj2IG2P;
-            this.pictureBoxTop.Location = new System.Drawing.Point(138, 6);
-            this.pictureBoxTop.Name = "pictureBoxTop";
-            this.pictureBoxTop.Size = new System.Drawing.Size(1, 17);
-            this.pictureBoxTop.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
-            this.pictureBoxTop.TabIndex = 9;
-            this.pictureBoxTop.TabStop = false;
+            this.leftSeparator.Image = global::CCWin.Properties.Resources.cMDMj2IG2P;
+            this.leftSeparator.Location = new System.Drawing.Point(138, 6);
+            this.leftSeparator.Name = "leftSeparator";
+            this.leftSeparator.Size = new System.Drawing.Size(1, 17);
+            this.leftSeparator.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this.leftSeparator.TabIndex = 9;
+            this.leftSeparator.TabStop = false;
             // 
             // optionsPanel
             // 
-            this.optionsPanel.Controls.Add(this.toolFillColor);
-            this.optionsPanel.Controls.Add(this.penButton);
-            this.optionsPanel.Controls.Add(this.saveButton);
+            this.optionsPanel.Controls.Add(this.smallSizeButton);
+            this.optionsPanel.Controls.Add(this.largeSizeButton);
+            this.optionsPanel.Controls.Add(this.mediumSizeButton);
             this.optionsPanel.Controls.Add(this.colorPicker);
             this.optionsPanel.Location = new System.Drawing.Point(12, 114);
             this.optionsPanel.Name = "optionsPanel";
@@ -111,38 +111,38 @@ namespace CCWin.SkinControl
             // 
             this.refreshTimer.Tick += new System.EventHandler(this.FollowCursor);
             // 
-            // toolFillColor
+            // smallSizeButton
             // 
-            this.toolFillColor.ToolImage = global::CCWin.Properties.Resources.IHVMArjkaV;
-            this.toolFillColor.IsSelected = true;
-            this.toolFillColor.IsSelectedBtn = true;
-            this.toolFillColor.IsSingleSelectedBtn = true;
-            this.toolFillColor.Location = new System.Drawing.Point(3, 6);
-            this.toolFillColor.Name = "toolFillColor";
-            this.toolFillColor.Size = new System.Drawing.Size(21, 21);
-            this.toolFillColor.TabIndex = 4;
+            this.smallSizeButton.ToolImage = global::CCWin.Properties.Resources.IHVMArjkaV;
+            this.smallSizeButton.IsSelected = true;
+            this.smallSizeButton.IsSelectedBtn = true;
+            this.smallSizeButton.IsSingleSelectedBtn = true;
+            this.smallSizeButton.Location = new System.Drawing.Point(3, 6);
+            this.smallSizeButton.Name = "smallSizeButton";
+            this.smallSizeButton.Size = new System.Drawing.Size(21, 21);
+            this.smallSizeButton.TabIndex = 4;
             // 
-            // penButton
+            // largeSizeButton
             // 
-            this.penButton.ToolImage = global::CCWin.Properties.Resources.ynwgH59HW8;
-            this.penButton.IsSelected = false;
-            this.penButton.IsSelectedBtn = true;
-            this.penButton.IsSingleSelectedBtn = true;
-            this.penButton.Location = new System.Drawing.Point(57, 6);
-            this.penButton.Name = "penButton";
-            this.penButton.Size = new System.Drawing.Size(21, 21);
-            this.penButton.TabIndex = 3;
+            this.largeSizeButton.ToolImage = global::CCWin.Properties.Resources.ynwgH59HW8;
+            this.largeSizeButton.IsSelected = false;
+            this.largeSizeButton.IsSelectedBtn = true;
+            this.largeSizeButton.IsSingleSelectedBtn = true;
+            this.largeSizeButton.Location = new System.Drawing.Point(57, 6);
+            this.largeSizeButton.Name = "largeSizeButton";
+            this.largeSizeButton.Size = new System.Drawing.Size(21, 21);
+            this.largeSizeButton.TabIndex = 3;
             // 
-            // saveButton
+            // mediumSizeButton
             // 
-            this.saveButton.ToolImage = global::CCWin.Properties.Resources.g30gBUxXCq;
-            this.saveButton.IsSelected = false;
-            this.saveButton.IsSelectedBtn = true;
-            this.saveButton.IsSingleSelectedBtn = true;
-            this.saveButton.Location = new System.Drawing.Point(30, 6);
-            this.saveButton.Name = "saveButton";
-            this.saveButton.Size = new System.Drawing.Size(21, 21);
-            this.saveButton.TabIndex = 2;
+            this.mediumSizeButton.ToolImage = global::CCWin.Properties.Resources.g30gBUxXCq;
+            this.mediumSizeButton.IsSelected = false;
+            this.mediumSizeButton.IsSelectedBtn = true;
+            this.mediumSizeButton.IsSingleSelectedBtn = true;
+            this.mediumSizeButton.Location = new System.Drawing.Point(30, 6);
+            this.mediumSizeButton.Name = "mediumSizeButton";
+            this.mediumSizeButton.Size = new System.Drawing.Size(21, 21);
+            this.mediumSizeButton.TabIndex = 2;
             // 
             // colorPicker
             // 
@@ -152,76 +152,76 @@ namespace CCWin.SkinControl
             this.colorPicker.TabIndex = 0;
             this.colorPicker.Text = "colorPicker";
             // 
-            // toolCrop
+            // toolPin
             // 
-            this.toolCrop.ToolImage = global::CCWin.Properties.Resources.piTY7g2YlA;
-            this.toolCrop.IsSelected = false;
-            this.toolCrop.IsSelectedBtn = false;
-            this.toolCrop.IsSingleSelectedBtn = false;
-            this.toolCrop.Location = new System.Drawing.Point(172, 3);
-            this.toolCrop.Name = "toolCrop";
-            this.toolCrop.Size = new System.Drawing.Size(21, 21);
-            this.toolCrop.TabIndex = 11;
-            this.toolCrop.Click += new System.EventHandler(this.OnEditClick);
+            this.toolPin.ToolImage = global::CCWin.Properties.Resources.piTY7g2YlA;
+            this.toolPin.IsSelected = false;
+            this.toolPin.IsSelectedBtn = false;
+            this.toolPin.IsSingleSelectedBtn = false;
+            this.toolPin.Location = new System.Drawing.Point(172, 3);
+            this.toolPin.Name = "toolPin";
+            this.toolPin.Size = new System.Drawing.Size(21, 21);
+            this.toolPin.TabIndex = 11;
+            this.toolPin.Click += new System.EventHandler(this.OnEditClick);
             // 
-            // toolBrushSize
+            // toolDone
             // 
-            this.toolBrushSize.ToolImage = global::CCWin.Properties.Resources.A4C1u9etZX;
-            this.toolBrushSize.IsSelected = false;
-            this.toolBrushSize.IsSelectedBtn = false;
-            this.toolBrushSize.IsSingleSelectedBtn = false;
-            this.toolBrushSize.Location = new System.Drawing.Point(260, 3);
-            this.toolBrushSize.Name = "toolBrushSize";
-            this.toolBrushSize.Size = new System.Drawing.Size(68, 21);
-            this.toolBrushSize.TabIndex = 8;
-            this.toolBrushSize.Text = "完成";
-            this.toolBrushSize.Click += new System.EventHandler(this.ConfirmClick);
+            this.toolDone.ToolImage = global::CCWin.Properties.Resources.A4C1u9etZX;
+            this.toolDone.IsSelected = false;
+            this.toolDone.IsSelectedBtn = false;
+            this.toolDone.IsSingleSelectedBtn = false;
+            this.toolDone.Location = new System.Drawing.Point(260, 3);
+            this.toolDone.Name = "toolDone";
+            this.toolDone.Size = new System.Drawing.Size(68, 21);
+            this.toolDone.TabIndex = 8;
+            this.toolDone.Text = "完成";
+            this.toolDone.Click += new System.EventHandler(this.ConfirmClick);
             // 
-            // toolZoom
+            // toolCancel
             // 
-            this.toolZoom.ToolImage = global::CCWin.Properties.Resources.eWd56QjCl3;
-            this.toolZoom.IsSelected = false;
-            this.toolZoom.IsSelectedBtn = false;
-            this.toolZoom.IsSingleSelectedBtn = false;
-            this.toolZoom.Location = new System.Drawing.Point(233, 3);
-            this.toolZoom.Name = "toolZoom";
-            this.toolZoom.Size = new System.Drawing.Size(21, 21);
-            this.toolZoom.TabIndex = 7;
-            // 
-            // toolUndo
-            // 
-            this.toolUndo.ToolImage = global::CCWin.Properties.Resources.OOK1nCH25C;
-            this.toolUndo.IsSelected = false;
-            this.toolUndo.IsSelectedBtn = false;
-            this.toolUndo.IsSingleSelectedBtn = false;
-            this.toolUndo.Location = new System.Drawing.Point(199, 3);
-            this.toolUndo.Name = "toolUndo";
-            this.toolUndo.Size = new System.Drawing.Size(21, 21);
-            this.toolUndo.TabIndex = 6;
-            this.toolUndo.Click += new System.EventHandler(this.SaveClick);
+            this.toolCancel.ToolImage = global::CCWin.Properties.Resources.eWd56QjCl3;
+            this.toolCancel.IsSelected = false;
+            this.toolCancel.IsSelectedBtn = false;
+            this.toolCancel.IsSingleSelectedBtn = false;
+            this.toolCancel.Location = new System.Drawing.Point(233, 3);
+            this.toolCancel.Name = "toolCancel";
+            this.toolCancel.Size = new System.Drawing.Size(21, 21);
+            this.toolCancel.TabIndex = 7;
             // 
             // toolSave
             // 
-            this.toolSave.ToolImage = global::CCWin.Properties.Resources.XgI5lxIJvI;
+            this.toolSave.ToolImage = global::CCWin.Properties.Resources.OOK1nCH25C;
             this.toolSave.IsSelected = false;
             this.toolSave.IsSelectedBtn = false;
             this.toolSave.IsSingleSelectedBtn = false;
-            this.toolSave.Location = new System.Drawing.Point(145, 3);
+            this.toolSave.Location = new System.Drawing.Point(199, 3);
             this.toolSave.Name = "toolSave";
             this.toolSave.Size = new System.Drawing.Size(21, 21);
-            this.toolSave.TabIndex = 5;
-            this.toolSave.Click += new System.EventHandler(this.UndoLastCapture);
+            this.toolSave.TabIndex = 6;
+            this.toolSave.Click += new System.EventHandler(this.SaveClick);
             // 
-            // cursorButton
+            // toolUndo
             // 
-            this.cursorButton.ToolImage = global::CCWin.Properties.Resources.qHvMByep87;
-            this.cursorButton.IsSelected = false;
-            this.cursorButton.IsSelectedBtn = true;
-            this.cursorButton.IsSingleSelectedBtn = false;
-            this.cursorButton.Location = new System.Drawing.Point(111, 3);
-            this.cursorButton.Name = "cursorButton";
-            this.cursorButton.Size = new System.Drawing.Size(21, 21);
-            this.cursorButton.TabIndex = 4;
+            this.toolUndo.ToolImage = global::CCWin.Properties.Resources.XgI5lxIJvI;
+            this.toolUndo.IsSelected = false;
+            this.toolUndo.IsSelectedBtn = false;
+            this.toolUndo.IsSingleSelectedBtn = false;
+            this.toolUndo.Location = new System.Drawing.Point(145, 3);
+            this.toolUndo.Name = "toolUndo";
+            this.toolUndo.Size = new System.Drawing.Size(21, 21);
+            this.toolUndo.TabIndex = 5;
+            this.toolUndo.Click += new System.EventHandler(this.UndoLastCapture);
+            // 
+            // textButton
+            // 
+            this.textButton.ToolImage = global::CCWin.Properties.Resources.qHvMByep87;
+            this.textButton.IsSelected = false;
+            this.textButton.IsSelectedBtn = true;
+            this.textButton.IsSingleSelectedBtn = false;
+            this.textButton.Location = new System.Drawing.Point(111, 3);
+            this.textButton.Name = "textButton";
+            this.textButton.Size = new System.Drawing.Size(21, 21);
+            this.textButton.TabIndex = 4;
             // 
             // freeButton
             // 
@@ -234,27 +234,27 @@ namespace CCWin.SkinControl
             this.freeButton.Size = new System.Drawing.Size(21, 21);
             this.freeButton.TabIndex = 3;
             // 
-            // lineButton
-            // 
-            this.lineButton.ToolImage = global::CCWin.Properties.Resources.jR05uYwmeN;
-            this.lineButton.IsSelected = false;
-            this.lineButton.IsSelectedBtn = true;
-            this.lineButton.IsSingleSelectedBtn = false;
-            this.lineButton.Location = new System.Drawing.Point(57, 3);
-            this.lineButton.Name = "lineButton";
-            this.lineButton.Size = new System.Drawing.Size(21, 21);
-            this.lineButton.TabIndex = 2;
-            // 
             // arrowButton
             // 
-            this.arrowButton.ToolImage = global::CCWin.Properties.Resources.IlI4WWH8rJ;
+            this.arrowButton.ToolImage = global::CCWin.Properties.Resources.jR05uYwmeN;
             this.arrowButton.IsSelected = false;
             this.arrowButton.IsSelectedBtn = true;
             this.arrowButton.IsSingleSelectedBtn = false;
-            this.arrowButton.Location = new System.Drawing.Point(30, 3);
+            this.arrowButton.Location = new System.Drawing.Point(57, 3);
             this.arrowButton.Name = "arrowButton";
             this.arrowButton.Size = new System.Drawing.Size(21, 21);
-            this.arrowButton.TabIndex = 1;
+            this.arrowButton.TabIndex = 2;
+            // 
+            // ellipseButton
+            // 
+            this.ellipseButton.ToolImage = global::CCWin.Properties.Resources.IlI4WWH8rJ;
+            this.ellipseButton.IsSelected = false;
+            this.ellipseButton.IsSelectedBtn = true;
+            this.ellipseButton.IsSingleSelectedBtn = false;
+            this.ellipseButton.Location = new System.Drawing.Point(30, 3);
+            this.ellipseButton.Name = "ellipseButton";
+            this.ellipseButton.Size = new System.Drawing.Size(21, 21);
+            this.ellipseButton.TabIndex = 1;
             // 
             // rectangleButton
             // 
@@ -292,45 +292,41 @@ namespace CCWin.SkinControl
             this.ClientSize = new System.Drawing.Size(363, 247);
             this.Controls.Add(this.textEditor);
             this.Controls.Add(this.optionsPanel);
-            this.Controls.Add(this.canvasPanel);
+            this.Controls.Add(this.toolbarPanel);
             this.Controls.Add(this.imageBox);
             this.Name = "FrmCapture";
             // Manual, so the Location (0,0) that the constructors set is kept.
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "FrmCapture";
             this.Load += new System.EventHandler(this.OnTimerTick);
-            this.canvasPanel.ResumeLayout(false);
-            this.canvasPanel.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxBottom)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxTop)).EndInit();
+            this.toolbarPanel.ResumeLayout(false);
+            this.toolbarPanel.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.rightSeparator)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.leftSeparator)).EndInit();
             this.optionsPanel.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
         #endregion
-        private System.Windows.Forms.Panel canvasPanel;
-        private System.Windows.Forms.PictureBox pictureBoxTop;
+        private System.Windows.Forms.Panel toolbarPanel;
+        private System.Windows.Forms.PictureBox leftSeparator;
         private System.Windows.Forms.TextBox textEditor;
         private ImageProcessBox imageBox;
-        private System.Windows.Forms.PictureBox pictureBoxBottom;
-        /// <summary>
-        /// What each button does comes from its Click wiring, not its field name: toolUndo runs
-        /// SaveClick, toolSave runs UndoLastCapture, and toolBrushSize runs ConfirmClick.
-        /// </summary>
-        private ToolButton toolCrop;
-        private ToolButton cursorButton;
-        private ToolButton penButton;
-        private ToolButton toolZoom;
-        private ToolButton toolBrushSize;
-        private ToolButton lineButton;
-        private ToolButton saveButton;
-        private System.Windows.Forms.Panel optionsPanel;
-        private ToolButton toolFillColor;
-        private ColorBox colorPicker;
-        private ToolButton toolUndo;
-        private ToolButton toolSave;
-        private ToolButton freeButton;
+        private System.Windows.Forms.PictureBox rightSeparator;
+        private ToolButton toolPin;
+        private ToolButton textButton;
+        private ToolButton largeSizeButton;
+        private ToolButton toolCancel;
+        private ToolButton toolDone;
         private ToolButton arrowButton;
+        private ToolButton mediumSizeButton;
+        private System.Windows.Forms.Panel optionsPanel;
+        private ToolButton smallSizeButton;
+        private ColorBox colorPicker;
+        private ToolButton toolSave;
+        private ToolButton toolUndo;
+        private ToolButton freeButton;
+        private ToolButton ellipseButton;
         private ToolButton rectangleButton;
         private System.Windows.Forms.Timer refreshTimer;
     }

@@ -21,7 +21,7 @@ namespace CCWin.SkinControl
                 this.imageBox.Cursor = Cursors.Default;
             }
             // Keeps the toolbar following the selection while the selection is still being drawn.
-            if (this.imageBox.IsStartDraw && this.canvasPanel.Visible)
+            if (this.imageBox.IsStartDraw && this.toolbarPanel.Visible)
             {
                 this.LayoutToolbar();
             }
@@ -37,11 +37,11 @@ namespace CCWin.SkinControl
                 int penWidth = 1;
                 // The size buttons are checked in order, so when both are selected the larger
                 // width (5) wins.
-                if (this.saveButton.IsSelected)
+                if (this.mediumSizeButton.IsSelected)
                 {
                     penWidth = 3;
                 }
-                if (this.penButton.IsSelected)
+                if (this.largeSizeButton.IsSelected)
                 {
                     penWidth = 5;
                 }
@@ -62,7 +62,7 @@ namespace CCWin.SkinControl
                     graphics.DrawRectangle(pen, left - this.imageBox.SelectedRectangle.Left, top - this.imageBox.SelectedRectangle.Top, Math.Abs(e.X - this.dragStart.X), Math.Abs(e.Y - this.dragStart.Y));
                     this.imageBox.Invalidate();
                 }
-                if (this.arrowButton.IsSelected)
+                if (this.ellipseButton.IsSelected)
                 {
                     graphics.Clear(Color.Transparent);
                     // Width and height are not normalized here, so dragging up or left passes
@@ -70,7 +70,7 @@ namespace CCWin.SkinControl
                     graphics.DrawEllipse(pen, this.dragStart.X - this.imageBox.SelectedRectangle.Left, this.dragStart.Y - this.imageBox.SelectedRectangle.Top, e.X - this.dragStart.X, e.Y - this.dragStart.Y);
                     this.imageBox.Invalidate();
                 }
-                if (this.lineButton.IsSelected)
+                if (this.arrowButton.IsSelected)
                 {
                     graphics.Clear(Color.Transparent);
                     AdjustableArrowCap arrowCap = new AdjustableArrowCap(5f, 5f, true);
@@ -119,7 +119,7 @@ namespace CCWin.SkinControl
                 this.bmpLayerCurrent = null;
                 this.bmpSnapshot = null;
                 this.SyncButtonStates();
-                this.canvasPanel.Visible = false;
+                this.toolbarPanel.Visible = false;
                 this.optionsPanel.Visible = false;
             }
             if (!this.imageBox.IsDrawed)
@@ -127,10 +127,10 @@ namespace CCWin.SkinControl
                 this.IsEditing = false;
                 this.imageBox.IsDrawOperationDot = false;
             }
-            else if (!this.canvasPanel.Visible)
+            else if (!this.toolbarPanel.Visible)
             {
                 this.LayoutToolbar();
-                this.canvasPanel.Visible = true;
+                this.toolbarPanel.Visible = true;
                 this.bmpLayerCurrent = this.imageBox.GetResultBmp();
                 this.bmpSnapshot = new Bitmap(this.bmpLayerCurrent.Width, this.bmpLayerCurrent.Height);
             }
@@ -218,11 +218,11 @@ namespace CCWin.SkinControl
         private void UpdateTextFontSize(object sender, EventArgs e)
         {
             int num = 10;
-            if (this.saveButton.IsSelected)
+            if (this.mediumSizeButton.IsSelected)
             {
                 num = 12;
             }
-            if (this.penButton.IsSelected)
+            if (this.largeSizeButton.IsSelected)
             {
                 num = 14;
             }
@@ -273,7 +273,7 @@ namespace CCWin.SkinControl
             this.IsEditing = false;
             this.imageBox.ClearDraw();
             this.imageBox.IsDrawOperationDot = false;
-            this.canvasPanel.Visible = false;
+            this.toolbarPanel.Visible = false;
             this.optionsPanel.Visible = false;
         }
     }

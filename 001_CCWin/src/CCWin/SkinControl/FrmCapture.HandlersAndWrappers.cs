@@ -70,7 +70,7 @@ namespace CCWin.SkinControl
             // DrawRectangle covers width + 1 pixels, so the size is cut by one to keep the right
             // and bottom edges inside the panel; a 100 by 40 panel gets an outline from (0,0) to
             // (99,39).
-            e.Graphics.DrawRectangle(GetSteelBluePen(), 0, 0, canvasPanel.Width - 1, canvasPanel.Height - 1);
+            e.Graphics.DrawRectangle(GetSteelBluePen(), 0, 0, toolbarPanel.Width - 1, toolbarPanel.Height - 1);
         }
 
         private void OnMagnifierPanelPaint(object sender, PaintEventArgs e)

@@ -199,11 +199,11 @@ namespace CCWin.SkinControl
             int top = this.imageBox.SelectedRectangle.Bottom + 5;
             // The extra 2 pixels are the gap kept between the toolbar and the options panel.
             int optionsHeight = this.optionsPanel.Visible ? (this.optionsPanel.Height + 2) : 0;
-            if (top + this.canvasPanel.Height + optionsHeight >= this.Height)
+            if (top + this.toolbarPanel.Height + optionsHeight >= this.Height)
             {
                 // No room below the selection, so the toolbar goes above it, also clearing the
                 // line of text drawn in imageBox's font above the selection.
-                top = this.imageBox.SelectedRectangle.Top - this.canvasPanel.Height - 10 - this.imageBox.Font.Height;
+                top = this.imageBox.SelectedRectangle.Top - this.toolbarPanel.Height - 10 - this.imageBox.Font.Height;
             }
 
             // Above does not fit either, so the toolbar is placed inside the selection near its
@@ -221,17 +221,17 @@ namespace CCWin.SkinControl
                 }
             }
 
-            if (left + this.canvasPanel.Width >= this.Width)
+            if (left + this.toolbarPanel.Width >= this.Width)
             {
-                left = this.Width - this.canvasPanel.Width - 5;
+                left = this.Width - this.toolbarPanel.Width - 5;
             }
 
-            this.canvasPanel.Left = left;
+            this.toolbarPanel.Left = left;
             this.optionsPanel.Left = left;
-            this.canvasPanel.Top = top;
+            this.toolbarPanel.Top = top;
             // When the toolbar sits above the selection the options panel stacks above it;
             // otherwise it hangs 2 pixels below the toolbar.
-            this.optionsPanel.Top = (this.imageBox.SelectedRectangle.Top > top) ? (top - optionsHeight) : (this.canvasPanel.Bottom + 2);
+            this.optionsPanel.Top = (this.imageBox.SelectedRectangle.Top > top) ? (top - optionsHeight) : (this.toolbarPanel.Bottom + 2);
         }
 
         private bool IsAnyButtonChecked()
@@ -241,12 +241,12 @@ namespace CCWin.SkinControl
                 return true;
             }
 
-            if (this.arrowButton.IsSelected)
+            if (this.ellipseButton.IsSelected)
             {
                 return true;
             }
 
-            if (this.lineButton.IsSelected)
+            if (this.arrowButton.IsSelected)
             {
                 return true;
             }
@@ -256,12 +256,12 @@ namespace CCWin.SkinControl
                 return true;
             }
 
-            return this.cursorButton.IsSelected;
+            return this.textButton.IsSelected;
         }
 
         private void SyncButtonStates()
         {
-            this.rectangleButton.IsSelected = this.arrowButton.IsSelected = this.lineButton.IsSelected = this.freeButton.IsSelected = this.cursorButton.IsSelected = false;
+            this.rectangleButton.IsSelected = this.ellipseButton.IsSelected = this.arrowButton.IsSelected = this.freeButton.IsSelected = this.textButton.IsSelected = false;
         }
 
         private void DrawCursorOverlay()

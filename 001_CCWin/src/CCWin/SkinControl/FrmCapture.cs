@@ -157,24 +157,24 @@ namespace CCWin.SkinControl
         /// <summary> 初始化工具栏控件 </summary>
         private void InitializeControls()
         {
-            this.canvasPanel.Visible = false;
+            this.toolbarPanel.Visible = false;
             this.optionsPanel.Visible = false;
-            this.canvasPanel.BackColor = System.Drawing.Color.White;
+            this.toolbarPanel.BackColor = System.Drawing.Color.White;
             this.optionsPanel.BackColor = System.Drawing.Color.White;
-            // The canvas panel is sized from the brush-size button, the last of its buttons, with
+            // The toolbar panel is sized from the Done button, the last of its buttons, with
             // a 3 px margin on the right and bottom.
-            this.canvasPanel.Width = this.toolBrushSize.Right + 3;
-            this.canvasPanel.Height = this.toolBrushSize.Bottom + 3;
+            this.toolbarPanel.Width = this.toolDone.Right + 3;
+            this.toolbarPanel.Height = this.toolDone.Bottom + 3;
             // The options panel is as wide as the colour picker reaches.
             this.optionsPanel.Width = this.colorPicker.Right;
-            this.canvasPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnSelectionPanelPaint);
+            this.toolbarPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnSelectionPanelPaint);
             this.optionsPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnMagnifierPanelPaint);
             this.rectangleButton.Click += new System.EventHandler(this.OnToolClick);
+            this.ellipseButton.Click += new System.EventHandler(this.OnToolClick);
             this.arrowButton.Click += new System.EventHandler(this.OnToolClick);
-            this.lineButton.Click += new System.EventHandler(this.OnToolClick);
             this.freeButton.Click += new System.EventHandler(this.OnToolClick);
-            this.cursorButton.Click += new System.EventHandler(this.OnToolClick);
-            this.toolZoom.Click += new System.EventHandler(this.OnCancelAndClose);
+            this.textButton.Click += new System.EventHandler(this.OnToolClick);
+            this.toolCancel.Click += new System.EventHandler(this.OnCancelAndClose);
             this.textEditor.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.textEditor.Visible = false;
             this.textEditor.ForeColor = System.Drawing.Color.Red;
@@ -258,7 +258,7 @@ namespace CCWin.SkinControl
             if (this.imageBox.Cursor != System.Windows.Forms.Cursors.Default
                 && this.imageBox.Cursor != System.Windows.Forms.Cursors.Cross)
             {
-                this.canvasPanel.Visible = false;
+                this.toolbarPanel.Visible = false;
             }
             // Drawing starts only with the left button, once a region has been selected and some
             // tool button is checked; otherwise the press is left to the selection box.
@@ -273,7 +273,7 @@ namespace CCWin.SkinControl
                     this.imageBox.IsDrawOperationDot = false;
                     // With the text tool the press only places the editor, so the method returns
                     // before the drag state or dragStart is changed.
-                    if (this.cursorButton.IsSelected)
+                    if (this.textButton.IsSelected)
                     {
                         this.textEditor.Location = e.Location;
                         this.textEditor.Visible = true;
