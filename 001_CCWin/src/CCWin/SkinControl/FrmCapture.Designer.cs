@@ -13,7 +13,7 @@ namespace CCWin.SkinControl
         #region 组件设计器生成的代码
         /// <summary>
         /// imageBox is added to Controls last, so it sits at the back of the z-order and fills the
-        /// form beneath the text box and both toolbar panels. Load runs OnTimerTick, and the
+        /// form beneath the text box and both toolbar panels. Load runs OnLoadStartCapture, and the
         /// timer's Tick runs FollowCursor.
         /// </summary>
         private void InitializeComponent()
@@ -105,7 +105,7 @@ namespace CCWin.SkinControl
             this.textEditor.TabIndex = 3;
             this.textEditor.TextChanged += new System.EventHandler(this.OnTextInputChanged);
             this.textEditor.Resize += new System.EventHandler(this.UpdateTextFontSize);
-            this.textEditor.Validating += new System.ComponentModel.CancelEventHandler(this.HandleFormClosing);
+            this.textEditor.Validating += new System.ComponentModel.CancelEventHandler(this.CommitTextOnValidating);
             // 
             // refreshTimer
             // 
@@ -162,7 +162,7 @@ namespace CCWin.SkinControl
             this.toolPin.Name = "toolPin";
             this.toolPin.Size = new System.Drawing.Size(21, 21);
             this.toolPin.TabIndex = 11;
-            this.toolPin.Click += new System.EventHandler(this.OnEditClick);
+            this.toolPin.Click += new System.EventHandler(this.OnPinClick);
             // 
             // toolDone
             // 
@@ -298,7 +298,7 @@ namespace CCWin.SkinControl
             // Manual, so the Location (0,0) that the constructors set is kept.
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "FrmCapture";
-            this.Load += new System.EventHandler(this.OnTimerTick);
+            this.Load += new System.EventHandler(this.OnLoadStartCapture);
             this.toolbarPanel.ResumeLayout(false);
             this.toolbarPanel.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.rightSeparator)).EndInit();

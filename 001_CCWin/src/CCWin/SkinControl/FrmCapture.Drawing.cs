@@ -118,7 +118,7 @@ namespace CCWin.SkinControl
                 this.capturedBitmaps.Clear();
                 this.bmpLayerCurrent = null;
                 this.bmpSnapshot = null;
-                this.SyncButtonStates();
+                this.ClearToolSelection();
                 this.toolbarPanel.Visible = false;
                 this.optionsPanel.Visible = false;
             }
@@ -153,7 +153,7 @@ namespace CCWin.SkinControl
             {
                 return;
             }
-            this.DrawCursorOverlay();
+            this.CommitPreviewLayer();
         }
 
         private void OnCanvasPaint(object sender, PaintEventArgs e)
@@ -184,7 +184,7 @@ namespace CCWin.SkinControl
             this.textEditor.Size = size;
         }
 
-        private void HandleFormClosing(object sender, CancelEventArgs e)
+        private void CommitTextOnValidating(object sender, CancelEventArgs e)
         {
             this.textEditor.Visible = false;
             // Whitespace-only text is discarded rather than drawn onto the layer.
@@ -203,7 +203,7 @@ namespace CCWin.SkinControl
                 graphics.DrawString(this.textEditor.Text, this.textEditor.Font, solidBrush, this.textEditor.Left - this.imageBox.SelectedRectangle.Left, this.textEditor.Top - this.imageBox.SelectedRectangle.Top);
                 solidBrush.Dispose();
                 this.textEditor.Text = string.Empty;
-                this.DrawCursorOverlay();
+                this.CommitPreviewLayer();
                 this.imageBox.Invalidate();
             }
             finally

@@ -41,12 +41,12 @@ namespace CCWin.SkinControl
         }
         #endregion
 
-        private void OnLoadSetDefaultCursor(object sender, EventArgs e)
+        private void OnMouseLeaveResetCursor(object sender, EventArgs e)
         {
             this.Cursor = Cursors.Default;
         }
 
-        private void OnShownSetDefaultCursor(object sender, EventArgs e)
+        private void OnMouseLeaveSetDefaultCursor(object sender, EventArgs e)
         {
             this.Cursor = Cursors.Default;
         }
@@ -65,7 +65,7 @@ namespace CCWin.SkinControl
             this.Close();
         }
 
-        private void OnSelectionPanelPaint(object sender, PaintEventArgs e)
+        private void OnToolbarPanelPaint(object sender, PaintEventArgs e)
         {
             // DrawRectangle covers width + 1 pixels, so the size is cut by one to keep the right
             // and bottom edges inside the panel; a 100 by 40 panel gets an outline from (0,0) to
@@ -73,7 +73,7 @@ namespace CCWin.SkinControl
             e.Graphics.DrawRectangle(GetSteelBluePen(), 0, 0, toolbarPanel.Width - 1, toolbarPanel.Height - 1);
         }
 
-        private void OnMagnifierPanelPaint(object sender, PaintEventArgs e)
+        private void OnOptionsPanelPaint(object sender, PaintEventArgs e)
         {
             // Same one-pixel cut as above, here sized by the options panel.
             e.Graphics.DrawRectangle(GetSteelBluePen(), 0, 0, optionsPanel.Width - 1, optionsPanel.Height - 1);
@@ -281,9 +281,9 @@ namespace CCWin.SkinControl
             ((ColorBox)colorBox).ColorChanged += (ColorBox.ColorChangedHandler)handler;
         }
 
-        internal static object CombineBooleans(bool first, bool second)
+        internal static object GetComposedImage(bool captureCursor, bool fromClipBoard)
         {
-            return ComposeImage(first, second);
+            return ComposeImage(captureCursor, fromClipBoard);
         }
 
         internal static void SetBaseImage(object box, object image)
@@ -340,7 +340,7 @@ namespace CCWin.SkinControl
             return Control.MousePosition;
         }
 
-        internal static void SetInfoPoint2(object box, int x, int y)
+        internal static void SetBoxInfoPoint(object box, int x, int y)
         {
             ((ImageProcessBox)box).SetInfoPoint(x, y);
         }

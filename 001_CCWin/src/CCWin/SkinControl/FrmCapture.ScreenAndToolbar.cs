@@ -60,7 +60,7 @@ namespace CCWin.SkinControl
             this.Close();
         }
 
-        private void OnEditClick(object sender, EventArgs e)
+        private void OnPinClick(object sender, EventArgs e)
         {
             // The editor gets its own clone because this form and its bitmaps go away on Close.
             new FrmOut(this.bmpLayerCurrent.Clone() as Bitmap).Show();
@@ -132,11 +132,11 @@ namespace CCWin.SkinControl
             this.imageBox.SetSelectRect(new Rectangle(rect.Left, rect.Top, rect.Right - rect.Left, rect.Bottom - rect.Top));
         }
 
-        private static Bitmap ComposeImage(bool refresh, bool drawOverlay)
+        private static Bitmap ComposeImage(bool captureCursor, bool fromClipBoard)
         {
             Rectangle bounds = Screen.PrimaryScreen.Bounds;
             Bitmap bitmap = new Bitmap(bounds.Width, Screen.PrimaryScreen.Bounds.Height);
-            if (refresh)
+            if (captureCursor)
             {
                 // Paints the mouse cursor onto the screen, so the copy below holds it.
                 DrawCurToScreen();
@@ -146,7 +146,7 @@ namespace CCWin.SkinControl
             {
                 graphics.SmoothingMode = SmoothingMode.HighQuality;
                 graphics.CopyFromScreen(0, 0, 0, 0, bitmap.Size);
-                if (!drawOverlay)
+                if (!fromClipBoard)
                 {
                     return bitmap;
                 }
@@ -259,12 +259,12 @@ namespace CCWin.SkinControl
             return this.textButton.IsSelected;
         }
 
-        private void SyncButtonStates()
+        private void ClearToolSelection()
         {
             this.rectangleButton.IsSelected = this.ellipseButton.IsSelected = this.arrowButton.IsSelected = this.freeButton.IsSelected = this.textButton.IsSelected = false;
         }
 
-        private void DrawCursorOverlay()
+        private void CommitPreviewLayer()
         {
             if (this.Disposing)
             {

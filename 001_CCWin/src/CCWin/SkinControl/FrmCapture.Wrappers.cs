@@ -129,7 +129,7 @@ namespace CCWin.SkinControl
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object WrapIntAsObject(int id)
+        internal static object GetMessage(int id)
         {
             // The result is the message that id maps to, returned as object. Callers cast it to
             // the type they need.
@@ -259,7 +259,7 @@ namespace CCWin.SkinControl
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static Rectangle GetCursorScreenRect()
+        internal static Rectangle DrawCursorToScreen()
         {
             return DrawCurToScreen();
         }
@@ -465,7 +465,7 @@ namespace CCWin.SkinControl
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource01()
+        internal static object GetSeparatorImage()
         {
             return Properties.Resources.cMDMj2IG2P;
         }
@@ -525,7 +525,7 @@ namespace CCWin.SkinControl
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource02()
+        internal static object GetSmallSizeImage()
         {
             return Properties.Resources.IHVMArjkaV;
         }
@@ -549,73 +549,73 @@ namespace CCWin.SkinControl
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource03()
+        internal static object GetLargeSizeImage()
         {
             return Properties.Resources.ynwgH59HW8;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource04()
+        internal static object GetMediumSizeImage()
         {
             return Properties.Resources.g30gBUxXCq;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource05()
+        internal static object GetPinImage()
         {
             return Properties.Resources.piTY7g2YlA;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource06()
+        internal static object GetDoneImage()
         {
             return Properties.Resources.A4C1u9etZX;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource07()
+        internal static object GetCancelImage()
         {
             return Properties.Resources.eWd56QjCl3;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource08()
+        internal static object GetSaveImage()
         {
             return Properties.Resources.OOK1nCH25C;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource09()
+        internal static object GetUndoImage()
         {
             return Properties.Resources.XgI5lxIJvI;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource10()
+        internal static object GetTextImage()
         {
             return Properties.Resources.qHvMByep87;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource11()
+        internal static object GetFreehandImage()
         {
             return Properties.Resources.Kd95KawEU1;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource12()
+        internal static object GetArrowImage()
         {
             return Properties.Resources.jR05uYwmeN;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource13()
+        internal static object GetEllipseImage()
         {
             return Properties.Resources.IlI4WWH8rJ;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadResource14()
+        internal static object GetRectangleImage()
         {
             return Properties.Resources.zLA1MtnZFK;
         }

@@ -58,7 +58,7 @@ namespace CCWin.SkinControl
             this.ShowInTaskbar = false;
             this.mouseHook = new MouseHook();// 新建鼠标钩子
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosingReleaseHook);
-            this.imageBox.MouseLeave += new System.EventHandler(this.OnLoadSetDefaultCursor);
+            this.imageBox.MouseLeave += new System.EventHandler(this.OnMouseLeaveResetCursor);
             this.capturedBitmaps = new System.Collections.Generic.List<System.Drawing.Bitmap>();
         }
 
@@ -80,7 +80,7 @@ namespace CCWin.SkinControl
             // The same closing and mouse-leave handlers as the other constructor; the result reaches
             // the RichTextBox through notesBox when Done or a double-click pastes it.
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosingCleanup);
-            this.imageBox.MouseLeave += new System.EventHandler(this.OnShownSetDefaultCursor);
+            this.imageBox.MouseLeave += new System.EventHandler(this.OnMouseLeaveSetDefaultCursor);
             this.capturedBitmaps = new System.Collections.Generic.List<System.Drawing.Bitmap>();
         }
 
@@ -167,8 +167,8 @@ namespace CCWin.SkinControl
             this.toolbarPanel.Height = this.toolDone.Bottom + 3;
             // The options panel is as wide as the colour picker reaches.
             this.optionsPanel.Width = this.colorPicker.Right;
-            this.toolbarPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnSelectionPanelPaint);
-            this.optionsPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnMagnifierPanelPaint);
+            this.toolbarPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnToolbarPanelPaint);
+            this.optionsPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnOptionsPanelPaint);
             this.rectangleButton.Click += new System.EventHandler(this.OnToolClick);
             this.ellipseButton.Click += new System.EventHandler(this.OnToolClick);
             this.arrowButton.Click += new System.EventHandler(this.OnToolClick);
@@ -184,7 +184,7 @@ namespace CCWin.SkinControl
         /// <summary> 开始截屏 </summary>
         /// <param name="sender">对象</param>
         /// <param name="e">事件参数</param>
-        private void OnTimerTick(object sender, System.EventArgs e)
+        private void OnLoadStartCapture(object sender, System.EventArgs e)
         {
             this.InitializeControls();
             // The base image is grabbed here, on Load, before the form has painted itself.
@@ -222,7 +222,7 @@ namespace CCWin.SkinControl
                 this.Enabled = true;
                 this.imageBox.IsDrawOperationDot = true;
             }
-            // A right-button release before any region is drawn goes to OnRightButtonUp; once a
+            // A right-button release before any region is drawn goes to CancelAndCloseForm; once a
             // region exists the right release is ignored here.
             if (e.MButton == ButtonStatus.RightUp && !this.imageBox.IsDrawed)
             {
