@@ -38,7 +38,7 @@ namespace TypeResolverHost
 {
     internal static class TypeHandleResolver
     {
-        internal static RuntimeTypeHandle hXik76SCg5uwF(int token) { return default(RuntimeTypeHandle); }
+        internal static RuntimeTypeHandle GetTypeHandle(int token) { return default(RuntimeTypeHandle); }
     }
 }
 

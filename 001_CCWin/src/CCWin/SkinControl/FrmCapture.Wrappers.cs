@@ -313,7 +313,7 @@ namespace CCWin.SkinControl
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static RuntimeTypeHandle ResolveTypeHandle(int token)
         {
-            return TypeResolverHost.TypeHandleResolver.hXik76SCg5uwF(token);
+            return TypeResolverHost.TypeHandleResolver.GetTypeHandle(token);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
