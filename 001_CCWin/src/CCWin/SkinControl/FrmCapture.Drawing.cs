@@ -11,8 +11,7 @@ namespace CCWin.SkinControl
         private void HandleCanvasMouseMove(object sender, MouseEventArgs e)
         {
             this.dragEnd = e.Location;
-            Rectangle rectangle = this.imageBox.SelectedRectangle;
-            if (rectangle.Contains(e.Location) && this.IsAnyButtonChecked() && this.imageBox.IsDrawed)
+            if (this.imageBox.SelectedRectangle.Contains(e.Location) && this.IsAnyButtonChecked() && this.imageBox.IsDrawed)
             {
                 this.imageBox.Cursor = Cursors.Cross;
             }
@@ -73,16 +72,15 @@ namespace CCWin.SkinControl
                 if (this.arrowButton.IsSelected)
                 {
                     graphics.Clear(Color.Transparent);
-                    AdjustableArrowCap arrowCap = new AdjustableArrowCap(5f, 5f, true);
-                    pen.CustomEndCap = arrowCap;
-                    graphics.DrawLine(pen, (Point)((Size)this.dragStart - (Size)this.imageBox.SelectedRectangle.Location), (Point)((Size)this.dragEnd - (Size)this.imageBox.SelectedRectangle.Location));
+                    pen.CustomEndCap = new AdjustableArrowCap(5f, 5f, true);
+                    graphics.DrawLine(pen, this.dragStart - (Size)this.imageBox.SelectedRectangle.Location, this.dragEnd - (Size)this.imageBox.SelectedRectangle.Location);
                     this.imageBox.Invalidate();
                 }
                 if (this.freeButton.IsSelected)
                 {
-                    Point from = (Point)((Size)this.dragStart - (Size)this.imageBox.SelectedRectangle.Location);
+                    Point from = this.dragStart - (Size)this.imageBox.SelectedRectangle.Location;
                     pen.LineJoin = LineJoin.Round;
-                    graphics.DrawLine(pen, from, (Point)((Size)e.Location - (Size)this.imageBox.SelectedRectangle.Location));
+                    graphics.DrawLine(pen, from, e.Location - (Size)this.imageBox.SelectedRectangle.Location);
                     // Freehand advances the start point to the cursor on every move, so each call
                     // adds one short segment and nothing is cleared. The other tools clear and
                     // redraw the whole shape from the fixed drag start.
@@ -217,21 +215,21 @@ namespace CCWin.SkinControl
 
         private void UpdateTextFontSize(object sender, EventArgs e)
         {
-            int num = 10;
+            int fontSize = 10;
             if (this.mediumSizeButton.IsSelected)
             {
-                num = 12;
+                fontSize = 12;
             }
             if (this.largeSizeButton.IsSelected)
             {
-                num = 14;
+                fontSize = 14;
             }
             // The editor's font is replaced only when its point size differs.
-            if (this.textEditor.Font.Size == num)
+            if (this.textEditor.Font.Size == fontSize)
             {
                 return;
             }
-            this.textEditor.Font = new Font(this.Font.FontFamily, (float)num);
+            this.textEditor.Font = new Font(this.Font.FontFamily, fontSize);
         }
 
         private void UndoLastCapture(object sender, EventArgs e)

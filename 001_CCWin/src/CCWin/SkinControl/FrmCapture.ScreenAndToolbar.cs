@@ -186,7 +186,7 @@ namespace CCWin.SkinControl
                 var cursor = new System.Windows.Forms.Cursor(pci.hCursor);
                 // The cursor image's top-left is the cursor position minus its hot spot, so the
                 // drawn cursor lines up with where it points.
-                var curRect = new Rectangle((Point)((Size)System.Windows.Forms.Cursor.Position - (Size)cursor.HotSpot), cursor.Size);
+                var curRect = new Rectangle(System.Windows.Forms.Cursor.Position - (Size)cursor.HotSpot, cursor.Size);
                 graphics.CopyFromScreen(0, 0, 0, 0, Screen.PrimaryScreen.Bounds.Size);
                 cursor.Draw(graphics, curRect);
                 return curRect;
@@ -278,8 +278,7 @@ namespace CCWin.SkinControl
             }
 
             // A copy is kept so later edits to bmpLayerCurrent do not change the stored entry.
-            Bitmap bitmap = this.bmpLayerCurrent.Clone() as Bitmap;
-            this.capturedBitmaps.Add(bitmap);
+            this.capturedBitmaps.Add(this.bmpLayerCurrent.Clone() as Bitmap);
         }
 
         private string GetTimestamp()

@@ -264,9 +264,8 @@ namespace CCWin.SkinControl
             // tool button is checked; otherwise the press is left to the selection box.
             if (e.Button == System.Windows.Forms.MouseButtons.Left && this.imageBox.IsDrawed && this.IsAnyButtonChecked())
             {
-                System.Drawing.Rectangle tempRectangle = this.imageBox.SelectedRectangle;
                 // Presses outside the selected region never start a drawing operation.
-                if (tempRectangle.Contains(e.Location))
+                if (this.imageBox.SelectedRectangle.Contains(e.Location))
                 {
                     // Without handles the selection can be neither moved nor resized, so the drag
                     // below draws and leaves the selection where it is.
