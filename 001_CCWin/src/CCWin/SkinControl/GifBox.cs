@@ -40,7 +40,7 @@ namespace CCWin.SkinControl
                   StopAnimate();
                 image = value;
                 // Clears the cached layout so the rectangle is worked out again for the new image.
-                drwingStyle = Rectangle.Empty;
+                drawingRect = Rectangle.Empty;
                 if (value != null)
                     animate = ImageAnimator.CanAnimate(image);
                 else
@@ -52,7 +52,7 @@ namespace CCWin.SkinControl
                     StartAnimate();
             }
         }
-    Rectangle drwingStyle = Rectangle.Empty;
+    Rectangle drawingRect = Rectangle.Empty;
     Color borderColor;
     /// <summary>
     /// 获取或设置从边界线颜色
@@ -72,39 +72,39 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 计算Gif坐标
         /// </summary>
-        private Rectangle CalDrwingStyle()
+        private Rectangle CalcDrawingRect()
         {
             // Rectangle.Empty means no layout has been worked out yet; any other value is reused
             // until the image or size changes.
-            if (drwingStyle != Rectangle.Empty || image == null)
-                return drwingStyle;
+            if (drawingRect != Rectangle.Empty || image == null)
+                return drawingRect;
 
             if (Image.Width > Width && Width * Image.Height / Image.Width <= Height)
             {
                 // Scales to the control width and keeps the aspect ratio. For a 400x300 image in a
-                // 200-wide control, s = 200*300/400 = 150, which gives 200x150. Multiplying before
-                // dividing keeps integer precision.
-                int s = Width * Image.Height / Image.Width;
-                drwingStyle = new Rectangle(0, 0, Width, s);
+                // 200-wide control, height = 200*300/400 = 150, which gives 200x150. Multiplying
+                // before dividing keeps integer precision.
+                int height = Width * Image.Height / Image.Width;
+                drawingRect = new Rectangle(0, 0, Width, height);
             }
             else if (Image.Height > Height)
             {
                 // Reached when the width fits, or when the picture scaled to the width would still
-                // be too high. For a 50x200 image in a 100-high control, h = 100*50/200 = 25.
-                int h = Height * Image.Width / Image.Height;
-                drwingStyle = new Rectangle(0, 0, h, Height);
+                // be too high. For a 50x200 image in a 100-high control, width = 100*50/200 = 25.
+                int width = Height * Image.Width / Image.Height;
+                drawingRect = new Rectangle(0, 0, width, Height);
             }
             else
             {
                 // A smaller image is centred. A 60-wide image in a 100-wide control starts at x =
                 // 20.
-                drwingStyle.X = (Width - Image.Width) / 2;
-                drwingStyle.Y = (Height - Image.Height) / 2;
-                drwingStyle.Width = Image.Width;
-                drwingStyle.Height = Image.Height;
+                drawingRect.X = (Width - Image.Width) / 2;
+                drawingRect.Y = (Height - Image.Height) / 2;
+                drawingRect.Width = Image.Width;
+                drawingRect.Height = Image.Height;
             }
 
-            return drwingStyle;
+            return drawingRect;
         }
         bool animate = false;
         /// <summary>
@@ -113,7 +113,7 @@ namespace CCWin.SkinControl
         protected override void OnSizeChanged(EventArgs e)
         {
             // The cached layout depends on Width and Height, so it is reset here.
-            drwingStyle = Rectangle.Empty;
+            drawingRect = Rectangle.Empty;
             base.OnSizeChanged(e);
         }
         /// <summary>
@@ -125,7 +125,7 @@ namespace CCWin.SkinControl
             UpdateFrames();
             if (image != null)
             {
-                e.Graphics.DrawImage(image, CalDrwingStyle(), 0, 0, Image.Width, Image.Height, GraphicsUnit.Pixel);
+                e.Graphics.DrawImage(image, CalcDrawingRect(), 0, 0, Image.Width, Image.Height, GraphicsUnit.Pixel);
             }
             // The border is always drawn; the default Transparent colour leaves it invisible.
             ControlPaint.DrawBorder(e.Graphics, ClientRectangle, borderColor, ButtonBorderStyle.Solid);
@@ -207,7 +207,7 @@ namespace CCWin.SkinControl
         private void OnFrameChoangedHandler(object sender, EventArgs e)
         {
             // Repaints only the image area on each frame.
-            Invalidate(CalDrwingStyle());
+            Invalidate(CalcDrawingRect());
         }
        
     }

@@ -21,8 +21,8 @@ namespace CCWin.SkinControl
     private bool m_IsStartDraw;
     private bool m_IsMoving;
     private bool m_IsDownInDrawRect;
-    private bool m_IsDrawingRect;
-    private bool m_IsScale;
+    private bool m_IsWidthOnly;
+    private bool m_IsHeightOnly;
     private Point m_FitstDowmPos;
     private Point m_InfoPoint;
     private Point m_FitstMovePos;
@@ -308,9 +308,9 @@ namespace CCWin.SkinControl
               case CurorsPosionType.Top:
                 this.m_IsDrawed = false;
                 this.m_FitstDowmPos.Y = this.m_SelectedRectCore.Bottom;
-                // For a top or bottom edge, m_IsScale keeps X and Width fixed, so only the height
+                // For a top or bottom edge, m_IsHeightOnly keeps X and Width fixed, so only the height
                 // follows the mouse.
-                this.m_IsScale = true;
+                this.m_IsHeightOnly = true;
                 break;
               case CurorsPosionType.LeftBottom:
                 this.m_IsDrawed = false;
@@ -320,14 +320,14 @@ namespace CCWin.SkinControl
               case CurorsPosionType.Left:
                 this.m_IsDrawed = false;
                 this.m_FitstDowmPos.X = this.m_SelectedRectCore.Right;
-                // For a left or right edge, m_IsDrawingRect keeps Y and Height fixed, so only the
+                // For a left or right edge, m_IsWidthOnly keeps Y and Height fixed, so only the
                 // width follows the mouse.
-                this.m_IsDrawingRect = true;
+                this.m_IsWidthOnly = true;
                 break;
               case CurorsPosionType.Right:
                 this.m_IsDrawed = false;
                 this.m_FitstDowmPos.X = this.m_SelectedRectCore.X;
-                this.m_IsDrawingRect = true;
+                this.m_IsWidthOnly = true;
                 break;
               case CurorsPosionType.RightTop:
                 this.m_IsDrawed = false;
@@ -337,7 +337,7 @@ namespace CCWin.SkinControl
               case CurorsPosionType.Bottom:
                 this.m_IsDrawed = false;
                 this.m_FitstDowmPos.Y = this.m_SelectedRectCore.Y;
-                this.m_IsScale = true;
+                this.m_IsHeightOnly = true;
                 break;
               case CurorsPosionType.RightBottom:
                 this.m_IsDrawed = false;
@@ -358,7 +358,7 @@ namespace CCWin.SkinControl
           {
             if (this.m_IsMoving)
             {
-              Point point1 = this.m_SelectedRectCore.Location;
+              Point oldLocation = this.m_SelectedRectCore.Location;
               // The new position is the location saved at the last mouse-up plus the mouse's
               // travel since the press. m_FitstMovePos must therefore be set on every release.
               this.m_SelectedRectCore.X = this.m_FitstMovePos.X + e.X - this.m_FitstDowmPos.X;
@@ -375,19 +375,19 @@ namespace CCWin.SkinControl
                 this.m_SelectedRectCore.Y = this.m_ImageRect.Height - this.m_SelectedRectCore.Height - 1;
               // If clamping leaves the selection where it was, nothing changed, so the repaint is
               // skipped.
-              if (this.m_SelectedRectCore.Location == point1)
+              if (this.m_SelectedRectCore.Location == oldLocation)
                 return;
             }
             else if (Math.Abs(e.X - this.m_FitstDowmPos.X) > 1 || Math.Abs(e.Y - this.m_FitstDowmPos.Y) > 1)
             {
-              if (!this.m_IsScale)
+              if (!this.m_IsHeightOnly)
               {
                 // Normalises a drag in any direction. X is the smaller of the anchor and the
                 // mouse, and Width is their distance.
                 this.m_SelectedRectCore.X = this.m_FitstDowmPos.X - e.X < 0 ? this.m_FitstDowmPos.X : e.X;
                 this.m_SelectedRectCore.Width = Math.Abs(this.m_FitstDowmPos.X - e.X);
               }
-              if (!this.m_IsDrawingRect)
+              if (!this.m_IsWidthOnly)
               {
                 this.m_SelectedRectCore.Y = this.m_FitstDowmPos.Y - e.Y < 0 ? this.m_FitstDowmPos.Y : e.Y;
                 this.m_SelectedRectCore.Height = Math.Abs(this.m_FitstDowmPos.Y - e.Y);
@@ -416,7 +416,6 @@ namespace CCWin.SkinControl
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void OnMouseUp(MouseEventArgs e)
     {
-      Rectangle rectangle;
       try
       {
         if (e.Button == MouseButtons.Left)
@@ -427,13 +426,12 @@ namespace CCWin.SkinControl
             this.ClearDraw();
           else
             this.m_IsDrawed = true;
-          this.m_IsMoving = this.m_IsDrawingRect = this.m_IsScale = false;
+          this.m_IsMoving = this.m_IsWidthOnly = this.m_IsHeightOnly = false;
           this.m_IsStartDraw = false;
           // This saves the origin that the next move drag will offset from.
           this.m_FitstMovePos = this.m_SelectedRectCore.Location;
-          rectangle = new Rectangle();
           // An empty rectangle releases the cursor clip set on mouse-down.
-          Cursor.Clip = rectangle;
+          Cursor.Clip = new Rectangle();
         }
         else if (e.Button == MouseButtons.Right)
           this.ClearDraw();
@@ -453,20 +451,16 @@ namespace CCWin.SkinControl
       switch (e.KeyChar)
       {
         case 'w':
-          Point point1 = Control.MousePosition;
-          NativeMethods.SetCursorPos(point1.X, Control.MousePosition.Y - 1);
+          NativeMethods.SetCursorPos(Control.MousePosition.X, Control.MousePosition.Y - 1);
           break;
         case 's':
-          Point point2 = Control.MousePosition;
-          NativeMethods.SetCursorPos(point2.X, Control.MousePosition.Y + 1);
+          NativeMethods.SetCursorPos(Control.MousePosition.X, Control.MousePosition.Y + 1);
           break;
         case 'a':
-          Point point3 = Control.MousePosition;
-          NativeMethods.SetCursorPos(point3.X - 1, Control.MousePosition.Y);
+          NativeMethods.SetCursorPos(Control.MousePosition.X - 1, Control.MousePosition.Y);
           break;
         case 'd':
-          Point point4 = Control.MousePosition;
-          NativeMethods.SetCursorPos(point4.X + 1, Control.MousePosition.Y);
+          NativeMethods.SetCursorPos(Control.MousePosition.X + 1, Control.MousePosition.Y);
           break;
       }
       base.OnKeyPress(e);
@@ -540,10 +534,7 @@ namespace CCWin.SkinControl
           g.DrawRectangle(this.signpen, this.m_SelectedRectCore);
           this.signSoild.Color = this.m_DotColor;
           for (int index = 0; index < this.m_OperationPos.Length; ++index)
-          {
-            Rectangle rectangle = this.m_OperationPos[index];
-            g.FillRectangle(this.signSoild, rectangle);
-          }
+            g.FillRectangle(this.signSoild, this.m_OperationPos[index]);
           if (this.m_SelectedRectCore.Width <= 10 || this.m_SelectedRectCore.Height <= 10)
             g.DrawRectangle(this.signpen, this.m_SelectedRectCore);
         }
@@ -564,16 +555,16 @@ namespace CCWin.SkinControl
     {
       // Handles and edges react within 5 pixels either side. Moving needs the pointer at least 20
       // pixels in from the left and right edges and more than 5 in from the top and bottom.
-      int num1 = 5;
-      int num2 = 20;
+      int tolerance = 5;
+      int moveInset = 20;
       int left = this.m_SelectedRectCore.X;
       int top = this.m_SelectedRectCore.Y;
       int right = this.m_SelectedRectCore.X + this.m_SelectedRectCore.Width;
       int bottom = this.m_SelectedRectCore.Y + this.m_SelectedRectCore.Height;
-      bool nearLeft = p.X >= left - num1 && p.X <= left + num1;
-      bool nearRight = p.X >= right - num1 && p.X <= right + num1;
-      bool nearTop = p.Y >= top - num1 && p.Y <= top + num1;
-      bool nearBottom = p.Y >= bottom - num1 && p.Y <= bottom + num1;
+      bool nearLeft = p.X >= left - tolerance && p.X <= left + tolerance;
+      bool nearRight = p.X >= right - tolerance && p.X <= right + tolerance;
+      bool nearTop = p.Y >= top - tolerance && p.Y <= top + tolerance;
+      bool nearBottom = p.Y >= bottom - tolerance && p.Y <= bottom + tolerance;
       // Corners are tested before edges so that where the two overlap, the corner wins.
       if (nearLeft && nearTop)
       {
@@ -597,27 +588,27 @@ namespace CCWin.SkinControl
         this.Cursor = Cursors.SizeNESW;
         return CurorsPosionType.RightTop;
       }
-      if (nearLeft && p.Y >= top - num1 && p.Y <= bottom + num1)
+      if (nearLeft && p.Y >= top - tolerance && p.Y <= bottom + tolerance)
       {
         this.Cursor = Cursors.SizeWE;
         return CurorsPosionType.Left;
       }
-      if (nearRight && p.Y >= top - num1 && p.Y <= bottom + num1)
+      if (nearRight && p.Y >= top - tolerance && p.Y <= bottom + tolerance)
       {
         this.Cursor = Cursors.SizeWE;
         return CurorsPosionType.Right;
       }
-      if (p.Y >= top - num1 && p.Y < top + num1 && p.X >= left - num1 && p.X <= right + num1)
+      if (p.Y >= top - tolerance && p.Y < top + tolerance && p.X >= left - tolerance && p.X <= right + tolerance)
       {
         this.Cursor = Cursors.SizeNS;
         return CurorsPosionType.Top;
       }
-      if (p.Y >= bottom - num1 && p.Y <= bottom && p.X >= left - num1 && p.X <= right + num1)
+      if (p.Y >= bottom - tolerance && p.Y <= bottom && p.X >= left - tolerance && p.X <= right + tolerance)
       {
         this.Cursor = Cursors.SizeNS;
         return CurorsPosionType.Bottom;
       }
-      if (p.Y > top + num1 && p.Y < bottom - num1 && p.X > left + num2 && p.X < right - num2)
+      if (p.Y > top + tolerance && p.Y < bottom - tolerance && p.X > left + moveInset && p.X < right - moveInset)
       {
         this.Cursor = Cursors.SizeAll;
         return CurorsPosionType.Inside;
