@@ -121,7 +121,7 @@ namespace CCWin.SkinControl
             {
                 // The window moves so the point grabbed at mouse-down stays under the cursor.
                 // Client coordinates equal window offsets because the form has no border.
-                this.Location = (Point)((Size)Control.MousePosition - (Size)mouseDownLocation);
+                this.Location = Control.MousePosition - (Size)mouseDownLocation;
             }
 
             if (saveAllButtonRect.Contains(e.Location))
@@ -252,13 +252,13 @@ namespace CCWin.SkinControl
                         ResourceHost.StringResources.GetMessage(10852),
                         bmp.Height,
                         ResourceHost.StringResources.GetMessage(12594),
-                        ((double)(this.Width - 2) / (double)bmp.Width).ToString(ResourceHost.StringResources.GetMessage(12614)),
+                        ((double)(this.Width - 2) / bmp.Width).ToString(ResourceHost.StringResources.GetMessage(12614)),
                         ResourceHost.StringResources.GetMessage(12622),
                         this.Width - 2,
                         ResourceHost.StringResources.GetMessage(10852),
                         this.Height - 2,
                         ResourceHost.StringResources.GetMessage(12594),
-                        ((double)(this.Height - 2) / (double)bmp.Height).ToString(ResourceHost.StringResources.GetMessage(12614)),
+                        ((double)(this.Height - 2) / bmp.Height).ToString(ResourceHost.StringResources.GetMessage(12614)),
                         ResourceHost.StringResources.GetMessage(12656) });
                     // Tab stops at 60 units line up the size and ratio columns in the info text.
                     format.SetTabStops(0f, new float[] { 60f, 60f });
@@ -485,11 +485,11 @@ namespace CCWin.SkinControl
 
         private string GetTimeStamp()
         {
-            var std = DateTime.Now;
+            var now = DateTime.Now;
 
             // Slashes and colons from the culture's date and time formats are replaced because
             // they are not allowed in file names.
-            return std.Date.ToShortDateString().Replace("/", "-") + "-" + std.ToLongTimeString().Replace(":", "-"); 
+            return now.Date.ToShortDateString().Replace("/", "-") + "-" + now.ToLongTimeString().Replace(":", "-"); 
         }
 
         protected override void Dispose(bool disposing)

@@ -141,8 +141,7 @@ namespace CCWin.SkinControl
         /// </summary>
         protected override void WndProc(ref Message m)
         {
-            int message = m.Msg;
-            switch (message)
+            switch (m.Msg)
             {
                 case WM.WM_PAINT:
                     base.WndProc(ref m);

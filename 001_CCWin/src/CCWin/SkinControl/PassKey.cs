@@ -101,14 +101,14 @@ namespace CCWin.SkinControl
 
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void CloseKey_Click(object a, EventArgs b)
+        private void CloseKey_Click(object sender, EventArgs e)
         {
             this.Close();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void EnterKey_Click(object a, EventArgs b)
+        private void EnterKey_Click(object sender, EventArgs e)
         {
             // Enter only closes the window; the text is already in the target box, since each key
             // writes to it directly.
@@ -117,7 +117,7 @@ namespace CCWin.SkinControl
 
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void BackspaceKey_Click(object a, EventArgs b)
+        private void BackspaceKey_Click(object sender, EventArgs e)
         {
             // On an empty box, backspace does nothing instead of calling Substring with length -1.
             if (targetTextBox.Text.Length > 0)
@@ -129,9 +129,9 @@ namespace CCWin.SkinControl
 
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void CharKey_Click(object a, EventArgs b)
+        private void CharKey_Click(object sender, EventArgs e)
         {
-            var bttn = (SkinButton)a;
+            var bttn = (SkinButton)sender;
             // The caption itself is typed, so it must be exactly the character meant, in the
             // current case.
             targetTextBox.AppendText(bttn.Text);
@@ -139,7 +139,7 @@ namespace CCWin.SkinControl
 
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void CapsLockKey_Click(object a, EventArgs b)
+        private void CapsLockKey_Click(object sender, EventArgs e)
         {
             isUpperCase = !isUpperCase;
             isCapsLock = !isCapsLock;
@@ -162,8 +162,8 @@ namespace CCWin.SkinControl
                 // Saves the idle and hover images before both are replaced by the pressed image,
                 // so the next toggle can restore them; saving after the swap would lose the
                 // original look.
-                capsNormalImage = (Image)btnCapsLock.NormlBack;
-                capsMouseImage = (Image)btnCapsLock.MouseBack;
+                capsNormalImage = btnCapsLock.NormlBack;
+                capsMouseImage = btnCapsLock.MouseBack;
                 btnCapsLock.NormlBack = btnCapsLock.DownBack;
                 btnCapsLock.MouseBack = btnCapsLock.DownBack;
             }
@@ -178,7 +178,7 @@ namespace CCWin.SkinControl
 
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void ShiftKey_Click(object a, EventArgs b)
+        private void ShiftKey_Click(object sender, EventArgs e)
         {
             // Shift and caps lock toggle the same case flag, so with both active the letters show
             // lower case again, as on a physical keyboard.
@@ -208,8 +208,8 @@ namespace CCWin.SkinControl
             {
                 // Same save-then-swap as caps lock: while shift is active, the pressed image is
                 // shown both idle and on hover.
-                shiftNormalImage = (Image)btnShift.NormlBack;
-                shiftMouseImage = (Image)btnShift.MouseBack;
+                shiftNormalImage = btnShift.NormlBack;
+                shiftMouseImage = btnShift.MouseBack;
                 btnShift.NormlBack = btnShift.DownBack;
                 btnShift.MouseBack = btnShift.DownBack;
             }
@@ -222,14 +222,14 @@ namespace CCWin.SkinControl
 
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void PassKey_FormClosing(object a, System.Windows.Forms.FormClosingEventArgs b)
+        private void PassKey_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
         }
 
 
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void PassKey_Load(object a, EventArgs b)
+        private void PassKey_Load(object sender, EventArgs e)
         {
             // The position is set in Load and not in the constructor, because the form's start
             // position handling could otherwise override it before the window appears.
