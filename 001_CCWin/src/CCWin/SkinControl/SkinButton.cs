@@ -856,7 +856,7 @@ namespace CCWin.SkinControl
                         {
                             if (dc != null)//此检查是必须的
                             {
-                                ((IDisposable)dc).Dispose();
+                                dc.Dispose();
                             }
 
                         }
@@ -914,23 +914,23 @@ namespace CCWin.SkinControl
                 textButton.AutoEllipsis = AutoEllipsis;
 
 
-                Color ForeColor1;
+                Color textColor;
 
                 if (this.Enabled)
                 {
-                    ForeColor1 = this.Enabled ? this.ForeColor : SystemColors.ControlDark;
+                    textColor = this.Enabled ? this.ForeColor : SystemColors.ControlDark;
                     if (this.ForeColorSuit)
                     {
                         if (SkinTools.ColorSlantsDarkOrBright(_flatBaseColor))
                         {
-                            ForeColor1 = Color.White;
+                            textColor = Color.White;
                         }
                         else
                         {
-                            ForeColor1 = Color.Black;
+                            textColor = Color.Black;
                         }
                     }
-                    textButton.ForeColor = ForeColor1;
+                    textButton.ForeColor = textColor;
                 }
                 else
                 {
@@ -982,7 +982,7 @@ namespace CCWin.SkinControl
                         {
                             if (gph != null)//此检查是必须的
                             {
-                                ((IDisposable)gph).Dispose();
+                                gph.Dispose();
                             }
 
                         }
@@ -1083,9 +1083,9 @@ namespace CCWin.SkinControl
                                 {
 
 
-                                    using (Brush a = new SolidBrush(Color.FromArgb(80, 255, 255, 255)))
+                                    using (Brush highlightBrush = new SolidBrush(Color.FromArgb(80, 255, 255, 255)))
                                     {
-                                        g.FillPath(a, arcrc);
+                                        g.FillPath(highlightBrush, arcrc);
                                     }
                                 }
                             }
@@ -1102,7 +1102,7 @@ namespace CCWin.SkinControl
 
                     if (drawGlass)
                     {
-                        RectangleF topRect = (RectangleF)rect;
+                        RectangleF topRect = rect;
                         if (mode == LinearGradientMode.Vertical)
                         {
                             // The ellipse starts at basePosition and is twice the remaining height
@@ -1166,9 +1166,9 @@ namespace CCWin.SkinControl
                                 rect2.Width = (int)(rect.Width * basePosition);
                             }
 
-                            using (Brush a = new SolidBrush(Color.FromArgb(80, 255, 255, 255)))
+                            using (Brush highlightBrush = new SolidBrush(Color.FromArgb(80, 255, 255, 255)))
                             {
-                                g.FillRectangle(a, rect2);
+                                g.FillRectangle(highlightBrush, rect2);
                             }
 
                         }
@@ -1179,7 +1179,7 @@ namespace CCWin.SkinControl
                     }
                     if (drawGlass)
                     {
-                        RectangleF topRect = (RectangleF)rect;
+                        RectangleF topRect = rect;
                         if (mode == LinearGradientMode.Vertical)
                         {
                             topRect.Y = rect.Y + rect.Height * basePosition;
@@ -1221,7 +1221,7 @@ namespace CCWin.SkinControl
             {
                 if (brush != null)//此检查是必须的
                 {
-                    ((IDisposable)brush).Dispose();
+                    brush.Dispose();
                 }
 
             }
@@ -1400,7 +1400,7 @@ namespace CCWin.SkinControl
         /// </summary>
         private static void RenderGlassGlow(Graphics g, Rectangle bounds, bool pressed, bool hovered, bool animating, bool enabled, Color glowColor, float glowOpacity)
         {
-            Rectangle size;
+            Rectangle glowRect;
             SmoothingMode smoothingMode;
 
             // The smoothing mode is saved and restored so the caller's Graphics comes back
@@ -1411,30 +1411,30 @@ namespace CCWin.SkinControl
 
             // The glow area is shrunk by 1 px on the right and bottom, then by 1 px on each side,
             // so it stays inside the border. A 100x30 client gives a rect at (1,1) sized 97x27.
-            size = bounds;
+            glowRect = bounds;
 
-            size.Width -= 1;
+            glowRect.Width -= 1;
 
-            size.Height -= 1;
+            glowRect.Height -= 1;
 
-            size.X += 1;
+            glowRect.X += 1;
 
-            size.Y += 1;
+            glowRect.Y += 1;
 
-            size.Width -= 2;
+            glowRect.Width -= 2;
 
-            size.Height -= 2;
+            glowRect.Height -= 2;
 
             // Pressed never shows the glow, even when the hover animation is running.
             if ((hovered || animating) && !pressed)
             {
-                using (GraphicsPath glowPath = CreateRoundedRectPath(size, 2))
+                using (GraphicsPath glowPath = CreateRoundedRectPath(glowRect, 2))
                 {
                     // Clipping to the rounded rect trims the oversized glow ellipse to the button
                     // shape; the clip is reset afterwards so later drawing is not clipped.
                     g.SetClip(glowPath, CombineMode.Intersect);
 
-                    using (GraphicsPath measurePath = CreateGlowPathFromRect(size))
+                    using (GraphicsPath measurePath = CreateGlowPathFromRect(glowRect))
                     {
                         using (PathGradientBrush gBrush = new PathGradientBrush(measurePath))
                         {
@@ -1503,7 +1503,7 @@ namespace CCWin.SkinControl
         {
             GraphicsPath path = new GraphicsPath();
 
-            RectangleF rect = (RectangleF)rect1;
+            RectangleF rect = rect1;
 
 
             // The ellipse is 1.7x as wide and 2.3x as tall, shifted left by 0.35w and up by 0.15h.

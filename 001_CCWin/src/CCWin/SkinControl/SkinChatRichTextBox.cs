@@ -174,18 +174,18 @@ public class SkinChatRichTextBox : RichTextBox
     /// is changed. The structure is marshalled into unmanaged memory and freed right after the
     /// synchronous SendMessage.
     /// </summary>
-    private void SetSelectionLink(uint a, uint b)
+    private void SetSelectionLink(uint mask, uint effects)
     {
         CharFormat structure = new CharFormat();
         // Size must be set to the marshalled size, which lets the control tell which CHARFORMAT
         // version is passed.
         structure.Size = (uint)Marshal.SizeOf(structure);
-        structure.Mask = a;
-        structure.Effects = b;
-        IntPtr ptr = new IntPtr(1);
+        structure.Mask = mask;
+        structure.Effects = effects;
+        IntPtr wParam = new IntPtr(1);
         IntPtr lParam = Marshal.AllocCoTaskMem(Marshal.SizeOf(structure));
         Marshal.StructureToPtr(structure, lParam, false);
-        NativeMethods.SendMessage(this.Handle, 0x444, ptr, lParam);
+        NativeMethods.SendMessage(this.Handle, 0x444, wParam, lParam);
         Marshal.FreeCoTaskMem(lParam);
     }
 
@@ -193,35 +193,35 @@ public class SkinChatRichTextBox : RichTextBox
     /// Sends EM_GETCHARFORMAT (0x43a) for the selection. On return, a mask bit that is cleared
     /// means the attribute varies across the selection.
     /// </summary>
-    private int GetSelectionLink(uint a, uint b)
+    private int GetSelectionLink(uint mask, uint effects)
     {
         CharFormat structure = new CharFormat();
         structure.Size = (uint)Marshal.SizeOf(structure);
         // FaceName must be a 32-element array before StructureToPtr, to match the ByValArray
         // SizeConst of 32.
         structure.FaceName = new char[32];
-        IntPtr ptr = new IntPtr(1);
+        IntPtr wParam = new IntPtr(1);
         IntPtr lParam = Marshal.AllocCoTaskMem(Marshal.SizeOf(structure));
         Marshal.StructureToPtr(structure, lParam, false);
-        NativeMethods.SendMessage(this.Handle, 0x43a, ptr, lParam);
+        NativeMethods.SendMessage(this.Handle, 0x43a, wParam, lParam);
         structure = (CharFormat) Marshal.PtrToStructure(lParam, typeof(CharFormat));
-        int num = 0;
+        int result = 0;
         // A missing link bit in the returned mask means the selection is partly linked, which is
         // reported as -1.
-        if ((structure.Mask & a) != a)
+        if ((structure.Mask & mask) != mask)
         {
-            num = -1;
+            result = -1;
         }
-        else if ((structure.Effects & b) == b)
+        else if ((structure.Effects & effects) == effects)
         {
-            num = 1;
+            result = 1;
         }
         else
         {
-            num = 0;
+            result = 0;
         }
         Marshal.FreeCoTaskMem(lParam);
-        return num;
+        return result;
     }
 
     public SkinChatRichTextBox()
@@ -268,26 +268,26 @@ public class SkinChatRichTextBox : RichTextBox
     /// <summary>
     /// Finds an embedded object whose character position equals the hit character index or is one
     /// before it. GetCharIndexFromPosition can return the index after an object when the click
-    /// falls on its right half. When b is true, the object's single character is also selected.
+    /// falls on its right half. When select is true, the object's single character is also
+    /// selected.
     /// </summary>
-    private Control GetControlAtPoint(Point a, bool b)
+    private Control GetControlAtPoint(Point point, bool select)
     {
         Control control = null;
         bool before = false;
-        int charIndexFromPosition = GetCharIndexFromPosition(a);
+        int charIndexFromPosition = GetCharIndexFromPosition(point);
         Point positionFromCharIndex = GetPositionFromCharIndex(charIndexFromPosition);
         List<REOBJECT> list = REOListInternal.GetPosistionList();
-        Rectangle rectangle = new Rectangle();
-        for (int num2 = 0; num2 < list.Count; num2++)
+        for (int i = 0; i < list.Count; i++)
         {
             // SelectControl, SelectControlIndex and SelectControlPoint are updated on any position
             // match, even if the point then falls outside the object's rectangle. Callers may
             // therefore see values left from an earlier hit.
-            if (list[num2].posistion == charIndexFromPosition || list[num2].posistion + 1 == charIndexFromPosition)
+            if (list[i].posistion == charIndexFromPosition || list[i].posistion + 1 == charIndexFromPosition)
             {
-                control = (Control)Marshal.GetObjectForIUnknown(list[num2].poleobj);
+                control = (Control)Marshal.GetObjectForIUnknown(list[i].poleobj);
                 this.SelectControl = control;
-                if (list[num2].posistion + 1 == charIndexFromPosition)
+                if (list[i].posistion + 1 == charIndexFromPosition)
                 {
                     // When the hit index is the one after the object, the returned point is the
                     // object's right edge. Subtracting the width gives its left edge; for example,
@@ -304,14 +304,14 @@ public class SkinChatRichTextBox : RichTextBox
         {
             return null;
         }
-        rectangle = new Rectangle(positionFromCharIndex.X, positionFromCharIndex.Y, control.Width, control.Height);
+        Rectangle rectangle = new Rectangle(positionFromCharIndex.X, positionFromCharIndex.Y, control.Width, control.Height);
         // Near the object's character is not enough; the point must lie inside the object's drawn
         // bounds.
-        if (!rectangle.Contains(a))
+        if (!rectangle.Contains(point))
         {
             return null;
         }
-        if (b)
+        if (select)
         {
             this.Select(before ? (charIndexFromPosition - 1) : charIndexFromPosition, 1);
         }
@@ -326,13 +326,12 @@ public class SkinChatRichTextBox : RichTextBox
             Point selectControlPoint = this.SelectControlPoint;
             // Converts the mouse location into coordinates relative to the object's top-left
             // corner before forwarding it to the embedded control.
-            int num = e.Location.X - selectControlPoint.X;
-            int num2 = e.Location.Y - selectControlPoint.Y;
-            Point newP = new Point(num, num2);
+            int x = e.Location.X - selectControlPoint.X;
+            int y = e.Location.Y - selectControlPoint.Y;
+            Point newP = new Point(x, y);
             if (control is RichTxtControl)
             {
-                RichTxtControl control2 = (RichTxtControl)control;
-                control2.CtrlMouseDown(this, newP, e);
+                ((RichTxtControl)control).CtrlMouseDown(this, newP, e);
             }
         }
         if (e.Button != MouseButtons.Right)
@@ -384,15 +383,12 @@ public class SkinChatRichTextBox : RichTextBox
             return;
         }
         Point selectControlPoint = this.SelectControlPoint;
-        Point point5 = e.Location;
-        int x = point5.X - selectControlPoint.X;
-        point5 = e.Location;
-        int y = point5.Y - selectControlPoint.Y;
+        int x = e.Location.X - selectControlPoint.X;
+        int y = e.Location.Y - selectControlPoint.Y;
         Point newP = new Point(x, y);
         if (control is RichTxtControl)
         {
-            RichTxtControl control2 = (RichTxtControl)control;
-            control2.CtrlMouseMove(this, newP, e);
+            ((RichTxtControl)control).CtrlMouseMove(this, newP, e);
         }
     }
 
@@ -431,12 +427,12 @@ public class SkinChatRichTextBox : RichTextBox
             // An unknown emotionID throws here; the exception is caught below and shown in a
             // message box.
             Image emotionImage = this.defaultEmotionDictionary[emotionID];
-            GifBox rtb = new GifBox();
-            rtb.Cursor = Cursors.Hand;
-            rtb.BackColor = this.BackColor;
-            rtb.Size = GetImageDrawSize(emotionImage.Size);
-            rtb.Image = emotionImage;
-            this.REOListInternal.InsertREObjectService(rtb, position, emotionID);
+            GifBox box = new GifBox();
+            box.Cursor = Cursors.Hand;
+            box.BackColor = this.BackColor;
+            box.Size = GetImageDrawSize(emotionImage.Size);
+            box.Image = emotionImage;
+            this.REOListInternal.InsertREObjectService(box, position, emotionID);
         }
         catch (Exception ee)
         {
@@ -486,12 +482,12 @@ public class SkinChatRichTextBox : RichTextBox
     /// </summary>
     private Size GetImageDrawSize(Size size)
     {
-        int num3 = (this.Width - 20);
-        if (size.Width <= num3)
+        int maxWidth = this.Width - 20;
+        if (size.Width <= maxWidth)
         {
             return size;
         }
-        return new Size(num3, num3 * size.Height / size.Width);
+        return new Size(maxWidth, maxWidth * size.Height / size.Width);
     }
 
     public void AppendRtf(string _rtf)
@@ -524,12 +520,12 @@ public class SkinChatRichTextBox : RichTextBox
             content.PicturePositions.Add(posistion);
             if (posistionList[index].dwUser == 10000UL)
             {
-                GifBox emotion = (GifBox)Marshal.GetObjectForIUnknown(posistionList[index].poleobj);
-                content.AddForeignImage(posistion, emotion.Image);
+                GifBox box = (GifBox)Marshal.GetObjectForIUnknown(posistionList[index].poleobj);
+                content.AddForeignImage(posistion, box.Image);
             }
             else
             {
-                content.AddEmotion(posistion, Convert.ToUInt32(posistionList[index].dwUser));
+                content.AddEmotion(posistion, posistionList[index].dwUser);
             }
         }
         return content;
@@ -570,27 +566,27 @@ public class SkinChatRichTextBox : RichTextBox
                 string text = content.Text;
                 // Either dictionary may be null when the message holds none of its kind.
                 var emotions = content.EmotionDictionary != null ? new List<uint>(content.EmotionDictionary.Keys) : new List<uint>();
-                var newArray = new List<uint>();
-                newArray.AddRange(emotions);
+                var positions = new List<uint>();
+                positions.AddRange(emotions);
                 if (content.ForeignImageDictionary != null)
                 {
-                    newArray.AddRange(content.ForeignImageDictionary.Keys);
+                    positions.AddRange(content.ForeignImageDictionary.Keys);
                 }
                 // Each picture position holds one placeholder character in Text. The placeholders
                 // are removed from the highest position down so that lower indices stay valid. For
                 // example, "a_b_" with positions 1 and 3 becomes "ab".
-                newArray.Sort();
-                for (int index = newArray.Count - 1; index >= 0; index--)
+                positions.Sort();
+                for (int index = positions.Count - 1; index >= 0; index--)
                 {
-                    text = text.Remove((int)newArray[index], 1);
+                    text = text.Remove((int)positions[index], 1);
                 }
                 this.AppendText(text);
                 // Objects are then inserted in ascending order, so each stored position already
                 // counts the objects before it. Inserting into "ab" at 1 and then at 3 gives
                 // "a[o]b[o]".
-                for (int i = 0; i < newArray.Count; i++)
+                for (int i = 0; i < positions.Count; i++)
                 {
-                    var pos = newArray[i];
+                    var pos = positions[i];
                     if (emotions.Contains(pos))
                     {
                         this.InsertDefaultEmotion(content.EmotionDictionary[pos], (int)(position + pos));
@@ -744,13 +740,13 @@ public class SkinChatRichTextBox : RichTextBox
             Control ctrl = this.GetControlAtPoint(ee.Location, true);
             if (ctrl is GifBox)
             {
-                    GifBox sctr = ctrl==null?null:(GifBox)ctrl;
-                    if (sctr == null)
+                    GifBox box = (GifBox)ctrl;
+                    if (box == null)
                     {
                         return;
                     }
 
-                    if (sctr.Tag != null)
+                    if (box.Tag != null)
                     { 
                         int index = 0;
                         List<Image> imglist = new List<Image>();
@@ -759,7 +755,7 @@ public class SkinChatRichTextBox : RichTextBox
                         // index.
                         foreach (KeyValuePair<uint, Image> keyValuePair in GetContent().ForeignImageDictionary)
                         {
-                            if (uint.Parse(sctr.Tag.ToString()) == keyValuePair.Key)
+                            if (uint.Parse(box.Tag.ToString()) == keyValuePair.Key)
                             {
                                 index = imglist.Count;
                             }
@@ -783,7 +779,7 @@ public class SkinChatRichTextBox : RichTextBox
                         return;
                     }
                   
-                    FrmPrintscreen form = new FrmPrintscreen(new List<Image> { sctr.Image }, 0);
+                    FrmPrintscreen form = new FrmPrintscreen(new List<Image> { box.Image }, 0);
                     form.Show();
             }
         }
