@@ -164,7 +164,7 @@ namespace Tests
             {
                 Call(d, "OnMouseDown", Left(d.Width - 5, 5));
                 SkinMonthCalendar cal = (SkinMonthCalendar)Field(d, typeof(SkinDateTimePicker), "_myCalendar");
-                ToolStripDropDown drop = (ToolStripDropDown)Field(d, typeof(SkinDateTimePicker), "_myDrow");
+                ToolStripDropDown drop = (ToolStripDropDown)Field(d, typeof(SkinDateTimePicker), "_myDropDown");
                 // A click reaches the calendar only inside the drop-down; anywhere else it closes the drop-down.
                 Func<Control, Control> shown = c =>
                 {
@@ -182,7 +182,7 @@ namespace Tests
                 // Opened again, the close button closes it and leaves the text.
                 Call(d, "OnMouseDown", Left(d.Width - 5, 5));
                 cal = (SkinMonthCalendar)Field(d, typeof(SkinDateTimePicker), "_myCalendar");
-                drop = (ToolStripDropDown)Field(d, typeof(SkinDateTimePicker), "_myDrow");
+                drop = (ToolStripDropDown)Field(d, typeof(SkinDateTimePicker), "_myDropDown");
                 Assert.True(drop.Visible);
                 Call(shown(cal.Controls["SetUpButton"]), "OnMouseDown", Left(5, 5));
                 Assert.False(drop.Visible);

@@ -34,7 +34,7 @@ namespace CCWin.SkinControl
         private const int WM_MOUSEWHEEL = 0x020A;
 
         // Fields
-        private WaterMarkWindow _cb;
+        private WaterMarkWindow _waterMarkWindow;
         private bool _isPainting;
         private Color _mouseColor = Color.FromArgb(0x3e, 0x97, 0xd8);
         private Color _dMouseColor = Color.FromArgb(0x33, 0x89, 0xc9);
@@ -90,10 +90,10 @@ namespace CCWin.SkinControl
             // Selected entries use the highlight text color; all others use the control's
             // ForeColor.
             Color hoverForeColor = (e.State & DrawItemState.Selected) == DrawItemState.Selected ? this.ItemHoverForeColor : this.ForeColor;
-            string text = (string)GetItemText(Items[e.Index]);
+            string text = GetItemText(Items[e.Index]);
             var stringFormat = new StringFormat();
             stringFormat.LineAlignment = StringAlignment.Center;
-            g.DrawString(text, this.Font, new SolidBrush(hoverForeColor), (RectangleF)e.Bounds, stringFormat);
+            g.DrawString(text, this.Font, new SolidBrush(hoverForeColor), e.Bounds, stringFormat);
         }
 
         protected override void OnHandleCreated(EventArgs e)
@@ -109,7 +109,7 @@ namespace CCWin.SkinControl
             // DropDownList has no edit child, so no watermark window is attached.
             if (this.DropDownStyle != ComboBoxStyle.DropDownList)
             {
-                _cb = new WaterMarkWindow(this);
+                _waterMarkWindow = new WaterMarkWindow(this);
             }
         }
 
@@ -118,10 +118,10 @@ namespace CCWin.SkinControl
             // The watermark subclass is released with the handle; a recreated handle gets a new
             // one in OnHandleCreated.
             base.OnHandleDestroyed(e);
-            if (_cb != null)
+            if (_waterMarkWindow != null)
             {
-                _cb.Dispose();
-                _cb = null;
+                _waterMarkWindow.Dispose();
+                _waterMarkWindow = null;
             }
         }
 
@@ -187,8 +187,7 @@ namespace CCWin.SkinControl
         }
         protected override void WndProc(ref Message m)
         {
-            var msg = m.Msg;
-            if (msg != WM_PAINT)
+            if (m.Msg != WM_PAINT)
             {
                 base.WndProc(ref m);
                 return;
@@ -240,14 +239,14 @@ namespace CCWin.SkinControl
         /// Paint order matters: background first, then the arrow button, then the one-pixel border
         /// last so neither fill covers it.
         /// </summary>
-        private void OnPaint(ref Message a)
+        private void OnPaint(ref Message m)
         {
             var rect = new Rectangle(Point.Empty, this.Size);
             var buttonRect = this.GetButtonRect();
             // A pressed system button takes priority over the hover state tracked by the mouse
             // handlers.
             var state = this.IsButtonPressed() ? ControlState.Pressed : this.GetControlState();
-            using (var graphics = Graphics.FromHwnd(a.HWnd))
+            using (var graphics = Graphics.FromHwnd(m.HWnd))
             {
                 this.RenderBackground(graphics, rect, buttonRect);
                 this.RenderArrowButton(graphics, this.GetButtonRect(), state);
@@ -603,20 +602,19 @@ namespace CCWin.SkinControl
                 // The default painting runs first, so the hint is drawn on top of the finished
                 // edit box.
                 base.WndProc(ref m);
-                var msg = m.Msg;
-                if (msg != WM_PAINT)
+                if (m.Msg != WM_PAINT)
                 {
                     return;
                 }
-                IntPtr intPtr = m.HWnd;
-                IntPtr dc = NativeMethods.GetDC(intPtr);
+                IntPtr hWnd = m.HWnd;
+                IntPtr dc = NativeMethods.GetDC(hWnd);
                 if (dc == IntPtr.Zero)
                 {
                     return;
                 }
                 try
                 {
-                    using (Graphics e2 = Graphics.FromHdc(dc))
+                    using (Graphics g = Graphics.FromHdc(dc))
                     {
                         // The hint appears only when the box is empty, unfocused and a hint text
                         // is set.
@@ -629,14 +627,14 @@ namespace CCWin.SkinControl
                             }
                             // The text is drawn at the edit window's origin, sized to the text
                             // area, since the DC belongs to the edit child.
-                            TextRenderer.DrawText(e2, _parnet.WaterText, new Font("微软雅黑", 8.5f), new Rectangle(0, 0, _parnet.GetTextRect().Width, _parnet.GetTextRect().Height), _parnet.WaterColor, tf);
+                            TextRenderer.DrawText(g, _parnet.WaterText, new Font("微软雅黑", 8.5f), new Rectangle(0, 0, _parnet.GetTextRect().Width, _parnet.GetTextRect().Height), _parnet.WaterColor, tf);
                         }
                     }
                 }
                 finally
                 {
                     // The DC from GetDC is always released in finally, even if drawing throws.
-                    NativeMethods.ReleaseDC(intPtr, dc);
+                    NativeMethods.ReleaseDC(hWnd, dc);
                 }
             }
 

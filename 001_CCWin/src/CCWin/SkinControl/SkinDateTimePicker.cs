@@ -15,9 +15,9 @@ namespace CCWin.SkinControl
     [DefaultEvent("SelectedValueChange")]
     public partial class SkinDateTimePicker : UserControl
     {
-        private Bitmap ControlState = CCWin.Properties.Resources.AlDateTimePicker;
+        private Bitmap skinImage = CCWin.Properties.Resources.AlDateTimePicker;
         private PickerState MouseState = PickerState.Leave;
-        private SkinDropDown _myDrow;
+        private SkinDropDown _myDropDown;
         private SkinMonthCalendar _myCalendar;
         private ComboBoxStyle dropDownStyle = ComboBoxStyle.DropDown;
         private string[] items;
@@ -45,10 +45,10 @@ namespace CCWin.SkinControl
             this.SetStyle(ControlStyles.Selectable, true);
             this.BackColor = Color.Transparent;
             this.textBox.Font = this.Font;
-            this.MouseLeave += new EventHandler(this.MouseLeave1);
-            this.Leave += new EventHandler(MyKeyDown);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this._Mouse_Down);
-            this.MouseEnter += new EventHandler(this.MouseEnter1);
+            this.MouseLeave += new EventHandler(this.Picker_MouseLeave);
+            this.Leave += new EventHandler(Picker_Leave);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Picker_MouseDown);
+            this.MouseEnter += new EventHandler(this.Picker_MouseEnter);
         }
         /// <summary>
         /// 文本集合
@@ -174,18 +174,18 @@ namespace CCWin.SkinControl
             // The skin image holds one frame per PickerState, picked by the enum value with 3
             // frames in all; the 10,10,30,10 margins keep the corners and the 30-pixel right edge
             // unstretched while the middle scales to the control size.
-            ImageDrawRect.DrawRect(gh, ControlState, rect, Rectangle.FromLTRB(10, 10, 30, 10), (int)MouseState, 3);
+            ImageDrawRect.DrawRect(gh, skinImage, rect, Rectangle.FromLTRB(10, 10, 30, 10), (int)MouseState, 3);
 
             base.OnPaint(e);
         }
 
-        private void MouseEnter1(object a, EventArgs b)
+        private void Picker_MouseEnter(object sender, EventArgs e)
         {
             MouseState = PickerState.Enter;
             base.Invalidate();
         }
 
-        private void _Mouse_Down(object a, MouseEventArgs b)
+        private void Picker_MouseDown(object sender, MouseEventArgs e)
         {
             // A click toggles the drop-down: the first opens it, the next closes it, so IsThisDrop
             // must be cleared wherever the drop-down closes or the next click will try to close
@@ -196,13 +196,13 @@ namespace CCWin.SkinControl
                 // A new calendar and drop-down are built on every open, so the fields always refer
                 // to the latest pair only.
                 this._myCalendar = new SkinMonthCalendar(this);
-                this._myDrow = new SkinDropDown(this._myCalendar);
+                this._myDropDown = new SkinDropDown(this._myCalendar);
                 // The drop-down opens 22 pixels below the top, which matches the default control
                 // height of 22.
-                this._myDrow.Show(this, new System.Drawing.Point(0, 22));
+                this._myDropDown.Show(this, new System.Drawing.Point(0, 22));
                 // Closed fires however the drop-down is dismissed, and its handler resets the
                 // toggle and raises SelectedValueChange.
-                this._myDrow.Closed += new ToolStripDropDownClosedEventHandler(this._Close);
+                this._myDropDown.Closed += new ToolStripDropDownClosedEventHandler(this.DropDown_Closed);
                 this.MouseState = PickerState.Down;
             }
             else
@@ -216,7 +216,7 @@ namespace CCWin.SkinControl
             base.Invalidate();
         }
 
-        private void MouseLeave1(object a, EventArgs b)
+        private void Picker_MouseLeave(object sender, EventArgs e)
         {
             // While the drop-down is open the pressed look is kept even though the pointer has
             // left the control.
@@ -228,7 +228,7 @@ namespace CCWin.SkinControl
             base.Invalidate();
         }
 
-        private void MyKeyDown(object a, EventArgs b)
+        private void Picker_Leave(object sender, EventArgs e)
         {
             if (this.IsThisDrop)
             {
@@ -238,7 +238,7 @@ namespace CCWin.SkinControl
             base.Invalidate();
         }
 
-        private void _Close(object a, ToolStripDropDownClosedEventArgs b)
+        private void DropDown_Closed(object sender, ToolStripDropDownClosedEventArgs e)
         {
             this.IsThisDrop = false;
             this.MouseState = PickerState.Leave;
@@ -255,9 +255,9 @@ namespace CCWin.SkinControl
         {
             // Closing is skipped when no drop-down was ever opened or it is already disposed, so
             // this can be called at any time.
-            if ((this._myDrow != null) && !this._myDrow.IsDisposed)
+            if ((this._myDropDown != null) && !this._myDropDown.IsDisposed)
             {
-                this._myDrow.Close();
+                this._myDropDown.Close();
             }
             this.MouseState = PickerState.Leave;
             base.Invalidate();
@@ -270,8 +270,8 @@ namespace CCWin.SkinControl
                 this.components.Dispose();
                 // The skin bitmap, drop-down and calendar are released only when a components
                 // container exists.
-                this.ControlState.Dispose();
-                this._myDrow.Dispose();
+                this.skinImage.Dispose();
+                this._myDropDown.Dispose();
                 this._myCalendar.Dispose();
             }
             base.Dispose(disposing);

@@ -21,14 +21,14 @@ namespace CCWin.SkinControl
                 bool inMonth = day[i] >= StartDate && day[i] <= EndDate;
                 lb.Text = inMonth ? day[i].Day.ToString() : "";
                 lb.Tag = inMonth ? (object)day[i] : null;
-                lb.MouseEnter -= label_Double_MouseEnter;
-                lb.MouseEnter += label_Double_MouseEnter;
-                lb.MouseLeave -= label_MouseLeave;
-                lb.MouseLeave += label_MouseLeave;
-                lb.MouseClick -= label_Double_MouseClick;
+                lb.MouseEnter -= dayLabel_MouseEnter;
+                lb.MouseEnter += dayLabel_MouseEnter;
+                lb.MouseLeave -= dayLabel_MouseLeave;
+                lb.MouseLeave += dayLabel_MouseLeave;
+                lb.MouseClick -= dayLabel_MouseClick;
                 if (inMonth)
                 {
-                    lb.MouseClick += label_Double_MouseClick;
+                    lb.MouseClick += dayLabel_MouseClick;
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace CCWin.SkinControl
     [ToolboxBitmap(typeof(MonthCalendar))]
     public partial class SkinMonthCalendar : UserControl
     {
-        private Bitmap bgImg = (Bitmap)Resources.DateBack;
+        private Bitmap bgImg = Resources.DateBack;
         /// <summary>
         /// The order must start with Sunday, because this array is indexed by (int)DayOfWeek, where
         /// Sunday is 0.
@@ -21,7 +21,7 @@ namespace CCWin.SkinControl
         /// </summary>
         private DateTime[] day = new DateTime[42];
         public SkinDateTimePicker SkinTimerPicker;
-        private DateTime Today;
+        private DateTime displayMonth;
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Label lb_Selectdate;
@@ -57,7 +57,7 @@ namespace CCWin.SkinControl
             this.drawDateMatrix();
 
             // This matches the "2010-2" text that InitializeComponent puts in lbMonth.
-            Today = new DateTime(2010, 2, 1);
+            displayMonth = new DateTime(2010, 2, 1);
             this.SetDay(2010, 2);
         }
 
@@ -68,11 +68,11 @@ namespace CCWin.SkinControl
             this.SkinTimerPicker = AlPicker;
             SetUpButton.BackgroundImage = Resources.DateClose;
             this.BackgroundImage = bgImg;
-            // Today holds the month on display, not the current date. The year and month buttons
-            // move it, and a click on a day reads its year and month.
-            this.Today = DateTime.Today;
+            // The year and month buttons move the month on display, and a click on a day reads its
+            // year and month.
+            this.displayMonth = DateTime.Today;
             this.drawDateMatrix();
-            this.SetDay(Today.Year, Today.Month);
+            this.SetDay(displayMonth.Year, displayMonth.Month);
             // This shows today's date as, for example, "周一,2010-2-1". It uses the same format as
             // the hover text.
             lb_Selectdate.Text = weekDayName[(int)DateTime.Today.DayOfWeek] + "," + DateTime.Today.Year + "-" + DateTime.Today.Month + "-" + DateTime.Today.Day;
@@ -81,9 +81,9 @@ namespace CCWin.SkinControl
         #region 绘制选择区域
         private void drawDateMatrix()             
         {   
-            int tTop, tWidth, tRows;   
+            int tTop, tWidth, tColumns;   
             tWidth = 25;   
-            tRows = 7;   
+            tColumns = 7;   
             SkinLabel[] LabWeek = new SkinLabel[7];   
             string[] week = new string[] {"日", "一", "二", "三", "四", "五", "六" };
             {   
@@ -110,7 +110,7 @@ namespace CCWin.SkinControl
                 {
                     // Column is i mod 7 and row is i div 7. For example, i = 8 gives column 1
                     // (left 26) in row 1 (top 65).
-                    int tDayOfWeek = i % tRows;   
+                    int tDayOfWeek = i % tColumns;   
                     int tLeft = 1 + tDayOfWeek * tWidth;   
                     // A new row starts every 7 cells. Rows run from top 47 down to 137 in 18 px
                     // steps, which stays above lb_Selectdate at 157.
@@ -163,13 +163,13 @@ namespace CCWin.SkinControl
         #endregion
 
         #region 选中日期
-        private void label_MouseLeave(object sender, EventArgs e)
+        private void dayLabel_MouseLeave(object sender, EventArgs e)
         {
             SkinLabel Lb = (SkinLabel)sender;
             Lb.BackColor = Color.Transparent;
         }
 
-        void label_Double_MouseEnter(object sender, EventArgs e)
+        void dayLabel_MouseEnter(object sender, EventArgs e)
         {
             SkinLabel Lb = (SkinLabel)sender;
             DateTime LbDate;
@@ -190,14 +190,14 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 选择日期，并确认
         /// </summary>      
-        private void label_Double_MouseClick(object sender, MouseEventArgs e)
+        private void dayLabel_MouseClick(object sender, MouseEventArgs e)
         {
             SkinLabel Lb = (SkinLabel)sender;
             if (SkinTimerPicker != null)
             {
                 // The picker text is built from the displayed year and month plus the cell's text.
-                // For example, Today 2010-2-x and a cell reading "14" give "2010-2-14".
-                SkinTimerPicker.InnerText = Today.Year + "-" + Today.Month + "-" + Lb.Text;
+                // For example, displayMonth 2010-2-x and a cell reading "14" give "2010-2-14".
+                SkinTimerPicker.InnerText = displayMonth.Year + "-" + displayMonth.Month + "-" + Lb.Text;
                 SkinTimerPicker.SkinDropDownClose();
             }
         }
@@ -205,7 +205,7 @@ namespace CCWin.SkinControl
 
 
         #region 生成日期矩阵
-        private void MonthCalendar_MouseDown(object sender, EventArgs e)
+        private void SetUpButton_Click(object sender, EventArgs e)
         {
             // SetUpButton's Click is wired here, so the close button only closes the drop-down and
             // leaves the picker's text unchanged.
@@ -218,14 +218,14 @@ namespace CCWin.SkinControl
 
         #region 下拉菜单
 
-        private void lb_Pre_MouseEnter(object sender, EventArgs e)
+        private void SetUpButton_MouseEnter(object sender, EventArgs e)
         {
             // While the pointer is over SetUpButton, the status line shows this hint, and leaving
             // clears it.
             lb_Selectdate.Text = "返回当天";
         }
 
-        private void lb_Pre_MouseLeave(object sender, EventArgs e)
+        private void SetUpButton_MouseLeave(object sender, EventArgs e)
         {
             lb_Selectdate.Text = "";
         }
@@ -237,8 +237,8 @@ namespace CCWin.SkinControl
         {
             // AddYears clamps the day to the target month. For example, 2012-2-29 minus one year
             // gives 2011-2-28. The year and month passed on are still correct.
-            Today = Today.AddYears(-1);
-            this.SetDay(Today.Year, Today.Month);
+            displayMonth = displayMonth.AddYears(-1);
+            this.SetDay(displayMonth.Year, displayMonth.Month);
         }
         /// <summary>
         /// 上月
@@ -246,9 +246,9 @@ namespace CCWin.SkinControl
         private void lb_LastMonth_Click(object sender, EventArgs e)
         {
             // AddMonths also clamps the day. For example, 1-31 plus one month gives 2-28 or 2-29,
-            // so stepping keeps the right year and month even when Today is not day 1.
-            Today = Today.AddMonths(-1);
-            this.SetDay(Today.Year, Today.Month);
+            // so stepping keeps the right year and month even when displayMonth is not day 1.
+            displayMonth = displayMonth.AddMonths(-1);
+            this.SetDay(displayMonth.Year, displayMonth.Month);
         }
         /// <summary>
         /// 下月
@@ -256,72 +256,56 @@ namespace CCWin.SkinControl
         private void lb_NextMonth_Click(object sender, EventArgs e)
         {
           
-            Today = Today.AddMonths(+1);
-            this.SetDay(Today.Year, Today.Month);  
+            displayMonth = displayMonth.AddMonths(+1);
+            this.SetDay(displayMonth.Year, displayMonth.Month);  
         }
         /// <summary>
         /// 下年
         /// </summary>    
         private void lb_NextYear_Click(object sender, EventArgs e)
         {
-            Today = Today.AddYears(+1);
-            this.SetDay(Today.Year, Today.Month);  
+            displayMonth = displayMonth.AddYears(+1);
+            this.SetDay(displayMonth.Year, displayMonth.Month);  
         }
 
         private void lb_LastYear_MouseEnter(object sender, EventArgs e)
         {
-            Label tlbLastY;
-            tlbLastY = this.lb_LastYear;
-            tlbLastY.BackColor = Color.FromArgb(168, 219, 255);
+            this.lb_LastYear.BackColor = Color.FromArgb(168, 219, 255);
         }
 
         private void lb_LastYear_MouseLeave(object sender, EventArgs e)
         {
-            Label tlbLastY;
-            tlbLastY = this.lb_LastYear;
-            tlbLastY.BackColor = Color.Transparent;
+            this.lb_LastYear.BackColor = Color.Transparent;
         }
 
         private void lb_LastMonth_MouseEnter(object sender, EventArgs e)
         {
-            Label tlbLastM;
-            tlbLastM = this.lb_LastMonth;
-            tlbLastM.BackColor = Color.FromArgb(168, 219, 255);
+            this.lb_LastMonth.BackColor = Color.FromArgb(168, 219, 255);
         }
 
         private void lb_LastMonth_MouseLeave(object sender, EventArgs e)
         {
-            Label tlbLastM;
-            tlbLastM = this.lb_LastMonth;
-            tlbLastM.BackColor = Color.Transparent;
+            this.lb_LastMonth.BackColor = Color.Transparent;
         }
 
         private void lb_NextMonth_MouseEnter(object sender, EventArgs e)
         {
-            Label tlbNextM;
-            tlbNextM = this.lb_NextMonth;
-            tlbNextM.BackColor = Color.FromArgb(168, 219, 255);
+            this.lb_NextMonth.BackColor = Color.FromArgb(168, 219, 255);
         }
 
         private void lb_NextMonth_MouseLeave(object sender, EventArgs e)
         {
-            Label tlbNextM;
-            tlbNextM = this.lb_NextMonth;
-            tlbNextM.BackColor = Color.Transparent;
+            this.lb_NextMonth.BackColor = Color.Transparent;
         }
 
         private void lb_NextYear_MouseEnter(object sender, EventArgs e)
         {
-            Label tlbNextY;
-            tlbNextY = this.lb_NextYear;
-            tlbNextY.BackColor = Color.FromArgb(168, 219, 255);
+            this.lb_NextYear.BackColor = Color.FromArgb(168, 219, 255);
         }
 
         private void lb_NextYear_MouseLeave(object sender, EventArgs e)
         {
-            Label tlbNextY;
-            tlbNextY = this.lb_NextYear;
-            tlbNextY.BackColor = Color.Transparent;
+            this.lb_NextYear.BackColor = Color.Transparent;
         }
         #endregion
 
@@ -411,9 +395,9 @@ namespace CCWin.SkinControl
             this.SetUpButton.Size = new System.Drawing.Size(16, 16);
             this.SetUpButton.TabIndex = 1;
             this.SetUpButton.UseVisualStyleBackColor = true;
-            this.SetUpButton.Click += new System.EventHandler(this.MonthCalendar_MouseDown);
-            this.SetUpButton.MouseEnter += new System.EventHandler(this.lb_Pre_MouseEnter);
-            this.SetUpButton.MouseLeave += new System.EventHandler(this.lb_Pre_MouseLeave);
+            this.SetUpButton.Click += new System.EventHandler(this.SetUpButton_Click);
+            this.SetUpButton.MouseEnter += new System.EventHandler(this.SetUpButton_MouseEnter);
+            this.SetUpButton.MouseLeave += new System.EventHandler(this.SetUpButton_MouseLeave);
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.lb_NextYear);
