@@ -30,7 +30,7 @@ namespace CCWin.SkinControl
         private Color m_ProgressBarTextColor = Color.FromArgb(0, 95, 147);
         private int timerInterval = 1000;
         private IFileTransfersItemText m_FileTransfersText;
-        private DateTime m_MJTime = DateTime.Now;
+        private DateTime m_StartTime = DateTime.Now;
         private System.Threading.Timer m_Timer;
         private ControlState m_saveState;
         private ControlState m_saveToState;
@@ -395,14 +395,14 @@ namespace CCWin.SkinControl
         /// </summary>
         internal Rectangle GetRefuseButtonRectangle()
         {
-            Size readySize = TextRenderer.MeasureText(FileTransfersText.RefuseReceive, this.Font);
-            return new Rectangle(this.Width - readySize.Width - 7, 79, readySize.Width, readySize.Height);
+            Size textSize = TextRenderer.MeasureText(FileTransfersText.RefuseReceive, this.Font);
+            return new Rectangle(this.Width - textSize.Width - 7, 79, textSize.Width, textSize.Height);
         }
 
         internal Rectangle GetCancelButtonRectangle()
         {
-            Size readySize = TextRenderer.MeasureText(FileTransfersText.CancelTransfers, this.Font);
-            return new Rectangle(this.Width - readySize.Width - 7, 79, readySize.Width, readySize.Height);
+            Size textSize = TextRenderer.MeasureText(FileTransfersText.CancelTransfers, this.Font);
+            return new Rectangle(this.Width - textSize.Width - 7, 79, textSize.Width, textSize.Height);
         }
 
         /// <summary>
@@ -411,8 +411,8 @@ namespace CCWin.SkinControl
         /// </summary>
         internal Rectangle GetSaveToButtonRectangle()
         {
-            Size readySize = TextRenderer.MeasureText(FileTransfersText.SaveTo, this.Font);
-            return new Rectangle(GetRefuseButtonRectangle().X - readySize.Width - 20, 79, readySize.Width, readySize.Height);
+            Size textSize = TextRenderer.MeasureText(FileTransfersText.SaveTo, this.Font);
+            return new Rectangle(GetRefuseButtonRectangle().X - textSize.Width - 20, 79, textSize.Width, textSize.Height);
         }
 
         /// <summary>
@@ -421,8 +421,8 @@ namespace CCWin.SkinControl
         /// </summary>
         internal Rectangle GetSaveButtonRectangle()
         {
-            Size readySize = TextRenderer.MeasureText(FileTransfersText.Save, this.Font);
-            return new Rectangle(GetSaveToButtonRectangle().X - readySize.Width - 20, 79, readySize.Width, readySize.Height);
+            Size textSize = TextRenderer.MeasureText(FileTransfersText.Save, this.Font);
+            return new Rectangle(GetSaveToButtonRectangle().X - textSize.Width - 20, 79, textSize.Width, textSize.Height);
         }
         #endregion
 
@@ -500,7 +500,7 @@ namespace CCWin.SkinControl
         /// </summary>
         public void Start()
         {
-            m_MJTime = DateTime.Now;
+            m_StartTime = DateTime.Now;
             // The start time is reset before the timer is armed, because the speed text divides
             // the bytes transferred by the time elapsed since this moment. Interval is read here
             // on every call, so a new Interval takes effect at the next Start.
@@ -569,9 +569,7 @@ namespace CCWin.SkinControl
             Point point = e.Location;
             // Only the buttons of the current style are hit-tested. Buttons that are not shown
             // never react.
-            FileTransfersItemStyle ftis = m_FileTransfersItemStyle;
-
-            switch (ftis)
+            switch (m_FileTransfersItemStyle)
             {
                 case FileTransfersItemStyle.Send:
                 case FileTransfersItemStyle.Receive:
@@ -628,8 +626,7 @@ namespace CCWin.SkinControl
             if (e.Button != MouseButtons.Left) return;
 
             Point point = e.Location;
-            FileTransfersItemStyle ftis = m_FileTransfersItemStyle;
-            switch (ftis)
+            switch (m_FileTransfersItemStyle)
             {
                 case FileTransfersItemStyle.Send:
                 case FileTransfersItemStyle.Receive:
@@ -666,8 +663,7 @@ namespace CCWin.SkinControl
             if (e.Button != MouseButtons.Left) return;
 
             Point point = e.Location;
-            FileTransfersItemStyle ftis = m_FileTransfersItemStyle;
-            switch (ftis)
+            switch (m_FileTransfersItemStyle)
             {
                 case FileTransfersItemStyle.Send:
                 case FileTransfersItemStyle.Receive:
@@ -750,13 +746,12 @@ namespace CCWin.SkinControl
             Graphics g;
             TextFormatFlags tff;
             Rectangle rect;
-            Color colorA;
-            int w;
+            Color innerEdgeColor;
+            int barWidth;
             float scale;
             Rectangle barRect;
             string text;
-            bool bfalg;
-            FileTransfersItemStyle ftis;
+            bool hasHighlight;
 
             base.OnPaint(e);
 
@@ -780,8 +775,8 @@ namespace CCWin.SkinControl
             rect = GetProgressBarRectangle();
             // The semi-transparent white is used as the inner edge colour for the track, the bar
             // and the button highlights.
-            colorA = Color.FromArgb(200, 255, 255, 255);
-            DrawGradientBackground(g, rect, m_ProgressBarTrackColor, m_ProgressBarBorderColor, colorA, RoundStyle.All, 8, 0.45F, true, false, LinearGradientMode.Vertical);
+            innerEdgeColor = Color.FromArgb(200, 255, 255, 255);
+            DrawGradientBackground(g, rect, m_ProgressBarTrackColor, m_ProgressBarBorderColor, innerEdgeColor, RoundStyle.All, 8, 0.45F, true, false, LinearGradientMode.Vertical);
 
             // With a FileSize of 0, only the empty track is drawn. No percentage, size or speed
             // appears, which also avoids dividing by zero.
@@ -789,17 +784,17 @@ namespace CCWin.SkinControl
             {
                 // The fraction done drives the bar width. With a 200-wide control, the track is
                 // 188 wide, and a half-done file gives 94 pixels.
-                scale = (float)m_TotalTransfersSize / (float)m_FileSize;
+                scale = (float)m_TotalTransfersSize / m_FileSize;
                 // The width is capped at track width minus 2, because the bar starts 1 pixel
                 // inside the track border and must not cover the right edge.
-                w = Math.Min((int)(rect.Width * scale), rect.Width - 2);
+                barWidth = Math.Min((int)(rect.Width * scale), rect.Width - 2);
 
                 // 进度过小时不绘制进度块
-                if (w > 5)
+                if (barWidth > 5)
                 {
                     // The bar is inset by 1 pixel on every side so the track border stays visible.
-                    barRect = new Rectangle(rect.X + 1, rect.Y + 1, w, rect.Height - 2);
-                    DrawGradientBackground(g, barRect, m_ProgressBarBarColor, m_ProgressBarBarColor, colorA, RoundStyle.All, 8, 0.45F, true, false, LinearGradientMode.Vertical);
+                    barRect = new Rectangle(rect.X + 1, rect.Y + 1, barWidth, rect.Height - 2);
+                    DrawGradientBackground(g, barRect, m_ProgressBarBarColor, m_ProgressBarBarColor, innerEdgeColor, RoundStyle.All, 8, 0.45F, true, false, LinearGradientMode.Vertical);
                 }
 
                 // The format prints a fraction of 0.5 as "50.00%".
@@ -818,10 +813,9 @@ namespace CCWin.SkinControl
             }
 
             tff = TextFormatFlags.EndEllipsis | TextFormatFlags.HorizontalCenter | TextFormatFlags.SingleLine;
-            ftis = m_FileTransfersItemStyle;
 
             // 按样式绘制按钮
-            switch (ftis)
+            switch (m_FileTransfersItemStyle)
             {
                 case FileTransfersItemStyle.Send:
                 case FileTransfersItemStyle.Receive:
@@ -831,36 +825,36 @@ namespace CCWin.SkinControl
                     {
                         rect = GetCancelButtonRectangle();
                         rect.Inflate(2, 2);
-                        DrawGradientBackground(g, rect, m_BaseColor, m_BorderColor, colorA, RoundStyle.All, this._Radius, 0.45F, true, true, LinearGradientMode.Vertical);
+                        DrawGradientBackground(g, rect, m_BaseColor, m_BorderColor, innerEdgeColor, RoundStyle.All, this._Radius, 0.45F, true, true, LinearGradientMode.Vertical);
                     }
                     TextRenderer.DrawText(g, FileTransfersText.CancelTransfers, this.Font, GetCancelButtonRectangle(), this.ForeColor, tff);
                     break;
                 case FileTransfersItemStyle.ReadyReceive:
-                    bfalg = false;
+                    hasHighlight = false;
                     // Only one highlight is drawn in ReadyReceive. If several states are not
                     // Normal, the later check wins: refuse over save-to over save.
                     if (saveState != ControlState.Normal)
                     {
                         rect = GetSaveButtonRectangle();
                         rect.Inflate(2, 2);
-                        bfalg = true;
+                        hasHighlight = true;
                     }
                     if (saveToState != ControlState.Normal)
                     {
                         rect = GetSaveToButtonRectangle();
                         rect.Inflate(2, 2);
-                        bfalg = true;
+                        hasHighlight = true;
                     }
                     if (refuseState != ControlState.Normal)
                     {
                         rect = GetRefuseButtonRectangle();
                         rect.Inflate(2, 2);
-                        bfalg = true;
+                        hasHighlight = true;
                     }
                     // The highlight is drawn before the texts so the texts end up on top of it.
-                    if (bfalg)
+                    if (hasHighlight)
                     {
-                        DrawGradientBackground(g, rect, m_BaseColor, m_BorderColor, colorA, RoundStyle.All, this._Radius, 0.45F, true, true, LinearGradientMode.Vertical);
+                        DrawGradientBackground(g, rect, m_BaseColor, m_BorderColor, innerEdgeColor, RoundStyle.All, this._Radius, 0.45F, true, true, LinearGradientMode.Vertical);
                     }
                     TextRenderer.DrawText(g, FileTransfersText.RefuseReceive, this.Font, GetRefuseButtonRectangle(), this.ForeColor, tff);
                     TextRenderer.DrawText(g, FileTransfersText.SaveTo, this.Font, GetSaveToButtonRectangle(), this.ForeColor, tff);
@@ -1152,10 +1146,10 @@ namespace CCWin.SkinControl
         private string GetSpeedText()
         {
             string Speed;
-            TimeSpan NewTimer = DateTime.Now - m_MJTime;
+            TimeSpan elapsed = DateTime.Now - m_StartTime;
             // The speed is the average since Start, not the current rate. For example, 2097152
             // bytes after 4 seconds gives 524288 bytes per second, shown as "KB: 512/秒".
-            double nSpeed = m_TotalTransfersSize / NewTimer.TotalSeconds;
+            double nSpeed = m_TotalTransfersSize / elapsed.TotalSeconds;
             Speed = FormatSize(nSpeed);
             return Speed + ("/秒");
         }
@@ -1208,14 +1202,14 @@ namespace CCWin.SkinControl
             // call; that tick is dropped too, since a throw here would end the process.
             try
             {
-                BeginInvoke(new MethodInvoker(_Timer_Callback_Local2));
+                BeginInvoke(new MethodInvoker(InvalidateSpeedRectangle));
             }
             catch (InvalidOperationException)
             {
             }
         }
 
-        private void _Timer_Callback_Local2()
+        private void InvalidateSpeedRectangle()
         {
             this.Invalidate(GetSpeedRectangle());
         }
