@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CCWin.Win32;
+using CCWin.Win32.Const;
 using CCWin.Win32.Struct;
 using SCROLLBARINFO = CCWin.Win32.NativeMethods.SCROLLBARINFO;
 
@@ -59,8 +60,8 @@ namespace CCWin.SkinControl
             switch (m.Msg)
             {
                 case 0x0005: // WM_SIZE
-                case 0x000F: // WM_PAINT
-                case 0x0085: // WM_NCPAINT
+                case WM.WM_PAINT:
+                case WM.WM_NCPAINT:
                 case 0x0114: // WM_HSCROLL
                 case 0x0115: // WM_VSCROLL
                 case 0x020A: // WM_MOUSEWHEEL

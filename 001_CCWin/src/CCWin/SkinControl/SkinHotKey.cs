@@ -256,7 +256,7 @@ namespace CCWin.SkinControl
             /// <summary>
             /// 所有者
             /// </summary>
-            private object hotKeyParent;
+            private SkinHotKey hotKeyParent;
             /// <summary>
             /// -3 is HWND_MESSAGE; a window parented to it is message-only, invisible and never
             /// enumerated, yet still receives the WM_HOTKEY posted by RegisterHotKey.
@@ -302,13 +302,13 @@ namespace CCWin.SkinControl
                         {
                             // An id of 0 never matches, although the constructor only produces ids
                             // from 1 upward.
-                            if (((SkinHotKey)hotKeyParent).Id == 0) break;
+                            if (hotKeyParent.Id == 0) break;
                             id = m.WParam;
                             // WParam carries the id given to RegisterHotKey; comparing it filters
                             // out hot keys with other ids delivered to this window.
-                            if (!(id.ToString()).Equals((((SkinHotKey)hotKeyParent).Id).ToString()))
+                            if (!(id.ToString()).Equals((hotKeyParent.Id).ToString()))
                                 break;
-                            OnKeyDown(new HotKeyEventArgs(((SkinHotKey)hotKeyParent).KeyModifier, ((SkinHotKey)hotKeyParent).Key));
+                            OnKeyDown(new HotKeyEventArgs(hotKeyParent.KeyModifier, hotKeyParent.Key));
                         }
                         break;
                 }
@@ -322,7 +322,7 @@ namespace CCWin.SkinControl
             /// <param name="e"></param>
             private void OnKeyDown(HotKeyEventArgs e)
             {
-                ((SkinHotKey)hotKeyParent).OnTriggerHotKey(e);
+                hotKeyParent.OnTriggerHotKey(e);
             }
         }
         #endregion

@@ -1,4 +1,5 @@
 using CCWin.Win32;
+using CCWin.Win32.Const;
 using CCWin.Win32.Struct;
 using System;
 using System.ComponentModel;
@@ -206,7 +207,7 @@ namespace CCWin.SkinControl
             }
             // WM_NCPAINT: borderPaint calls the default non-client paint itself and then draws the
             // coloured border over it, so base.WndProc must not run a second time here.
-            if (msg == 0x0085)
+            if (msg == WM.WM_NCPAINT)
             {
                 this.borderPaint(ref m);
                 return;
@@ -355,13 +356,13 @@ namespace CCWin.SkinControl
         /// client and scroll bars is filled with BackColor and a one-pixel border in BorderColor is
         /// drawn round the whole window. With BorderStyle.None only the default painting happens.
         /// </summary>
-        private void borderPaint(ref Message a)
+        private void borderPaint(ref Message m)
         {
             // This must run before drawing on the window DC, or the default frame paint would
             // cover the custom border. WndProc has run it already for WM_WINDOWPOSCHANGED.
-            if (a.Msg != 0x47)
+            if (m.Msg != 0x47)
             {
-                base.WndProc(ref a);
+                base.WndProc(ref m);
             }
             if (base.BorderStyle == BorderStyle.None)
             {
@@ -369,17 +370,15 @@ namespace CCWin.SkinControl
             }
             // The window DC covers the non-client area as well as the client area. It must be
             // released in the finally block below.
-            var Ka = NativeMethods.GetWindowDC(a.HWnd);
-            if (Ka == IntPtr.Zero)
+            var hdc = NativeMethods.GetWindowDC(m.HWnd);
+            if (hdc == IntPtr.Zero)
             {
                 throw new Win32Exception();
             }
             try
             {
-                var ce = BackColor;
-                Color borderColor2 = _borderColor;
                 Rectangle rect = new Rectangle(0, 0, Width, Height);
-                Graphics g = Graphics.FromHdc(Ka);
+                Graphics g = Graphics.FromHdc(hdc);
                 try
                 {
                     Region rgn = new Region(rect);
@@ -388,7 +387,7 @@ namespace CCWin.SkinControl
                         // Only the ring between the window edge and the client-plus-scrollbar area
                         // is filled, so client content is not overwritten.
                         rgn.Exclude(GetBorder());
-                        Brush backBrush = new SolidBrush(ce);
+                        Brush backBrush = new SolidBrush(BackColor);
                         try
                         {
                             g.FillRegion(backBrush, rgn);
@@ -402,7 +401,7 @@ namespace CCWin.SkinControl
                     {
                         rgn.Dispose();
                     }
-                    ControlPaint.DrawBorder(g, rect, borderColor2, ButtonBorderStyle.Solid);
+                    ControlPaint.DrawBorder(g, rect, _borderColor, ButtonBorderStyle.Solid);
                 }
                 finally
                 {
@@ -411,9 +410,9 @@ namespace CCWin.SkinControl
             }
             finally
             {
-                NativeMethods.ReleaseDC(a.HWnd, Ka);
+                NativeMethods.ReleaseDC(m.HWnd, hdc);
             }
-            a.Result = IntPtr.Zero;
+            m.Result = IntPtr.Zero;
         }
         /// <summary>
         /// Paints one item for the non-Details views: background, icon, then a label background and
@@ -481,15 +480,15 @@ namespace CCWin.SkinControl
             {
                 // Flag 4 asks the image list for the blended, selected form of the icon. The
                 // returned HICON must be destroyed.
-                IntPtr cd = NativeMethods.ImageList_GetIcon(imgLst.Handle, imgLstIdx, 4);
+                IntPtr hIcon = NativeMethods.ImageList_GetIcon(imgLst.Handle, imgLstIdx, 4);
 
                 try
                 {
-                    g.DrawIcon(Icon.FromHandle(cd), iconBoundRect);
+                    g.DrawIcon(Icon.FromHandle(hIcon), iconBoundRect);
                 }
                 finally
                 {
-                    NativeMethods.DestroyIcon(cd);
+                    NativeMethods.DestroyIcon(hIcon);
                 }
                 return;
             }
@@ -567,7 +566,7 @@ namespace CCWin.SkinControl
             // text reuses the previous text, starting from the resource message.
             if (this.View == View.Tile && item.SubItems.Count != 1)
             {
-                string text = (string)ResourceHost.StringResources.GetMessage(5916);
+                string text = ResourceHost.StringResources.GetMessage(5916);
                 bool isLast = false;
                 Rectangle rect = bounds;
 
@@ -924,7 +923,7 @@ namespace CCWin.SkinControl
                 // The header draws its columns first; the filler is painted on top afterwards.
                 base.WndProc(ref m);
 
-                if (m.Msg != 0x000F && m.Msg != 0x47)
+                if (m.Msg != WM.WM_PAINT && m.Msg != 0x47)
                     return;
 
                 IntPtr hdc = NativeMethods.GetDC(m.HWnd);

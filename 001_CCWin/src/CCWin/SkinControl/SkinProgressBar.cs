@@ -1,6 +1,7 @@
 using ButtonRendering;
 using CCWin.SkinClass;
 using CCWin.Win32;
+using CCWin.Win32.Const;
 using ResourceHost;
 using System;
 using System.ComponentModel;
@@ -30,7 +31,7 @@ namespace CCWin.SkinControl
 
         private Timer marqueeTimer = null;
 
-        private string strFormatString = (string)StringResources.GetMessage(13968);
+        private string strFormatString = StringResources.GetMessage(13968);
 
         private bool _Create = false;
 
@@ -64,7 +65,7 @@ namespace CCWin.SkinControl
 
         private Color _InnerBorder = Color.FromArgb(200, 250, 250, 250);
 
-        private Bitmap bitmap1;
+        private Bitmap regionBitmap;
 
         private Rectangle ReBounds = Rectangle.Empty;
 
@@ -497,7 +498,7 @@ namespace CCWin.SkinControl
             {
                 // WM_PAINT is handled here; the paintingOccurred flag stops a nested paint from
                 // re-entering the custom path and hands it to the base control instead.
-                case 15:
+                case WM.WM_PAINT:
                     {
                         if (paintingOccurred)
                         {
@@ -505,11 +506,11 @@ namespace CCWin.SkinControl
                             break;
                         }
                         paintingOccurred = true;
-                        CCWin.Win32.Struct.PAINTSTRUCT a = default(CCWin.Win32.Struct.PAINTSTRUCT);
+                        CCWin.Win32.Struct.PAINTSTRUCT ps = default(CCWin.Win32.Struct.PAINTSTRUCT);
                         // BeginPaint and EndPaint must stay paired even when painting throws, so
                         // exceptions from Paint_Background are swallowed and the rect is still
                         // validated.
-                        NativeMethods.BeginPaint(m.HWnd, ref a);
+                        NativeMethods.BeginPaint(m.HWnd, ref ps);
                         try
                         {
                             Paint_Background(m.HWnd);
@@ -519,8 +520,8 @@ namespace CCWin.SkinControl
                         }
                         // Validating the paint rect before EndPaint keeps Windows from sending the
                         // same WM_PAINT again straight away.
-                        NativeMethods.ValidateRect(m.HWnd, ref a.rcPaint);
-                        NativeMethods.EndPaint(m.HWnd, ref a);
+                        NativeMethods.ValidateRect(m.HWnd, ref ps.rcPaint);
+                        NativeMethods.EndPaint(m.HWnd, ref ps);
                         paintingOccurred = false;
                         m.Result = Result.TRUE;
                         break;
@@ -557,18 +558,18 @@ namespace CCWin.SkinControl
             }
         }
 
-        private void Paint_Background(IntPtr g)
+        private void Paint_Background(IntPtr hWnd)
         {
             Graphics graphics = grafx.Graphics;
             graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
             graphics.Clear(Color.Transparent);
             Rectangle rect = new Rectangle(Point.Empty, base.Size);
-            // flag is true for a normal bar, and also for a marquee bar in the designer, so the
-            // designer shows a static fill instead of an animation.
-            bool flag = base.Style != System.Windows.Forms.ProgressBarStyle.Marquee || base.DesignMode;
+            // isValueBar is true for a normal bar, and also for a marquee bar in the designer, so
+            // the designer shows a static fill instead of an animation.
+            bool isValueBar = base.Style != System.Windows.Forms.ProgressBarStyle.Marquee || base.DesignMode;
             // Gradient strength handed to the painter: 0.3 for the normal bar and 0.45 for the
             // marquee glow.
-            float num2 = flag ? 0.3f : 0.45f;
+            float basePosition = isValueBar ? 0.3f : 0.45f;
             SmoothingModeGraphics smoothingModeGraphics = new SmoothingModeGraphics(graphics);
             if (Back != null)
             {
@@ -584,19 +585,19 @@ namespace CCWin.SkinControl
             }
             else
             {
-                ButtonPainter.PaintGradientBody(graphics, rect, TrackBack, Border, InnerBorder, RadiusStyle, Radius, num2, true, Glass, LinearGradientMode.Vertical);
+                ButtonPainter.PaintGradientBody(graphics, rect, TrackBack, Border, InnerBorder, RadiusStyle, Radius, basePosition, true, Glass, LinearGradientMode.Vertical);
             }
             Rectangle rectangle = rect;
             // The bar sits inside the track, inset on every side by BarMinusSize. The default of
             // 1,1 turns a 100 px wide control into a 98 px inner rectangle.
             rectangle.Inflate(0 - BarMinusSize.Width, 0 - BarMinusSize.Height);
-            if (flag)
+            if (isValueBar)
             {
                 // The fill width is the value's fraction of the range times the inner width. For
                 // example, Value 30 in 0..120 over an inner width of 98 gives (int)(0.25 * 98) =
                 // 24. If Maximum equals Minimum the division gives NaN or infinity, and the cast
                 // to int does not give a usable width.
-                rectangle.Width = (int)((double)(Value - Minimum) / (double)(Maximum - Minimum) * rectangle.Width);
+                rectangle.Width = (int)((double)(Value - Minimum) / (Maximum - Minimum) * rectangle.Width);
                 if (BarBack != null)
                 {
                     // Any BarBackStyle other than the default draws the image scaled to the
@@ -604,9 +605,9 @@ namespace CCWin.SkinControl
                     // its own size instead.
                     if (BarBackStyle != default(BackStyle))
                     {
-                        Bitmap bitmap2 = new Bitmap(BarBack, base.Size);
-                        graphics.DrawImageUnscaledAndClipped(bitmap2, rectangle);
-                        bitmap2.Dispose();
+                        Bitmap scaledBarBack = new Bitmap(BarBack, base.Size);
+                        graphics.DrawImageUnscaledAndClipped(scaledBarBack, rectangle);
+                        scaledBarBack.Dispose();
                     }
                     else
                     {
@@ -622,13 +623,13 @@ namespace CCWin.SkinControl
                     // One pixel is taken off the height so the bar's bottom edge stays inside the
                     // track outline.
                     rectangle.Height--;
-                    ButtonPainter.PaintGradientBody(graphics, rectangle, TrackFore, Border, InnerBorder, BarRadiusStyle, BarRadius, num2, false, BarGlass, LinearGradientMode.Vertical);
+                    ButtonPainter.PaintGradientBody(graphics, rectangle, TrackFore, Border, InnerBorder, BarRadiusStyle, BarRadius, basePosition, false, BarGlass, LinearGradientMode.Vertical);
                 }
                 if (!string.IsNullOrEmpty(FormatString) && TextFormat == TxtFormat.Percentage)
                 {
                     // FormatString gets a fraction from 0 to 1, so "{0:0.0%}" turns 0.25 into a
                     // value shown as 25.0%.
-                    TextRenderer.DrawText(graphics, string.Format(FormatString, (double)(Value - Minimum) / (double)(Maximum - Minimum)), Font, rect, ForeColor, TextFormatFlags.WordEllipsis | TextFormatFlags.HorizontalCenter | TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter);
+                    TextRenderer.DrawText(graphics, string.Format(FormatString, (double)(Value - Minimum) / (Maximum - Minimum)), Font, rect, ForeColor, TextFormatFlags.WordEllipsis | TextFormatFlags.HorizontalCenter | TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter);
                 }
                 else if (TextFormat == TxtFormat.Proportion)
                 {
@@ -653,7 +654,7 @@ namespace CCWin.SkinControl
                     graphicsPath.AddEllipse(rectangle);
                     graphics.SetClip(graphicsPath, CombineMode.Intersect);
                 }
-                ButtonPainter.PaintGradientBody(graphics, rectangle, TrackFore, Border, InnerBorder, RoundStyle.None, 8, num2, false, BarGlass, LinearGradientMode.Vertical);
+                ButtonPainter.PaintGradientBody(graphics, rectangle, TrackFore, Border, InnerBorder, RoundStyle.None, 8, basePosition, false, BarGlass, LinearGradientMode.Vertical);
                 using (LinearGradientBrush linearGradientBrush = new LinearGradientBrush(rectangle, InnerBorder, Color.Transparent, 0f))
                 {
                     // Blend factors 0, 1, 0 put the InnerBorder colour at full strength in the
@@ -679,11 +680,11 @@ namespace CCWin.SkinControl
             smoothingModeGraphics.Dispose();
             // The back buffer is drawn, through a Graphics made on it, to a DC taken from the window
             // handle; both are released straight after. Any hdc from BeginPaint is not used.
-            IntPtr hdc = NativeMethods.GetDC(g);
+            IntPtr hdc = NativeMethods.GetDC(hWnd);
             Graphics screen = Graphics.FromHdc(hdc);
             grafx.Render(screen);
             screen.Dispose();
-            NativeMethods.ReleaseDC(g, hdc);
+            NativeMethods.ReleaseDC(hWnd, hdc);
         }
 
         private void PaintRegion(Bitmap bitmap = null)
@@ -693,10 +694,10 @@ namespace CCWin.SkinControl
                 // The region is only rebuilt when a different bitmap instance arrives.
                 // Paint_Background makes a new bitmap on every paint, so in practice this runs on
                 // every paint while Create is on.
-                if ((object)bitmap != bitmap1 && bitmap != null)
+                if (bitmap != regionBitmap && bitmap != null)
                 {
                     SkinTools.CreateControlRegion(this, bitmap, 200);
-                    bitmap1 = bitmap;
+                    regionBitmap = bitmap;
                 }
                 return;
             }
@@ -717,7 +718,7 @@ namespace CCWin.SkinControl
             // Each tick moves the glow by the width divided by MarqueeAnimationSpeed, rounded up.
             // For example, a 200 px bar at speed 100 moves 2 px every 10 ms tick. A speed of 0
             // divides by zero in float, and the cast to int gives an undefined step.
-            marqueeStartPosition += (int)Math.Ceiling((float)base.Width / (float)base.MarqueeAnimationSpeed);
+            marqueeStartPosition += (int)Math.Ceiling((float)base.Width / base.MarqueeAnimationSpeed);
             // Once the glow passes the right edge it wraps back to -100, one glow width to the
             // left, so it enters again from off-screen.
             if (marqueeStartPosition > base.Width)
