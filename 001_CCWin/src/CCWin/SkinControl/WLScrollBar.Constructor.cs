@@ -22,9 +22,9 @@ namespace CCWin.SkinControl
 
             CPVPresenter = new CutePointAndValuePresenter();
 
-            Timer1 = new Timer();
-            Timer1.Interval = 400;
-            Timer1.Tick += new EventHandler(AutoScrollTimerTick);
+            autoScrollTimer = new Timer();
+            autoScrollTimer.Interval = 400;
+            autoScrollTimer.Tick += new EventHandler(AutoScrollTimerTick);
 
             CreateButtons();
             IsDrawMiddleBorder = true;

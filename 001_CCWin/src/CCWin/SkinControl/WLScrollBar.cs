@@ -58,7 +58,7 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 点击按下两侧按钮或者空白处时的自动滚动计时器
         /// </summary>
-        Timer Timer1;
+        Timer autoScrollTimer;
 
         /// <summary>
         /// 点击左侧或上侧按钮实现反向滚动
@@ -68,7 +68,7 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 点击右侧或下侧按钮实现正向滚动
         /// </summary>
-        WLButton WLRightDownMiddleButton;
+        WLButton WLRightDownButton;
 
         /// <summary>
         /// 中间可拖动的按钮
@@ -167,7 +167,7 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 去掉内边距、两侧按钮和中间按钮外侧间距后可供中间按钮使用的长度
         /// </summary>
-        private int OldLength
+        private int TrackLength
         {
             get
             {
@@ -187,7 +187,7 @@ namespace CCWin.SkinControl
             {
                 // This counts the thumb's possible start positions, both ends included. With 100
                 // px of track and a 30 px thumb, the start can sit at 71 points (0 to 70).
-                return OldLength - MiddleButtonLength + 1;
+                return TrackLength - MiddleButtonLength + 1;
             }
         }
 
@@ -200,13 +200,13 @@ namespace CCWin.SkinControl
             {
                 // With 100 px of track at 30 %, this gives 30 px. The steps below keep at least 10
                 // px free for travel and never make the thumb shorter than 10 px.
-                int value = (int)((float)OldLength * MiddleButtonLengthPercentage / 100F);
+                int value = (int)((float)TrackLength * MiddleButtonLengthPercentage / 100F);
 
                 // At 95 % of 100 px this gives 95, which leaves only 5 px free, so the thumb is
                 // cut to 90 px.
-                if (OldLength - value < 10)
+                if (TrackLength - value < 10)
                 {
-                    value = OldLength - 10;
+                    value = TrackLength - 10;
                 }
 
                 // On a 15 px track at 50 %, the result is 7, then cut to 5 to keep 10 free, and
@@ -676,10 +676,10 @@ namespace CCWin.SkinControl
                 MouseDownHot = HitTestPart.None;
 
                 //停止自动滚动计时器并恢复初始间隔
-                Timer1.Enabled = false;
+                autoScrollTimer.Enabled = false;
                 // The first repeat comes after 400 ms. The tick handler then drops the interval to
                 // 50 ms, so each new press starts again with the longer delay.
-                Timer1.Interval = 400;
+                autoScrollTimer.Interval = 400;
             }
         }
 
@@ -736,7 +736,7 @@ namespace CCWin.SkinControl
             // they exist.
             if (WLLeftUpButton != null)
             {
-                WLRightDownMiddleButton.Enabled = Enabled;
+                WLRightDownButton.Enabled = Enabled;
                 WLLeftUpButton.Enabled = Enabled;
                 WLScrollMiddleButton.Visible = IsMiddleButtonVisible;
 
@@ -751,10 +751,10 @@ namespace CCWin.SkinControl
         {
             WLScrollMiddleButton.Visible = IsMiddleButtonVisible;
             WLLeftUpButton.Visible = isSideBtnSupported;
-            WLRightDownMiddleButton.Visible = isSideBtnSupported;
+            WLRightDownButton.Visible = isSideBtnSupported;
 
             WLLeftUpButton.Bounds = GetStartSideButtonBoundary();
-            WLRightDownMiddleButton.Bounds = GetEndSideButtonBoundary();
+            WLRightDownButton.Bounds = GetEndSideButtonBoundary();
             WLScrollMiddleButton.Bounds = GetMiddleButtonRange();
 
             RecalculateScrollBar();
@@ -772,7 +772,7 @@ namespace CCWin.SkinControl
         {
             WLScrollMiddleButton.Visible = IsMiddleButtonVisible;
             WLLeftUpButton.Bounds = GetStartSideButtonBoundary();
-            WLRightDownMiddleButton.Bounds = GetEndSideButtonBoundary();
+            WLRightDownButton.Bounds = GetEndSideButtonBoundary();
             WLScrollMiddleButton.Bounds = GetMiddleButtonRange();
 
             RecalculateScrollBar();
@@ -796,18 +796,18 @@ namespace CCWin.SkinControl
         private void ApplyThemeToButtons()
         {
             WLLeftUpButton.SetNewTheme(XTheme.SideButtonTheme);
-            WLRightDownMiddleButton.SetNewTheme(XTheme.SideButtonTheme);
+            WLRightDownButton.SetNewTheme(XTheme.SideButtonTheme);
             WLScrollMiddleButton.SetNewTheme(XTheme.MdlButtonTheme);
 
             WLLeftUpButton.ForePathGetter = XTheme.SideButtonForePathGetter;
-            WLRightDownMiddleButton.ForePathGetter = XTheme.SideButtonForePathGetter;
+            WLRightDownButton.ForePathGetter = XTheme.SideButtonForePathGetter;
             WLLeftUpButton.ForePathSize = XTheme.SideButtonForePathSize;
-            WLRightDownMiddleButton.ForePathSize = XTheme.SideButtonForePathSize;
+            WLRightDownButton.ForePathSize = XTheme.SideButtonForePathSize;
             WLLeftUpButton.HowForePathRender = XTheme.HowSideButtonForePathDraw;
-            WLRightDownMiddleButton.HowForePathRender = XTheme.HowSideButtonForePathDraw;
+            WLRightDownButton.HowForePathRender = XTheme.HowSideButtonForePathDraw;
 
-            WLLeftUpButton.BorderType = WLRightDownMiddleButton.BorderType = XTheme.SideButtonBorderType;
-            WLLeftUpButton.Visible = WLRightDownMiddleButton.Visible = XTheme.ShowSideButtons;
+            WLLeftUpButton.BorderType = WLRightDownButton.BorderType = XTheme.SideButtonBorderType;
+            WLLeftUpButton.Visible = WLRightDownButton.Visible = XTheme.ShowSideButtons;
         }
 
         /// <summary>
@@ -820,7 +820,7 @@ namespace CCWin.SkinControl
             // All buttons are reset first, so at most one button holds the given state after the
             // call.
             WLLeftUpButton.State = SkinButtonState.Normal;
-            WLRightDownMiddleButton.State = SkinButtonState.Normal;
+            WLRightDownButton.State = SkinButtonState.Normal;
             WLScrollMiddleButton.State = SkinButtonState.Normal;
 
             switch (HitTest(p))
@@ -829,7 +829,7 @@ namespace CCWin.SkinControl
                     WLLeftUpButton.State = state;
                     break;
                 case HitTestPart.EndButton:
-                    WLRightDownMiddleButton.State = state;
+                    WLRightDownButton.State = state;
                     break;
                 case HitTestPart.MiddleButton:
                     WLScrollMiddleButton.State = state;
@@ -846,7 +846,7 @@ namespace CCWin.SkinControl
         private void MoveMiddleButtonBy(int amount)
         {
             int offset;
-            int i;
+            int valueIndex;
 
             // The position setter clamps the thumb to the track. The value is therefore read back
             // from the clamped position, not from the requested amount.
@@ -855,11 +855,11 @@ namespace CCWin.SkinControl
             // The presenter works with positions counted from the start of the track, so the
             // absolute coordinate is made relative first.
             offset = MiddleButtonCurrentPositionDot - SlideRangeStartPointIndex;
-            CPVPresenter.GetExactValueIndexFromPointIndex(offset, out i);
+            CPVPresenter.GetExactValueIndexFromPointIndex(offset, out valueIndex);
 
             // The presenter returns an index counted from zero. Adding Minimum turns it into a
             // real value, for example index 5 with Minimum 10 gives Value 10 + 5 = 15.
-            Value = Minimum + i;
+            Value = Minimum + valueIndex;
         }
 
         /// <summary>
@@ -942,23 +942,23 @@ namespace CCWin.SkinControl
         private void CreateButtons()
         {
             WLLeftUpButton = new WLButton(Owner);
-            WLRightDownMiddleButton = new WLButton(Owner);
+            WLRightDownButton = new WLButton(Owner);
             WLScrollMiddleButton = new WLButton(Owner);
 
             // All three buttons are added as child controls before the theme is applied.
             // ApplyThemeToButtons needs them to exist.
             WLScrollMiddleButton.PressedLeaveDrawAsPressed = true;
             WLLeftUpButton.PressedLeaveDrawAsPressed = true;
-            WLRightDownMiddleButton.PressedLeaveDrawAsPressed = true;
+            WLRightDownButton.PressedLeaveDrawAsPressed = true;
 
             WLControls.Add(WLLeftUpButton);
-            WLControls.Add(WLRightDownMiddleButton);
+            WLControls.Add(WLRightDownButton);
             WLControls.Add(WLScrollMiddleButton);
 
             // The arrows face outward, up or left at the start and down or right at the end,
             // depending on the orientation.
             WLLeftUpButton.RotateDirection = GetStartButtonRotateDirection();
-            WLRightDownMiddleButton.RotateDirection = GetEndButtonRotateDirection();
+            WLRightDownButton.RotateDirection = GetEndButtonRotateDirection();
 
             ApplyThemeToButtons();
 
@@ -989,13 +989,13 @@ namespace CCWin.SkinControl
         {
             get
             {
-                int outSideBtnStateVal = isSideBtnSupported ? XTheme.SideButtonLength : 0;
+                int sideBtnLength = isSideBtnSupported ? XTheme.SideButtonLength : 0;
 
                 // Coordinates are in the owner's space, offset by the control's own left or top.
                 // That is why OnLocationChanged also has to redo the layout.
                 int pointer = BarOrientation == Orientation.Horizontal ? CtlLeft : CtlTop;
 
-                return pointer + XTheme.InnerPaddingWidth + outSideBtnStateVal + XTheme.MiddleButtonOutterSpace1;
+                return pointer + XTheme.InnerPaddingWidth + sideBtnLength + XTheme.MiddleButtonOutterSpace1;
             }
         }
 
@@ -1069,7 +1069,7 @@ namespace CCWin.SkinControl
         /// 获取中间按钮之前（上方或左方）的空白区域
         /// </summary>
         /// <returns></returns>
-        private Rectangle GetMiddleColorBlockRange()
+        private Rectangle GetBeforeMiddleBlockRange()
         {
             if (BarOrientation == Orientation.Vertical)
             {
@@ -1189,7 +1189,7 @@ namespace CCWin.SkinControl
                 return HitTestPart.MiddleButton;
             }
 
-            if (GetMiddleColorBlockRange().Contains(p))
+            if (GetBeforeMiddleBlockRange().Contains(p))
             {
                 return HitTestPart.BeforeMiddleBlock;
             }
@@ -1229,7 +1229,7 @@ namespace CCWin.SkinControl
             // One step is applied at once on press, and the timer supplies the repeats. A quick
             // click therefore moves exactly one step.
             ScrollByPart(part);
-            Timer1.Enabled = true;
+            autoScrollTimer.Enabled = true;
         }
 
         /// <summary>
@@ -1276,20 +1276,20 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 使中间按钮跟随鼠标拖动的位置而进行位置上的移动
         /// </summary>
-        /// <param name="mouseDownPos">鼠标拖动到的坐标</param>
-        private void UpdateMiddleButtonPos(Point mouseDownPos)
+        /// <param name="mousePos">鼠标拖动到的坐标</param>
+        private void UpdateMiddleButtonPos(Point mousePos)
         {
             int coordinate;
             int lastCoordinate;
 
             if (BarOrientation == Orientation.Vertical)
             {
-                coordinate = mouseDownPos.Y;
+                coordinate = mousePos.Y;
                 lastCoordinate = DragPoint.Y;
             }
             else
             {
-                coordinate = mouseDownPos.X;
+                coordinate = mousePos.X;
                 lastCoordinate = DragPoint.X;
             }
 
@@ -1309,7 +1309,7 @@ namespace CCWin.SkinControl
                 MoveMiddleButtonBy(offset);
             }
 
-            DragPoint = mouseDownPos;
+            DragPoint = mousePos;
         }
 
         /// <summary>
@@ -1321,9 +1321,9 @@ namespace CCWin.SkinControl
         {
             // After the first tick, the scroll repeats every 50 ms for as long as the button is
             // held.
-            if (Timer1.Interval != 50)
+            if (autoScrollTimer.Interval != 50)
             {
-                Timer1.Interval = 50;
+                autoScrollTimer.Interval = 50;
             }
 
             // Scrolling repeats only while the pointer is still over the part first pressed. When
@@ -1399,7 +1399,7 @@ namespace CCWin.SkinControl
         /// <returns></returns>
         private bool CanShowMiddleButton()
         {
-            // This uses the same track length as OldLength. The limit of 10 matches the 10 px
+            // This is the same length as TrackLength. The limit of 10 matches the 10 px
             // minimum thumb length.
             int btnTot = GetBarLength() - XTheme.InnerPaddingWidth * 2 - XTheme.MiddleButtonOutterSpace1 * 2;
 
