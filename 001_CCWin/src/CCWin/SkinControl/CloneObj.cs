@@ -77,343 +77,343 @@ namespace CCWin.SkinControl
             return np;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetName(object a)
+        internal static object GetName(object control)
         {
-            return ((Control)a).Name;
+            return ((Control)control).Name;
         }
         /// <summary>
         /// A null name converts to a null string without throwing. What the Name setter then stores
         /// is up to WinForms.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetName(object a, object b)
+        internal static void SetName(object control, object value)
         {
-            ((Control)a).Name = (System.String)b;
+            ((Control)control).Name = (System.String)value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool GetAutoScroll(object a)
+        internal static bool GetAutoScroll(object control)
         {
-            return ((ScrollableControl)a).AutoScroll;
+            return ((ScrollableControl)control).AutoScroll;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetAutoScroll(object a, bool b)
+        internal static void SetAutoScroll(object control, bool value)
         {
-            ((ScrollableControl)a).AutoScroll = b;
+            ((ScrollableControl)control).AutoScroll = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Size GetAutoScrollMargin(object a)
+        internal static Size GetAutoScrollMargin(object control)
         {
-            return ((ScrollableControl)a).AutoScrollMargin;
+            return ((ScrollableControl)control).AutoScrollMargin;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetAutoScrollMargin(object a, Size b)
+        internal static void SetAutoScrollMargin(object control, Size value)
         {
-            ((ScrollableControl)a).AutoScrollMargin = b;
+            ((ScrollableControl)control).AutoScrollMargin = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Size GetAutoScrollMinSize(object a)
+        internal static Size GetAutoScrollMinSize(object control)
         {
-            return ((ScrollableControl)a).AutoScrollMinSize;
+            return ((ScrollableControl)control).AutoScrollMinSize;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetAutoScrollMinSize(object a, Size b)
+        internal static void SetAutoScrollMinSize(object control, Size value)
         {
-            ((ScrollableControl)a).AutoScrollMinSize = b;
+            ((ScrollableControl)control).AutoScrollMinSize = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Padding GetPadding(object a)
+        internal static Padding GetPadding(object control)
         {
-            return ((Control)a).Padding;
+            return ((Control)control).Padding;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetPadding(object a, Padding b)
+        internal static void SetPadding(object control, Padding value)
         {
-            ((Control)a).Padding = b;
+            ((Control)control).Padding = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Padding GetMargin(object a)
+        internal static Padding GetMargin(object control)
         {
-            return ((Control)a).Margin;
+            return ((Control)control).Margin;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetMargin(object a, Padding b)
+        internal static void SetMargin(object control, Padding value)
         {
-            ((Control)a).Margin = b;
+            ((Control)control).Margin = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Size GetSize(object a)
+        internal static Size GetSize(object control)
         {
-            return ((Control)a).Size;
+            return ((Control)control).Size;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetSize(object a, Size b)
+        internal static void SetSize(object control, Size value)
         {
-            ((Control)a).Size = b;
+            ((Control)control).Size = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetBackgroundImage(object a)
+        internal static object GetBackgroundImage(object control)
         {
-            return ((Control)a).BackgroundImage;
+            return ((Control)control).BackgroundImage;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetBackgroundImage(object a, object b)
+        internal static void SetBackgroundImage(object control, object value)
         {
-            ((Control)a).BackgroundImage = (System.Drawing.Image)b;
+            ((Control)control).BackgroundImage = (System.Drawing.Image)value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static ImageLayout GetBackgroundImageLayout(object a)
+        internal static ImageLayout GetBackgroundImageLayout(object control)
         {
-            return ((Control)a).BackgroundImageLayout;
+            return ((Control)control).BackgroundImageLayout;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetBackgroundImageLayout(object a, ImageLayout b)
+        internal static void SetBackgroundImageLayout(object control, ImageLayout value)
         {
-            ((Control)a).BackgroundImageLayout = b;
+            ((Control)control).BackgroundImageLayout = value;
         }
         /// <summary>
         /// BorderStyle belongs to Panel, which TabPage derives from, so the cast succeeds for any
         /// TabPage.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static BorderStyle GetBorderStyle(object a)
+        internal static BorderStyle GetBorderStyle(object control)
         {
-            return ((Panel)a).BorderStyle;
+            return ((Panel)control).BorderStyle;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetBorderStyle(object a, BorderStyle b)
+        internal static void SetBorderStyle(object control, BorderStyle value)
         {
-            ((Panel)a).BorderStyle = b;
+            ((Panel)control).BorderStyle = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetCursor(object a)
+        internal static object GetCursor(object control)
         {
-            return ((Control)a).Cursor;
+            return ((Control)control).Cursor;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetCursor(object a, object b)
+        internal static void SetCursor(object control, object value)
         {
-            ((Control)a).Cursor = (System.Windows.Forms.Cursor)b;
+            ((Control)control).Cursor = (System.Windows.Forms.Cursor)value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetFont(object a)
+        internal static object GetFont(object control)
         {
-            return ((Control)a).Font;
+            return ((Control)control).Font;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetFont(object a, object b)
+        internal static void SetFont(object control, object value)
         {
-            ((Control)a).Font = (System.Drawing.Font)b;
+            ((Control)control).Font = (System.Drawing.Font)value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Color GetForeColor(object a)
+        internal static Color GetForeColor(object control)
         {
-            return ((Control)a).ForeColor;
+            return ((Control)control).ForeColor;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetForeColor(object a, Color b)
+        internal static void SetForeColor(object control, Color value)
         {
-            ((Control)a).ForeColor = b;
+            ((Control)control).ForeColor = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static RightToLeft GetRightToLeft(object a)
+        internal static RightToLeft GetRightToLeft(object control)
         {
-            return ((Control)a).RightToLeft;
+            return ((Control)control).RightToLeft;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetRightToLeft(object a, RightToLeft b)
+        internal static void SetRightToLeft(object control, RightToLeft value)
         {
-            ((Control)a).RightToLeft = b;
+            ((Control)control).RightToLeft = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static AnchorStyles GetAnchor(object a)
+        internal static AnchorStyles GetAnchor(object control)
         {
-            return ((Control)a).Anchor;
+            return ((Control)control).Anchor;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetAnchor(object a, AnchorStyles b)
+        internal static void SetAnchor(object control, AnchorStyles value)
         {
-            ((Control)a).Anchor = b;
+            ((Control)control).Anchor = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool GetAutoSize(object a)
+        internal static bool GetAutoSize(object control)
         {
-            return ((Control)a).AutoSize;
+            return ((Control)control).AutoSize;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetAutoSize(object a, bool b)
+        internal static void SetAutoSize(object control, bool value)
         {
-            ((Control)a).AutoSize = b;
+            ((Control)control).AutoSize = value;
         }
         /// <summary>
         /// AutoSizeMode is also reached through Panel, as it is not declared on Control.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static AutoSizeMode GetAutoSizeMode(object a)
+        internal static AutoSizeMode GetAutoSizeMode(object control)
         {
-            return ((Panel)a).AutoSizeMode;
+            return ((Panel)control).AutoSizeMode;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetAutoSizeMode(object a, AutoSizeMode b)
+        internal static void SetAutoSizeMode(object control, AutoSizeMode value)
         {
-            ((Panel)a).AutoSizeMode = b;
+            ((Panel)control).AutoSizeMode = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Color GetBackColor(object a)
+        internal static Color GetBackColor(object control)
         {
-            return ((Control)a).BackColor;
+            return ((Control)control).BackColor;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetBackColor(object a, Color b)
+        internal static void SetBackColor(object control, Color value)
         {
-            ((Control)a).BackColor = b;
+            ((Control)control).BackColor = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static DockStyle GetDock(object a)
+        internal static DockStyle GetDock(object control)
         {
-            return ((Control)a).Dock;
+            return ((Control)control).Dock;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetDock(object a, DockStyle b)
+        internal static void SetDock(object control, DockStyle value)
         {
-            ((Control)a).Dock = b;
+            ((Control)control).Dock = value;
         }
         /// <summary>
         /// Enabled is declared on Control, but the cast here requires a TabPage, so any other
         /// control throws.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool GetEnabled(object a)
+        internal static bool GetEnabled(object control)
         {
-            return ((TabPage)a).Enabled;
+            return ((TabPage)control).Enabled;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetEnabled(object a, bool b)
+        internal static void SetEnabled(object control, bool value)
         {
-            ((TabPage)a).Enabled = b;
+            ((TabPage)control).Enabled = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetImageIndex(object a)
+        internal static int GetImageIndex(object control)
         {
-            return ((TabPage)a).ImageIndex;
+            return ((TabPage)control).ImageIndex;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetImageIndex(object a, int b)
+        internal static void SetImageIndex(object control, int value)
         {
-            ((TabPage)a).ImageIndex = b;
+            ((TabPage)control).ImageIndex = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetImageKey(object a)
+        internal static object GetImageKey(object control)
         {
-            return ((TabPage)a).ImageKey;
+            return ((TabPage)control).ImageKey;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetImageKey(object a, object b)
+        internal static void SetImageKey(object control, object value)
         {
-            ((TabPage)a).ImageKey = (System.String)b;
+            ((TabPage)control).ImageKey = (System.String)value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Point GetLocation(object a)
+        internal static Point GetLocation(object control)
         {
-            return ((TabPage)a).Location;
+            return ((TabPage)control).Location;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetLocation(object a, Point b)
+        internal static void SetLocation(object control, Point value)
         {
-            ((TabPage)a).Location = b;
+            ((TabPage)control).Location = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Size GetMaximumSize(object a)
+        internal static Size GetMaximumSize(object control)
         {
-            return ((Control)a).MaximumSize;
+            return ((Control)control).MaximumSize;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetMaximumSize(object a, Size b)
+        internal static void SetMaximumSize(object control, Size value)
         {
-            ((Control)a).MaximumSize = b;
+            ((Control)control).MaximumSize = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Size GetMinimumSize(object a)
+        internal static Size GetMinimumSize(object control)
         {
-            return ((Control)a).MinimumSize;
+            return ((Control)control).MinimumSize;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetMinimumSize(object a, Size b)
+        internal static void SetMinimumSize(object control, Size value)
         {
-            ((Control)a).MinimumSize = b;
+            ((Control)control).MinimumSize = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetTabIndex(object a)
+        internal static int GetTabIndex(object control)
         {
-            return ((TabPage)a).TabIndex;
+            return ((TabPage)control).TabIndex;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetTabIndex(object a, int b)
+        internal static void SetTabIndex(object control, int value)
         {
-            ((TabPage)a).TabIndex = b;
+            ((TabPage)control).TabIndex = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool GetTabStop(object a)
+        internal static bool GetTabStop(object control)
         {
-            return ((TabPage)a).TabStop;
+            return ((TabPage)control).TabStop;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetTabStop(object a, bool b)
+        internal static void SetTabStop(object control, bool value)
         {
-            ((TabPage)a).TabStop = b;
+            ((TabPage)control).TabStop = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetText(object a)
+        internal static object GetText(object control)
         {
-            return ((Control)a).Text;
+            return ((Control)control).Text;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetText(object a, object b)
+        internal static void SetText(object control, object value)
         {
-            ((Control)a).Text = (System.String)b;
+            ((Control)control).Text = (System.String)value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetToolTipText(object a)
+        internal static object GetToolTipText(object control)
         {
-            return ((TabPage)a).ToolTipText;
+            return ((TabPage)control).ToolTipText;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetToolTipText(object a, object b)
+        internal static void SetToolTipText(object control, object value)
         {
-            ((TabPage)a).ToolTipText = (System.String)b;
+            ((TabPage)control).ToolTipText = (System.String)value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool GetUseVisualStyleBackColor(object a)
+        internal static bool GetUseVisualStyleBackColor(object control)
         {
-            return ((TabPage)a).UseVisualStyleBackColor;
+            return ((TabPage)control).UseVisualStyleBackColor;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetUseVisualStyleBackColor(object a, bool b)
+        internal static void SetUseVisualStyleBackColor(object control, bool value)
         {
-            ((TabPage)a).UseVisualStyleBackColor = b;
+            ((TabPage)control).UseVisualStyleBackColor = value;
         }
         /// <summary>
         /// The TabPage cast means this only accepts tab pages, as with the other TabPage-cast
         /// accessors.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool GetVisible(object a)
+        internal static bool GetVisible(object control)
         {
-            return ((TabPage)a).Visible;
+            return ((TabPage)control).Visible;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetVisible(object a, bool b)
+        internal static void SetVisible(object control, bool value)
         {
-            ((TabPage)a).Visible = b;
+            ((TabPage)control).Visible = value;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetTag(object a)
+        internal static object GetTag(object control)
         {
-            return ((Control)a).Tag;
+            return ((Control)control).Tag;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetTag(object a, object b)
+        internal static void SetTag(object control, object value)
         {
-            ((Control)a).Tag = (System.Object)b;
+            ((Control)control).Tag = (System.Object)value;
         }
         #endregion
     }

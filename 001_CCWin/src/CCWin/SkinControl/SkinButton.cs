@@ -1070,16 +1070,16 @@ namespace CCWin.SkinControl
                             // colors; on a translucent base it would dominate.
                             if (baseColor.A > 80)
                             {
-                                Rectangle rect2 = rect;
+                                Rectangle highlightRect = rect;
                                 if (mode == LinearGradientMode.Vertical)
                                 {
-                                    rect2.Height = (int)(rect2.Height * basePosition);
+                                    highlightRect.Height = (int)(highlightRect.Height * basePosition);
                                 }
                                 else
                                 {
-                                    rect2.Width = (int)(rect.Width * basePosition);
+                                    highlightRect.Width = (int)(rect.Width * basePosition);
                                 }
-                                using (GraphicsPath arcrc = GraphicsPathHelper.CreatePath(rect2, roundWidth, RoundStyle.Top, false))
+                                using (GraphicsPath arcrc = GraphicsPathHelper.CreatePath(highlightRect, roundWidth, RoundStyle.Top, false))
                                 {
 
 
@@ -1156,19 +1156,19 @@ namespace CCWin.SkinControl
                         g.FillRectangle(brush, rect);
                         if (baseColor.A > 80)
                         {
-                            Rectangle rect2 = rect;
+                            Rectangle highlightRect = rect;
                             if (mode == LinearGradientMode.Vertical)
                             {
-                                rect2.Height = (int)(rect2.Height * basePosition);
+                                highlightRect.Height = (int)(highlightRect.Height * basePosition);
                             }
                             else
                             {
-                                rect2.Width = (int)(rect.Width * basePosition);
+                                highlightRect.Width = (int)(rect.Width * basePosition);
                             }
 
                             using (Brush highlightBrush = new SolidBrush(Color.FromArgb(80, 255, 255, 255)))
                             {
-                                g.FillRectangle(highlightBrush, rect2);
+                                g.FillRectangle(highlightBrush, highlightRect);
                             }
 
                         }
@@ -1499,11 +1499,11 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 光晕椭圆区域
         /// </summary>
-        private static GraphicsPath CreateGlowPathFromRect(Rectangle rect1)
+        private static GraphicsPath CreateGlowPathFromRect(Rectangle bounds)
         {
             GraphicsPath path = new GraphicsPath();
 
-            RectangleF rect = rect1;
+            RectangleF rect = bounds;
 
 
             // The ellipse is 1.7x as wide and 2.3x as tall, shifted left by 0.35w and up by 0.15h.

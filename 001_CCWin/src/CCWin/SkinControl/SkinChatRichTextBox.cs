@@ -763,10 +763,10 @@ public class SkinChatRichTextBox : RichTextBox
                         }
                         // An existing viewer window with this title is reused and refilled, rather
                         // than opening a second one.
-                        IntPtr ptr = NativeMethods.FindWindow(null, "图片查看");
-                        if (ptr != IntPtr.Zero)
+                        IntPtr viewerHandle = NativeMethods.FindWindow(null, "图片查看");
+                        if (viewerHandle != IntPtr.Zero)
                         {
-                            FrmPrintscreen screen = (FrmPrintscreen)Control.FromHandle(ptr);
+                            FrmPrintscreen screen = (FrmPrintscreen)Control.FromHandle(viewerHandle);
                             screen.ListImg = imglist;
                             screen.Index = index;
                             screen.Activate();

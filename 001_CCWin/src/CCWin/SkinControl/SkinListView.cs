@@ -267,8 +267,8 @@ namespace CCWin.SkinControl
         /// </summary>
         private Rectangle GetBorder()
         {
-            var rect1 = GetInnerClientRect();
-            var rect = Rectangle.FromLTRB(rect1.Left, rect1.Top, rect1.Right, rect1.Bottom);
+            var inner = GetInnerClientRect();
+            var rect = Rectangle.FromLTRB(inner.Left, inner.Top, inner.Right, inner.Bottom);
             // The window's current style: the list view sets WS_HSCROLL and WS_VSCROLL itself
             // while its scroll bars show, which the creation style does not hold.
             int style = NativeMethods.GetWindowLong(Handle, -16);
