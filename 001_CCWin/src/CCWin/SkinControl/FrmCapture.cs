@@ -58,7 +58,7 @@ namespace CCWin.SkinControl
             this.ShowInTaskbar = false;
             this.mouseHook = new MouseHook();// 新建鼠标钩子
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosingReleaseHook);
-            this.imageBox.MouseLeave += new System.EventHandler(this.OnLoadSetDefaultCursor);
+            this.imageBox.MouseLeave += new System.EventHandler(this.OnMouseLeaveResetCursor);
             this.capturedBitmaps = new System.Collections.Generic.List<System.Drawing.Bitmap>();
         }
 
@@ -80,7 +80,7 @@ namespace CCWin.SkinControl
             // The same closing and mouse-leave handlers as the other constructor; the result reaches
             // the RichTextBox through notesBox when Done or a double-click pastes it.
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosingCleanup);
-            this.imageBox.MouseLeave += new System.EventHandler(this.OnShownSetDefaultCursor);
+            this.imageBox.MouseLeave += new System.EventHandler(this.OnMouseLeaveSetDefaultCursor);
             this.capturedBitmaps = new System.Collections.Generic.List<System.Drawing.Bitmap>();
         }
 
@@ -157,24 +157,24 @@ namespace CCWin.SkinControl
         /// <summary> 初始化工具栏控件 </summary>
         private void InitializeControls()
         {
-            this.canvasPanel.Visible = false;
+            this.toolbarPanel.Visible = false;
             this.optionsPanel.Visible = false;
-            this.canvasPanel.BackColor = System.Drawing.Color.White;
+            this.toolbarPanel.BackColor = System.Drawing.Color.White;
             this.optionsPanel.BackColor = System.Drawing.Color.White;
-            // The canvas panel is sized from the brush-size button, the last of its buttons, with
+            // The toolbar panel is sized from the Done button, the last of its buttons, with
             // a 3 px margin on the right and bottom.
-            this.canvasPanel.Width = this.toolBrushSize.Right + 3;
-            this.canvasPanel.Height = this.toolBrushSize.Bottom + 3;
+            this.toolbarPanel.Width = this.toolDone.Right + 3;
+            this.toolbarPanel.Height = this.toolDone.Bottom + 3;
             // The options panel is as wide as the colour picker reaches.
             this.optionsPanel.Width = this.colorPicker.Right;
-            this.canvasPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnSelectionPanelPaint);
-            this.optionsPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnMagnifierPanelPaint);
+            this.toolbarPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnToolbarPanelPaint);
+            this.optionsPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.OnOptionsPanelPaint);
             this.rectangleButton.Click += new System.EventHandler(this.OnToolClick);
+            this.ellipseButton.Click += new System.EventHandler(this.OnToolClick);
             this.arrowButton.Click += new System.EventHandler(this.OnToolClick);
-            this.lineButton.Click += new System.EventHandler(this.OnToolClick);
             this.freeButton.Click += new System.EventHandler(this.OnToolClick);
-            this.cursorButton.Click += new System.EventHandler(this.OnToolClick);
-            this.toolZoom.Click += new System.EventHandler(this.OnCancelAndClose);
+            this.textButton.Click += new System.EventHandler(this.OnToolClick);
+            this.toolCancel.Click += new System.EventHandler(this.OnCancelAndClose);
             this.textEditor.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.textEditor.Visible = false;
             this.textEditor.ForeColor = System.Drawing.Color.Red;
@@ -184,7 +184,7 @@ namespace CCWin.SkinControl
         /// <summary> 开始截屏 </summary>
         /// <param name="sender">对象</param>
         /// <param name="e">事件参数</param>
-        private void OnTimerTick(object sender, System.EventArgs e)
+        private void OnLoadStartCapture(object sender, System.EventArgs e)
         {
             this.InitializeControls();
             // The base image is grabbed here, on Load, before the form has painted itself.
@@ -222,7 +222,7 @@ namespace CCWin.SkinControl
                 this.Enabled = true;
                 this.imageBox.IsDrawOperationDot = true;
             }
-            // A right-button release before any region is drawn goes to OnRightButtonUp; once a
+            // A right-button release before any region is drawn goes to CancelAndCloseForm; once a
             // region exists the right release is ignored here.
             if (e.MButton == ButtonStatus.RightUp && !this.imageBox.IsDrawed)
             {
@@ -258,22 +258,21 @@ namespace CCWin.SkinControl
             if (this.imageBox.Cursor != System.Windows.Forms.Cursors.Default
                 && this.imageBox.Cursor != System.Windows.Forms.Cursors.Cross)
             {
-                this.canvasPanel.Visible = false;
+                this.toolbarPanel.Visible = false;
             }
             // Drawing starts only with the left button, once a region has been selected and some
             // tool button is checked; otherwise the press is left to the selection box.
             if (e.Button == System.Windows.Forms.MouseButtons.Left && this.imageBox.IsDrawed && this.IsAnyButtonChecked())
             {
-                System.Drawing.Rectangle tempRectangle = this.imageBox.SelectedRectangle;
                 // Presses outside the selected region never start a drawing operation.
-                if (tempRectangle.Contains(e.Location))
+                if (this.imageBox.SelectedRectangle.Contains(e.Location))
                 {
                     // Without handles the selection can be neither moved nor resized, so the drag
                     // below draws and leaves the selection where it is.
                     this.imageBox.IsDrawOperationDot = false;
                     // With the text tool the press only places the editor, so the method returns
                     // before the drag state or dragStart is changed.
-                    if (this.cursorButton.IsSelected)
+                    if (this.textButton.IsSelected)
                     {
                         this.textEditor.Location = e.Location;
                         this.textEditor.Visible = true;

@@ -11,8 +11,7 @@ namespace CCWin.SkinControl
         private void HandleCanvasMouseMove(object sender, MouseEventArgs e)
         {
             this.dragEnd = e.Location;
-            Rectangle rectangle = this.imageBox.SelectedRectangle;
-            if (rectangle.Contains(e.Location) && this.IsAnyButtonChecked() && this.imageBox.IsDrawed)
+            if (this.imageBox.SelectedRectangle.Contains(e.Location) && this.IsAnyButtonChecked() && this.imageBox.IsDrawed)
             {
                 this.imageBox.Cursor = Cursors.Cross;
             }
@@ -21,7 +20,7 @@ namespace CCWin.SkinControl
                 this.imageBox.Cursor = Cursors.Default;
             }
             // Keeps the toolbar following the selection while the selection is still being drawn.
-            if (this.imageBox.IsStartDraw && this.canvasPanel.Visible)
+            if (this.imageBox.IsStartDraw && this.toolbarPanel.Visible)
             {
                 this.LayoutToolbar();
             }
@@ -37,11 +36,11 @@ namespace CCWin.SkinControl
                 int penWidth = 1;
                 // The size buttons are checked in order, so when both are selected the larger
                 // width (5) wins.
-                if (this.saveButton.IsSelected)
+                if (this.mediumSizeButton.IsSelected)
                 {
                     penWidth = 3;
                 }
-                if (this.penButton.IsSelected)
+                if (this.largeSizeButton.IsSelected)
                 {
                     penWidth = 5;
                 }
@@ -62,7 +61,7 @@ namespace CCWin.SkinControl
                     graphics.DrawRectangle(pen, left - this.imageBox.SelectedRectangle.Left, top - this.imageBox.SelectedRectangle.Top, Math.Abs(e.X - this.dragStart.X), Math.Abs(e.Y - this.dragStart.Y));
                     this.imageBox.Invalidate();
                 }
-                if (this.arrowButton.IsSelected)
+                if (this.ellipseButton.IsSelected)
                 {
                     graphics.Clear(Color.Transparent);
                     // Width and height are not normalized here, so dragging up or left passes
@@ -70,19 +69,18 @@ namespace CCWin.SkinControl
                     graphics.DrawEllipse(pen, this.dragStart.X - this.imageBox.SelectedRectangle.Left, this.dragStart.Y - this.imageBox.SelectedRectangle.Top, e.X - this.dragStart.X, e.Y - this.dragStart.Y);
                     this.imageBox.Invalidate();
                 }
-                if (this.lineButton.IsSelected)
+                if (this.arrowButton.IsSelected)
                 {
                     graphics.Clear(Color.Transparent);
-                    AdjustableArrowCap arrowCap = new AdjustableArrowCap(5f, 5f, true);
-                    pen.CustomEndCap = arrowCap;
-                    graphics.DrawLine(pen, (Point)((Size)this.dragStart - (Size)this.imageBox.SelectedRectangle.Location), (Point)((Size)this.dragEnd - (Size)this.imageBox.SelectedRectangle.Location));
+                    pen.CustomEndCap = new AdjustableArrowCap(5f, 5f, true);
+                    graphics.DrawLine(pen, this.dragStart - (Size)this.imageBox.SelectedRectangle.Location, this.dragEnd - (Size)this.imageBox.SelectedRectangle.Location);
                     this.imageBox.Invalidate();
                 }
                 if (this.freeButton.IsSelected)
                 {
-                    Point from = (Point)((Size)this.dragStart - (Size)this.imageBox.SelectedRectangle.Location);
+                    Point from = this.dragStart - (Size)this.imageBox.SelectedRectangle.Location;
                     pen.LineJoin = LineJoin.Round;
-                    graphics.DrawLine(pen, from, (Point)((Size)e.Location - (Size)this.imageBox.SelectedRectangle.Location));
+                    graphics.DrawLine(pen, from, e.Location - (Size)this.imageBox.SelectedRectangle.Location);
                     // Freehand advances the start point to the cursor on every move, so each call
                     // adds one short segment and nothing is cleared. The other tools clear and
                     // redraw the whole shape from the fixed drag start.
@@ -118,8 +116,8 @@ namespace CCWin.SkinControl
                 this.capturedBitmaps.Clear();
                 this.bmpLayerCurrent = null;
                 this.bmpSnapshot = null;
-                this.SyncButtonStates();
-                this.canvasPanel.Visible = false;
+                this.ClearToolSelection();
+                this.toolbarPanel.Visible = false;
                 this.optionsPanel.Visible = false;
             }
             if (!this.imageBox.IsDrawed)
@@ -127,10 +125,10 @@ namespace CCWin.SkinControl
                 this.IsEditing = false;
                 this.imageBox.IsDrawOperationDot = false;
             }
-            else if (!this.canvasPanel.Visible)
+            else if (!this.toolbarPanel.Visible)
             {
                 this.LayoutToolbar();
-                this.canvasPanel.Visible = true;
+                this.toolbarPanel.Visible = true;
                 this.bmpLayerCurrent = this.imageBox.GetResultBmp();
                 this.bmpSnapshot = new Bitmap(this.bmpLayerCurrent.Width, this.bmpLayerCurrent.Height);
             }
@@ -153,7 +151,7 @@ namespace CCWin.SkinControl
             {
                 return;
             }
-            this.DrawCursorOverlay();
+            this.CommitPreviewLayer();
         }
 
         private void OnCanvasPaint(object sender, PaintEventArgs e)
@@ -184,7 +182,7 @@ namespace CCWin.SkinControl
             this.textEditor.Size = size;
         }
 
-        private void HandleFormClosing(object sender, CancelEventArgs e)
+        private void CommitTextOnValidating(object sender, CancelEventArgs e)
         {
             this.textEditor.Visible = false;
             // Whitespace-only text is discarded rather than drawn onto the layer.
@@ -203,7 +201,7 @@ namespace CCWin.SkinControl
                 graphics.DrawString(this.textEditor.Text, this.textEditor.Font, solidBrush, this.textEditor.Left - this.imageBox.SelectedRectangle.Left, this.textEditor.Top - this.imageBox.SelectedRectangle.Top);
                 solidBrush.Dispose();
                 this.textEditor.Text = string.Empty;
-                this.DrawCursorOverlay();
+                this.CommitPreviewLayer();
                 this.imageBox.Invalidate();
             }
             finally
@@ -217,21 +215,21 @@ namespace CCWin.SkinControl
 
         private void UpdateTextFontSize(object sender, EventArgs e)
         {
-            int num = 10;
-            if (this.saveButton.IsSelected)
+            int fontSize = 10;
+            if (this.mediumSizeButton.IsSelected)
             {
-                num = 12;
+                fontSize = 12;
             }
-            if (this.penButton.IsSelected)
+            if (this.largeSizeButton.IsSelected)
             {
-                num = 14;
+                fontSize = 14;
             }
             // The editor's font is replaced only when its point size differs.
-            if (this.textEditor.Font.Size == num)
+            if (this.textEditor.Font.Size == fontSize)
             {
                 return;
             }
-            this.textEditor.Font = new Font(this.Font.FontFamily, (float)num);
+            this.textEditor.Font = new Font(this.Font.FontFamily, fontSize);
         }
 
         private void UndoLastCapture(object sender, EventArgs e)
@@ -273,7 +271,7 @@ namespace CCWin.SkinControl
             this.IsEditing = false;
             this.imageBox.ClearDraw();
             this.imageBox.IsDrawOperationDot = false;
-            this.canvasPanel.Visible = false;
+            this.toolbarPanel.Visible = false;
             this.optionsPanel.Visible = false;
         }
     }
